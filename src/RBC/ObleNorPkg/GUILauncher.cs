@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace RenreTor
+{
+    public class GUILauncher
+    {
+        static int level = 3;
+		static string tspImport1 = "";
+		static string tspImport2 = "";
+
+        [STAThread]
+        private static void Main(string[] args)
+        {
+            try
+            {
+                if (args.Length == 0) //normal run
+                {
+                    Thread thread = new Thread(start);
+                    thread.SetApartmentState(ApartmentState.STA);
+                    thread.Start();
+                }
+                else
+                {
+                    switch (args[0])
+                    {
+                        case "-NEMA":
+                            Thread thread = new Thread(startConverter);
+                            thread.SetApartmentState(ApartmentState.STA);
+                            thread.Start();
+                            break;
+                        case "-TSPImport":
+                            tspImport1 = args[1];
+                            tspImport2 = args[2];
+                            Thread thread2 = new Thread(startImport);
+                            thread2.SetApartmentState(ApartmentState.STA);
+                            thread2.Start();
+                            break;
+                        default:	//the case where it's -L<int>                            
+                            int tmpLevel = 0;
+                            Int32.TryParse(args[0].Remove(0, 1), out tmpLevel);
+                            if (tmpLevel > 0)
+                                level = tmpLevel;
+
+                            Thread thread1 = new Thread(start);
+                            thread1.SetApartmentState(ApartmentState.STA);
+                            thread1.Start();
+                            break;
+                    }
+                }
+            }
+            catch (Exception)//this may arise if we get -L once too much
+            {
+            }
+        }
+
+        private static void start()
+        {
+            try
+            {
+                OBLENOR tablePrototyper = new OBLENOR();
+                tablePrototyper.Level = level;
+                int result = (int)tablePrototyper.ShowDialog();
+            }
+            catch (Exception) { }
+        }
+
+        private static void startConverter()
+        {
+            BatchConvert batchConverter = new BatchConvert();
+            int result = (int)batchConverter.ShowDialog();
+        }
+
+        private static void startImport()
+        {
+            try
+            {
+                OBLENOR gui = new OBLENOR();
+                gui.Level = level;
+                gui.PathName = System.IO.Path.GetDirectoryName(tspImport1);
+                gui.FileName = System.IO.Path.GetFileName(tspImport1);
+                gui.openFile();
+                gui.importTSP(tspImport2);
+                gui.okButton_Click(new Object(), new EventArgs());
+            }
+            catch { }
+        }
+    }
+}

@@ -1,0 +1,1615 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+
+namespace RenreTor {
+    public class Reader {
+        private int header;
+        private bool isRBC;
+        private bool hasTrailEnableBug;
+        private bool hasPatternMinGreenBug;
+        private bool hasreserviceInhibitBug;
+        FileStream fs;
+        BinaryReader r;
+
+        string readerError = "";
+
+        public string Errors { get { return readerError; } }
+
+        public bool Load(string fileName) {
+            readerError += "File name:  " + fileName + "\r\n";
+            if (fileName != null) {
+                try {
+                    fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                    fs.Position = 1;//skip version number
+                    r = new BinaryReader(fs);
+                    if (((char)r.ReadByte()).ToString() + ((char)r.ReadByte()).ToString() + ((char)r.ReadByte()).ToString() == "RBC")
+                        { header = 2048; isRBC = true; }
+                }
+                catch (Exception) { return false; }
+            }
+            return true;
+        }
+
+        public static byte[] TryReadBytes(int size, BinaryReader r) {
+            byte[] bytes = r.ReadBytes(size);
+            if (bytes.Length != size) {
+                System.Console.WriteLine("Error in ReadBytes: " + bytes.Length + " bytes read, should have been " + size + "...");
+                bytes = new byte[size];
+            }
+            return bytes;
+        }
+
+        private void checkBug(string version) {
+            string[] p = version.Split('.');
+            int build = 0;
+            int.TryParse(p[0], out int major);
+            int.TryParse(p[1], out int minor);
+            int.TryParse(p[2], out build);
+            if (major > 1) return;
+            if (minor == 4) {//7710
+                hasreserviceInhibitBug = true;
+                if (build <= 2) hasTrailEnableBug = true;
+                if (build <= 3) hasPatternMinGreenBug = true;
+            }
+            if (minor == 5) {//7750
+                hasreserviceInhibitBug = true;
+                if (build <= 1) hasPatternMinGreenBug = true;
+            }
+        }
+
+        public void ReadGlobals(OBLENOR gp) {
+            try {
+                fs.Position = page(0) - header;
+                string noteboxInt = new string(r.ReadChars(93));
+                string noteboxExt = new string(r.ReadChars(3));
+                if (noteboxExt.Equals(@"$$$")) {
+                    gp.NoteBox = noteboxInt;
+                    gp.Enable64Detectors = true;
+                }
+                else {
+                    gp.NoteBox = noteboxInt + noteboxExt + new string(r.ReadChars(32));
+                    gp.Enable64Detectors = false;
+                }
+
+                fs.Position = page(0) - header + 134;
+                gp.FileVersion = "" + r.ReadByte() + r.ReadByte() + "." + r.ReadByte() + r.ReadByte() + "." + r.ReadByte() + r.ReadByte();
+                checkBug(gp.FileVersion);
+                fs.Position = page(0) - header + 128;
+                gp.VissimVersion = "" + r.ReadByte() + r.ReadByte() + "." + r.ReadByte() + r.ReadByte() + "." + r.ReadByte() + r.ReadByte();
+                gp.FrequencyType = 0;
+                fs.Position = page(0) - header + 253;
+                if (r.ReadByte() == 1)
+                    gp.FrequencyType = 1;
+                fs.Position = page(0) - header + 254;
+                if (r.ReadByte() == 1)
+                    gp.FrequencyType = 2;
+                fs.Position = page(0) - header + 255;
+                if (r.ReadByte() == 1)
+                    gp.FrequencyType = 3;
+                //skip over file version on PP
+                fs.Position = page(0) - header + 140;
+                string SCNameInt = new string(r.ReadChars(77));
+                string SCNameExt = new string(r.ReadChars(3));
+                if (SCNameExt.Equals(@"$$$")) {
+                    gp.SCName = SCNameInt;
+                }
+                else {
+                    gp.SCName = SCNameInt + SCNameExt + new string(r.ReadChars(32));
+                    gp.Enable64Detectors = false;
+                }
+                fs.Position = page(39) + 4;
+                gp.Globals.TransitionMode = (TransitionMode)r.ReadByte();
+                fs.Position = page(39) + 6;
+                gp.Globals.OffsetReference = (Reference)r.ReadByte();
+
+                gp.Enable64Detectors = gp.NoteBox.Length < 94 && gp.SCName.Length < 78;
+            }
+            catch { readerError += "Global information was not read in.\r\n"; }
+        
+        }
+
+        public void readDetectorsExt(VarsDetectors ds) {
+            try{
+                for (int i = 0; i < 16; i++) // extended veh # (dets 33-48)
+                {
+                    fs.Position = page(0) - header + 96 + 2 * i;
+                    ds.DetectorNumber[32 + i] = r.ReadInt16();
+                    fs.Position = page(0) - header + 220 + 2 * i;
+                    ds.DetectorNumber[48 + i] = r.ReadInt16();
+                }
+            }
+            catch { readerError += "Extended detector information was not read in.\r\n"; }
+        }
+
+        public void read(VarsBasic b) {
+            try {
+                byte[] Min_Front1_, Min_Recalls1_, Max_Recalls1_, Ped_Recalls1_, Soft_Recall1_, Dual_Entry1_;
+                for (int v = 0; v < 8; v++) {
+                    if (isRBC) {
+                        fs.Position = page(2) - header + 2 * v;
+                        b.SigGrNum[v] = r.ReadInt16();
+                        fs.Position = page(2) - header + 32 + 2 * v;
+                        b.PedPhase[v] = r.ReadInt16();
+
+                        fs.Position = page(2) - header + 96 + 5 * v;
+                        b.SignalGroupName[v] = new string(r.ReadChars(5)).Trim('\0');
+                    }
+
+                    int NoMinPhase = v * 32 + page(0);
+                    fs.Position = NoMinPhase + 2;
+                    b.MinGreen[v + 8] = r.ReadByte();
+                    fs.Position = NoMinPhase + 5;
+                    b.VehExt[v + 8] = r.ReadByte() / (double)10;
+                    fs.Position = NoMinPhase + 13;
+                    b.Max1[v + 8] = r.ReadByte();
+                    fs.Position = NoMinPhase + 16;
+                    b.Yellow[v + 8] = r.ReadByte() / (double)10;
+                    fs.Position = NoMinPhase + 17;
+                    b.RedClr[v + 8] = r.ReadByte() / (double)10;
+                    fs.Position = NoMinPhase;
+                    b.Walk[v + 8] = r.ReadByte();
+                    fs.Position = NoMinPhase + 1;
+                    b.PedClr[v + 8] = r.ReadByte();
+                }
+
+                for (int v = 0; v < 8; v++) {
+                    if (isRBC) {
+                        fs.Position = page(2) - header + 2 * (v + 8);
+                        b.SigGrNum[v + 8] = r.ReadInt16();
+                        fs.Position = page(2) - header + 32 + 2 * (v + 8);
+                        b.PedPhase[v + 8] = r.ReadInt16();
+
+                        fs.Position = page(2) - header + 96 + 5 * (v + 8);
+                        b.SignalGroupName[v + 8] = new string(r.ReadChars(5)).Trim('\0');
+                    }
+
+                    int NoMinPhase = v * 32 + page(1);
+                    fs.Position = NoMinPhase + 2;
+                    b.MinGreen[v] = r.ReadByte();
+                    fs.Position = NoMinPhase + 5;
+                    b.VehExt[v] = r.ReadByte() / (double)10;
+                    fs.Position = NoMinPhase + 13;
+                    b.Max1[v] = r.ReadByte();
+                    fs.Position = NoMinPhase + 16;
+                    b.Yellow[v] = r.ReadByte() / (double)10;
+                    fs.Position = NoMinPhase + 17;
+                    b.RedClr[v] = r.ReadByte() / (double)10;
+                    fs.Position = NoMinPhase;
+                    b.Walk[v] = r.ReadByte();
+                    fs.Position = NoMinPhase + 1;
+                    b.PedClr[v] = r.ReadByte();
+                }
+
+                for (int v = 0; v < 16; v++) {
+                    fs.Position = page(3) - header + 72 + v;
+                    b.BalanceMaxSpeed[v] = r.ReadByte();
+                }
+
+                fs.Position = page(19);
+                byte[] d = TryReadBytes(2, r);
+                b.StartUp = parseBool(d);
+
+                int NoMinPhase1 = page(2);
+                fs.Position = NoMinPhase1;
+                Min_Front1_ = TryReadBytes(2, r);
+                b.MinRecalls = parseBool(Min_Front1_);
+                fs.Position = NoMinPhase1 + 2;
+                Min_Recalls1_ = TryReadBytes(2, r);
+                b.MaxRecalls = parseBool(Min_Recalls1_);
+                fs.Position = NoMinPhase1 + 4;
+                Max_Recalls1_ = TryReadBytes(2, r);
+                b.PedRecalls = parseBool(Max_Recalls1_);
+                fs.Position = NoMinPhase1 + 10;
+                Ped_Recalls1_ = TryReadBytes(2, r);
+                b.SoftRecall = parseBool(Ped_Recalls1_);
+                fs.Position = NoMinPhase1 + 14;
+                Soft_Recall1_ = TryReadBytes(2, r);
+                b.DualEntry = parseBool(Soft_Recall1_);
+
+                fs.Position = page(5) - header + 128;
+                Dual_Entry1_ = TryReadBytes(2, r);
+                b.NSETypeRecall = parseBool(Dual_Entry1_);
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Basic table, not all data was read.\n"; }
+        }
+
+        public void read(VarsAdvanced v) {
+            try {
+                for (int c = 0; c < 8; c++) {
+                    int no_min_phase = c * 32 + page(0);
+                    fs.Position = no_min_phase + 19;
+                    v.MaxExt[c + 8] = r.ReadByte();
+                    fs.Position = no_min_phase + 14;
+                    v.Max2[c + 8] = r.ReadByte();
+                    fs.Position = no_min_phase + 15;
+                    v.Max3[c + 8] = r.ReadByte();
+                    fs.Position = no_min_phase + 23;
+                    v.CSMinGreen[c + 8] = r.ReadByte();
+
+                    fs.Position = no_min_phase + 18;
+                    v.RedRevert[c + 8] = r.ReadByte() / (double)10;
+                    fs.Position = no_min_phase + 3;
+                    v.AddedInitial[c + 8] = r.ReadByte() / (double)10;
+                    fs.Position = no_min_phase + 4;
+                    v.MaxInitial[c + 8] = r.ReadByte();
+                    fs.Position = no_min_phase + 7;
+                    v.MinGap[c + 8] = r.ReadByte() / (double)10;
+                    fs.Position = no_min_phase + 9;
+                    v.ReduceAfter[c + 8] = r.ReadByte();
+                    fs.Position = no_min_phase + 10;
+                    v.TTReduce[c + 8] = r.ReadByte();
+                    fs.Position = no_min_phase + 21;
+                    v.DelayWalk[c + 8] = r.ReadByte();
+                }
+
+                for (int c = 0; c < 8; c++) {
+                    int no_min_phase = c * 32 + page(1);
+                    fs.Position = no_min_phase + 19;
+                    v.MaxExt[c] = r.ReadByte();
+                    fs.Position = no_min_phase + 14;
+                    v.Max2[c] = r.ReadByte();
+                    fs.Position = no_min_phase + 15;
+                    v.Max3[c] = r.ReadByte();
+                    fs.Position = no_min_phase + 23;
+                    v.CSMinGreen[c] = r.ReadByte();
+
+                    fs.Position = no_min_phase + 18;
+                    v.RedRevert[c] = r.ReadByte() / (double)10;
+                    fs.Position = no_min_phase + 3;
+                    v.AddedInitial[c] = r.ReadByte() / (double)10;
+                    fs.Position = no_min_phase + 4;
+                    v.MaxInitial[c] = r.ReadByte();
+                    fs.Position = no_min_phase + 7;
+                    v.MinGap[c] = r.ReadByte() / (double)10;
+                    fs.Position = no_min_phase + 9;
+                    v.ReduceAfter[c] = r.ReadByte();
+                    fs.Position = no_min_phase + 10;
+                    v.TTReduce[c] = r.ReadByte();
+                    fs.Position = no_min_phase + 21;
+                    v.DelayWalk[c] = r.ReadByte();
+                }
+
+                int no_min_phase1 = page(2);
+                fs.Position = no_min_phase1 + 52;
+                byte[] d = TryReadBytes(2, r);
+                v.WalkExpand = parseBool(d);
+                fs.Position = no_min_phase1 + 12;
+                byte[] e = TryReadBytes(2, r);
+                v.WalkRest = parseBool(e);
+                fs.Position = no_min_phase1 + 56;
+                byte[] f = TryReadBytes(2, r);
+                v.PedRecycle = parseBool(f);
+                fs.Position = no_min_phase1 + 24;
+                byte[] g = TryReadBytes(2, r);
+                v.PedScramble = parseBool(g);
+                fs.Position = no_min_phase1 + 20;
+                byte[] h = TryReadBytes(2, r);
+                v.YelLock = parseBool(h);
+                fs.Position = no_min_phase1 + 22;
+                byte[] i = TryReadBytes(2, r);
+                v.RedLock = parseBool(i);
+                fs.Position = no_min_phase1 + 60;
+                byte[] j = TryReadBytes(2, r);
+                v.NoTermCall = parseBool(j);
+                fs.Position = no_min_phase1 + 8;
+                byte[] k = TryReadBytes(2, r);
+                v.CondService = parseBool(k);
+
+                fs.Position = page(5) - header + 146;
+                byte[] l = TryReadBytes(2, r);
+                v.CNA = parseBool(l);
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Advanced table, not all data was read.\n"; }
+        }
+
+        public void read(VarsOverlap o) {
+            try {
+                for (int c = 0; c < 8; c++) {
+                    fs.Position = page(2) - header + 64 + c * 2;
+                    o.OverlapNumbers[c] = r.ReadByte();
+
+                    int page21 = page(21) + c * 30;
+                    fs.Position = page21 + 23;
+                    o.DelayGreen[c] = r.ReadByte() / (double)10;
+                    fs.Position = page21 + 24;
+                    o.TrailGreen[c] = r.ReadByte() / (double)10;
+                    fs.Position = page21 + 25;
+                    o.YellowClr[c] = r.ReadByte() / (double)10;
+                    fs.Position = page21 + 26;
+                    o.RedClr[c] = r.ReadByte() / (double)10;
+                }
+
+                for (int c = 0; c < 8; c++) {
+                    fs.Position = page(2) - header + 64 + 2 * (c + 8);
+                    o.OverlapNumbers[c + 8] = r.ReadByte();
+
+                    int page22 = page(22) + c * 30;
+                    fs.Position = page22 + 23;
+                    o.DelayGreen[c + 8] = r.ReadByte() / (double)10;
+                    fs.Position = page22 + 24;
+                    o.TrailGreen[c + 8] = r.ReadByte() / (double)10;
+                    fs.Position = page22 + 25;
+                    o.YellowClr[c + 8] = r.ReadByte() / (double)10;
+                    fs.Position = page22 + 26;
+                    o.RedClr[c + 8] = r.ReadByte() / (double)10;
+                }
+
+                int page2 = page(21);
+                fs.Position = page2 + 4;
+                byte[] d = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(d));
+                fs.Position = page2 + 34;
+                byte[] e = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(e));
+                fs.Position = page2 + 64;
+                byte[] f = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(f));
+                fs.Position = page2 + 94;
+                byte[] g = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(g));
+                fs.Position = page2 + 124;
+                byte[] h = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(h));
+                fs.Position = page2 + 154;
+                byte[] i = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(i));
+                fs.Position = page2 + 184;
+                byte[] j = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(j));
+                fs.Position = page2 + 214;
+                byte[] k = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(k));
+
+                fs.Position = page2 + 6;
+                byte[] l = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(l));
+                fs.Position = page2 + 36;
+                byte[] m = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(m));
+                fs.Position = page2 + 66;
+                byte[] n = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(n));
+                fs.Position = page2 + 96;
+                byte[] p = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(p));
+                fs.Position = page2 + 126;
+                byte[] q = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(q));
+                fs.Position = page2 + 156;
+                byte[] s = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(s));
+                fs.Position = page2 + 186;
+                byte[] t = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(t));
+                fs.Position = page2 + 216;
+                byte[] u = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(u));
+
+                fs.Position = page2 + 0;
+                byte[] v = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(v));
+                fs.Position = page2 + 30;
+                byte[] w = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(w));
+                fs.Position = page2 + 60;
+                byte[] x = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(x));
+                fs.Position = page2 + 90;
+                byte[] y = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(y));
+                fs.Position = page2 + 120;
+                byte[] z = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(z));
+                fs.Position = page2 + 150;
+                byte[] aa = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(aa));
+                fs.Position = page2 + 180;
+                byte[] ab = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(ab));
+                fs.Position = page2 + 210;
+                byte[] ac = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(ac));
+
+                fs.Position = page2 + 10;
+                byte[] ad = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ad));
+                fs.Position = page2 + 40;
+                byte[] ae = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ae));
+                fs.Position = page2 + 70;
+                byte[] af = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(af));
+                fs.Position = page2 + 100;
+                byte[] ag = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ag));
+                fs.Position = page2 + 130;
+                byte[] ah = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ah));
+                fs.Position = page2 + 160;
+                byte[] ai = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ai));
+                fs.Position = page2 + 190;
+                byte[] aj = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(aj));
+                fs.Position = page2 + 220;
+                byte[] ak = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ak));
+
+                if (!hasTrailEnableBug) {//PP7 bug, broken in 7710.4.0.2
+                    fs.Position = page2 + 8;
+                    byte[] n1 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n1));
+                    fs.Position = page2 + 38;
+                    byte[] n2 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n2));
+                    fs.Position = page2 + 68;
+                    byte[] n3 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n3));
+                    fs.Position = page2 + 98;
+                    byte[] n4 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n4));
+                    fs.Position = page2 + 128;
+                    byte[] n5 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n5));
+                    fs.Position = page2 + 158;
+                    byte[] n6 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n6));
+                    fs.Position = page2 + 188;
+                    byte[] n7 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n7));
+                    fs.Position = page2 + 218;
+                    byte[] n8 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n8));
+                }
+
+                int page22_2 = page(22);
+                fs.Position = page22_2 + 4;
+                byte[] a = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(a));
+                fs.Position = page22_2 + 34;
+                byte[] b = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(b));
+                fs.Position = page22_2 + 64;
+                byte[] c_ = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(c_));
+                fs.Position = page22_2 + 94;
+                byte[] d1 = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(d1));
+                fs.Position = page22_2 + 124;
+                byte[] e1 = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(e1));
+                fs.Position = page22_2 + 154;
+                byte[] f1 = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(f1));
+                fs.Position = page22_2 + 184;
+                byte[] g1 = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(g1));
+                fs.Position = page22_2 + 214;
+                byte[] h1 = TryReadBytes(2, r);
+                o.NegativeVehicle.Add(parseBool(h1));
+
+                fs.Position = page22_2 + 6;
+                byte[] i1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(i1));
+                fs.Position = page22_2 + 36;
+                byte[] j1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(j1));
+                fs.Position = page22_2 + 66;
+                byte[] k1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(k1));
+                fs.Position = page22_2 + 96;
+                byte[] l1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(l1));
+                fs.Position = page22_2 + 126;
+                byte[] m1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(m1));
+                fs.Position = page22_2 + 156;
+                byte[] o1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(o1));
+                fs.Position = page22_2 + 186;
+                byte[] p1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(p1));
+                fs.Position = page22_2 + 216;
+                byte[] q1 = TryReadBytes(2, r);
+                o.NegativeGreen.Add(parseBool(q1));
+
+                fs.Position = page22_2 + 0;
+                byte[] r1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(r1));
+                fs.Position = page22_2 + 30;
+                byte[] s1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(s1));
+                fs.Position = page22_2 + 60;
+                byte[] t1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(t1));
+                fs.Position = page22_2 + 90;
+                byte[] u1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(u1));
+                fs.Position = page22_2 + 120;
+                byte[] v1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(v1));
+                fs.Position = page22_2 + 150;
+                byte[] w1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(w1));
+                fs.Position = page22_2 + 180;
+                byte[] x1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(x1));
+                fs.Position = page22_2 + 210;
+                byte[] y1 = TryReadBytes(2, r);
+                o.ParentPhase.Add(parseBool(y1));
+
+                fs.Position = page22_2 + 10;
+                byte[] z1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(z1));
+                fs.Position = page22_2 + 40;
+                byte[] aa1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(aa1));
+                fs.Position = page22_2 + 70;
+                byte[] ab1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ab1));
+                fs.Position = page22_2 + 100;
+                byte[] ac1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ac1));
+                fs.Position = page22_2 + 130;
+                byte[] ad1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ad1));
+                fs.Position = page22_2 + 160;
+                byte[] ae1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ae1));
+                fs.Position = page22_2 + 190;
+                byte[] af1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(af1));
+                fs.Position = page22_2 + 220;
+                byte[] ag1 = TryReadBytes(2, r);
+                o.NegativeOverlap.Add(parseBool(ag1));
+
+                if (!hasTrailEnableBug) {//PP7 bug, broken in 7710.4.0.2
+                    fs.Position = page22_2 + 8;
+                    byte[] n1 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n1));
+                    fs.Position = page22_2 + 38;
+                    byte[] n2 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n2));
+                    fs.Position = page22_2 + 68;
+                    byte[] n3 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n3));
+                    fs.Position = page22_2 + 98;
+                    byte[] n4 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n4));
+                    fs.Position = page22_2 + 128;
+                    byte[] n5 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n5));
+                    fs.Position = page22_2 + 158;
+                    byte[] n6 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n6));
+                    fs.Position = page22_2 + 188;
+                    byte[] n7 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n7));
+                    fs.Position = page22_2 + 218;
+                    byte[] n8 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n8));
+                }
+
+                int page80 = page(80);
+                fs.Position = page80 + 12;
+                byte[] n9 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n9));
+                fs.Position = page80 + 42;
+                byte[] n10 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n10));
+                fs.Position = page80 + 72;
+                byte[] n11 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n11));
+                fs.Position = page80 + 102;
+                byte[] n12 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n12));
+                fs.Position = page80 + 132;
+                byte[] n13 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n13));
+                fs.Position = page80 + 162;
+                byte[] n14 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n14));
+                fs.Position = page80 + 192;
+                byte[] n15 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n15));
+                fs.Position = page80 + 222;
+                byte[] n16 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n16));
+
+                if (hasTrailEnableBug) {//PP7 bug, broken in 7710.4.0.2
+                    fs.Position = page80 + 10;
+                    byte[] n17 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n17));
+                    fs.Position = page80 + 40;
+                    byte[] n18 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n18));
+                    fs.Position = page80 + 70;
+                    byte[] n19 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n19));
+                    fs.Position = page80 + 100;
+                    byte[] n20 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n20));
+                    fs.Position = page80 + 130;
+                    byte[] n21 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n21));
+                    fs.Position = page80 + 160;
+                    byte[] n22 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n22));
+                    fs.Position = page80 + 190;
+                    byte[] n23 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n23));
+                    fs.Position = page80 + 220;
+                    byte[] n24 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n24));
+                }
+
+                int page81 = page(81);
+                fs.Position = page81 + 12;
+                byte[] n25 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n25));
+                fs.Position = page81 + 42;
+                byte[] n26 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n26));
+                fs.Position = page81 + 72;
+                byte[] n27 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n27));
+                fs.Position = page81 + 102;
+                byte[] n28 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n28));
+                fs.Position = page81 + 132;
+                byte[] n29 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n29));
+                fs.Position = page81 + 162;
+                byte[] n30 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n30));
+                fs.Position = page81 + 192;
+                byte[] n31 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n31));
+                fs.Position = page81 + 222;
+                byte[] n32 = TryReadBytes(2, r);
+                o.DelayEnable.Add(parseBool(n32));
+
+                if (hasTrailEnableBug) {//PP7 bug, broken in 7710.4.0.2
+                    fs.Position = page81 + 10;
+                    byte[] n33 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n33));
+                    fs.Position = page81 + 40;
+                    byte[] n34 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n34));
+                    fs.Position = page81 + 70;
+                    byte[] n35 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n35));
+                    fs.Position = page81 + 100;
+                    byte[] n36 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n36));
+                    fs.Position = page81 + 130;
+                    byte[] n37 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n37));
+                    fs.Position = page81 + 160;
+                    byte[] n38 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n38));
+                    fs.Position = page81 + 190;
+                    byte[] n39 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n39));
+                    fs.Position = page81 + 220;
+                    byte[] n40 = TryReadBytes(2, r);
+                    o.TrailEnable.Add(parseBool(n40));
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading OVL table, not all data was read.\n"; }
+        }
+
+        public void read(VarsPattern p) {
+            try {
+                if (isRBC) {
+                    fs.Position = page(5) - header + 234 + (p.PatternNumber - 1);
+                    p.StartOfGreen = r.ReadByte();
+                    fs.Position = page(5) - header + 128 + ((p.PatternNumber - 1) * 2) + 2;
+                    byte[] nse = TryReadBytes(2, r);
+                    p.NSEMaxRecall = parseBool(nse);
+                    fs.Position = page(5) - header + 146 + ((p.PatternNumber - 1) * 2) + 2;
+                    byte[] cna_pattern = TryReadBytes(2, r);
+                    p.CNA = parseBool(cna_pattern);
+                    fs.Position = page(5) - header + 164 + ((p.PatternNumber - 1) * 2) + 2;
+                    byte[] lead_pattern = TryReadBytes(2, r);
+                    p.Lead = parseBool(lead_pattern);
+                    fs.Position = page(5) - header + 180 + (p.PatternNumber - 1);
+                    p.Globals.ExplicitForceOffs = (forceOffMode)r.ReadByte();
+                    fs.Position = page(5) - header + 188 + (p.PatternNumber - 1);
+                    p.Globals.ExplicitPermissives = (forceOffMode)r.ReadByte();
+                }
+
+                //Read pp offset augment for pattern number
+                int pagenum = page(3 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 108;
+
+                fs.Position = pagenum;
+                p.Globals.cyLen = r.ReadByte();
+                fs.Position = pagenum + 100;
+                byte[] c = TryReadBytes(2, r);
+                p.Coordinated = parseBool(c);
+                fs.Position = pagenum + 98;
+                byte[] d = TryReadBytes(2, r);
+                p.WalkRest = parseBool(d);
+                fs.Position = pagenum + 1;
+                p.Globals.off = r.ReadByte();
+                fs.Position = pagenum + 89;
+                p.Globals.PermissiveMode = (PermissiveMode)r.ReadByte();
+                fs.Position = pagenum + 104;
+                p.Globals.WalkRestMode = (WalkMode)readInt16(TryReadBytes(2, r));
+                fs.Position = pagenum + 94;
+                p.Globals.MaxGreenMode = (MaxGreenMode)readInt16(TryReadBytes(2, r));
+                if ((int)p.Globals.MaxGreenMode > 3 || (int)p.Globals.MaxGreenMode < 0) p.Globals.MaxGreenMode = MaxGreenMode.Max1;
+
+                int pagenum2 = page(82 + (int)((p.PatternNumber - 1) / 2)) + ((p.PatternNumber - 1) % 2 * 94);
+                fs.Position = pagenum2 + 64;
+                p.Globals.PedPermMode = (PedPermissiveMode)r.ReadByte();
+                fs.Position = pagenum2 + 78;
+                byte[] h = TryReadBytes(2, r);
+                p.FloatForceOff = parseBool(h);
+                fs.Position = pagenum2 + 88;
+                byte[] i = TryReadBytes(2, r);
+                p.MaxInhibit = parseBool(i);
+                fs.Position = pagenum2 + 84;
+                byte[] j = TryReadBytes(2, r);
+                p.VehPedPermissive = parseBool(j);
+
+                int pagenum3 = page(26 + (int)((p.PatternNumber - 1) / 6)) + (p.PatternNumber - 1) % 6 * 40;
+                fs.Position = pagenum3 + 14;
+                byte[] k = TryReadBytes(2, r);
+                p.Max2 = parseBool(k);
+                fs.Position = pagenum3 + 16;
+                byte[] l = TryReadBytes(2, r);
+                p.Max3 = parseBool(l);
+                fs.Position = pagenum3 + 22;
+                byte[] m = TryReadBytes(2, r);
+                p.VehOmit = parseBool(m);
+                fs.Position = pagenum3 + 24;
+                byte[] n = TryReadBytes(2, r);
+                p.PedOmit = parseBool(n);
+                fs.Position = pagenum3 + 12;
+                byte[] o = TryReadBytes(2, r);
+                p.PedRecall = parseBool(o);
+                fs.Position = pagenum3 + 8;
+                byte[] q = TryReadBytes(2, r);
+                p.MinRecall = parseBool(q);
+                fs.Position = pagenum3 + 10;
+                byte[] s = TryReadBytes(2, r);
+                p.MaxRecall = parseBool(s);
+
+                for (int c2 = 0; c2 < 16; c2++) {
+                    int page3 = page(3 + (int)((p.PatternNumber - 1) / 2)) + ((p.PatternNumber - 1) % 2 * 108);
+                    if (isRBC) {
+                        fs.Position = page(5) - header + 16 * (p.PatternNumber - 1) + c2;
+                        p.ForceOff[c2] = r.ReadByte();
+                        fs.Position = page(4) - header + 16 * (p.PatternNumber - 1) + c2;
+                        p.PermStart[c2] = r.ReadByte();
+                        fs.Position = page(4) - header + 128 + 16 * (p.PatternNumber - 1) + c2;
+                        p.PermEnd[c2] = r.ReadByte();
+                        fs.Position = page3 + 5 + c2;
+                        if (p.Globals.ExplicitForceOffs == forceOffMode.Off) {
+                            p.Splits[c2] = r.ReadByte();
+                            fs.Position = page(7) - header + 16 * (p.PatternNumber - 1) + c2;
+                            p.WorstCaseSplits[c2] = r.ReadByte();
+                        }
+                        else {
+                            p.WorstCaseSplits[c2] = r.ReadByte();
+                            fs.Position = page(7) - header + 16 * (p.PatternNumber - 1) + c2;
+                            p.Splits[c2] = r.ReadByte();
+                        }
+                    }
+                    else {
+                        fs.Position = page3 + 5 + c2;
+                        p.Splits[c2] = r.ReadByte();
+                    }
+                    fs.Position = page3 + 21 + c2;
+                    p.FloatingGreen[c2] = r.ReadByte();
+                    fs.Position = page3 + 69 + c2;
+                    p.PermMinGreen[c2] = r.ReadByte();
+                    fs.Position = page3 + 37 + c2;
+                    p.TransitionMin[c2] = r.ReadByte();
+                    fs.Position = page3 + 53 + c2;
+                    p.TransitionMax[c2] = r.ReadByte();
+                    fs.Position = page(82 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 94 + 16 + c2;
+                    p.SplitsExt[c2] = r.ReadByte();
+
+                    int page54;
+                    if (!hasPatternMinGreenBug) {
+                        page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + c2) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + c2) % 21);
+                    }
+                    else {
+                        page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + (c2 - 1)) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - 1)) % 21);
+                    }
+                    fs.Position = page54 + 4;
+                    p.MinGreen[c2] = r.ReadByte();
+                    fs.Position = page54 + 6;
+                    p.VehExt[c2] = r.ReadByte() / 10.0;
+                    fs.Position = page54 + 5;
+                    p.AlternativeMax[c2] = r.ReadByte();
+                }
+
+                byte t7, u7, v7;
+                int curPos1, curPos2, curPos3, curOffset1, curOffset2, curOffset3;
+                t7 = u7 = v7 = 0;
+                curOffset1 = curOffset2 = curOffset3 = 0;
+                if (p.PatternNumber < 5)
+                    curPos1 = page(3) - header + 88 + ((p.PatternNumber - 1) * 14);
+                else
+                    curPos1 = page(6) - header + (p.PatternNumber - 5) * 14;
+                curPos2 = page(3) - header + 144 + ((p.PatternNumber - 1) * 14);
+                curPos3 = page(7) - header + 128 + ((p.PatternNumber - 1) * 14);
+                for (int c3 = 0; c3 < 16; c3++) {
+                    p.BalanceWFDelay[c3] = Read7BitData(ref t7, ref curPos1, ref curOffset1);
+                    p.BalanceWFNumStops[c3] = Read7BitData(ref u7, ref curPos2, ref curOffset2);
+                    p.BalanceWFQueueLen[c3] = Read7BitData(ref v7, ref curPos3, ref curOffset3);
+                }
+
+                int curTable = page(141);
+                fs.Position = curTable + (p.PatternNumber - 1);
+                p.Globals.AltPattern1 = (AltPattern)fs.ReadByte();
+                fs.Position = curTable + (p.PatternNumber - 1) + 32;
+                p.Globals.AltPattern2 = (AltPattern)fs.ReadByte();
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Patterns, not all data was read.\n"; }
+
+        }
+
+        public void read(VarsPatternAlt p) {
+            try {
+                if (isRBC) {
+                    fs.Position = page(5) - header + 234 + (p.PatternNumber - 1);
+                    p.StartOfGreen = r.ReadByte();
+                    fs.Position = page(5) - header + 128 + ((p.PatternNumber - 1) * 2) + 2;
+                    byte[] nse = TryReadBytes(2, r);
+                    p.NSEMaxRecall = parseBool(nse);
+                    fs.Position = page(5) - header + 146 + ((p.PatternNumber - 1) * 2) + 2;
+                    byte[] cna_pattern = TryReadBytes(2, r);
+                    p.CNA = parseBool(cna_pattern);
+                }
+
+                //Read pp offset augment for pattern number
+                int pagenum = page(3 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 108;
+
+                fs.Position = pagenum;
+                p.Globals.cyLen = r.ReadByte();
+                fs.Position = pagenum + 100;
+                byte[] c = TryReadBytes(2, r);
+                p.Coordinated = parseBool(c);
+                fs.Position = pagenum + 98;
+                byte[] d = TryReadBytes(2, r);
+                p.WalkRest = parseBool(d);
+                fs.Position = pagenum + 1;
+                p.Globals.off = r.ReadByte();
+                fs.Position = pagenum + 89;
+                p.Globals.PermissiveMode = (PermissiveMode)r.ReadByte();
+                fs.Position = pagenum + 105;
+                p.Globals.WalkRestMode = (WalkMode)r.ReadByte();
+                fs.Position = pagenum + 95;
+                p.Globals.MaxGreenMode = (MaxGreenMode)r.ReadByte();
+                
+                int pagenum2 = page(82 + (int)((p.PatternNumber - 1) / 2)) + ((p.PatternNumber - 1) % 2 * 94);
+                fs.Position = pagenum2 + 64;
+                p.Globals.PedPermMode = (PedPermissiveMode)r.ReadByte();
+                fs.Position = pagenum2 + 78;
+                byte[] h = TryReadBytes(2, r);
+                p.FloatForceOff = parseBool(h);
+                fs.Position = pagenum2 + 88;
+                byte[] i = TryReadBytes(2, r);
+                p.MaxInhibit = parseBool(i);
+                fs.Position = pagenum2 + 84;
+                byte[] j = TryReadBytes(2, r);
+                p.VehPedPermissive = parseBool(j);
+
+                int pagenum3 = page(26 + (int)((p.PatternNumber - 1) / 6)) + (p.PatternNumber - 1) % 6 * 40;
+                fs.Position = pagenum3 + 14;
+                byte[] k = TryReadBytes(2, r);
+                p.Max2 = parseBool(k);
+                fs.Position = pagenum3 + 16;
+                byte[] l = TryReadBytes(2, r);
+                p.Max3 = parseBool(l);
+                fs.Position = pagenum3 + 22;
+                byte[] m = TryReadBytes(2, r);
+                p.VehOmit = parseBool(m);
+                fs.Position = pagenum3 + 24;
+                byte[] n = TryReadBytes(2, r);
+                p.PedOmit = parseBool(n);
+                fs.Position = pagenum3 + 12;
+                byte[] o = TryReadBytes(2, r);
+                p.PedRecall = parseBool(o);
+                fs.Position = pagenum3 + 8;
+                byte[] q = TryReadBytes(2, r);
+                p.MinRecall = parseBool(q);
+                fs.Position = pagenum3 + 10;
+                byte[] s = TryReadBytes(2, r);
+                p.MaxRecall = parseBool(s);
+
+                for (int c2 = 0; c2 < 16; c2++) {
+                    int page3 = page(3 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 108;
+                    if (isRBC) {
+                        fs.Position = page(5) - header + 16 * (p.PatternNumber - 1) + c2;
+                        p.ForceOff[c2] = r.ReadByte();
+                        fs.Position = page(4) - header + 16 * (p.PatternNumber - 1) + c2;
+                        p.PermStart[c2] = r.ReadByte();
+                        fs.Position = page(4) - header + 128 + 16 * (p.PatternNumber - 1) + c2;
+                        p.PermEnd[c2] = r.ReadByte();
+                        fs.Position = page3 + 5 + c2;
+                        if (p.Globals.ExplicitForceOffs == forceOffMode.Off) {
+                            p.Splits[c2] = r.ReadByte();
+                            fs.Position = page(7) - header + 16 * (p.PatternNumber - 1) + c2;
+                            p.WorstCaseSplits[c2] = r.ReadByte();
+                        }
+                        else {
+                            p.WorstCaseSplits[c2] = r.ReadByte();
+                            fs.Position = page(7) - header + 16 * (p.PatternNumber - 1) + c2;
+                            p.Splits[c2] = r.ReadByte();
+                        }
+                    }
+                    else {
+                        fs.Position = page3 + 5 + c2;
+                        p.Splits[c2] = r.ReadByte();
+                    }
+                    fs.Position = page3 + 21 + c2;
+                    p.FloatingGreen[c2] = r.ReadByte();
+                    fs.Position = page3 + 69 + c2;
+                    p.PermMinGreen[c2] = r.ReadByte();
+                    fs.Position = page3 + 37 + c2;
+                    p.TransitionMin[c2] = r.ReadByte();
+                    fs.Position = page3 + 53 + c2;
+                    p.TransitionMax[c2] = r.ReadByte();
+                    fs.Position = page(82 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 94 + 16 + c2;
+                    p.SplitsExt[c2] = r.ReadByte();
+
+                    int page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + (c2 - 1)) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - 1)) % 21);
+                    fs.Position = page54 + 4;
+                    p.MinGreen[c2] = r.ReadByte();
+                    fs.Position = page54 + 6;
+                    p.VehExt[c2] = r.ReadByte() / 10.0;
+                    fs.Position = page54 + 5;
+                    p.AlternativeMax[c2] = r.ReadByte();
+                }
+
+                byte t7, u7, v7;
+                int curPos1, curPos2, curPos3, curOffset1, curOffset2, curOffset3;
+                t7 = u7 = v7 = 0;
+                curOffset1 = curOffset2 = curOffset3 = 0;
+                if (p.PatternNumber < 5)
+                    curPos1 = page(3) - header + 88 + ((p.PatternNumber - 1) * 14);
+                else
+                    curPos1 = page(6) - header + (p.PatternNumber - 5) * 14;
+                curPos2 = page(3) - header + 144 + ((p.PatternNumber - 1) * 14);
+                curPos3 = page(7) - header + 128 + ((p.PatternNumber - 1) * 14);
+                for (int c3 = 0; c3 < 16; c3++) {
+                    p.BalanceWFDelay[c3] = Read7BitData(ref t7, ref curPos1, ref curOffset1);
+                    p.BalanceWFNumStops[c3] = Read7BitData(ref u7, ref curPos2, ref curOffset2);
+                    p.BalanceWFQueueLen[c3] = Read7BitData(ref v7, ref curPos3, ref curOffset3);
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading PatternAlt, not all data was read.\n"; }
+        }
+
+        public void read(VarsConflictPhases p) {
+            try {
+                fs.Position = page(20) + 100;
+                byte[] co = TryReadBytes(32, r);
+                p.Conflicts = parseBool(co, 16, 2);
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading VarsConflictPhases, not all data was read.\n"; }
+
+        }
+
+        public void read(VarsSequence s) {
+            try {
+                for (int c = 0; c < 4; c++) {
+                    for (int c2 = 0; c2 < 16; c2++) {
+                        fs.Position = page(20) + 4 + 16 * c + c2;
+                        int phase = r.ReadByte();
+                        if (phase > 0) s.Cell[c, c2] = phase;
+
+                        if (c == 0) {
+                            fs.Position = page(20) + 68 + c2;
+                            if (r.ReadByte() == 1) s.Barriers[c2] = true;
+                        }
+                    }
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Sequence, not all data was read.\n"; }
+
+        }
+
+        public void read(VarsSequenceAlt s, VarsSequence par) {
+            try {
+                fs.Position = page(156) + ((s.AltSequenceNumber - 1) * 16);
+                byte[] seq = TryReadBytes(16, r);
+                s.PopulateCustomSubSequence(par, seq);
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading AltSequencePattern, not all data was read.\n"; }
+        }
+
+        public void read(VarsPatternSchedule ps) {
+            try {
+                for (int i = 0; i < 8; i++) {
+                    fs.Position = page(3) - header + 9 * (i);
+                    ps.Schedule[0, i] = r.ReadByte();
+                    ps.Schedule[1, i] = r.ReadInt32();
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Pattern Schedule, not all data was read.\n"; }
+        }
+
+        public void read(VarsDetectors ds) {
+            try{
+                for (int g = 0; g < 64; g++) {
+
+                    if (g < 32) {
+                        fs.Position = page(1) - header + 2 * g;
+                        ds.DetectorNumber[g] = r.ReadInt16();
+                    }
+
+                    int detPage = page(45 + (int)(g / 10)) + (g % 10) * 22;
+                    fs.Position = detPage + 14;
+                    ds.Delay[g] = r.ReadByte() / (double)10;
+                    if (ds.Delay[g] > 0)
+                        ds.MaxColumn = g;
+                    fs.Position = detPage + 15;
+                    ds.Extend[g] = r.ReadByte() / (double)10;
+                    if (ds.Extend[g] > 0)
+                        ds.MaxColumn = g;
+                    fs.Position = detPage + 16;
+                    ds.CarryOver[g] = r.ReadByte() / (double)10;
+                    if (ds.CarryOver[g] > 0)
+                        ds.MaxColumn = g;
+                    fs.Position = detPage + 21;
+                    ds.QueueLimit[g] = r.ReadByte();
+                    if (ds.QueueLimit[g] > 0)
+                        ds.MaxColumn = g;
+                    fs.Position = detPage + 18;
+                    ds.DetectorMode[g] = r.ReadByte();
+                    if (ds.DetectorMode[g] > 0)
+                        ds.MaxColumn = g;
+                    fs.Position = detPage + 19;
+                    ds.AddedInitialMode[g] = r.ReadByte();
+                    if (ds.AddedInitialMode[g] > 0)
+                        ds.MaxColumn = g;
+                    fs.Position = detPage;
+                    byte[] call = TryReadBytes(2, r);
+                    ds.Call.Add(parseBool(call));
+                    if (call[0] > 0 || call[1] > 0) ds.MaxColumn = g;
+                    fs.Position = detPage + 10;
+                    byte[] yellowLock = TryReadBytes(2, r);
+                    ds.YellowLock.Add(parseBool(yellowLock));
+                    if (yellowLock[0] > 0 || yellowLock[1] > 0) ds.MaxColumn = g;
+                    fs.Position = detPage + 12;
+                    byte[] redLock = TryReadBytes(2, r);
+                    ds.RedLock.Add(parseBool(redLock));
+                    if (redLock[0] > 0 || redLock[1] > 0) ds.MaxColumn = g;
+                    fs.Position = detPage + 2;
+                    byte[] extendPhases = TryReadBytes(2, r);
+                    ds.ExtendPhases.Add(parseBool(extendPhases));
+                    if (extendPhases[0] > 0 || extendPhases[1] > 0) ds.MaxColumn = g;
+                    fs.Position = detPage + 4;
+                    byte[] xSwitchPhases = TryReadBytes(2, r);
+                    ds.XSwitchPhases.Add(parseBool(xSwitchPhases));
+
+                    //veh detector from Ped switch
+                    if (xSwitchPhases[0] > 0 || xSwitchPhases[1] > 0) ds.MaxColumn = g;
+                    if (g < 32) fs.Position = page(3) - header + (int)(g / 4) * 9 + 5 + g % 4;
+                    else if (g < 40) fs.Position = page(6) - header + 56 + (g - 32);
+                    else if (g < 48) fs.Position = page(6) - header + 248 + (g - 40);
+                    else fs.Position = page(7) - header + 240 + (g - 48);
+                    ds.BalanceSubCallID[g] = r.ReadByte();
+                }
+                byte t;
+                int curPos, curOffset;
+                t = 0;
+                curOffset = 0;
+                curPos = page(6) - header + 192;
+                for (int j = 0; j < 64; j++)
+                    ds.BalanceCallID[j] = Read7BitIData(ref t, ref curPos, ref curOffset);
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Veh. Detector table, not all data was read.\n"; }
+        }
+
+        public void read(VarsPedDetectors pd) {
+            // PED DETECTORS
+            try {
+                int page103 = page(103);
+                for (int i = 0; i < 16; i++) {
+                    fs.Position = page(1) - header + 64 + 2 * i;
+                    pd.DetectorNumber[i] = r.ReadInt16();
+
+                    fs.Position = page103 + i * 16;
+                    byte[] callPed = TryReadBytes(2, r);
+                    pd.CallPeds.Add(parseBool(callPed));
+                    if (callPed[0] > 0 || callPed[1] > 0) pd.MaxColumn = i;
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Ped. Detector table, not all data was read.\n"; }
+        }
+
+        public void read(VarsQueueDetection qd) {
+            try {
+                for (int i = 0; i < 16; i++) {
+                    //page140
+                    fs.Position = page(140) + i * 16;
+                    qd.DelayOn[i] = readInt16(TryReadBytes(2, r));
+                    fs.Position = page(140) + i * 16 + 2;
+                    qd.DelayOff[i] = readInt16(TryReadBytes(2, r));
+
+                    fs.Position = page(140) + i * 16 + 8;
+                    qd.DetectorNumber[i] = r.ReadByte();
+                    fs.Position = page(140) + i * 16 + 10;
+                    qd.Action[i] = r.ReadByte();
+                    fs.Position = page(140) + i * 16 + 11;
+                    qd.ActionIndex[i] = r.ReadByte();
+                    fs.Position = page(140) + i * 16 + 12;
+                    qd.ControlType[i] = r.ReadByte();
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Queue Detection table, not all data was read.\n"; }
+        }
+
+        public void read(VarsPreempt p) {
+            try {
+                for (int i = 0; i < p.PreemptSize; i++) {
+                    fs.Position = page(40) + 52 * i + 33;
+                    p.Enabled[i] = r.ReadByte();
+                    fs.Position = page(40) + 52 * i + 50;
+                    p.ExitMode[i] = r.ReadByte();
+                    fs.Position = page(43) + 38 * i + 1;
+                    p.ChangePhaseNext[i] = r.ReadByte();
+
+                    fs.Position = page(40) + 52 * i + 24;
+                    byte[] enablePhases = TryReadBytes(2, r);
+                    p.EnablePhases.Add(parseBool(enablePhases));
+                    fs.Position = page(40) + 52 * i + 28;
+                    byte[] preempts = TryReadBytes(2, r);
+                    p.PreemptInputs.Add(parseBool(preempts));
+
+                    fs.Position = page(40) + 52 * i + 42;
+                    p.StartGreen[i] = r.ReadByte();
+                    fs.Position = page(40) + 52 * i + 45;
+                    p.StartWalk[i] = r.ReadByte();
+                    fs.Position = page(40) + 52 * i + 46;
+                    p.StartPedClr[i] = r.ReadByte();
+                    fs.Position = page(43) + 38 * i + 26;
+                    byte[] zeroWalk = TryReadBytes(2, r);
+                    p.ZeroPhaseWalk.Add(parseBool(zeroWalk));
+                    fs.Position = page(43) + 38 * i + 28;
+                    byte[] zeroClr = TryReadBytes(2, r);
+                    p.ZeroPhaseClear.Add(parseBool(zeroClr));
+                    fs.Position = page(43) + 38 * i + 30;
+                    byte[] zeroGrn = TryReadBytes(2, r);
+                    p.ZeroPhaseGreen.Add(parseBool(zeroGrn));
+                    fs.Position = page(43) + 38 * i + 36;
+                    byte[] zeroOvl = TryReadBytes(2, r);
+                    p.ZeroOvlGreen.Add(parseBool(zeroOvl));
+                    if (hasreserviceInhibitBug) {
+                        fs.Position = page(133) + 24 * i + 6;
+                        p.ReserviceInSame[i] = r.ReadByte();
+                        fs.Position = page(133) + 24 * i + 8;
+                        p.ReserviceInAll[i] = r.ReadByte();
+                    } else {
+                        fs.Position = page(133) + 24 * i + 6;
+                        byte[] reserviceSame = TryReadBytes(2, r);
+                        p.ReserviceInSame[i] = readInt16(reserviceSame);
+                        fs.Position = page(133) + 24 * i + 8;
+                        byte[] reserviceAll = TryReadBytes(2, r);
+                        p.ReserviceInAll[i] = readInt16(reserviceAll);
+                    }
+
+                    fs.Position = page(109) + i;
+                    p.ServicePriority[i] = r.ReadByte();
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Preempt table, not all data was read.\n"; }
+        }
+
+        public void read(VarsPreemptExit p) {
+            try {
+                for (int i = 0; i < p.PreemptSize; i++) {
+
+                    //Exit
+                    fs.Position = page(40) + 52 * i + 16;  //offset 16 in document offsets
+                    byte[] dVehPermit = TryReadBytes(2, r);
+                    p.DwellVehPermit.Add(parseBool(dVehPermit));
+
+                    fs.Position = page(40) + 52 * i + 18;
+                    byte[] dPedPermit = TryReadBytes(2, r);
+                    p.DwellPedPermit.Add(parseBool(dPedPermit));
+
+                    fs.Position = page(40) + 52 * i + 20;
+                    byte[] dOvlPermit = TryReadBytes(2, r);
+                    p.DwellOvlPermit.Add(parseBool(dOvlPermit));
+
+                    fs.Position = page(40) + 52 * i + 34;
+                    byte[] eVehPermit = TryReadBytes(2, r);
+                    p.ExitVehPermit.Add(parseBool(eVehPermit));
+
+                    fs.Position = page(40) + 52 * i + 36;
+                    byte[] ePedPermit = TryReadBytes(2, r);
+                    p.ExitPedPermit.Add(parseBool(ePedPermit));
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Exit / Dwell tables, not all data was read.\n"; }
+        }
+
+        public void read(VarsPreemptInput p) {
+            fs.Position = page(0) - header + 256 + 96;//move to VisioDet2 Rec 82
+            bool[] visioIsStopline = parseBool(TryReadBytes(2, r));
+            fs.Position = page(5) - header + 196;//move to Around the ring stopline detector settings
+            bool[] generalIsStopline = parseBool(TryReadBytes(2, r));
+            for (int i = 0; i < 10; i++) {
+                int curPage = i < 7 ? 43 : 44;
+                int index = i < 7 ? 0 : 7;
+                p.DetectorType[i] = visioIsStopline[i] ? 1 : 0;
+                fs.Position = page(1) - header + 182 + 2 * i;
+                p.Presence[i] = r.ReadInt16();
+                fs.Position = page(1) - header + 202 + 2 * i;
+                p.CheckIn[i] = r.ReadInt16();
+                fs.Position = page(1) - header + 222 + 2 * i;
+                p.CheckOut[i] = r.ReadInt16();
+                fs.Position = page(curPage) + 38 * (i - index) + 20;
+                p.DelayCallTime[i] = r.ReadByte();
+                fs.Position = page(curPage) + 38 * (i - index) + 21;
+                p.CheckOutLimitTime[i] = r.ReadByte();
+                fs.Position = page(curPage) + 38 * (i - index) + 24;
+                p.LockedCall[i] = r.ReadByte();
+                fs.Position = page(5) - header + 198 + 2 * i;
+                p.Lateness[i] = r.ReadInt16();
+                p.CallingPoint[i] = generalIsStopline[i];//always uses General Settings
+            }
+        }
+
+        public void read(VarsTrackClearance t) {
+            try {
+                for (int i = 0; i < t.PreemptSize; i++) {
+                    fs.Position = page(40) + 52 * i + 47;
+                    t.TrackClearance1[i] = r.ReadByte();
+                    fs.Position = page(40) + 52 * i + 0;
+                    byte[] tcVehPermit = TryReadBytes(2, r);
+                    t.TC1VehPermit.Add(parseBool(tcVehPermit));
+                    fs.Position = page(40) + 52 * i + 2;
+                    byte[] tcPedPermit = TryReadBytes(2, r);
+                    t.TC1PedPermit.Add(parseBool(tcPedPermit));
+                    fs.Position = page(40) + 52 * i + 4;
+                    byte[] tcOvlPermit = TryReadBytes(2, r);
+                    t.TC1OvlPermit.Add(parseBool(tcOvlPermit));
+                    fs.Position = page(40) + 52 * i + 48;
+                    t.TrackClearance2[i] = r.ReadByte();
+                    fs.Position = page(40) + 52 * i + 8;
+                    byte[] tcVehPermit2 = TryReadBytes(2, r);
+                    t.TC2VehPermit.Add(parseBool(tcVehPermit2));
+                    fs.Position = page(40) + 52 * i + 10;
+                    byte[] tcPedPermit2 = TryReadBytes(2, r);
+                    t.TC2PedPermit.Add(parseBool(tcPedPermit2));
+                    fs.Position = page(40) + 52 * i + 12;
+                    byte[] tcOvlPermit2 = TryReadBytes(2, r);
+                    t.TC2OvlPermit.Add(parseBool(tcOvlPermit2));
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Track Clearance tables, not all data was read.\n"; }
+        }
+
+        public void read(VarsTransitPriority t) {
+            try {
+                for (int i = 0; i < 8; i++) {
+                    if (isRBC) {
+                        fs.Position = page(1) - header + 101 + 2 * i;
+                        t.UseAsSG[i] = r.ReadInt16();
+                    }
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 22;
+                    t.MinGreen[i] = r.ReadByte() / (double)10;
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 23;
+                    t.Yellow[i] = r.ReadByte() / (double)10;
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 24;
+                    t.RedClearance[i] = r.ReadByte() / (double)10;
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 38;
+                    t.AdvancedCallTime[i] = r.ReadByte();
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 27;
+                    t.Extension[i] = r.ReadByte();
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 25;
+                    t.CallMode[i] = r.ReadByte();
+                    fs.Position = page(121) + 36 * i + 19;
+                    t.Priority[i] = r.ReadByte();
+
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 14;
+                    byte[] NoCallPhase = TryReadBytes(2, r);
+                    t.NoCallPhase.Add(parseBool(NoCallPhase));
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 0;
+                    byte[] ParentPhase = TryReadBytes(2, r);
+                    t.ParentPhase.Add(parseBool(ParentPhase));
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 6;
+                    byte[] PriorityPhase = TryReadBytes(2, r);
+                    t.PriorityPhase.Add(parseBool(PriorityPhase));
+
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 18;
+                    byte[] reserviceSame = TryReadBytes(2, r);
+                    t.ReserviceSame[i] = readInt16(reserviceSame);
+                    fs.Position = page(121) + 36 * i + 26;
+                    byte[] reserviceAll = TryReadBytes(2, r);
+                    t.ReserviceAll[i] = readInt16(reserviceAll);
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Transit Priority tables, not all data was read.\n"; }
+        }
+        public void read(VarsCoordinationPriority t) {
+            try {
+                for (int i = 0; i < 8; i++) {
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 2;
+                    byte[] forceOffPhases = TryReadBytes(2, r);
+                    t.VehiclePhaseOmits.Add(parseBool(forceOffPhases));
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 4;
+                    byte[] pedPhaseOmitsCoord = TryReadBytes(2, r);
+                    t.PedPhaseOmits.Add(parseBool((pedPhaseOmitsCoord)));
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 36;
+                    t.PriorityMode[i] = r.ReadByte();
+
+                    
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 39;
+                    t.ExtendLimit[i] = r.ReadByte();
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Coordination Priority tables, not all data was read.\n"; }
+        }
+
+        public void read(VarsFreeRunPriority t) {
+            try {
+                for (int i = 0; i < 8; i++) {
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 10;
+                    byte[] forceOffPhases = TryReadBytes(2, r);
+                    t.VehiclePhaseOmits.Add(parseBool(forceOffPhases));
+                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 12;
+                    byte[] pedPhaseOmitsCoord = TryReadBytes(2, r);
+                    t.PedPhaseOmits.Add(parseBool((pedPhaseOmitsCoord)));
+
+                    fs.Position = page(121) + 36 * i + 13;
+                    t.PriorityMode[i] = r.ReadByte();
+                    fs.Position = page(121) + 36 * i + 14;
+                    t.FreeRecovery[i] = r.ReadByte();
+
+                    fs.Position = page(121) + 36 * i + 12;
+                    t.ExtendLimit[i] = r.ReadByte();
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Free Run Priority tables, not all data was read.\n"; }
+        }
+
+        public void read(VarsTransitDetectors t) {
+            // Transit DETECTORS
+            try {
+                fs.Position = page(1) - header + 100;
+                bool[] t0 = parseBool(TryReadBytes(1, r), 1);
+                for (int i = 0; i < 8; i++) {
+                    t.DetectorType[i] = t0[i] ? 1 : 0;
+
+                    fs.Position = page(110) + 16 * i + 2;
+                    byte[] call = TryReadBytes(2, r);
+                    t.Call.Add(parseBool(call));
+                    fs.Position = page(110) + 16 * i + 1;
+                    byte[] callLRV = TryReadBytes(1, r);
+                    t.CallLRV.Add(parseBool(callLRV, 1));
+                    fs.Position = page(110) + 16 * i + 14;
+                    byte[] outMode = TryReadBytes(1, r);
+                    t.CheckOut.Add(parseBool(outMode, 1));
+
+
+                    fs.Position = page(110) + 16 * i + 8;
+                    t.DelayTime[i] = r.ReadByte() / (double)10;
+                    fs.Position = page(110) + 16 * i + 9;
+                    t.ExtendTime[i] = r.ReadByte() / (double)10;
+                    fs.Position = page(110) + 16 * i + 11;
+                    t.TravelTime[i] = r.ReadByte();
+                    fs.Position = page(110) + 16 * i + 13;
+                    t.TravelTimeSlack[i] = r.ReadByte();
+                    fs.Position = page(110) + 16 * i + 4;
+                    byte[] outLimit = TryReadBytes(2, r);
+                    t.CheckoutLimit[i] = readInt16(outLimit);
+                    fs.Position = page(110) + 16 * i + 15;
+                    t.CheckoutMode[i] = r.ReadByte();
+
+                    fs.Position = page(154) + 8 + 4 * i;
+                    t.AdjustStep[i] = r.ReadByte();
+                    fs.Position = page(154) + 40 + 4 * i;
+                    t.AdjustMax[i] = r.ReadByte();
+
+                    fs.Position = page(1) - header + 117 + 2 * i;
+                    t.Lateness[i] = r.ReadInt16();
+                    fs.Position = page(1) - header + 133 + 2 * i;
+                    t.PresenceNumber[i] = r.ReadInt16();
+                    fs.Position = page(1) - header + 149 + 2 * i;
+                    t.CheckinNumber[i] = r.ReadInt16();
+                    fs.Position = page(1) - header + 165 + 2 * i;
+                    t.CheckoutNumber[i] = r.ReadInt16();
+                }
+                fs.Position = page(1) - header + 181;
+                byte[] callPointStopLine = TryReadBytes(1, r);
+                t.CallingPoint = parseBool(callPointStopLine, 1);
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Transit Detectors tables, not all data was read.\n"; }
+        }
+
+        public void read(VarsTransitGreenTime t) {
+            try {
+                for (int i = 0; i < 16; i++) {
+                    fs.Position = page(135) + i;
+                    t.MinGreen[i] = r.ReadByte();
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Transit MinGreen tables, not all data was read.\n"; }
+        }
+
+        public void read(VarsCoordinatedGreenTime t) {
+            try {
+                for (int i = 0; i < 8; i++) {
+                    int pagenum = page(82 + (int)(i / 2)) + ((i % 2) * 94);
+                    for (int j = 0; j < 16; j++) {
+                        fs.Position = pagenum + j;
+                        t.MinGreen[j] = r.ReadByte();
+                        fs.Position = pagenum + j + 32;
+                        t.RecoveryMinGreen[j] = r.ReadByte();
+                    }
+                    fs.Position = pagenum + 48;
+                    byte[] priorityAug = TryReadBytes(2, r);
+                    t.PriorityProgression = parseBool(priorityAug);
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch { readerError += "Problems reading Coordinated MinGreen tables, not all data was read.\n"; }
+        }
+
+        public void read(VarsTransitGlobals tg) {
+            int curPos = page(154);
+            fs.Position = curPos;
+            tg.DetectorSlack = r.ReadByte();
+            fs.Position = curPos + 2;
+            tg.DetectorThreshold = r.ReadByte();
+            fs.Position = page(135) + 16;
+            tg.FreeAltSequence = ParseBin2Pow(r.ReadByte());
+            fs.Position = page(82) + 71;
+            tg.CoordAltSequence = ParseBin2Pow(r.ReadByte());
+        }
+
+        public void read(VarsSCCommunication sc) {
+            int basePage = page(6) - header;
+            for (int c = 0; c < 16; c++) {
+                fs.Position = basePage + 64 + 4 * c;
+                sc.ChannelNumber[c] = r.ReadInt32();
+                fs.Position = basePage + 128 + c;
+                sc.InOut[c] = r.ReadByte();
+                fs.Position = basePage + 144 + c;
+                sc.ConnectTo[c] = r.ReadByte();
+                fs.Position = basePage + 160 + 2 * c;
+                sc.Index[c] = r.ReadInt16();
+            }
+        }
+
+        public int page(int pageNum) {
+            return (header + 1 + 256 + (pageNum) * 256);
+        }
+
+        public bool[] parseBool(byte[] bits) {
+            return parseBool(bits, 2);
+        }
+
+        public bool[,] parseBool(byte[] bits, int x, int y) {
+            bool[,] bools = new bool[x, y * 8];
+            for (int i = 0; i < x; i++) {
+                for (int j = y; j > 0; j--) {
+                    for (int k = 0; k < 8; k++)
+                        bools[i, 8 * j - (k + 1)] = (bits[(i * y) + (y - j)] & (byte)Math.Pow(2.0, 7 - k)) != 0;
+                }
+            }
+            return bools;
+        }
+
+        public bool[] parseBool(byte[] bits, int n) {
+            bool[] bools = new bool[8 * n];
+            for (int i = 0; i < n; i++) {
+                for (int j = 7; j >= 0; j--)
+                    bools[8 * (n - (i + 1)) + j] = (bits[i] & (byte)Math.Pow(2.0, j)) != 0;
+            }
+            return bools;
+        }
+
+        public double Read7BitData(ref byte curByte, ref int curPos, ref int curOffset) {
+            int result;
+            if (curOffset == 0) {
+                r.BaseStream.Position = curPos;
+                curByte = r.ReadByte();
+                curOffset = (curOffset + 7) % 8;
+                return (curByte >> 1) / 10.0;
+            } else if (curOffset == 1) {
+                r.BaseStream.Position = ++curPos;
+                curOffset = (curOffset + 7) % 8;
+                return ((((curByte << 1) & 255) >> 1) / 10.0);
+            } else {
+                result = (((curByte << curOffset) & 255) >> 1);
+                r.BaseStream.Position = ++curPos;
+                curByte = r.ReadByte();
+                result += (int)(curByte >> (9 - curOffset));
+                curOffset = (curOffset + 7) % 8;
+                return (result / 10.0);
+            }
+        }
+        public int Read7BitIData(ref byte curByte, ref int curPos, ref int curOffset) {
+            int result;
+            if (curOffset == 0) {
+                r.BaseStream.Position = curPos;
+                curByte = r.ReadByte();
+                curOffset = (curOffset + 7) % 8;
+                return curByte >> 1;
+            } else if (curOffset == 1) {
+                r.BaseStream.Position = ++curPos;
+                curOffset = (curOffset + 7) % 8;
+                return (((curByte << 1) & 255) >> 1);
+            } else {
+                result = (((curByte << curOffset) & 255) >> 1);
+                r.BaseStream.Position = ++curPos;
+                curByte = r.ReadByte();
+                result += curByte >> (9 - curOffset);
+                curOffset = (curOffset + 7) % 8;
+                return result;
+            }
+        }
+
+        public int ParseBin2Pow(int val) {
+            switch (val) {
+                case 0: return 0;
+                case 1: return 1;
+                case 2: return 2;
+                case 4: return 3;
+                case 8: return 4;
+                case 16: return 5;
+                case 32: return 6;
+                case 64: return 7;
+                case 128: return 8;
+                case 256: return 9;
+            }
+            return 0;
+        }
+
+        public void CloseFile() {
+            try {
+                if (r != null)
+                    r.Close();
+            } catch { }
+            try {
+                if (fs != null)
+                    fs.Close();
+            } catch { }
+        }
+
+        public int readInt16(byte[] bits) {
+            int result = 0;
+            for (int i = 0; i < 8; i++)
+                if ((bits[0] & (byte)Math.Pow(2.0, i)) != 0)
+                    result += (int)Math.Pow(2.0, i + 8);
+
+            for (int i = 0; i < 8; i++)
+                if ((bits[1] & (byte)Math.Pow(2.0, i)) != 0)
+                    result += (int)Math.Pow(2.0, i);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,604 @@
+using System;
+using System.Windows.Forms;
+
+namespace RenreTor
+{
+	public class CustomSequencePattern : Pattern
+	{
+		public override int PatternNumber
+		{
+			get { return vars.PatternNumber; }
+			set { vars.PatternNumber = value; }
+		}	
+		public override PatternGlobal Globals
+		{
+			get { return vars.Globals; }
+			set { vars.Globals = value; }
+		}
+		public override double[] Splits
+		{
+			get { return vars.Splits; }
+			set { vars.Splits = value; }
+		}
+		public override int[] SplitsExt
+		{
+			get { return vars.SplitsExt; }
+			set { vars.SplitsExt = value; }
+		}		
+		public override double[] FloatingGreen
+		{
+			get { return vars.FloatingGreen; }
+			set { vars.FloatingGreen = value; }
+		}
+		public override double[] PermMinGreen
+		{
+			get { return vars.PermMinGreen; }
+			set { vars.PermMinGreen = value; }
+		}
+		public override bool[] Max2
+		{
+			get { return vars.Max2; }
+			set { vars.Max2 = value; }
+		}
+		public override bool[] Max3
+		{
+			get { return vars.Max3; }
+			set { vars.Max3 = value; }
+		}
+		public override double[] ForceOff
+		{
+			get { return vars.ForceOff; }
+			set { vars.ForceOff = value; }
+		}
+		public override double[] PermStart
+		{
+			get { return vars.PermStart; }
+			set { vars.PermStart = value; }
+		}
+		public override double[] PermEnd
+		{
+			get { return vars.PermEnd; }
+			set { vars.PermEnd = value; }
+		}
+		public override double[] MinGreen
+		{
+			get { return vars.MinGreen; }
+			set { vars.MinGreen = value; }
+		}
+		public override double[] VehExt
+		{
+			get { return vars.VehExt; }
+			set { vars.VehExt = value; }
+		}
+		public override bool[] FloatForceOff
+		{
+			get { return vars.FloatForceOff; }
+			set { vars.FloatForceOff = value; }
+		}
+		public override bool[] Coordinated
+		{
+			get { return vars.Coordinated; }
+			set { vars.Coordinated = value; }
+		}		
+		public override bool[] WalkRest
+		{
+			get { return vars.WalkRest; }
+			set { vars.WalkRest = value; }
+		}
+		public override bool[] PedRecall
+		{
+			get { return vars.PedRecall; }
+			set { vars.PedRecall = value; }
+		}		
+		public override bool[] MinRecall
+		{
+			get { return vars.MinRecall; }
+			set { vars.MinRecall = value; }
+		}		
+		public override bool[] MaxRecall
+		{
+			get { return vars.MaxRecall; }
+			set { vars.MaxRecall = value; }
+		}				
+		public override bool[] NSEMaxRecall
+		{
+			get { return vars.NSEMaxRecall; }
+			set { vars.NSEMaxRecall = value; }
+		}			
+		public override bool[] MaxInhibit
+		{
+			get { return vars.MaxInhibit; }
+			set { vars.MaxInhibit = value; }
+		}		
+		public override bool[] Lead
+		{
+			get { return vars.Lead; }
+			set { vars.Lead = value; }
+		}		
+		public override double[] TransitionMin
+		{
+			get { return vars.TransitionMin; }
+			set { vars.TransitionMin = value; }
+		}
+		public override double[] TransitionMax
+		{
+			get { return vars.TransitionMax; }
+			set { vars.TransitionMax = value; }
+		}
+		public override double[] AlternativeMax
+		{
+			get { return vars.AlternativeMax; }
+			set { vars.AlternativeMax = value; }
+		}		
+		public virtual double[] BalanceWFDelay  
+		{
+			get { return vars.BalanceWFDelay; }
+			set { vars.BalanceWFDelay = value; }
+		}
+		public virtual double[] BalanceWFNumStops  
+		{
+			get { return vars.BalanceWFNumStops; }
+			set { vars.BalanceWFNumStops = value; }
+		}
+		public virtual double[] BalanceWFQueueLen  
+		{
+			get { return vars.BalanceWFQueueLen; }
+			set { vars.BalanceWFQueueLen = value; }
+		}
+		public override RingBarrier RingBarrier
+		{
+			get { return rb; }
+			set 
+			{ 
+				rb = value; 
+				if(rb == null)
+					return;
+				if(rb.Sequence != null)
+					vars.Sequence = rb.Sequence.Vars;
+				if(rb.Basic == null)
+					return;
+				vars.Basic = rb.Basic.Vars;
+			}
+		}
+		public override VarsPattern PatternVars
+		{
+            get { return vars; }
+		}
+		public override bool[] VehOmit
+		{
+			get { return vars.VehOmit; }
+			set { vars.VehOmit = value; }
+		}		
+		public override bool[] PedOmit
+		{
+			get { return vars.PedOmit; }
+			set { vars.PedOmit = value; }
+		}		
+		public override bool[] CNA
+		{
+			get { return vars.CNA; }
+			set { vars.CNA = value; }
+		}				
+		public override bool[] VehPedPermissive
+		{
+			get { return vars.VehPedPermissive; }
+			set { vars.VehPedPermissive = value; }
+		}						
+		private VarsPatternAlt vars = new VarsPatternAlt();
+		private VarsPatternAlt bVars = new VarsPatternAlt();
+		public CustomSequencePattern(Panel p, int patternNum, OBLENOR mParent)
+			: base(p, patternNum, mParent)
+		{
+			vars.PatternNumber = patternNum;
+		}
+		public override void readFromFile(Reader reader)
+		{
+            vars.readFromFile(reader);
+			grid.CancelEdit();
+			for(int i = 0; i < 16; ++i)
+			{
+				grid.Rows[0].Cells[i].Value = Splits[i];
+				grid.Rows[1].Cells[i].Value = SplitsExt[i];
+				grid.Rows[2].Cells[i].Value = FloatingGreen[i];
+				grid.Rows[3].Cells[i].Value = PermMinGreen[i];
+				grid.Rows[9].Cells[i].Value = ForceOff[i];
+				grid.Rows[10].Cells[i].Value = PermStart[i];
+				grid.Rows[11].Cells[i].Value = PermEnd[i];
+				grid.Rows[4].Cells[i].Value = MinGreen[i];
+				grid.Rows[5].Cells[i].Value = AlternativeMax[i];
+				grid.Rows[6].Cells[i].Value = VehExt[i];
+				grid.Rows[7].Cells[i].Value = TransitionMin[i];
+				grid.Rows[8].Cells[i].Value = TransitionMax[i];
+				grid.Rows[26].Cells[i].Value = BalanceWFDelay[i];
+				grid.Rows[27].Cells[i].Value = BalanceWFNumStops[i];
+				grid.Rows[28].Cells[i].Value = BalanceWFQueueLen[i];
+				grid.Rows[12].Cells[i].Value = Max2[i];
+				grid.Rows[13].Cells[i].Value = Max3[i];
+				grid.Rows[14].Cells[i].Value = FloatForceOff[i];
+				grid.Rows[15].Cells[i].Value = Coordinated[i];
+				grid.Rows[16].Cells[i].Value = WalkRest[i];
+				grid.Rows[17].Cells[i].Value = PedRecall[i];
+				grid.Rows[18].Cells[i].Value = MinRecall[i];
+				grid.Rows[19].Cells[i].Value = MaxRecall[i];
+				grid.Rows[20].Cells[i].Value = NSEMaxRecall[i];	
+				grid.Rows[21].Cells[i].Value = VehOmit[i];
+				grid.Rows[22].Cells[i].Value = PedOmit[i];
+				grid.Rows[23].Cells[i].Value = MaxInhibit[i];
+				grid.Rows[24].Cells[i].Value = CNA[i];
+				grid.Rows[25].Cells[i].Value = VehPedPermissive[i];
+			}
+            bVars.Copy(vars);
+		}
+		public override bool writeToFile(Writer writer)
+		{
+			bVars.Copy(vars);
+			grid.EndEdit();
+			for(int i = 0; i < 16; ++i)
+			{
+				getCell(0, i, ref Splits[i]);
+				getCell(1, i, ref SplitsExt[i]);
+				getCell(2, i, ref FloatingGreen[i]);
+				getCell(3, i, ref PermMinGreen[i]);
+				getCell(9, i, ref ForceOff[i]);
+				getCell(10, i, ref PermStart[i]);
+				getCell(11, i, ref PermEnd[i]);
+				getCell(4, i, ref MinGreen[i]);
+				getCell(5, i, ref AlternativeMax[i]);
+				getCell(6, i, ref VehExt[i]);
+				getCell(7, i, ref TransitionMin[i]);
+				getCell(8, i, ref TransitionMax[i]);
+				getCell(26, i, ref BalanceWFDelay[i]);
+				getCell(27, i, ref BalanceWFNumStops[i]);
+				getCell(28, i, ref BalanceWFQueueLen[i]);
+				getCell(12, i, ref Max2[i]);
+				getCell(13, i, ref Max3[i]);
+				getCell(14, i, ref FloatForceOff[i]);
+				getCell(15, i, ref Coordinated[i]);
+				getCell(16, i, ref WalkRest[i]);
+				getCell(17, i, ref PedRecall[i]);
+				getCell(18, i, ref MinRecall[i]);
+				getCell(19, i, ref MaxRecall[i]);
+				getCell(20, i, ref NSEMaxRecall[i]);	
+				getCell(21, i, ref VehOmit[i]);
+				getCell(22, i, ref PedOmit[i]);
+				getCell(23, i, ref MaxInhibit[i]);
+				getCell(24, i, ref CNA[i]);
+				getCell(25, i, ref VehPedPermissive[i]);
+			}
+            vars.writeToFile(writer);
+			bVars.Copy(vars);
+			return true;
+		}
+		public override bool writeDirectToFile(Writer writer)
+		{
+			vars.writeToFile(writer);
+			return true;
+		}
+		public override void revert()
+		{
+            vars.Copy(bVars);
+		}
+		protected override void addRows()
+		{
+			addRow("Splits", false);
+			addRow("Splits Extension", false);
+			addRow("Floating Green", false);
+			addRow("Perm Min Green", false);
+			addRow("Min Green", false);
+			addRow("Alternate Max", false);
+			addRow("Veh Extension", false);
+			addRow("Transition Min", false);
+			addRow("Transition Max", false);
+			addRow("Force Off", false);
+			addRow("Permissive Start", false);
+			addRow("Permissive End", false);
+			addRow("Max 2", true);
+			addRow("Max 3", true);
+			addRow("Floating Force Off", true);
+			addRow("Coordinated", true);
+			addRow("Walk Rest", true);
+			addRow("Ped Recall", true);
+			addRow("Min Recall", true);
+			addRow("Max Recall", true);
+			addRow("NSE Max Recall", true);	
+			addRow("Veh Omit", true);
+			addRow("Ped Omit", true);
+			addRow("Max Inhibit", true);
+			addRow("CNA", true);
+			addRow("Veh=Ped Permissive", true);
+			addRow("WF Delay", false);
+			addRow("WF Num Stops", false);
+			addRow("WF Queue Length", false);
+		}
+		protected override void validateCell(int row, int col, DataGridViewExt gr)
+		{
+			if(row < 0 || row >= gr.Rows.Count || col < 0 || col >= gr.Columns.Count)
+				return;
+			string val = "";
+			string errFunc;
+			switch(row)
+			{
+				case 0:
+				case 1:
+				case 2:
+				case 3:
+				case 4:
+				case 5:
+				case 7:
+				case 8:
+				case 9:
+				case 10:
+				case 11:
+				{
+					double d = 0;
+					getCell(row, col, ref d);
+					int i = getIntValue(d, 255);
+					if(i != 0)
+						val = i + "";
+					if(rb != null)
+						rb.Refresh(true);
+					
+					switch(row)
+					{
+						case 0:
+							Splits[col] = i;
+							currentGrid.Rows[8].Cells[col].Value = i + (int)((0.2) * i);
+							setMultipleCells(row, col, val, gr);
+							if(rb != null)
+								rb.Refresh(true);
+							break;
+						case 1:
+							SplitsExt[col] = i;
+							setMultipleCells(row, col, val, gr);
+							break;
+						case 2:
+							FloatingGreen[col] = i;
+							setMultipleCells(row, col, val, gr);
+							break;
+						case 3:
+							PermMinGreen[col] = i;
+							setMultipleCells(row, col, val, gr);
+							break;
+						case 4:
+							MinGreen[col] = i;
+							setMultipleCells(row, col, val, gr);
+							if(rb != null)
+								rb.Refresh(true);
+							break;
+						case 5:
+							AlternativeMax[col] = i;
+							setMultipleCells(row, col, val, gr);
+							if(rb != null)
+								rb.Refresh(true);
+							break;
+						case 7:
+							TransitionMin[col] = i;
+							setMultipleCells(row, col, val, gr);
+							break;
+						case 8:
+							TransitionMax[col] = i;
+							setMultipleCells(row, col, val, gr);
+							break;
+						case 9:
+							ForceOff[col] = i;
+							setMultipleCells(row, col, val, gr);
+							UnLock();
+							setForceOffSplits();
+							Lock();
+							break;
+						case 10:
+							PermStart[col] = i;
+							setMultipleCells(row, col, val, gr);
+							break;
+						case 11:
+							PermEnd[col] = i;
+							setMultipleCells(row, col, val, gr);
+							break;
+					}
+					break;
+				}
+				case 6:
+				{
+					double d = 0;
+					getCell(row, col, ref d);
+					double db = getDoubleValue(d, 25.5);
+					if(db != 0)
+						val = db + "";
+					VehExt[col] = db;
+					setMultipleCells(row, col, val, gr);
+					break;
+				}
+				case 12:
+					Max2[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					if(rb != null)
+						rb.Refresh(true);
+					break;
+				case 13:
+					Max3[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					if(rb != null)
+						rb.Refresh(true);
+					break;
+				case 14:
+					FloatForceOff[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 15:
+					Coordinated[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					setForceOffSplits();
+					if(rb != null)
+						rb.Refresh(true);
+					break;
+				case 16:
+					WalkRest[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 17:
+					PedRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 18:
+					MinRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 19:
+					MaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 20:
+					NSEMaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;		
+				case 21:
+					VehOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 22:
+					PedOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 23:
+					MaxInhibit[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 24:
+					CNA[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 25:
+					VehPedPermissive[col] = (bool)gr.Rows[row].Cells[col].Value;
+					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+					break;
+				case 26:
+				case 27:
+				case 28:
+				{
+					double d = 0;
+					getCell(row, col, ref d);
+					double db = getDoubleValue(d, 12.7);
+					val = db + "";
+					switch(row - 26)
+					{
+						case 0:
+ 							BalanceWFDelay[col] = db;
+							break;
+						case 1:
+							BalanceWFNumStops[col] = db;
+							break;
+						case 2:
+							BalanceWFQueueLen[col] = db;
+							break;
+					}
+					setMultipleCells(row, col, val, gr);
+					break;
+				}
+			}
+			if(gr.Rows[row].Cells[col].GetType() == typeof(DataGridViewTextBoxCell))
+				if(gr.Rows[row].Cells[col].Value != null)
+					if(val != gr.Rows[row].Cells[col].Value.ToString())
+						gr.Rows[row].Cells[col].Value = val;
+			errFunc = "Pattern(" + (tableName.Length > 2 ? tableName.Substring(tableName.Length - 2) : "?") + ")::validateCell(" + row + ", " + col + ")";
+			GUI.MessageContainer.WarningsList.CheckForAnyWarnings(errFunc);
+			GUI.MessageContainer.ErrorsList.CheckForAnyErrors(errFunc);
+			locked = false;
+		}
+		public override string GetStoredValueAsString(int row, int col, bool ver)
+		{
+			string val = "";
+			VarsPatternAlt vars2 = (ver == true) ? vars : bVars;
+			switch(row)
+			{
+				case 0:
+					val  = ConvertValToString(vars2.Splits[col]);
+					break;
+				case 1:
+					val = ConvertValToString(vars2.SplitsExt[col]);
+					break;
+				case 2:
+					val = ConvertValToString(vars2.FloatingGreen[col]);
+					break;
+				case 3:
+					val = ConvertValToString(vars2.PermMinGreen[col]);
+					break;
+				case 4:
+					val = ConvertValToString(vars2.MinGreen[col]);
+					break;
+				case 5:
+					val = ConvertValToString(vars2.AlternativeMax[col]);
+					break;
+				case 6:
+					val = ConvertValToString(vars2.VehExt[col]);
+					break;
+				case 7:
+					val = ConvertValToString(vars2.TransitionMin[col]);
+					break;
+				case 8:
+					val = ConvertValToString(vars2.TransitionMax[col]);
+					break;
+				case 9:
+					val = ConvertValToString(vars2.ForceOff[col]);
+					break;
+				case 10:
+					val = ConvertValToString(vars2.PermStart[col]);
+					break;
+				case 11:
+					val = ConvertValToString(vars2.PermEnd[col]);
+					break;
+				case 12:
+					val = ConvertValToString(vars2.Max2[col]);
+					break;
+				case 13:
+					val = ConvertValToString(vars2.Max3[col]);
+					break;
+				case 14:
+					val = ConvertValToString(vars2.FloatForceOff[col]);
+					break;
+				case 15:
+					val = ConvertValToString(vars2.Coordinated[col]);
+					break;
+				case 16:
+					val = ConvertValToString(vars2.WalkRest[col]);
+					break;
+				case 17:
+					val = ConvertValToString(vars2.PedRecall[col]);
+					break;
+				case 18:
+					val = ConvertValToString(vars2.MinRecall[col]);
+					break;
+				case 19:
+					val = ConvertValToString(vars2.MaxRecall[col]);
+					break;
+				case 20:
+					val = ConvertValToString(vars2.NSEMaxRecall[col]);
+					break;
+				case 21:
+					val = ConvertValToString(vars2.VehOmit[col]);
+					break;
+				case 22:
+					val = ConvertValToString(vars2.PedOmit[col]);
+					break;
+				case 23:
+					val = ConvertValToString(vars2.MaxInhibit[col]);
+					break;
+				case 24:
+					val = ConvertValToString(vars2.CNA[col]);
+					break;
+				case 25:
+					val = ConvertValToString(vars2.VehPedPermissive[col]);
+					break;
+				case 26:
+					val = ConvertValToString(vars2.BalanceWFDelay[col]);
+					break;
+				case 27:
+					val = ConvertValToString(vars2.BalanceWFNumStops[col]);
+					break;
+				case 28:
+					val = ConvertValToString(vars2.BalanceWFQueueLen[col]);
+					break;
+			}
+			return val;
+		}
+	}
+}

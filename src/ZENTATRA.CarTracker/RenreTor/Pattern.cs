@@ -1,0 +1,1132 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Drawing;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace RenreTor
+{
+    /// <summary>
+    /// Contains all data contained in a pattern datatable
+    /// </summary>
+    public class Pattern : NodeTable
+    {
+
+        protected RingBarrier rb = null;
+        private VarsPattern vars = new VarsPattern();
+        private VarsPattern bVars = new VarsPattern();
+        private DataGridViewTextBoxColumn[] phases = new DataGridViewTextBoxColumn[16];
+
+        private Dictionary<int, double[]> maxRbClear = new Dictionary<int, double[]>();
+
+        /// <summary>
+        /// Creates a pattern table, places its grid into the passed panel.
+        /// </summary>
+        /// <param name="p">panel that will contain the pattern's grid</param>
+        /// <param name="patternNum">pattern number</param>
+        /// <param name="mParent">editor form</param>
+        public Pattern(Panel p, int patternNum, OBLENOR mParent)
+            : base(p, mParent)
+        {
+            vars.PatternNumber = patternNum;
+            Globals = new PatternGlobal(patternNum, this);
+            gridLabel.Text = "Pattern " + patternNum;
+            grid.Name = "patternGrid";
+            this.rb = null;
+            UnLock();
+            this.grid.CellEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.grid_CellEnter);  
+        }
+
+        public virtual int PatternNumber
+        {
+            get { return vars.PatternNumber; }
+            set { vars.PatternNumber = value; }
+        }
+
+        public virtual PatternGlobal Globals
+        {
+            get { return vars.Globals; }
+            set { vars.Globals = value; }
+        }
+
+        public virtual double[] Splits
+        {
+            get { return vars.Splits; }
+            set { vars.Splits = value; }
+        }
+
+        public virtual double[] WorstCaseSplits
+        {
+            get { return vars.WorstCaseSplits; }
+            set { vars.WorstCaseSplits = value; }
+        }
+
+        public virtual int[] SplitsExt
+        {
+            get { return vars.SplitsExt; }
+            set { vars.SplitsExt = value; }
+        }
+
+        public virtual double[] FloatingGreen
+        {
+            get { return vars.FloatingGreen; }
+            set { vars.FloatingGreen = value; }
+        }
+
+        public virtual double[] PermMinGreen
+        {
+            get { return vars.PermMinGreen; }
+            set { vars.PermMinGreen = value; }
+        }
+      
+        public virtual bool[] Max2
+        {
+            get { return vars.Max2; }
+            set { vars.Max2 = value; }
+        }
+    
+
+        public virtual bool[] Max3
+        {
+            get { return vars.Max3; }
+            set { vars.Max3 = value; }
+        }
+
+        public virtual double[] ForceOff
+        {
+            get { return vars.ForceOff; }
+            set { vars.ForceOff = value; }
+        }
+
+        public virtual double[] PermStart
+        {
+            get { return vars.PermStart; }
+            set { vars.PermStart = value; }
+        }
+
+        public virtual double[] PermEnd
+        {
+            get { return vars.PermEnd; }
+            set { vars.PermEnd = value; }
+        }
+
+        public virtual double[] MinGreen
+        {
+            get { return vars.MinGreen; }
+            set { vars.MinGreen = value; }
+        }
+
+        public virtual double[] VehExt
+        {
+            get { return vars.VehExt; }
+            set { vars.VehExt = value; }
+        }
+
+        public virtual bool[] FloatForceOff
+        {
+            get { return vars.FloatForceOff; }
+            set { vars.FloatForceOff = value; }
+        }
+
+        public virtual bool[] Coordinated
+        {
+            get { return vars.Coordinated; }
+            set { vars.Coordinated = value; }
+        }
+
+        public virtual bool[] WalkRest
+        {
+            get { return vars.WalkRest; }
+            set { vars.WalkRest = value; }
+        }
+
+        public virtual bool[] PedRecall
+        {
+            get { return vars.PedRecall; }
+            set { vars.PedRecall = value; }
+        }
+
+        public virtual bool[] MinRecall
+        {
+            get { return vars.MinRecall; }
+            set { vars.MinRecall = value; }
+        }
+
+        public virtual bool[] MaxRecall
+        {
+            get { return vars.MaxRecall; }
+            set { vars.MaxRecall = value; }
+        }
+
+        public virtual bool[] NSEMaxRecall
+        {
+            get { return vars.NSEMaxRecall; }
+            set { vars.NSEMaxRecall = value; }
+        }
+
+        public virtual bool[] MaxInhibit
+        {
+            get { return vars.MaxInhibit; }
+            set { vars.MaxInhibit = value; }
+        }
+
+        public virtual bool[] Lead
+        {
+            get { return vars.Lead; }
+            set { vars.Lead = value; }
+        }
+
+        public virtual double[] TransitionMin
+        {
+            get { return vars.TransitionMin; }
+            set { vars.TransitionMin = value; }
+        }
+
+        public virtual double[] TransitionMax
+        {
+            get { return vars.TransitionMax; }
+            set { vars.TransitionMax = value; }
+        }
+
+        public virtual double[] AlternativeMax
+        {
+            get { return vars.AlternativeMax; }
+            set { vars.AlternativeMax = value; }
+        }
+
+        public virtual double[] BalanceWFDelay
+        {
+            get { return vars.BalanceWFDelay; }
+            set { vars.BalanceWFDelay = value; }
+        }
+
+        public virtual double[] BalanceWFNumStops
+        {
+            get { return vars.BalanceWFNumStops; }
+            set { vars.BalanceWFNumStops = value; }
+        }
+
+        public virtual double[] BalanceWFQueueLen
+        {
+            get { return vars.BalanceWFQueueLen; }
+            set { vars.BalanceWFQueueLen = value; }
+        }
+
+        public virtual RingBarrier RingBarrier
+        {
+            get
+            {
+                return rb;
+            }
+            set
+            {
+                rb = value;
+                if (rb == null) return;
+                if (rb.Sequence != null)
+                    vars.Sequence = rb.Sequence.Vars;
+                if (rb.Basic != null)
+                    vars.Basic = rb.Basic.Vars;
+            }
+        }
+
+        public virtual VarsPattern PatternVars { get { return vars; } }
+
+        public virtual bool[] VehOmit
+        {
+            get { return vars.VehOmit; }
+            set { vars.VehOmit = value; }
+        }
+
+        public virtual bool[] PedOmit
+        {
+            get { return vars.PedOmit; }
+            set { vars.PedOmit = value; }
+        }
+
+        public virtual bool[] CNA
+        {
+            get { return vars.CNA; }
+            set { vars.CNA = value; }
+        }
+
+        public virtual bool[] VehPedPermissive
+        {
+            get { return vars.VehPedPermissive; }
+            set { vars.VehPedPermissive = value; }
+        }
+
+        public virtual double StartOfGreen { get { return vars.StartOfGreen; } }
+
+
+        /// <summary>
+        /// Read pattern data from file
+        /// </summary>
+        /// <param name="reader">(Reader)reader to be read from</param>
+        public override void readFromFile(Reader reader)
+        {
+            clear();
+            vars.readFromFile(reader);
+            grid.CancelEdit();
+            for (int i = 0; i < 16; ++i)
+            {
+                grid.Rows[0].Cells[i].Value = Splits[i];
+                grid.Rows[1].Cells[i].Value = SplitsExt[i];
+                grid.Rows[2].Cells[i].Value = FloatingGreen[i];
+                grid.Rows[3].Cells[i].Value = PermMinGreen[i];
+                grid.Rows[9].Cells[i].Value = ForceOff[i];
+                grid.Rows[10].Cells[i].Value = PermStart[i];
+                grid.Rows[11].Cells[i].Value = PermEnd[i];
+                grid.Rows[4].Cells[i].Value = MinGreen[i];
+                grid.Rows[5].Cells[i].Value = AlternativeMax[i];
+                grid.Rows[6].Cells[i].Value = VehExt[i];
+                grid.Rows[7].Cells[i].Value = TransitionMin[i];
+                grid.Rows[8].Cells[i].Value = TransitionMax[i];
+                grid.Rows[27].Cells[i].Value = BalanceWFDelay[i];
+                grid.Rows[28].Cells[i].Value = BalanceWFNumStops[i];
+                grid.Rows[29].Cells[i].Value = BalanceWFQueueLen[i];
+                grid.Rows[12].Cells[i].Value = Max2[i];
+                grid.Rows[13].Cells[i].Value = Max3[i];
+                grid.Rows[14].Cells[i].Value = FloatForceOff[i];
+                grid.Rows[15].Cells[i].Value = Coordinated[i];
+                grid.Rows[16].Cells[i].Value = WalkRest[i];
+                grid.Rows[17].Cells[i].Value = PedRecall[i];
+                grid.Rows[18].Cells[i].Value = MinRecall[i];
+                grid.Rows[19].Cells[i].Value = MaxRecall[i];
+                grid.Rows[20].Cells[i].Value = NSEMaxRecall[i];
+                grid.Rows[21].Cells[i].Value = VehOmit[i];
+                grid.Rows[22].Cells[i].Value = PedOmit[i];
+                grid.Rows[23].Cells[i].Value = MaxInhibit[i];
+                grid.Rows[24].Cells[i].Value = Lead[i];
+                grid.Rows[25].Cells[i].Value = CNA[i];
+                grid.Rows[26].Cells[i].Value = VehPedPermissive[i];
+            }
+            bVars.Copy(vars);
+        }
+
+        /// <summary>
+        /// Write Pattern Data to File
+        /// </summary>
+        /// <param name="writer">(Writer)writer being written to</param>
+        /// <returns>true</returns>
+        public override bool writeToFile(Writer writer)
+        {
+            bVars.Copy(vars);
+            grid.EndEdit();
+            for (int i = 0; i < 16; ++i)
+            {
+                getCell(0, i, ref Splits[i]);
+                getCell(1, i, ref SplitsExt[i]);
+                getCell(2, i, ref FloatingGreen[i]);
+                getCell(3, i, ref PermMinGreen[i]);
+                getCell(9, i, ref ForceOff[i]);
+                getCell(10, i, ref PermStart[i]);
+                getCell(11, i, ref PermEnd[i]);
+                getCell(4, i, ref MinGreen[i]);
+                getCell(5, i, ref AlternativeMax[i]);
+                getCell(6, i, ref VehExt[i]);
+                getCell(7, i, ref TransitionMin[i]);
+                getCell(8, i, ref TransitionMax[i]);
+                getCell(27, i, ref BalanceWFDelay[i]);
+                getCell(28, i, ref BalanceWFNumStops[i]);
+                getCell(29, i, ref BalanceWFQueueLen[i]);
+                getCell(12, i, ref Max2[i]);
+                getCell(13, i, ref Max3[i]);
+                getCell(14, i, ref FloatForceOff[i]);
+                getCell(15, i, ref Coordinated[i]);
+                getCell(16, i, ref WalkRest[i]);
+                getCell(17, i, ref PedRecall[i]);
+                getCell(18, i, ref MinRecall[i]);
+                getCell(19, i, ref MaxRecall[i]);
+                getCell(20, i, ref NSEMaxRecall[i]);
+                getCell(21, i, ref VehOmit[i]);
+                getCell(22, i, ref PedOmit[i]);
+                getCell(23, i, ref MaxInhibit[i]);
+                getCell(24, i, ref Lead[i]);
+                getCell(25, i, ref CNA[i]);
+                getCell(26, i, ref VehPedPermissive[i]);
+            }
+            vars.writeToFile(writer);
+            bVars.Copy(vars);
+            return true;
+        }
+
+
+        /// <summary>
+        /// Write Pattern Data to File
+        /// </summary>
+        /// <param name="writer">(Writer)writer being written to</param>
+        /// <returns>true</returns>
+        public override bool writeDirectToFile(Writer writer)
+        {                    
+            vars.writeToFile(writer);            
+            return true;
+        }
+
+        /// <summary>
+        /// Creates the header row for the grid.
+        /// </summary>
+        protected override void addColumns()
+        {
+            for (int i = 0; i < 16; ++i)
+            {
+                phases[i] = new DataGridViewTextBoxColumn();
+                phases[i].HeaderText = " ";
+                phases[i].Name = "phase" + (i + 1);
+                phases[i].SortMode = DataGridViewColumnSortMode.NotSortable;
+                phases[i].Width = 38;
+                phases[i].Resizable = DataGridViewTriState.False;
+            }
+            grid.Columns.AddRange(phases);
+        }
+
+        /// <summary>
+        /// Creates the first column of the grid. Each represent a specific pattern setting.
+        /// </summary>
+        protected override void addRows()
+        {
+            addRow("Splits", false);
+            addRow("Splits Extension", false);
+            addRow("Floating Green", false);
+            addRow("Perm Min Green", false);
+            addRow("Min Green", false);
+            addRow("Alternate Max", false);
+            addRow("Veh Extension", false);
+            addRow("Transition Min", false);
+            addRow("Transition Max", false);
+            addRow("Force Off",false);
+            lockRow();
+            addRow("Permissive Start",false);
+            lockRow();
+            addRow("Permissive End", false);
+            lockRow();
+            addRow("Max 2", true);
+            addRow("Max 3", true);
+            addRow("Floating Force Off", true);
+            addRow("Coordinated", true);
+            addRow("Walk Rest", true);
+            addRow("Ped Recall", true);
+            addRow("Min Recall", true);
+            addRow("Max Recall", true);
+            addRow("NSE Max Recall", true);
+            addRow("Veh Omit", true);
+            addRow("Ped Omit", true);
+            addRow("Max Inhibit", true);
+            addRow("Lead", true);
+            addRow("CNA", true);
+            addRow("Veh=Ped Permissive", true);
+            addRow("WF Delay", false);
+            addRow("WF Num Stops", false);
+            addRow("WF Queue Length", false);
+        }
+
+
+        public void UpdateLeads()
+        {
+            for (int k = 0; k < 16; k++)
+                grid.Rows[24].Cells[k].Value = Lead[k];
+        }
+
+        /// <summary>
+        /// Clears all pattern data.
+        /// </summary>
+        public override void clear()
+        {
+            if (!locked)
+            {
+                Lock();
+                clear(this.grid);
+                UnLock();
+            }
+            vars.clear();
+            bVars.clear();
+        }
+
+        /// <summary>
+        /// Reverts to the pattern stored on disk.
+        /// </summary>
+        public override void revert()
+        {
+            vars.Copy(bVars);
+        }
+
+        /// <summary>
+        /// Checks if the entered data for the given cell is valid and corrects any errors.
+        /// </summary>
+        /// <param name="row">the row number of the cell</param>
+        /// <param name="col">the column number of the cell</param>
+        protected override void validateCell(int row, int col, DataGridViewExt gr)
+        {
+            if (row < 0 || row >= gr.Rows.Count || col < 0 || col >= gr.Columns.Count)
+                return;
+
+            string str = "";
+            double temp = 0;
+
+            double dub;
+            string err;
+
+            switch (row)
+            {
+                case 0://Splits
+                case 1:
+                case 2:
+                case 3:
+                case 4:
+                case 5:                    
+                case 7:
+                case 8:
+                case 9:
+                case 10:
+                case 11:                                     
+                    getCell(row, col, ref temp);
+                    int iVal = getIntValue(temp, 255);
+                    if (iVal != 0)
+                    {
+                        str += iVal;
+                    }
+                        switch (row)
+                        {
+                            case 0:
+                                Splits[col] = iVal;
+                                TransitionMax[col] = (double)(iVal + (int)(0.2 * iVal));
+                                this.currentGrid.Rows[8].Cells[col].Value = iVal + (int)(0.2 * iVal);
+
+                                setMultipleCells(row, col, str, gr);
+                                if (rb != null)
+                                     rb.Refresh(true);
+                                break;
+                            case 1:
+                                SplitsExt[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                break;
+                            case 2:
+                                FloatingGreen[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                break;
+                            case 3:
+                                PermMinGreen[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                break;
+                            case 4:
+                                MinGreen[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                if (rb != null)
+                                    rb.Refresh(true);
+                                break;
+                            case 5:
+                                AlternativeMax[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                if (rb != null)
+                                    rb.Refresh(true);
+                                break;
+                            case 7://Transition Min
+                                TransitionMin[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                break;
+                            case 8://Transition Max
+                                TransitionMax[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                break;
+                            case 9:
+                                ForceOff[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                UnLock();
+                                setForceOffSplits();
+                                Lock();
+                                break;
+                            case 10:
+                                PermStart[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                break;
+                            case 11:
+                                PermEnd[col] = iVal;
+                                setMultipleCells(row, col, str, gr);
+                                break;
+                        }
+                        if (rb != null)
+                            rb.Refresh(true);
+                    break;
+                case 6:
+                    temp = 0;
+                    getCell(row, col, ref temp);
+                    dub = getDoubleValue(temp, 12.7);
+                    if (dub != 0)
+                        str += dub;
+                    VehExt[col] = dub;
+                    setMultipleCells(row, col, str, gr);                 
+                    break;
+                case 12://Max2
+                    Max2[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    if (rb != null)
+                        rb.Refresh(true);
+                    break;
+                case 13://Max3
+                    Max3[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    if (rb != null)
+                        rb.Refresh(true);
+                    break;
+                case 14://Float Force Off
+                    FloatForceOff[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 15:
+                    Coordinated[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    setForceOffSplits();
+                    if (rb != null)
+                        rb.Refresh(true);
+                    break;
+                case 16:
+                    WalkRest[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 17:
+                    PedRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 18:
+                    MinRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 19:
+                    MaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 20:
+                    NSEMaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 21:
+                    VehOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 22:
+                    PedOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 23:
+                    MaxInhibit[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 24:
+                    Lead[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    if (rb != null)
+                    {
+                        rb.Sequence.UpdateRingBarrierDiagram(this.rb.PanelHeight > 0);                        
+                    }
+                    break;
+                case 25:
+                    CNA[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+                case 26:
+                    VehPedPermissive[col] = (bool)gr.Rows[row].Cells[col].Value;
+                    setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
+                    break;
+
+                case 27:
+                case 28:
+                case 29:
+                    temp = 0;
+                    getCell(row, col, ref temp);
+                    dub = getDoubleValue(temp, 25.5);
+                    str = dub + "";
+                    switch (row - 27)
+                    {
+                        case 0:
+                            BalanceWFDelay[col] = dub;
+                            break;
+                        case 1:
+                            BalanceWFNumStops[col] = dub;
+                            break;
+                        case 2:
+                            BalanceWFQueueLen[col] = dub;
+                            break;
+                    }
+                    setMultipleCells(row, col, str, gr);
+                    break;
+            }
+
+            err = "Pattern(" + ((tableName.Length > 2) ? tableName.Substring(tableName.Length - 2) : "?") + ")::validateCell(" + row + ", " + col + ")";
+            GUI.MessageContainer.WarningsList.CheckForAnyWarnings(err);
+            GUI.MessageContainer.ErrorsList.CheckForAnyErrors(err);
+            locked = false;
+        }
+
+        protected override void grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            if(locked) return;
+            Lock();
+            validateCell(e.RowIndex, e.ColumnIndex, (DataGridViewExt)sender);
+            UnLock();
+        }
+
+        private void grid_CellEnter(object sender, DataGridViewCellEventArgs e)
+        {
+            if (locked) return;
+            try
+            {
+                Lock();
+                if (GUI.CurrentTable == null)
+                {
+                    GUI.CurrentTable = this;
+                    grid_OnGotFocus(sender, new EventArgs());
+                }
+                else if (GUI.CurrentTable != this)
+                {
+                    GUI.CurrentTable.updateGrid(sender, new EventArgs());
+                }
+            }
+            catch (Exception) { }
+            finally
+            {
+                UnLock();
+            }
+        }
+
+        public override float Print(PrintDocumentExt pd, Graphics g, float row, float lastLocation)
+        {
+            float initial = row;
+            int left = (int)g.ClipBounds.Left;
+            bool printed = false;
+
+            if (pd.DrawText(tableName, row + 15, left, g, new Font(grid.Font, FontStyle.Bold)))
+                printed = true;
+            row = initial + 15;
+
+            if (pd.DrawLine(new Point((int)g.ClipBounds.Left, (int)row + 16), new Point((int)g.ClipBounds.Right, (int)row + 16), g))
+                printed = true;
+            if (grid.ColumnHeadersVisible)
+            {
+                int headerLeft;
+                headerLeft = grid.RowHeadersWidth + (int)g.ClipBounds.Left;
+                for (int c = 0; c < grid.Columns.Count; c++)
+                {
+                    if (grid.Columns[c].HeaderCell.Value != null)
+                        pd.DrawText(grid.Columns[c].HeaderCell.Value.ToString(), row, headerLeft, g, grid.Font);
+                    headerLeft += grid.Columns[c].Width;
+                }
+
+            }
+            foreach (DataGridViewRow r in grid.Rows)
+            {
+                if (r.Index % 3 == 0)
+                    pd.ShadeRectangle(row + 16, (int)g.ClipBounds.Left, (int)g.ClipBounds.Width, grid.Font.Height, g);
+                int xcoord = (int)g.ClipBounds.Left;
+                if (r.HeaderCell != null && r.HeaderCell.Value != null && pd.DrawText(r.HeaderCell.Value.ToString(), row + 15, xcoord, g, grid.Font))
+                    printed = true;
+                int rowLeft = xcoord + grid.RowHeadersWidth;
+                foreach (DataGridViewColumn c in grid.Columns)
+                {
+                    if (r.Cells[c.Index].ValueType == typeof(bool))
+                    {
+                        if ((bool)r.Cells[c.Index].Value)
+                        {
+                            if (pd.FillRectangle(row + 16, rowLeft, 10, 10, g))
+                                printed = true;
+                        }
+                        else if (pd.DrawRectangle(row + 16, rowLeft, 10, 10, g))
+                            printed = true;
+                    }
+                    else
+                    {
+                        string value = "";
+                        if (r.Cells[c.Index].Value != null)
+                            value = r.Cells[c.Index].Value.ToString();
+
+                        if (c.DefaultCellStyle.Font != null)
+                        {
+                            if (pd.DrawText((value), row + 15, rowLeft, g, c.DefaultCellStyle.Font))
+                                printed = true;
+                        }
+                        else if (pd.DrawText(value, row + 15, rowLeft, g, grid.Font))
+                            printed = true;
+                    }
+                    rowLeft += c.Width;
+                }
+                row += 15;
+            }
+
+            float Initial = row + 15;
+            if (pd.DrawText("Cycle Length :", Initial + 15, (int)g.ClipBounds.Left, g, grid.Font))
+                printed = true;
+            pd.DrawText(Globals.CycleLength, Initial + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
+            float NotPerm = Initial + 15;
+            if (pd.DrawText("Max Green Mode :", NotPerm + 15, (int)g.ClipBounds.Left, g, grid.Font))
+                printed = true;
+            pd.DrawText(Globals.MaxGreenMode.ToString(), NotPerm + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
+            float Offset = NotPerm + 15;
+            if (pd.DrawText("Offset :", Offset + 15, (int)g.ClipBounds.Left, g, grid.Font))
+                printed = true;
+            pd.DrawText(Globals.Offset, Offset + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
+            float PedPerm = Offset + 15;
+            if (pd.DrawText("Ped Permissive Mode :", PedPerm + 15, (int)g.ClipBounds.Left, g, grid.Font))
+                printed = true;
+            pd.DrawText(Globals.PedPermMode.ToString(), PedPerm + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
+            float Perm = PedPerm + 15;
+            if (pd.DrawText("Permissive Mode :", Perm + 15, (int)g.ClipBounds.Left, g, grid.Font))
+                printed = true;
+            pd.DrawText(Globals.PermissiveMode.ToString(), Perm + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
+            float WalkRest = Perm + 15;
+            if (pd.DrawText("Walk Rest Mode :", WalkRest + 15, (int)g.ClipBounds.Left, g, grid.Font))
+                printed = true;
+            pd.DrawText(Globals.WalkRestMode.ToString(), WalkRest + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
+            float End = WalkRest + 15 + 15;
+
+            if (pd.DrawLine(new Point((int)g.ClipBounds.Left, (int)End + 15), new Point((int)g.ClipBounds.Right, (int)End + 15), g))
+                printed = true;
+            if (printed && initial < g.ClipBounds.Bottom && initial > g.ClipBounds.Top)
+                pd.Offset = 15;
+            headerAdded = false;
+            return End;
+        }
+
+        public override string GetStoredValueAsString(int row, int col, bool ver)
+        {
+            string str = "";
+            VarsPattern vars1 = ver ? vars : bVars;
+
+            switch (row)
+            {
+                case 0:
+                    str = ConvertValToString(vars1.Splits[col]);
+                    break;
+                case 1:
+                    str = ConvertValToString(vars1.SplitsExt[col]);
+                    break;
+                case 2:
+                    str = ConvertValToString(vars1.FloatingGreen[col]);
+                    break;
+                case 3:
+                    str = ConvertValToString(vars1.PermMinGreen[col]);
+                    break;
+                case 4:
+                    str = ConvertValToString(vars1.MinGreen[col]);
+                    break;
+                case 5:
+                    str = ConvertValToString(vars1.AlternativeMax[col]);
+                    break;
+                case 6:
+                    str = ConvertValToString(vars1.VehExt[col]);
+                    break;
+                case 7:
+                    str = ConvertValToString(vars1.TransitionMin[col]);
+                    break;
+                case 8:
+                    str = ConvertValToString(vars1.TransitionMax[col]);
+                    break;
+                case 9:
+                    str = ConvertValToString(vars1.ForceOff[col]);
+                    break;
+                case 10:
+                    str = ConvertValToString(vars1.PermStart[col]);
+                    break;
+                case 11:
+                    str = ConvertValToString(vars1.PermEnd[col]);
+                    break;
+                case 12:
+                    str = ConvertValToString(vars1.Max2[col]);
+                    break;
+                case 13:
+                    str = ConvertValToString(vars1.Max3[col]);
+                    break;
+                case 14:
+                    str = ConvertValToString(vars1.FloatForceOff[col]);
+                    break;
+                case 15:
+                    str = ConvertValToString(vars1.Coordinated[col]);
+                    break;
+                case 16:
+                    str = ConvertValToString(vars1.WalkRest[col]);
+                    break;
+                case 17:
+                    str = ConvertValToString(vars1.PedRecall[col]);
+                    break;
+                case 18:
+                    str = ConvertValToString(vars1.MinRecall[col]);
+                    break;
+                case 19:
+                    str = ConvertValToString(vars1.MaxRecall[col]);
+                    break;
+                case 20:
+                    str = ConvertValToString(vars1.NSEMaxRecall[col]);
+                    break;
+                case 21:
+                    str = ConvertValToString(vars1.VehOmit[col]);
+                    break;
+                case 22:
+                    str = ConvertValToString(vars1.PedOmit[col]);
+                    break;
+                case 23:
+                    str = ConvertValToString(vars1.MaxInhibit[col]);
+                    break;
+                case 24:
+                    str = ConvertValToString(vars1.Lead[col]);
+                    break;
+                case 25:
+                    str = ConvertValToString(vars1.CNA[col]);
+                    break;
+                case 26:
+                    str = ConvertValToString(vars1.VehPedPermissive[col]);
+                    break;
+                case 27:
+                    str = ConvertValToString(vars1.BalanceWFDelay[col]);
+                    break;
+                case 28:
+                    str = ConvertValToString(vars1.BalanceWFNumStops[col]);
+                    break;
+                case 29:
+                    str = ConvertValToString(vars1.BalanceWFQueueLen[col]);
+                    break;
+            }
+            return str;
+        }
+
+        public void setForceOffSplits()
+        {
+            try
+            {
+                if (this.Globals.ExplicitForceOffs == forceOffMode.On)
+                {
+                    for (int i = 0; i < grid.Columns.Count; i++)
+                    {
+                        lockCell(0, i); //lock splits
+                        unLockCell(9, i); // unlock force off splits
+                    }
+
+                    vars.setForceOffSplits(new List<List<List<int>>>() { 
+                        vars.parseSeq(0, rbc.SequenceTable.Vars.Barriers, Lead, rbc.SequenceTable.Vars), 
+                        vars.parseSeq(1, rbc.SequenceTable.Vars.Barriers, Lead, rbc.SequenceTable.Vars),
+                        vars.parseSeq(2, rbc.SequenceTable.Vars.Barriers, Lead, rbc.SequenceTable.Vars),
+                        vars.parseSeq(3, rbc.SequenceTable.Vars.Barriers, Lead, rbc.SequenceTable.Vars)}, rbc.BasicTable.Vars);
+                    for (int i = 0; i < Splits.Length; i++)
+                        if (Splits[i] != 0)
+                            currentGrid.Rows[0].Cells[i].Value = Splits[i];
+                    this.setStartOfGreen();
+                }
+                else
+                {
+                    for (int i = 0; i < grid.Columns.Count; i++)
+                    {
+                        lockCell(9, i);
+                        unLockCell(0, i);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                GUI.MessageContainer.ErrorsList.Add("Pattern::SetForceOffSplits", e.ToString(), ClearLevel.Always);
+                e.ToString();
+            }
+        }
+
+        private double getMaxClearofAllRings(int sg, int currRing, double[] maxs)
+        {
+            double max = GUI.BasicTable.Yellow[sg] + GUI.BasicTable.RedClr[sg];
+            for (int i = 0; i < maxs.Length; i++)
+                if (i != currRing && maxs[i] > max)
+                    max = maxs[i];
+            return max;
+        }
+
+
+        public void setPermissiveEditable()
+        {
+            if (this.Globals.ExplicitPermissives == forceOffMode.On)
+            {
+                for (int i = 0; i < grid.Columns.Count; i++)
+                {
+                    unLockCell(10, i);
+                    unLockCell(11, i);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < grid.Columns.Count; i++)
+                {
+                    lockCell(10, i);
+                    lockCell(11, i);
+                }
+            
+            }
+        }
+
+
+
+        public void setStartOfGreen()
+        {
+            try
+            {
+                double min = double.MaxValue;
+                if (this.Globals.ExplicitForceOffs == forceOffMode.On)
+                {
+                    bool anyCoords = false;
+                    for (int i = 0; i < grid.Columns.Count; i++)
+                        if (vars.Coordinated[i])
+                            anyCoords = true;
+
+                    if (anyCoords && vars.Globals.CycleLength != "0")
+                    {
+
+                        List<List<Pair>> barriers = new List<List<Pair>>();
+                        foreach (int[] barrier in (List<int[]>)GUI.SequenceTable.GetParsedSequence(this).First)
+                        {
+                            List<Pair> phaseList = new List<Pair>();
+                            foreach (int current in barrier)
+                            {
+                                //get the index of the sg/phase
+                                int ind = -1;
+                                int barrNum = -1;
+                                if (current > 0)
+                                    ind = GUI.BasicTable.GetPhaseIndexFromSignalGroupNumber(current) - 1;
+                                if (current > 0)
+                                    barrNum = GUI.SequenceTable.getBarrier(current);
+
+                                if (ind > -1 && barrNum > -1)
+                                    phaseList.Add(new Pair(ind, barrNum));
+                            }
+                            barriers.Add(phaseList);
+                        }
+                        if (barriers.Count == 0)
+                            return;
+
+                        foreach (List<Pair> rings in barriers)
+                        {
+                            if (rings.Count == 0)
+                                continue;
+                            List<double> temp = new List<double>();
+                            foreach (Pair current in rings)
+                            {
+                                if (Coordinated[(int)current.First])
+                                {
+                                    int ph = (int)current.First;
+                                    int thisBarrier = (int)current.Second;
+                                    double startOfGreenCandidate;
+                                    if (rings.IndexOf(current) == 0 && rings.Count == 1)
+                                    {
+                                        int thisRing = barriers.IndexOf(rings);
+                                        if (thisBarrier == 0)
+                                        {
+                                            //for every other ring, find the last pair in the ring, and get its barrier switch
+                                            List<Pair> pp = new List<Pair>();
+                                            for (int i = 0; i < barriers.Count; i++)
+                                            {
+                                                if (i != thisRing)
+                                                {
+                                                    if (barriers[i].Count > 0)
+                                                    {
+                                                        List<Pair> r = barriers[i];
+                                                        pp.Add(r[r.Count - 1]);
+                                                    }
+                                                }
+                                            }
+                                            startOfGreenCandidate = GetPrevBarrierMax(pp, thisBarrier, thisRing);
+                                        }
+                                        else
+                                        {
+                                            //for every other ring, find the last element of this barrier
+                                            List<Pair> pp = new List<Pair>();
+
+                                            for (int i = 0; i < barriers.Count; i++)
+                                            {
+                                                if (i != thisRing)
+                                                {
+
+                                                    if (barriers[i].Count > 0)
+                                                    {
+                                                        List<Pair> r = barriers[i];
+                                                        Pair found = null;
+                                                        for (int rcounter = 0; rcounter < r.Count; rcounter++)
+                                                        {
+                                                            if ((int)r[rcounter].Second == thisBarrier)
+                                                                break;
+                                                            found = r[rcounter];
+                                                        }
+
+                                                        if (found != null)
+                                                            pp.Add(found);
+
+                                                    }
+                                                }
+
+                                            }
+
+                                            startOfGreenCandidate = GetPrevBarrierMax(pp, thisBarrier, thisRing);
+
+                                        }
+                                    }
+                                    else if (rings.IndexOf(current) == 0)
+                                    {
+                                        int prevRing = (int)rings[rings.Count - 1].First;
+                                        int prevBarr = (int)rings[rings.Count - 1].Second;
+
+                                        startOfGreenCandidate = getMaxClearofAllRings(prevRing, barriers.IndexOf(rings), maxRbClear[prevBarr]) + this.ForceOff[prevRing];
+
+                                    }
+                                    else
+                                    {
+                                        int prevRing = (int)rings[rings.IndexOf(current) - 1].First;
+                                        int prevBarr = (int)rings[rings.IndexOf(current) - 1].Second;
+                                        if (prevBarr == thisBarrier)
+                                            startOfGreenCandidate = GUI.BasicTable.Yellow[prevRing] + GUI.BasicTable.RedClr[prevRing] + this.ForceOff[prevRing];
+                                        else
+                                            startOfGreenCandidate = getMaxClearofAllRings(prevRing, barriers.IndexOf(rings), maxRbClear[prevBarr]) + this.ForceOff[prevRing];
+                                    }
+                                    int cLen = int.Parse(this.Globals.CycleLength);
+                                    while (startOfGreenCandidate > cLen)
+                                        startOfGreenCandidate -= cLen;
+                                    temp.Add(startOfGreenCandidate);
+                                }
+                                temp.Sort();
+                                if (temp.Count > 0)
+                                    if (min > temp.Last())
+                                        min = temp.Last();
+                            }
+                        }
+                    }
+                }
+                //check for valid min
+                if (min > 0 && min < double.MaxValue)
+                    vars.StartOfGreen = min;
+            }
+            catch (Exception e)
+            {
+                GUI.MessageContainer.ErrorsList.Add("Pattern::SetStartOfGreen", e.ToString(), ClearLevel.Always);
+            }
+        }
+
+        private double GetPrevBarrierMax(List<Pair> pList, int barNum, int ringNum)
+        {
+            int maxBarrier = 0;
+            double retVal = 0;
+            int cLen;
+            foreach (Pair p in pList)
+            {
+                if ((int)p.Second > maxBarrier)
+                    maxBarrier = (int)p.Second;
+            }
+
+            cLen = int.Parse(this.Globals.CycleLength);
+
+            foreach (Pair p in pList)
+            {
+                if ((int)p.Second == maxBarrier)
+                {
+                    double temp = ForceOff[(int)p.First] + getMaxClearofAllRings((int)p.First, ringNum, maxRbClear[maxBarrier]);
+                    while (temp > cLen)
+                        temp -= cLen;
+                    if (temp > retVal)
+                        retVal = temp;
+                }
+            }
+
+                return retVal;
+        }
+    }
+}

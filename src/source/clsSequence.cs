@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace RenreTor
+{
+    public class VarsSequenceAlt : VarsSequence
+    {
+        protected int altSeqNo;
+
+        public int AltSequenceNumber { get { return altSeqNo; } set { altSeqNo = value; } }
+
+        public override int[,] Cell { get { return Phases; } set { Phases = value; } }
+        public override bool[] Barriers { get { return barriers; } set { barriers = value; } }
+        public override VarsBasic Basic { get { return basic; } set { basic = value; } }
+
+        public VarsSequenceAlt() : base()
+        { altSeqNo = 0; }
+
+        public void Copy(VarsSequenceAlt src)
+        {
+            this.Phases = (int[,])src.Phases.Clone();
+            this.barriers = (bool[])src.Barriers.Clone();
+        }
+
+        public void readFromFile(Reader reader, VarsSequence par)
+        {
+            reader.read(this, par);
+        }
+
+        public override bool writeToFile(Writer writer)
+        {
+            writer.write(this);
+            return true;
+        }
+
+        public void PopulateCustomSubSequence(VarsSequence par, Byte[] cSeq)
+        {
+            if (basic == null || par == null)
+                return;
+
+            barriers = (bool[])par.Barriers.Clone();
+
+
+            int col = 0;
+            int tempBarrier = 0;
+            int tempRing = 0;
+            int barLoc = 0;
+            int yLoc = 0;
+            int ringLoc = 0;
+
+            for (int i = 0; i < cSeq.Length; i++)
+            {
+                if (cSeq[i] > 0)
+                {
+                    
+                    if (par.FindRingAndBarrierLoc(cSeq[i], ref yLoc, ref ringLoc, ref barLoc))
+                    {
+                        if (tempBarrier != yLoc)
+                        {
+                            tempBarrier = yLoc;
+                            col = barLoc;
+                        }
+                        if (tempRing != ringLoc)
+                        {
+                            tempRing = ringLoc;
+                            col = barLoc;
+                        }
+                        Phases[tempBarrier, col] = cSeq[i];
+                        col++;
+                    }
+                }
+            }
+            
+        }
+
+        public void MakeCustomSubSequence(ref Byte[] cSeq)
+        {
+            if (basic == null)
+                return;
+            Array.Clear(cSeq, 0, cSeq.Length - 1);
+
+            List<int> temp = new List<int>();
+            for (int i = 0; i < 4; i++)
+            {
+                for (int j = 0; j < 16; j++)
+                {
+                    int tmp = Math.Abs(Phases[i,j]);
+                    if (tmp > 0 && tmp < 17)
+                        temp.Add(tmp);
+                }
+            }
+
+
+            if (temp.Count > cSeq.GetUpperBound(0))
+                return;
+
+            for (int i = 0; i < temp.Count; i++)
+                cSeq[i] = (byte)temp[i];
+        }
+        
+    }
+}
