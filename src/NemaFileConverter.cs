@@ -24,6 +24,8 @@ namespace RenreTor
         {
             get { return outputFileName; }
         }
+        /// <summary>The .nse files that ConvertFiles() converts.</summary>
+        public List<String> NseFiles { set { nseFiles = value; } }
         List<int> ovlInhibits = new List<int>();
 
         Double[] drrAdvance = new Double[2];
@@ -83,7 +85,7 @@ namespace RenreTor
             currentCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
             str = new RBCStructure();
-            rrcParsed = false;
+            rrcParsed = simpleNema = forceOffsSet = false;
             currentFile = fileName;
 
             FileStream fs = null;
@@ -93,7 +95,7 @@ namespace RenreTor
             if (File.Exists(newFileName))
             {
                 msg.WriteMessage(ErrorLevel.Error, newFileName + " Already Exists, Please remove file to recreate", "NemaFileConverter::ConvertFile(" + fileName + ")");
-                return ErrorLevel.Error;
+                return ErrorLevel.Warning;
             }
             else
             {
@@ -124,6 +126,7 @@ namespace RenreTor
                         }
                         str.Write(w);
                     }
+                    else throw new IOException("Cannot write " + newFileName);
                 }
                 catch (Exception ex)
                 {

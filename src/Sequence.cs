@@ -111,7 +111,7 @@ namespace RenreTor
 		/// Reads the sequence configuration from sequence variable file
 		/// </summary>
 		/// <param name="reader"></param>
-		public override void readFromFile(rbcCOM.Reader reader)
+		public override void readFromFile(Reader reader)
 		{
 			if(rbc == null || rbc.BasicTable == null) return;
 
@@ -203,7 +203,7 @@ namespace RenreTor
 		/// </summary>
 		/// <param name="writer"></param>
 		/// <returns></returns>
-		public override bool writeToFile(rbcCOM.Writer writer)
+		public override bool writeToFile(Writer writer)
 		{
 			bVars.Copy(vars);
 
@@ -240,7 +240,7 @@ namespace RenreTor
 		/// </summary>
 		/// <param name="writer"></param>
 		/// <returns>true</returns>
-		public override bool writeDirectToFile(rbcCOM.Writer writer)
+		public override bool writeDirectToFile(Writer writer)
 		{
 			vars.writeToFile(writer);
 			return true;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.IO;
 using System.Windows.Forms;
-using RBCPkt;
 using System.Reflection;
 using System.Windows;
 using System.Web;
@@ -130,6 +129,13 @@ namespace RenreTor
 
 		private void MoveSplitter(PropertyGrid propertyGrid, int x)
 		{
+			FieldInfo monoView = typeof(PropertyGrid).GetField("property_grid_view", BindingFlags.Instance | BindingFlags.NonPublic);
+			if (monoView != null) // Mono's PropertyGrid has no gridView/MoveSplitterTo; it moves its splitter by percent
+			{
+				object view = monoView.GetValue(propertyGrid);
+				view.GetType().GetProperty("SplitterPercent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, (double)x / propertyGrid.Width, null);
+				return;
+			}
 			object obj = typeof(PropertyGrid).InvokeMember("gridView",
 			   BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField, null, propertyGrid, null);
 
@@ -589,7 +595,7 @@ namespace RenreTor
 
 		public void recalcForceOffs()
 		{
-			PatternsTable pat;
+			Pattern pat;
 			for (int i = 1; i <= 8; ++i)
 				if ((pat = GetPattern(i)) != null)
 					pat.setForceOffSplits();
@@ -620,7 +626,7 @@ namespace RenreTor
         #region PREVIEW (dialog event handler)
         private void applyButton_Click(object sender, EventArgs e)
 		{
-			OnPreviewClicked(this);
+			OnPreviewClicked?.Invoke(this);
 		}
 
 		private void OBLENOR_Shown(object sender, EventArgs e)

@@ -40,7 +40,6 @@ namespace RenreTor
             this.Text = text;
             this.Controls.Add(grid);
             this.Resize += new EventHandler(MessageTab_Resize);
-            this.VScroll = true;
           
             grid.Location = new Point(2, 0);
             grid.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -90,7 +89,7 @@ namespace RenreTor
             dataColumn[2].HeaderText = "Message";
             dataColumn[0].Width = 60;
             dataColumn[1].Width = 120;
-            dataColumn[2].Width = grid.Width - (dataColumn[0].Width + dataColumn[1].Width + 20);
+            dataColumn[2].Width = Math.Max(dataColumn[2].MinimumWidth, grid.Width - (dataColumn[0].Width + dataColumn[1].Width + 20));
            
             for (int i = 0; i < 3; i++)
             {
@@ -321,13 +320,13 @@ namespace RenreTor
         private void MessageTab_Resize(object sender, EventArgs e)
         {
             if(grid.Columns.Count >=3)
-                grid.Columns[2].Width = grid.Width - (grid.Columns[0].Width + grid.Columns[1].Width + 20);
+                grid.Columns[2].Width = Math.Max(grid.Columns[2].MinimumWidth, grid.Width - (grid.Columns[0].Width + grid.Columns[1].Width + 20));
         }
 
         private void grid_ColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
         {
             if (grid.Columns.Count >= 3)
-                grid.Columns[2].Width = grid.Width - (grid.Columns[0].Width + grid.Columns[1].Width + 20);
+                grid.Columns[2].Width = Math.Max(grid.Columns[2].MinimumWidth, grid.Width - (grid.Columns[0].Width + grid.Columns[1].Width + 20));
         }
 
     }

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace GUI
+namespace RenreTor
 {
     public class Ring
     {

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace GUI
+namespace RenreTor
 {
     public class Messenger
     {

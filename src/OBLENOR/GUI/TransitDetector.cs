@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using MessageContainer = RenreTor.GUI.MessageContainer;
 
 namespace RenreTor
 {
@@ -575,8 +574,8 @@ namespace RenreTor
                 }
 
                 string loc = "TransitDetectors::validateCell(" + rowIndex + ", " + colIndex + ")";
-                MessageContainer.WarningsList.CheckForAnyWarnings(loc);
-                MessageContainer.ErrorsList.CheckForAnyErrors(loc);
+                GUI.MessageContainer.WarningsList.CheckForAnyWarnings(loc);
+                GUI.MessageContainer.ErrorsList.CheckForAnyErrors(loc);
             }
         }  
 

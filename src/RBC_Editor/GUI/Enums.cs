@@ -8,14 +8,14 @@ namespace RenreTor
     {
         Max2,
         Max3,
-        MaxExt,
+        MaxExtension,
         RedRevert,
         CSMinGreen,
         AddedInitial,
         MaxInitial,
         MinGap,
         ReduceAfter,
-        TimeToReduce,
+        TTReduce,
         DelayWalk,
         WalkExpand,
         WalkRest,
@@ -223,8 +223,8 @@ namespace RenreTor
         ZeroPhasePedClr,
         ZeroPhaseGreen,
         ZeroOVLGreen,
-        ReserviceInhSame,
-        ReserviceInhAll,
+        ReserviceInSame,
+        ReserviceInAll,
         ServicePriority
     };
 
@@ -249,8 +249,8 @@ namespace RenreTor
         CheckOut,
         CallingPoint,
         Lateness,
-        DelayCallTime,
-        CheckoutLimTime,
+        DelayCall,
+        CheckOutLimTime,
         LockedCall
     };
 
@@ -304,18 +304,18 @@ namespace RenreTor
         TransDetect,
         TransDetectDelay,
         TransDetectExtend,
-        TransDetectTravel,
-        TransDetectSlack,
-        TransDetectAdStep,
-        TransDetectAdMax,
-        TransDetectCallingPoint,
+        TransDetectTravelTime,
+        TransDetectTravelTimeSlack,
+        TransDetectAdjustStep,
+        TransDetectAdjustMax,
+        TransDetectCallPoint,
         TransDetectLateness,
-        TransDetectCOLimit,
+        TransDetectCheckOutLimit,
         TransDetectCOMode,
         TransDetectType,
         TransDetectPresence,
-        TransDetectCheckin,
-        TransDetectCheckout
+        TransDetectCheckIn,
+        TransDetectCheckOut
     };
 
     public enum TransMinGreenRowNames

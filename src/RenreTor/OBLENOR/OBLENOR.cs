@@ -3,10 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.IO;
-using RBCUTDLib;
 using System.Collections;
 using System.Reflection;
-using ActiveDebug;
 using System.Diagnostics;
 using System.Web;
 
@@ -241,7 +239,7 @@ namespace RenreTor
                 case "Preempts": table = "Preempt"; retNode = preemptNode; break;
                 case "Track Clearance 1": table = "Track Clearance"; retNode = preemptNode; break;
                 case "Dwell": table = "Dwell / Exit"; retNode = preemptNode; break;
-                case "Preempt Inputs": table = "Inputs"; retNode = preemptNode; break;
+                case "Preempt Inputs": table = "Preempt Inputs"; retNode = preemptNode; break;
                 case "Transit Priority": table = "Transit SGs"; retNode = transitNode; break;
                 case "Transit Globals": table = "Transit Globals"; retNode = transitNode; break;
                 case "Coordinated": table = "Coordination Priority"; retNode = transitNode; break;
