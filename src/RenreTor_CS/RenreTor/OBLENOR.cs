@@ -734,6 +734,7 @@ namespace RenreTor
 
         private void printPreviewToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            PrintController controller = printDoc.PrintController; // Mono's preview leaves its own on the document
             try
             {
                 PrintPreviewDialog printPreview = new PrintPreviewDialog();
@@ -748,6 +749,7 @@ namespace RenreTor
             finally
             {
                 lastLocation = 0.0f;
+                printDoc.PrintController = controller;
             }
         }
 
