@@ -1,0 +1,156 @@
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RenreTor.Tests
+{
+    /// <summary>
+    /// The ring-barrier diagram (panel1): what it draws for the selected pattern, dragging a split,
+    /// Lock Diagram, Resize to fit screen, the pattern button's menu and the sequence tables' order.
+    /// </summary>
+    public class DiagramTests
+    {
+        /// <summary>Types text into a cell of the table's grid and leaves the cell, as the user does.</summary>
+        static void Type(NodeTable table, int row, int col, string text)
+        {
+            DataGridView grid = table.Grid;
+            grid.CurrentCell = grid[col, row];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            grid.EndEdit();
+        }
+
+        /// <summary>
+        /// The editor with SGs 1-4 (Max 1 20/30/25/35, yellow 3, red 2), rings 1,2 | 3,4 and
+        /// Pattern 1 (cycle 100, splits 40/60/45/55) selected.
+        /// </summary>
+        static OBLENOR Timing()
+        {
+            OBLENOR form = EditorHost.Start();
+            string[] max1 = { "20", "30", "25", "35" }, splits = { "40", "60", "45", "55" };
+            for (int c = 0; c < 4; c++)
+            {
+                Type(form.BasicTable, 0, c, (c + 1).ToString());
+                Type(form.BasicTable, 4, c, max1[c]);
+                Type(form.BasicTable, 5, c, "3");
+                Type(form.BasicTable, 6, c, "2");
+                Type(form.SequenceTable, c / 2, c % 2, (c + 1).ToString());
+                Type(form.GetPattern(1), 0, c, splits[c]);
+            }
+            Select(form, "Pattern 1");
+            Edit(form, "CycleLength", "100");
+            return form;
+        }
+
+        /// <summary>Clicks an item of the pattern button's menu.</summary>
+        static void Select(OBLENOR form, string item)
+        {
+            ContextMenuStrip menu = EditorHost.Get<ContextMenuStrip>(form, "contextMenuStrip1");
+            EditorHost.Call(form, "contextMenuStrip1_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items.Cast<ToolStripItem>().First(i => i.Text == item)));
+        }
+
+        /// <summary>Edits a property shown in the pattern property grid (propertyGrid1).</summary>
+        static void Edit(OBLENOR form, string property, string value)
+        {
+            object globals = EditorHost.Get<PropertyGrid>(form, "propertyGrid1").SelectedObject;
+            TypeDescriptor.GetProperties(globals)[property].SetValue(globals, value);
+        }
+
+        static RingBarrier Diagram(OBLENOR form)
+        {
+            return EditorHost.Get<RingBarrier>(form, "rbDiagram");
+        }
+
+        /// <summary>Phase numbers of a ring's phases in the diagram, in drawing order.</summary>
+        static int[] Order(OBLENOR form, int ring)
+        {
+            return Diagram(form).PhaseMap["Ring" + ring + ":Barrier0"].Select(p => p.PhaseNumber).ToArray();
+        }
+
+        /// <summary>Drags the phase's green panel by dx pixels through simplePhase's mouse handlers.</summary>
+        static void Drag(simplePhase phase, int dx)
+        {
+            Panel green = EditorHost.Get<Panel>(phase, "greenPanel");
+            EditorHost.Call(phase, "PanelDown", green, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            EditorHost.Call(phase, "PanelMove", green, new MouseEventArgs(MouseButtons.Left, 0, 5 + dx, 5, 0));
+            EditorHost.Call(phase, "PanelUp", green, new MouseEventArgs(MouseButtons.Left, 1, 5 + dx, 5, 0));
+        }
+
+        [Fact]
+        public void DiagramDrawsThePatternSplitsOrTheBaseTimingUnderFreeRunning()
+        {
+            OBLENOR form = Timing();
+            RingBarrier rb = Diagram(form);
+            Assert.Equal(new[] { 1, 2 }, Order(form, 0));
+            Assert.Equal(new[] { 3, 4 }, Order(form, 1));
+            Assert.Equal((int)(40 * rb.CycleFactor), rb.PhaseMap["Ring0:Barrier0"][0].Splits);
+            Assert.Equal((int)(55 * rb.CycleFactor), rb.PhaseMap["Ring1:Barrier0"][1].Splits);
+
+            Select(form, "Free Running"); // Max 1 + yellow + red
+            Assert.Equal((int)(25 * rb.CycleFactor), rb.PhaseMap["Ring0:Barrier0"][0].Splits);
+            Assert.Equal((int)(40 * rb.CycleFactor), rb.PhaseMap["Ring1:Barrier0"][1].Splits);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void DraggingAPhaseChangesTheSplitUnlessTheDiagramIsLocked()
+        {
+            OBLENOR form = Timing();
+            RingBarrier rb = Diagram(form);
+            Drag(rb.PhaseMap["Ring0:Barrier0"][0], (int)(10 * rb.CycleFactor));
+            Assert.Equal("50", form.GetPattern(1).Grid[0, 0].Value.ToString());
+
+            rb.locked.Checked = true;
+            Drag(rb.PhaseMap["Ring0:Barrier0"][0], (int)(10 * rb.CycleFactor));
+            Assert.Equal("50", form.GetPattern(1).Grid[0, 0].Value.ToString());
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ResizeToFitScreenFitsTheDiagramIntoThePanel()
+        {
+            OBLENOR form = Timing();
+            Select(form, "Free Running");
+            RingBarrier rb = Diagram(form);
+            Drag(rb.PhaseMap["Ring0:Barrier0"][1], rb.TimeDiagramWidth);
+            Assert.True(rb.LastBarrierEnd + rb.ScrollBarValue > rb.TimeDiagramWidth);
+
+            EditorHost.Get<ToolStripMenuItem>(rb, "cMenuItem").PerformClick();
+            Assert.InRange(rb.LastBarrierEnd, rb.TimeDiagramWidth - 5, rb.TimeDiagramWidth);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void PatternMenuSelectsWhatThePropertyGridAndDiagramShow()
+        {
+            OBLENOR form = Timing();
+            Select(form, "Pattern 2");
+            Assert.Same(form.GetPattern(2).Globals, EditorHost.Get<PropertyGrid>(form, "propertyGrid1").SelectedObject);
+            Assert.Same(form.GetPattern(2), Diagram(form).Pattern);
+            Assert.Equal("Pattern 2", EditorHost.Get<Button>(form, "button2").Text);
+
+            Edit(form, "CycleLength", "120");
+            Assert.Equal(120, form.GetPattern(2).Globals.cyLen);
+            Assert.Equal(120, Diagram(form).CycleLength);
+            Assert.Equal(100, form.GetPattern(1).Globals.cyLen);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void SequenceAndAlternateSequenceSetTheOrderOfPhases()
+        {
+            OBLENOR form = Timing();
+            Type(form.SequenceTable, 0, 0, "2");
+            Type(form.SequenceTable, 0, 1, "1");
+            Assert.Equal(new[] { 2, 1 }, Order(form, 0));
+
+            Select(form, "Pattern 8");
+            Type(form.SequenceTable.AltSeqEdit, 1, 0, "4");
+            Assert.Equal(new[] { 4, 3 }, Order(form, 1));
+            Select(form, "Pattern 1");
+            Assert.Equal(new[] { 3, 4 }, Order(form, 1));
+            form.Dispose();
+        }
+    }
+}
