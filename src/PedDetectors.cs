@@ -412,7 +412,7 @@ namespace RenreTor
             setListBox("", 0);
 
             // set the rest of the columns
-            setPedValue(1, vars.CallPeds, 8);
+            setPedValue(1, vars.CallPeds, 16);
             
             // see if we need to block out more columns, can use the button here
             if ((vars.MaxColumn / 4) > 2)
