@@ -547,7 +547,7 @@ namespace RenreTor
 		private void OBLENOR_DragDrop(object sender, DragEventArgs e)
 		{
 			if (incomingFilename.Length <= 0 || !File.Exists(incomingFilename)) return;
-			int idx = incomingFilename.LastIndexOf("\\");
+			int idx = incomingFilename.LastIndexOf(Path.DirectorySeparatorChar);
 			if (idx <= 0 || idx >= incomingFilename.Length - 1) return;
 
 			string pathName = incomingFilename.Substring(0, idx);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Windows.Forms;
 using Xunit;
 
 namespace RenreTor.Tests
@@ -104,12 +105,62 @@ namespace RenreTor.Tests
                 sb.AppendLine(name + " = " + value);
         }
 
+        // The form's tables, as it reads and saves them.
+        static List<NodeTable> Tables(OBLENOR form)
+        {
+            return EditorHost.Get<List<NodeTable>>(form, "controls");
+        }
+
+        // Writes the tables' values as they are, with the Writer the form saves with.
+        static void WriteValues(OBLENOR form, string file)
+        {
+            Writer writer = new Writer();
+            writer.Load(file);
+            writer.writeGlobals(form);
+            foreach (NodeTable t in Tables(form))
+                ((Vars)Vars(t)).writeToFile(writer);
+            writer.writeDetectorsExt((VarsDetectors)Vars(form.VehDetectorsTable));
+            writer.CloseFile();
+        }
+
+        // A small .rbc made by the NEMA converter: SGs and ped SGs 1-16, min greens 5-20.
+        static string MakeRbc(string dir, string name)
+        {
+            string nse = Path.Combine(dir, name + ".nse"), sgs = "[1,2,3,4,5,6,7,8,9,10,11,12,13,14,15,16]";
+            File.WriteAllText(nse, "CONST\nEditType=1\nARRAY\nSignalGroups[16]=" + sgs + "\nPedSignalGroups[16]=" + sgs
+                + "\nMinGreen[1]=[[5,6,7,8,9,10,11,12,13,14,15,16,17,18,19,20]]\n");
+            NemaFileConverter converter = new NemaFileConverter(new Messenger(Path.Combine(dir, "NemaConvert.log")));
+            converter.NseFiles = new List<string> { nse };
+            converter.ConvertFiles();
+            return Path.Combine(dir, name + ".rbc");
+        }
+
+        // Drops the file on the editor's window.
+        static void Drop(OBLENOR form, string file)
+        {
+            DragEventArgs e = new DragEventArgs(new DataObject("FileNameW", new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            EditorHost.Call(form, "OBLENOR_DragEnter", form, e);
+            EditorHost.Call(form, "OBLENOR_DragDrop", form, e);
+        }
+
+        // Types a value into a cell of the table.
+        static void Edit(NodeTable t, int row, int col, string value)
+        {
+            t.Grid.Rows[row].Cells[col].Value = value;
+            EditorHost.Call(t, "grid_CellEndEdit", t.Grid, new DataGridViewCellEventArgs(col, row));
+        }
+
+        static string Changes(OBLENOR form)
+        {
+            return string.Concat(Tables(form).ConvertAll(t => t.FindChanges()));
+        }
+
         [Fact]
         public void SavedFileReadsBackEveryTable()
         {
             OBLENOR form = EditorHost.Start();
             string dir = TempDir();
-            List<NodeTable> tables = EditorHost.Get<List<NodeTable>>(form, "controls");
+            List<NodeTable> tables = Tables(form);
             int n = 1;
             foreach (NodeTable t in tables)
                 Fill(Vars(t), ref n);
@@ -126,13 +177,7 @@ namespace RenreTor.Tests
             string filled = Dump(tables);
 
             // the tables show the values as the Writer writes them and Reader reads them back ...
-            Writer writer = new Writer();
-            writer.Load(Path.Combine(dir, "filled.rbc"));
-            writer.writeGlobals(form);
-            foreach (NodeTable t in tables)
-                ((Vars)Vars(t)).writeToFile(writer);
-            writer.writeDetectorsExt((VarsDetectors)Vars(form.VehDetectorsTable));
-            writer.CloseFile();
+            WriteValues(form, Path.Combine(dir, "filled.rbc"));
             EditorHost.Call(form, "openFile", Path.Combine(dir, "filled.rbc"));
             Assert.Equal(filled, Dump(tables));
 
@@ -140,6 +185,98 @@ namespace RenreTor.Tests
             Assert.True(form.WriteFile(dir, "saved.rbc", false));
             EditorHost.Call(form, "openFile", Path.Combine(dir, "saved.rbc"));
             Assert.Equal(filled, Dump(tables));
+            form.Dispose();
+        }
+    
+        [Fact]
+        public void DroppedFileEditedAndSavedByOkReopensWithTheEdit()
+        {
+            string dir = TempDir(), file = MakeRbc(dir, "a");
+            byte[] original = File.ReadAllBytes(file);
+            OBLENOR form = EditorHost.Start();
+            Drop(form, file);
+            Assert.EndsWith("(a.rbc)", form.Text);
+            Assert.Equal(5.0, form.BasicTable.Grid.Rows[2].Cells[0].Value);
+            Edit(form.BasicTable, 2, 0, "42");
+            form.NoteBox = "my notes";
+            form.Frequency = 4;
+            form.okButton_Click(form, EventArgs.Empty);
+            Assert.True(form.IsDisposed);
+            Assert.Equal(original, File.ReadAllBytes(Path.Combine(dir, "a.rbc.bak")));
+            Assert.Equal("4", File.ReadAllText(Path.Combine(dir, "rbc.frq")));
+
+            form = EditorHost.Start();
+            Drop(form, file);
+            Assert.Equal(42, form.BasicTable.MinGreen[0]);
+            Assert.Equal("my notes", form.NoteBox);
+            Assert.Equal(4, form.Frequency);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void NewFileClearsEveryTable()
+        {
+            OBLENOR form = EditorHost.Start();
+            EditorHost.Call(form, "newFileToolStripMenuItem_Click", form, EventArgs.Empty);
+            string empty = Dump(Tables(form));
+            Drop(form, MakeRbc(TempDir(), "a"));
+            Assert.NotEqual(empty, Dump(Tables(form)));
+            EditorHost.Call(form, "newFileToolStripMenuItem_Click", form, EventArgs.Empty);
+            Assert.Equal(empty, Dump(Tables(form)));
+            Assert.Equal("", form.BasicTable.Grid.Rows[2].Cells[0].Value);
+            Assert.Equal("", form.FileName);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void RevertBringsBackTheSavedFile()
+        {
+            OBLENOR form = EditorHost.Start();
+            Drop(form, MakeRbc(TempDir(), "a"));
+            Edit(form.BasicTable, 2, 0, "42");
+            Assert.NotEqual("", Changes(form));
+            EditorHost.Call(form, "revertTables");  // what Revert does once the user agrees
+            Assert.Equal(5, form.BasicTable.MinGreen[0]);
+            Assert.Equal("", Changes(form));
+            form.Dispose();
+        }
+
+        // The transit-priority tables that Import TSP takes (transit) or the others.
+        static List<NodeTable> Tsp(OBLENOR form, bool transit)
+        {
+            Type[] tsp = { typeof(TransitPriority), typeof(TransitGreenTime), typeof(FreeRunPriority), typeof(Coordination),
+                typeof(CoordinatedGreenTime), typeof(TransitGlobals), typeof(TransitDetector) };
+            return Tables(form).FindAll(t => Array.IndexOf(tsp, t.GetType()) >= 0 == transit);
+        }
+
+        [Fact]
+        public void TspImportTakesTheTransitTablesOfTheSecondFile()
+        {
+            string dir = TempDir(), a = MakeRbc(dir, "a"), b = Path.Combine(dir, "b.rbc");
+            OBLENOR form = EditorHost.Start();
+            Drop(form, a);
+            string aOthers = Dump(Tsp(form, false)), aTransit = Dump(Tsp(form, true));
+            int n = 1;   // b: a with other transit-priority tables
+            foreach (NodeTable t in Tsp(form, true))
+                Fill(Vars(t), ref n);
+            VarsTransitPriority tp = (VarsTransitPriority)Vars(Tsp(form, true).Find(t => t is TransitPriority));
+            for (int i = 0; i < 8; i++)
+                tp.UseAsSG[i] = i % 2 == 0 ? 301 + i : 0;
+            WriteValues(form, b);
+            EditorHost.Call(form, "openFile", b);
+            string bTransit = Dump(Tsp(form, true));
+            Assert.NotEqual(aTransit, bTransit);
+            form.Dispose();
+
+            // RenreTor.exe -TSPImport a.rbc b.rbc
+            typeof(GUILauncher).GetField("tspImport1", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, a);
+            typeof(GUILauncher).GetField("tspImport2", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, b);
+            typeof(GUILauncher).GetMethod("startImport", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+            form = EditorHost.Start();
+            Drop(form, a);
+            Assert.Equal(bTransit, Dump(Tsp(form, true)));
+            Assert.Equal(aOthers, Dump(Tsp(form, false)));
             form.Dispose();
         }
     }
