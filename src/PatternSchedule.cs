@@ -75,7 +75,7 @@ namespace RenreTor
         {
             sgList.Items.Clear();
             sgList.SelectionMode = SelectionMode.One;
-            sgList.Width = this.grid.Columns.GetFirstColumn(DataGridViewElementStates.Displayed).Width;
+            sgList.Width = this.grid.Columns[0].Width; // the pattern column (Mono's GetFirstColumn finds none)
             sgList.Items.Add("Free");
             for (int i = 1; i <= 8; i++) sgList.Items.Add("" + i);
             sgList.CollectionMap = this.sgNums;
@@ -99,6 +99,7 @@ namespace RenreTor
                 else if (x == 0 && Schedule[0, x] == 0) grid.Rows[x].Cells[0].Value = "Free";
                 grid.Rows[x].Cells[1].Value = Schedule[1, x];
             }
+            UpdateScheduledPatterns();
             bVars.Copy(vars);
         }
 
@@ -365,6 +366,7 @@ namespace RenreTor
                             }
                             else
                                 getCell(rowIndex, colIndex, ref Schedule[colIndex, rowIndex]);
+                            UpdateScheduledPatterns(); // the pick is in the cell only now (validateCell saw it empty)
                         }
                         sgList.SelectedItems.Clear();
                     }
@@ -395,6 +397,8 @@ namespace RenreTor
                     && e.ColumnIndex < grid.Columns.Count)
                 {
                     base.grid_CellEndEdit(sender, e);
+                    if (!sgList.Visible)
+                        return; // no list open, nothing picked: keep the cell
                     Lock();
                     isScheduledForUpdate = true;
                     updRow = e.RowIndex;

@@ -230,6 +230,8 @@ namespace RenreTor
                 if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= grid.Rows.Count || e.ColumnIndex >= grid.Columns.Count)
                     return;
                 base.grid_CellEndEdit(sender, e);
+                if (!sgList.Visible)
+                    return; // no list open, nothing picked (as in grid2_CellEndEdit): keep the cell
                 Lock();
                 isScheduledForUpdate = true;
                 updRow = e.RowIndex;

@@ -52,6 +52,7 @@ namespace RenreTor
             cellHeader.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             cellHeader.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             cellHeader.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            cellHeader.ForeColor = System.Drawing.SystemColors.ControlText; // Mono draws an unset ForeColor as no colour
             cellHeader.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
 
             cellHeader2.BackColor = Color.FromArgb(245, 245, 255);
@@ -66,6 +67,7 @@ namespace RenreTor
             cellOddRow.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             cellOddRow.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             cellOddRow.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            cellOddRow.ForeColor = System.Drawing.SystemColors.ControlText; // Mono draws an unset ForeColor as no colour
             cellOddRow.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
 
             cellEvenRow.BackColor = System.Drawing.SystemColors.Window;
@@ -73,6 +75,7 @@ namespace RenreTor
             cellEvenRow.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             cellEvenRow.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             cellEvenRow.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            cellEvenRow.ForeColor = System.Drawing.SystemColors.ControlText; // Mono draws an unset ForeColor as no colour
             cellEvenRow.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
 
             grid.RowHeadersVisible = false;

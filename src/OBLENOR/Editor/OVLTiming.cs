@@ -155,6 +155,7 @@ namespace RenreTor
                 grid.Rows[2].Cells[x].Value = TrailGreen[x];
                 grid.Rows[3].Cells[x].Value = YellowClr[x];
                 grid.Rows[4].Cells[x].Value = RedClr[x];
+                GUI.updateOvlNums(x, OverlapNumbers[x]);   // as Basic does for its SG numbers
             }
 
             setValue(5, ParentPhase);

@@ -40,7 +40,7 @@ namespace RenreTor
                             break;
                         default:	//the case where it's -L<int>                            
                             int tmpLevel = 0;
-                            Int32.TryParse(args[0].Remove(0, 1), out tmpLevel);
+                            Int32.TryParse(args[0].Remove(0, 2), out tmpLevel);
                             if (tmpLevel > 0)
                                 level = tmpLevel;
 

@@ -163,7 +163,7 @@ namespace RenreTor
             string isChecked = node.Checked ? "T" : "F";
             string isExpanded = node.IsExpanded ? "T" : "F";
 
-            string key = (node.Parent == null ? node.Text : (node.Parent.Text + "." + node.Text));
+            string key = (node.Parent == null ? node.Text : (node.Parent.Text + "." + node.Text)).Replace("=", "-"); // an INI key cannot hold "=" ("Veh=Ped Permissive")
             ini.IniWriteValue(treeNodeSection, key, isChecked);
             ini.IniWriteValue(treeNodeSection, "(Expanded)" + key, isExpanded);
 
@@ -250,6 +250,7 @@ namespace RenreTor
                     }
 
                     Location = loc;
+                    StartPosition = FormStartPosition.Manual; // Mono centres the form after Load otherwise
                 }
             }
 
@@ -331,7 +332,7 @@ namespace RenreTor
         private void loadNodes(TreeNode node, INIFileIO ini)
         {
             bool wasExpanding = !expanding && (node.Nodes.Count > 0);
-            string key = (node.Parent != null ? node.Parent.Text + "." + node.Text : node.Text);
+            string key = (node.Parent != null ? node.Parent.Text + "." + node.Text : node.Text).Replace("=", "-"); // as in processNodes
             if (ini.IniReadValue(treeNodeSection, key) == "T")
             {
                 if (!node.Checked)

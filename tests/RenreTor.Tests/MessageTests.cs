@@ -1,0 +1,28 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace RenreTor.Tests
+{
+    public class MessageTests
+    {
+        [Fact]
+        public void ZeroSplitOfAScheduledPatternIsWarnedUntilMended()
+        {
+            OBLENOR form = EditorHost.Start();
+            MessageTab warnings = form.MessageContainer.WarningsTab;
+            FormTests.Enter(form.BasicTable, 0, 0, "2");
+            FormTests.Enter(form.SequenceTable, 0, 0, "2");
+            FormTests.Pick(form.PatternScheduleTable, 0, 1, "1");
+            FormTests.Enter(form.PatternScheduleTable, 1, 1, "100");
+            form.GetPattern(1).Globals.CycleLength = "100";   // as typed in the pattern's property grid
+            Assert.Equal("Warnings (1)", warnings.Text);
+            Assert.Contains("Pattern:1 uses SG:2", (string)warnings.Grid[2, 0].Value);
+            Assert.Contains("split of 0", (string)warnings.Grid[2, 0].Value);
+
+            FormTests.Enter(form.GetPattern(1), 0, 0, "100");
+            Assert.Equal("Warnings (0)", warnings.Text);
+            Assert.Equal(0, form.MessageContainer.WarningsList.Data.Count);
+            form.Dispose();   // Close would ask about the unsaved changes
+        }
+    }
+}
