@@ -21,7 +21,7 @@ namespace RenreTor.Tests
 
             FormTests.Enter(form.GetPattern(1), 0, 0, "100");
             Assert.Equal("Warnings (0)", warnings.Text);
-            Assert.Equal(0, form.MessageContainer.WarningsList.Data.Count);
+            Assert.Empty(form.MessageContainer.WarningsList.Data);
             form.Dispose();   // Close would ask about the unsaved changes
         }
     }
