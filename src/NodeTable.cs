@@ -223,8 +223,12 @@ namespace RenreTor
                     c.Value = (c is DataGridViewCheckBoxCell) ? (object)false : "";
         }
 
-        /// <summary>Signal group number SG was given to column index.</summary>
-        public virtual void updateSG(int index, int SG) { }
+        /// <summary>Signal group number SG was given to column index: the column's header shows it (0 or -1: none).</summary>
+        public virtual void updateSG(int index, int SG)
+        {
+            sgNums[index] = SG;
+            grid.Columns[index].HeaderText = (SG > 0) ? "" + SG : " ";
+        }
 
         /// <summary>Stored (ver true) or backup (ver false) value of a cell as text.</summary>
         public virtual string GetStoredValueAsString(int row, int col, bool ver)

@@ -59,6 +59,11 @@ namespace RenreTor
             addTextRow("Action Index", true);
         }
 
+        /// <summary>
+        /// The columns are queue detectors 1-16, not signal groups: their headers stay.
+        /// </summary>
+        public override void updateSG(int index, int SG) { }
+
         #region reading/writing
 
         /// <summary>
