@@ -174,6 +174,9 @@ namespace RenreTor.Tests
                 overlaps.OverlapNumbers[i] = 33 + i;
                 if (i < 8) transit.UseAsSG[i] = i % 2 == 0 ? 301 + i : 0;
             }
+            int[,] rings = ((VarsSequence)Vars(form.SequenceTable)).Cell;  // a sequence of few phases (many take long to draw)
+            Array.Clear(rings, 0, rings.Length);
+            for (int i = 0; i < 4; i++) { rings[0, i] = i + 1; rings[1, i] = i + 5; }
             string filled = Dump(tables);
 
             // the tables show the values as the Writer writes them and Reader reads them back ...
@@ -210,6 +213,23 @@ namespace RenreTor.Tests
             Assert.Equal(42, form.BasicTable.MinGreen[0]);
             Assert.Equal("my notes", form.NoteBox);
             Assert.Equal(4, form.Frequency);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ShortenedNotesGiveDetectors33To64Back()
+        {
+            string dir = TempDir(), file = MakeRbc(dir, "a");
+            OBLENOR form = EditorHost.Start();
+            Drop(form, file);
+            form.NoteBox = new string('n', 100);  // too long to leave room in the file for detectors 33-64
+            form.WriteFile(dir, "a.rbc", false);
+            Drop(form, file);
+            Assert.False(form.Enable64Detectors);
+            form.NoteBox = "short";
+            form.WriteFile(dir, "a.rbc", false);
+            Drop(form, file);
+            Assert.True(form.Enable64Detectors);
             form.Dispose();
         }
 

@@ -99,6 +99,7 @@ namespace RenreTor {
                     gp.SCName = SCNameInt + SCNameExt + new string(r.ReadChars(32));
                     gp.Enable64Detectors = false;
                 }
+                gp.SCName = gp.SCName.TrimEnd('\0'); // the name without the file's padding
                 fs.Position = page(39) + 4;
                 gp.Globals.TransitionMode = (TransitionMode)r.ReadByte();
                 fs.Position = page(39) + 6;

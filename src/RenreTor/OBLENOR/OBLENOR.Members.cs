@@ -71,6 +71,7 @@ namespace RenreTor
             FrequencyType = 0;
             toolStripComboBox1.MouseDown += toolStripComboBox_MouseDown;
             toolStripComboBox2.MouseDown += toolStripComboBox_MouseDown;
+            toolStripTextBox1.TextBox.MinimumSize = new Size(300, 0); // its designed width: Mono sizes the notes box to its text
             propertyGrid2.SelectedObject = Globals;
             Shown += delegate { previewButton.Visible = ShowPreviewButton; };
             treeWidth = splitContainer1.SplitterDistance;
