@@ -46,6 +46,29 @@ namespace RenreTor.Tests
             }
         }
 
+        // Fills the values of the tables, with signal group numbers as a user gives them (distinct, transit SGs numbered
+        // 301 and on) and a sequence of few phases (many take long to draw).
+        static void FillValues(List<NodeTable> tables)
+        {
+            int n = 1;
+            foreach (NodeTable t in tables)
+            {
+                object v = Vars(t);
+                Fill(v, ref n);
+                for (int i = 0; i < 16; i++)
+                {
+                    if (v is VarsBasic b) b.SigGrNum[i] = b.PedPhase[i] = i + 1;
+                    if (v is VarsOverlap o) o.OverlapNumbers[i] = 33 + i;
+                    if (v is VarsTransitPriority tp && i < 8) tp.UseAsSG[i] = i % 2 == 0 ? 301 + i : 0;
+                }
+                if (v is VarsSequence s)
+                {
+                    Array.Clear(s.Cell, 0, s.Cell.Length);
+                    for (int i = 0; i < 4; i++) { s.Cell[0, i] = i + 1; s.Cell[1, i] = i + 5; }
+                }
+            }
+        }
+
         static void FillArray(Array a, ref int n, bool flag = false)
         {
             int[] idx = new int[a.Rank];
@@ -161,22 +184,7 @@ namespace RenreTor.Tests
             OBLENOR form = EditorHost.Start();
             string dir = TempDir();
             List<NodeTable> tables = Tables(form);
-            int n = 1;
-            foreach (NodeTable t in tables)
-                Fill(Vars(t), ref n);
-            // signal group numbers as a user gives them: distinct, transit SGs numbered 301 and on
-            VarsBasic basic = (VarsBasic)Vars(form.BasicTable);
-            VarsOverlap overlaps = (VarsOverlap)Vars(tables.Find(t => t is OVLTiming));
-            VarsTransitPriority transit = (VarsTransitPriority)Vars(tables.Find(t => t is TransitPriority));
-            for (int i = 0; i < 16; i++)
-            {
-                basic.SigGrNum[i] = basic.PedPhase[i] = i + 1;
-                overlaps.OverlapNumbers[i] = 33 + i;
-                if (i < 8) transit.UseAsSG[i] = i % 2 == 0 ? 301 + i : 0;
-            }
-            int[,] rings = ((VarsSequence)Vars(form.SequenceTable)).Cell;  // a sequence of few phases (many take long to draw)
-            Array.Clear(rings, 0, rings.Length);
-            for (int i = 0; i < 4; i++) { rings[0, i] = i + 1; rings[1, i] = i + 5; }
+            FillValues(tables);
             string filled = Dump(tables);
 
             // the tables show the values as the Writer writes them and Reader reads them back ...
@@ -190,7 +198,7 @@ namespace RenreTor.Tests
             Assert.Equal(filled, Dump(tables));
             form.Dispose();
         }
-    
+
         [Fact]
         public void DroppedFileEditedAndSavedByOkReopensWithTheEdit()
         {
@@ -276,12 +284,7 @@ namespace RenreTor.Tests
             OBLENOR form = EditorHost.Start();
             Drop(form, a);
             string aOthers = Dump(Tsp(form, false)), aTransit = Dump(Tsp(form, true));
-            int n = 1;   // b: a with other transit-priority tables
-            foreach (NodeTable t in Tsp(form, true))
-                Fill(Vars(t), ref n);
-            VarsTransitPriority tp = (VarsTransitPriority)Vars(Tsp(form, true).Find(t => t is TransitPriority));
-            for (int i = 0; i < 8; i++)
-                tp.UseAsSG[i] = i % 2 == 0 ? 301 + i : 0;
+            FillValues(Tsp(form, true));  // b: a with other transit-priority tables
             WriteValues(form, b);
             EditorHost.Call(form, "openFile", b);
             string bTransit = Dump(Tsp(form, true));
