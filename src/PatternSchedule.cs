@@ -75,7 +75,7 @@ namespace RenreTor
         {
             sgList.Items.Clear();
             sgList.SelectionMode = SelectionMode.One;
-            sgList.Width = this.grid.Columns.GetFirstColumn(DataGridViewElementStates.Displayed).Width;
+            sgList.Width = this.grid.Columns[0].Width;
             sgList.Items.Add("Free");
             for (int i = 1; i <= 8; i++) sgList.Items.Add("" + i);
             sgList.CollectionMap = this.sgNums;

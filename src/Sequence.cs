@@ -908,6 +908,7 @@ namespace RenreTor
 				}
 
 				int phase = RB.GetPhaseNumber(e.RowIndex, sel_Barrier, sel_Col);
+				Lock();	// the undo needs no second pass (Mono raises this event again even for an equal value, endlessly)
 				if(phase > 0 && phase < 17)
 				{
 					grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = RB.Basic.GetSignalGroupFromPhaseNumber(phase);
@@ -918,6 +919,7 @@ namespace RenreTor
 					grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = null;
 					vars.Cell[e.RowIndex, e.ColumnIndex] = 0;
 				}
+				UnLock();
 			}
 			else
 			{

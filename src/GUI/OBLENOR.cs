@@ -85,9 +85,9 @@ namespace RenreTor
 			HideTableRow(VehDetectorsTable, 13);
 			for (int i = 1; i <= 8; i++)
 			{
-				HideTableRow(this.GetPattern(i), 27);
-				HideTableRow(this.GetPattern(i), 28);
-				HideTableRow(this.GetPattern(i), 29);
+				// the three WF rows are the last ones (pattern 8 has no Lead row)
+				for (int r = GetPattern(i).Grid.RowCount - 3; r < GetPattern(i).Grid.RowCount; r++)
+					HideTableRow(this.GetPattern(i), r);
 			}
 		}
 		#endregion

@@ -89,6 +89,7 @@ namespace RenreTor
 
                 if (grid.Rows[rowIndex].Cells[colIndex].GetType() == typeof(ExtendedDGVCell))
                     ((ExtendedDGVCell)grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
+                validateCell(rowIndex, colIndex, grid);
                 sgList.SelectedItems.Clear();
             }
             catch { }
@@ -230,6 +231,8 @@ namespace RenreTor
                 if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= grid.Rows.Count || e.ColumnIndex >= grid.Columns.Count)
                     return;
                 base.grid_CellEndEdit(sender, e);
+                if (!sgList.Visible)
+                    return; // a typed cell: nothing to take from the list
                 Lock();
                 isScheduledForUpdate = true;
                 updRow = e.RowIndex;
@@ -266,6 +269,8 @@ namespace RenreTor
 
         public override void updateGrid()
         {
+            if (!sgList.Visible)
+                return; // no list open: the cell already holds its pick
             grid_CellEndEdit(grid, new DataGridViewCellEventArgs(lastLoc.Y, lastLoc.X));
             grid_CellUpdate(updRow, updCol);
         }

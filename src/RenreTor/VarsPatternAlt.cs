@@ -181,6 +181,9 @@ namespace RenreTor {
       cna = (bool[])src.CNA.Clone();
       vehPedPermissive = (bool[])src.VehPedPermissive.Clone();
       altMax = (double[])src.AlternativeMax.Clone();
+      balWFDelay = (double[])src.BalanceWFDelay.Clone();
+      balWFNumStops = (double[])src.BalanceWFNumStops.Clone();
+      balWFQueueLen = (double[])src.BalanceWFQueueLen.Clone();
     }
 
     public override void readFromFile(Reader reader) {

@@ -218,6 +218,8 @@ namespace RenreTor
 
       vars.writeToFile(writer);
 
+      bVars.Copy(vars);
+
       return true;
 
     }

@@ -155,6 +155,7 @@ namespace RenreTor
                 grid.Rows[2].Cells[x].Value = TrailGreen[x];
                 grid.Rows[3].Cells[x].Value = YellowClr[x];
                 grid.Rows[4].Cells[x].Value = RedClr[x];
+                GUI.updateOvlNums(x, OverlapNumbers[x]);   // the other tables show the numbers, as after an edit
             }
 
             setValue(5, ParentPhase);
@@ -277,7 +278,7 @@ namespace RenreTor
                                 int.TryParse(tmpStr.Replace("D", ""), out sg);
                                 try
                                 {//sgNums[x] returns SG num
-                                    sg = (sgNums[sg] == 0) ? -1 : sgNums[sg];
+                                    sg = (sgNums[sg - 1] == 0) ? -1 : sgNums[sg - 1];
                                 }
                                 catch
                                 {

@@ -163,6 +163,8 @@ namespace RenreTor
                 grid.Rows[14].Cells[i].Value = SoftRecall[i];
                 grid.Rows[15].Cells[i].Value = NSETypeRecall[i];
                 grid.Rows[16].Cells[i].Value = DualEntry[i];
+                GUI.updateSGNums(i, SigGrNum[i]);   // the other tables show the numbers, as after an edit
+                GUI.updatePedNums(i, PedPhase[i]);
             }
             bVars.Copy(vars);   //update the temp variable for storage
         }
