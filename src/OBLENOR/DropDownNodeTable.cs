@@ -89,6 +89,7 @@ namespace RenreTor
 
                 if (grid.Rows[rowIndex].Cells[colIndex].GetType() == typeof(ExtendedDGVCell))
                     ((ExtendedDGVCell)grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
+                validateCell(rowIndex, colIndex, grid);
                 sgList.SelectedItems.Clear();
             }
             catch { }
@@ -268,6 +269,8 @@ namespace RenreTor
 
         public override void updateGrid()
         {
+            if (!sgList.Visible)
+                return; // no list open: the cell already holds its pick
             grid_CellEndEdit(grid, new DataGridViewCellEventArgs(lastLoc.Y, lastLoc.X));
             grid_CellUpdate(updRow, updCol);
         }

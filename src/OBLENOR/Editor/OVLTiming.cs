@@ -278,7 +278,7 @@ namespace RenreTor
                                 int.TryParse(tmpStr.Replace("D", ""), out sg);
                                 try
                                 {//sgNums[x] returns SG num
-                                    sg = (sgNums[sg] == 0) ? -1 : sgNums[sg];
+                                    sg = (sgNums[sg - 1] == 0) ? -1 : sgNums[sg - 1];
                                 }
                                 catch
                                 {
