@@ -110,6 +110,7 @@ namespace RenreTor
             grid.OnGotFocusExt += new EventHandler(grid_OnGotFocus);
             grid.OnLeaveExt += new EventHandler(grid_OnLeave);
             grid.OnMouseDoubleClickExt += new MouseEventHandler(grid_OnMouseDoubleClick);
+            if (Type.GetType("Mono.Runtime") != null) grid.DataError += grid_DataError;
 
             // the grid is added first so that it stays above the label where they overlap
             p.Controls.Add(grid);
@@ -526,6 +527,18 @@ namespace RenreTor
 
         protected void grid_OnLeave(object sender, EventArgs e) { }
 
+        /// <summary>
+        /// Mono parses the text typed into a cell by the type of the value the cell held (a number read from the file)
+        /// and raises DataError where .NET keeps the text: the text is kept, so the edit ends and the table validates it.
+        /// </summary>
+        protected void grid_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            DataGridView g = (DataGridView)sender;
+            if (!g.IsCurrentCellInEditMode || !(g.CurrentCell is DataGridViewTextBoxCell) || g.CurrentCell.Value is string) return;
+            g.CurrentCell.Value = g.CurrentCell.EditedFormattedValue;
+            g.EndEdit();
+        }
+
         protected void grid_OnMouseDoubleClick(object sender, MouseEventArgs e) { }
 
         protected void grid_ColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
@@ -682,7 +695,7 @@ namespace RenreTor
             // draw cells
             foreach (DataGridViewRow r in grid.Rows)
             {
-                if (!r.Visible) continue;
+                if (!r.Visible && rbc.printSelectedToolStripMenuItem.Checked) continue;   // hidden in the tree: left out of Print Selected
                 int column = left;
                 if (r.HeaderCell.Value != null &&
                     pd.DrawText(r.HeaderCell.Value.ToString(), orig + 15, column, g, grid.Font))

@@ -32,6 +32,7 @@ namespace HostExample
             };
             editor.ShowDialog();
             Console.WriteLine("Result: " + editor.GetResult() + ", pattern mode " + editor.PatternMode);
+            editor.Dispose();
         }
     }
 }

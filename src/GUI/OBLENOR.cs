@@ -575,7 +575,7 @@ namespace RenreTor
 			incomingFilename = "";
 			if ((e.AllowedEffect & DragDropEffects.Copy) != DragDropEffects.Copy) return;
 
-			string[] names = (string[])e.Data.GetData("FileNameW");
+			string[] names = (string[])e.Data.GetData(DataFormats.FileDrop); // Mono hands "FileNameW" over as one string
 			if (names == null || names.Length != 1) return;
 
 			incomingFilename = names[0];

@@ -158,10 +158,12 @@ namespace RenreTor.Tests
             return Path.Combine(dir, name + ".rbc");
         }
 
-        // Drops the file on the editor's window.
+        // Drops the file on the editor's window, with the data as Mono's X11 drop hands it over ("FileNameW" one string).
         static void Drop(OBLENOR form, string file)
         {
-            DragEventArgs e = new DragEventArgs(new DataObject("FileNameW", new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
+            data.SetData("FileNameW", file);
+            DragEventArgs e = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
             EditorHost.Call(form, "OBLENOR_DragEnter", form, e);
             EditorHost.Call(form, "OBLENOR_DragDrop", form, e);
         }
@@ -206,6 +208,8 @@ namespace RenreTor.Tests
             byte[] original = File.ReadAllBytes(file);
             OBLENOR form = EditorHost.Start();
             Drop(form, file);
+            Assert.EndsWith("(a.rbc)", form.Text);
+            Drop(form, Path.ChangeExtension(file, ".nse"));   // refused: not an .rbc
             Assert.EndsWith("(a.rbc)", form.Text);
             Assert.Equal(5.0, form.BasicTable.Grid.Rows[2].Cells[0].Value);
             Edit(form.BasicTable, 2, 0, "42");
@@ -291,10 +295,13 @@ namespace RenreTor.Tests
             Assert.NotEqual(aTransit, bTransit);
             form.Dispose();
 
-            // RenreTor.exe -TSPImport a.rbc b.rbc
-            typeof(GUILauncher).GetField("tspImport1", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, a);
-            typeof(GUILauncher).GetField("tspImport2", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, b);
+            // RenreTor.exe -TSPImport ./a.rbc ./b.rbc, started in the files' folder
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            typeof(GUILauncher).GetField("tspImport1", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "./a.rbc");
+            typeof(GUILauncher).GetField("tspImport2", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "./b.rbc");
             typeof(GUILauncher).GetMethod("startImport", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Environment.CurrentDirectory = cwd;
 
             form = EditorHost.Start();
             Drop(form, a);

@@ -48,7 +48,7 @@ namespace RenreTor.Tests
         }
 
         [Fact]
-        public void LauncherGivesTheLevelOfItsArgument()
+        public void LauncherGivesTheLevelOfItsArgumentAndDisposesTheClosedEditor()
         {
             List<Form> before = new List<Form>();
             foreach (Form f in Application.OpenForms)
@@ -65,6 +65,9 @@ namespace RenreTor.Tests
             Assert.NotNull(form);
             Assert.Equal(2, form.Level);
             form.Invoke((MethodInvoker)form.Close);
+            for (int i = 0; i < 500 && !form.IsDisposed; i++)
+                System.Threading.Thread.Sleep(20);
+            Assert.True(form.IsDisposed);   // while GDI+ lives: Mono's finalizer would lay the form out at exit
         }
 
         [Fact]

@@ -37,7 +37,11 @@ namespace RenreTor.Tests
             Assert.Contains(Enumerable.Range(0, last.Width), x => last.GetPixel(x, last.Height / 2).ToArgb() == Color.Blue.ToArgb());
 
             EditorHost.Get<ToolStripMenuItem>(form, "printSelectedToolStripMenuItem").PerformClick(); // unchecks it
-            Assert.True(Preview(form).Length > 2); // all tables
+            int all = Preview(form).Length;   // all tables with all their rows, though the tree hides them
+            Assert.True(all > 2);
+            foreach (TreeNode node in tree.Nodes)
+                node.Checked = true;
+            Assert.Equal(Preview(form).Length, all);
             form.Dispose();
         }
 

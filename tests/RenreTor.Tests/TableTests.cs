@@ -86,6 +86,23 @@ namespace RenreTor.Tests
         }
 
         [Fact]
+        public void TextTypedIntoACellReadFromAFileIsValidated()
+        {
+            string path = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "tables-" + Guid.NewGuid().ToString("N"))).FullName, "t.rbc");
+            OBLENOR form = EditorHost.Start();
+            SetSGs(form, 2);
+            Save(form, path);
+            EditorHost.Call(form, "openFile", path);   // the cells hold the numbers read
+            DataGridViewExt g = form.BasicTable.Grid;
+            Type(g, 4, 0, "abc");   // Max 1
+            Type(g, 4, 1, "300");
+            Assert.False(g.IsCurrentCellInEditMode);
+            Assert.Equal("", g[0, 4].Value);
+            Assert.Equal("255", g[1, 4].Value);
+            form.Dispose();
+        }
+
+        [Fact]
         public void FindChangesIsEmptyAfterSaveAndOpenNamesAnEditAndRevertUndoesIt()
         {
             string dir = Path.Combine(Path.GetTempPath(), "tables-" + Guid.NewGuid().ToString("N"));

@@ -63,6 +63,7 @@ namespace RenreTor
                 OBLENOR tablePrototyper = new OBLENOR();
                 tablePrototyper.Level = level;
                 int result = (int)tablePrototyper.ShowDialog();
+                tablePrototyper.Dispose(); // while GDI+ lives: Mono's finalizer would lay out the form (and the message boxes it owns) at exit
             }
             catch (Exception) { }
         }

@@ -60,6 +60,7 @@ namespace RenreTor
             // relative: the session log "_rbc.log" (kept as "rbc.log") is in the program folder, where closeDialog merges it.
             Environment.CurrentDirectory = exeLocation;
             messenger = new Messenger("_rbc.log", MessageContainer);
+            Environment.CurrentDirectory = parentWorkingDirectory; // files named relative to it (-TSPImport) are the caller's
             bkMgr = new BackupMgr();
             printDoc = new PrintDocumentExt();
             printDoc.PrintPage += printDoc_PrintPage;

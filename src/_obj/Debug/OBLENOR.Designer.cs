@@ -2329,7 +2329,7 @@ namespace RenreTor
         private System.Windows.Forms.ToolStripMenuItem importTSPParametersToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem revertToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveAstoolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem printSelectedToolStripMenuItem;
+        internal System.Windows.Forms.ToolStripMenuItem printSelectedToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem printToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem printPreviewToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
