@@ -49,15 +49,15 @@ namespace RenreTor
             ext.Clear();
             xSwitch.Clear();
             for (int i = 0; i < src.Call.Count; i++)
-                callPhases.Add(src.Call[i]);
+                callPhases.Add((bool[])src.Call[i].Clone());
             for (int i = 0; i < src.YellowLock.Count; i++)
-                yellow.Add(src.YellowLock[i]);
+                yellow.Add((bool[])src.YellowLock[i].Clone());
             for (int i = 0; i < src.RedLock.Count; i++)
-                red.Add(src.RedLock[i]);
+                red.Add((bool[])src.RedLock[i].Clone());
             for (int i = 0; i < src.ExtendPhases.Count; i++)
-                ext.Add(src.ExtendPhases[i]);
+                ext.Add((bool[])src.ExtendPhases[i].Clone());
             for (int i = 0; i < src.XSwitchPhases.Count; i++)
-                xSwitch.Add(src.XSwitchPhases[i]);
+                xSwitch.Add((bool[])src.XSwitchPhases[i].Clone());
         }
         public int[] DetectorNumber
         {
@@ -177,6 +177,7 @@ namespace RenreTor
             red.Clear();
             ext.Clear();
             xSwitch.Clear();
+            maxCol = 0;
         }
 
         private int[] detectorNum;

@@ -95,17 +95,17 @@ namespace RenreTor
 			TC2OvlPermit.Clear();
 
 			for (int k = 0; k < src.TC1VehPermit.Count; k++)
-				TC1VehPermit.Add(src.TC1VehPermit[k]);
+				TC1VehPermit.Add((bool[])src.TC1VehPermit[k].Clone());
 			for (int k = 0; k < src.TC1PedPermit.Count; k++)
-				TC1PedPermit.Add(src.TC1PedPermit[k]);
+				TC1PedPermit.Add((bool[])src.TC1PedPermit[k].Clone());
 			for (int k = 0; k < src.TC1OvlPermit.Count; k++)
-				TC1OvlPermit.Add(src.TC1OvlPermit[k]);
+				TC1OvlPermit.Add((bool[])src.TC1OvlPermit[k].Clone());
 			for (int k = 0; k < src.TC2VehPermit.Count; k++)
-				TC2VehPermit.Add(src.TC2VehPermit[k]);
+				TC2VehPermit.Add((bool[])src.TC2VehPermit[k].Clone());
 			for (int k = 0; k < src.TC2PedPermit.Count; k++)
-				TC2PedPermit.Add(src.TC2PedPermit[k]);
+				TC2PedPermit.Add((bool[])src.TC2PedPermit[k].Clone());
 			for (int k = 0; k < src.TC2OvlPermit.Count; k++)
-				TC2OvlPermit.Add(src.TC2OvlPermit[k]);
+				TC2OvlPermit.Add((bool[])src.TC2OvlPermit[k].Clone());
 		}
 
 		#region methods

@@ -46,15 +46,15 @@ namespace RenreTor
             priPhase.Clear(); //Use copying for the List
             for (int i = 0; i < src.ParentPhase.Count; i++)
             {
-                parPhase.Add(src.ParentPhase[i]);
+                parPhase.Add((bool[])src.ParentPhase[i].Clone());
             }
             for (int i = 0; i < src.NoCallPhase.Count; i++)
             {
-                noCallPhase.Add(src.NoCallPhase[i]);
+                noCallPhase.Add((bool[])src.NoCallPhase[i].Clone());
             }
             for (int i = 0; i < src.PriorityPhase.Count; i++)
             {
-                priPhase.Add(src.PriorityPhase[i]);
+                priPhase.Add((bool[])src.PriorityPhase[i].Clone());
             }
         }
         public int[] UseAsSG 

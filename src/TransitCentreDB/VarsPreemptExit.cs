@@ -35,15 +35,15 @@ namespace RenreTor
             DwellVehPermit.Clear(); DwellPedPermit.Clear(); DwellOvlPermit.Clear(); ExitPedPermit.Clear(); ExitVehPermit.Clear();
 
             for (int i = 0; i < src.DwellVehPermit.Count; i++)
-                DwellVehPermit.Add(src.DwellVehPermit[i]);
+                DwellVehPermit.Add((bool[])src.DwellVehPermit[i].Clone());
             for (int i = 0; i < src.DwellPedPermit.Count; i++)
-                DwellPedPermit.Add(src.DwellPedPermit[i]);
+                DwellPedPermit.Add((bool[])src.DwellPedPermit[i].Clone());
             for (int i = 0; i < src.DwellOvlPermit.Count; i++)
-                DwellOvlPermit.Add(src.DwellOvlPermit[i]);
+                DwellOvlPermit.Add((bool[])src.DwellOvlPermit[i].Clone());
             for (int i = 0; i < src.ExitPedPermit.Count; i++)
-                ExitPedPermit.Add(src.ExitPedPermit[i]);
+                ExitPedPermit.Add((bool[])src.ExitPedPermit[i].Clone());
             for (int i = 0; i < src.ExitVehPermit.Count; i++)
-                ExitVehPermit.Add(src.ExitVehPermit[i]);
+                ExitVehPermit.Add((bool[])src.ExitVehPermit[i].Clone());
         }//Copy()
 
         public List<bool[]> DwellVehPermit { get { return dwellVeh; } set { dwellVeh = value; } }

@@ -80,11 +80,11 @@ namespace RenreTor
             //List<bool[]>
             call.Clear(); calllrv.Clear(); checkout.Clear();  detNums.Clear();
             for (int i = 0; i < src.Call.Count; i++)
-                call.Add(src.Call[i]);
+                call.Add((bool[])src.Call[i].Clone());
             for (int i = 0; i < src.CallLRV.Count; i++)
-                calllrv.Add(src.CallLRV[i]);
+                calllrv.Add((bool[])src.CallLRV[i].Clone());
             for (int i = 0; i < src.CheckOut.Count; i++)
-                checkout.Add(src.CheckOut[i]);
+                checkout.Add((bool[])src.CheckOut[i].Clone());
             for (int i = 0; i < src.detNums.Count; i++)
                 detNums.Add(src.detNums[i]);
 

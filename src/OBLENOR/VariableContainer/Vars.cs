@@ -36,9 +36,9 @@ namespace RenreTor
             pedPhase.Clear();
 
             for (int i = 0; i < src.VehiclePhaseOmits.Count; i++)
-                vehPhase.Add(src.VehiclePhaseOmits[i]);
+                vehPhase.Add((bool[])src.VehiclePhaseOmits[i].Clone());
             for (int i = 0; i < src.PedPhaseOmits.Count; i++)
-                pedPhase.Add(src.PedPhaseOmits[i]);
+                pedPhase.Add((bool[])src.PedPhaseOmits[i].Clone());
         }
 
         public List<bool[]> VehiclePhaseOmits

@@ -122,115 +122,128 @@ namespace RenreTor
         public VarsBasic Basic
         {
             get { return basic; }
-            set { basic = value; }
+            set
+            {
+                vList[vList.IndexOf(basic)] = value;
+                basic = value;
+                seq.Basic = value;
+                foreach (Vars v in vList)
+                    if (v is VarsPattern) ((VarsPattern)v).Basic = value;
+            }
         }
 
         public VarsAdvanced Advanced
         {
             get { return advanced; }
-            set { advanced = value; }
+            set { vList[vList.IndexOf(advanced)] = value; advanced = value; }
         }
 
         public VarsCoordinationPriority CoordinationPriority
         {
             get { return coord; }
-            set { coord = value; }
+            set { vList[vList.IndexOf(coord)] = value; coord = value; }
         }
 
         public VarsDetectors Detectors
         {
             get { return detect; }
-            set { detect = value; }
+            set { vList[vList.IndexOf(detect)] = value; detect = value; }
         }
 
         public VarsFreeRunPriority FreeRunPriority
         {
             get { return free; }
-            set { free = value; }
+            set { vList[vList.IndexOf(free)] = value; free = value; }
         }
 
         public VarsOverlap Overlap
         {
             get { return ovl; }
-            set { ovl = value; }
+            set { vList[vList.IndexOf(ovl)] = value; ovl = value; }
         }
 
         public VarsPattern Pattern1
         {
             get { return patt1; }
-            set { patt1 = value; }
+            set { vList[vList.IndexOf(patt1)] = value; patt1 = value; }
         }
 
         public VarsPattern Pattern2
         {
             get { return patt2; }
-            set { patt2 = value; }
+            set { vList[vList.IndexOf(patt2)] = value; patt2 = value; }
         }
 
         public VarsPattern Pattern3
         {
             get { return patt3; }
-            set { patt3 = value; }
+            set { vList[vList.IndexOf(patt3)] = value; patt3 = value; }
         }
 
         public VarsPatternSchedule PatternSchedule
         {
             get { return pSched; }
-            set { pSched = value; }
+            set { vList[vList.IndexOf(pSched)] = value; pSched = value; }
         }
 
         public VarsPedDetectors PedDetectors
         {
             get { return pedDetect; }
-            set { pedDetect = value; }
+            set { vList[vList.IndexOf(pedDetect)] = value; pedDetect = value; }
         }
 
         public VarsPreempt Preempt
         {
             get { return preempt; }
-            set { preempt = value; }
+            set { vList[vList.IndexOf(preempt)] = value; preempt = value; }
         }
 
         public VarsPreemptExit PreemptExit
         {
             get { return preExit; }
-            set { preExit = value; }
+            set { vList[vList.IndexOf(preExit)] = value; preExit = value; }
         }
 
         public VarsPreemptInput PreemptInput
         {
             get { return preInput; }
-            set { preInput = value; }
+            set { vList[vList.IndexOf(preInput)] = value; preInput = value; }
         }
 
         public VarsSequence Sequence
         {
             get { return seq; }
-            set { seq = value; }
+            set
+            {
+                vList[vList.IndexOf(seq)] = value;
+                seq = value;
+                foreach (Vars v in vList)
+                    if (v is VarsPattern) ((VarsPattern)v).Sequence = value;
+            }
         }
 
         public VarsTrackClearance TrackClearance
         {
             get { return tc; }
-            set { tc = value; }
+            set { vList[vList.IndexOf(tc)] = value; tc = value; }
         }
 
         public VarsTransitDetectors TransitDetectors
         {
             get { return transDetect; }
-            set { transDetect = value; }
+            set { vList[vList.IndexOf(transDetect)] = value; transDetect = value; }
         }
 
         public VarsTransitGreenTime TransitGreenTime
         {
             get { return transGT; }
-            set { transGT = value; }
+            set { vList[vList.IndexOf(transGT)] = value; transGT = value; }
         }
 
         public VarsTransitPriority TransitPriority
         {
             get { return transPri; }
-            set { transPri = value; }
+            set { vList[vList.IndexOf(transPri)] = value; transPri = value; }
         }
 
         public void Clear()

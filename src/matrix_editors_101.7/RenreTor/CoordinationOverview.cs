@@ -30,9 +30,9 @@ namespace RenreTor
             vehPhase.Clear();
             pedPhase.Clear();
             for (int i = 0; i < src.VehiclePhaseOmits.Count; i++)
-                vehPhase.Add(src.VehiclePhaseOmits[i]);
+                vehPhase.Add((bool[])src.VehiclePhaseOmits[i].Clone());
             for (int i = 0; i < src.PedPhaseOmits.Count; i++)
-                pedPhase.Add(src.PedPhaseOmits[i]);
+                pedPhase.Add((bool[])src.PedPhaseOmits[i].Clone());
         }
 
         public List<bool[]> VehiclePhaseOmits
@@ -301,17 +301,17 @@ namespace RenreTor
             negVeh.Clear();
             negOVL.Clear();
             for (int i = 0; i < src.ParentPhase.Count; i++)
-                parents.Add(src.ParentPhase[i]);
+                parents.Add((bool[])src.ParentPhase[i].Clone());
             for (int i = 0; i < src.NegativeGreen.Count; i++)
-                negGrn.Add(src.NegativeGreen[i]);
+                negGrn.Add((bool[])src.NegativeGreen[i].Clone());
             for (int i = 0; i < src.DelayEnable.Count; i++)
-                delEna.Add(src.DelayEnable[i]);
+                delEna.Add((bool[])src.DelayEnable[i].Clone());
             for (int i = 0; i < src.TrailEnable.Count; i++)
-                trailEna.Add(src.TrailEnable[i]);
+                trailEna.Add((bool[])src.TrailEnable[i].Clone());
             for (int i = 0; i < src.NegativeVehicle.Count; i++)
-                negVeh.Add(src.NegativeVehicle[i]);
+                negVeh.Add((bool[])src.NegativeVehicle[i].Clone());
             for (int i = 0; i < src.NegativeOverlap.Count; i++)
-                negOVL.Add(src.NegativeOverlap[i]);
+                negOVL.Add((bool[])src.NegativeOverlap[i].Clone());
         }
 
         public double[] DelayGreen

@@ -24,7 +24,7 @@ namespace RenreTor
             detectorNum = (int[])src.DetectorNumber.Clone();
             peds.Clear();
             for (int i=0;i<src.CallPeds.Count;i++)
-                peds.Add((bool[])src.CallPeds[i]);
+                peds.Add((bool[])src.CallPeds[i].Clone());
         }
 
         public int[] DetectorNumber
@@ -80,6 +80,7 @@ namespace RenreTor
         {
             Array.Clear(detectorNum, 0, detectorNum.Length);
             peds.Clear();
+            maxCol = 0;
         }
 
     }

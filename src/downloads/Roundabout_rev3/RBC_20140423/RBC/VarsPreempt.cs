@@ -79,17 +79,17 @@ namespace RenreTor
             ZeroPhaseGreen.Clear();
             ZeroOvlGreen.Clear();
             for (int i = 0; i < src.EnablePhases.Count; i++)
-                enPhases.Add(((bool[])src.EnablePhases[i]));
+                enPhases.Add(((bool[])src.EnablePhases[i].Clone()));
             for (int i = 0; i < src.PreemptInputs.Count; i++)
-                inputs.Add((bool[])src.PreemptInputs[i]);
+                inputs.Add((bool[])src.PreemptInputs[i].Clone());
             for (int i = 0; i < src.ZeroPhaseWalk.Count; i++)
-                zpWalk.Add((bool[])src.ZeroPhaseWalk[i]);
+                zpWalk.Add((bool[])src.ZeroPhaseWalk[i].Clone());
             for (int i = 0; i < src.ZeroPhaseClear.Count; i++)
-                zpClear.Add((bool[])src.ZeroPhaseClear[i]);
+                zpClear.Add((bool[])src.ZeroPhaseClear[i].Clone());
             for (int i = 0; i < src.ZeroPhaseGreen.Count; i++)
-                zpGreen.Add((bool[])src.ZeroPhaseGreen[i]);
+                zpGreen.Add((bool[])src.ZeroPhaseGreen[i].Clone());
             for (int i = 0; i < src.ZeroOvlGreen.Count; i++)
-                zoGreen.Add((bool[])src.ZeroOvlGreen[i]);
+                zoGreen.Add((bool[])src.ZeroOvlGreen[i].Clone());
         }
 
         public int[] ExitMode
@@ -314,6 +314,7 @@ namespace RenreTor
             Array.Clear(ServicePriority, 0, ServicePriority.Length);
             for (int i = 0; i < noPres; i++)
                 phaseNext[i] = (1);
+            maxCol = 0;
         }
     }
 }
