@@ -431,7 +431,7 @@ namespace RenreTor
 					if(ase != null)
 					{
 						ase.Control.Columns[j].DividerWidth = colWidth;
-						ase.Vars.Barriers[j] = true;
+						ase.Vars.Barriers[j] = false;
 					}
 				}
 			} // end for j=0...
@@ -614,6 +614,7 @@ namespace RenreTor
 				if(hasBarrier == false) 
 				{
 					barriers[barriers.Length-1] = true;
+					grid.Columns[grid.Columns.Count-1].DividerWidth = colWidth + 8;
 					this.barriers++;
 				}
 		

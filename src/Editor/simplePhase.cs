@@ -245,6 +245,7 @@ namespace RenreTor
 
         void DoAMove(int dx)
         {
+            dx = Math.Max(dx, -this.Splits);
             this.Splits += dx;
 
             int min = (this.isPedPhase) ? (int)Math.Round(this.RB.CycleFactor * (RB.Advanced.DelayWalk[this.PhaseNumber - 1] + RB.Basic.PedClr[PhaseNumber - 1]), 0, MidpointRounding.ToEven) :
@@ -252,7 +253,7 @@ namespace RenreTor
 
             if (Splits < min)
             {
-                dx -= Splits;
+                dx += min - Splits;
                 Splits = min;
             }
 
@@ -455,7 +456,6 @@ namespace RenreTor
 
             g.DrawString(str1, font1, solidBrush1, pntF1);
             g.DrawString(str2, font2, solidBrush2, pntF2);
-            g.Dispose();
         }
 
         public void DrawToBitmap(Bitmap dest)

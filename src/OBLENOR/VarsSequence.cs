@@ -106,7 +106,7 @@ namespace RenreTor
                     startBar = barStart;
                 if (barriers[c])
                 {
-                    if (startBar >= 0 && c != startCol)
+                    if (startBar >= 0)
                     {
                         endBar = c;
                         break;
@@ -182,7 +182,7 @@ namespace RenreTor
                     }
                 }
             }
-            if (cSeqT.Count > cSeq.GetUpperBound(0))
+            if (cSeqT.Count > cSeq.Length)
                 return;
 
             for (int i = 0; i < cSeqT.Count; i++)

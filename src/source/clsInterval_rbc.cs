@@ -20,8 +20,8 @@ namespace RenreTor
 
         public void Draw(Panel p, Graphics g)
         {
-            Pen caPen = new Pen(Color.Blue, 1);
-            g.DrawLine(caPen, new Point(0, EndLocation), new Point(p.Width, EndLocation));
+            using (Pen caPen = new Pen(Color.Blue, 1))
+                g.DrawLine(caPen, new Point(0, EndLocation), new Point(p.Width, EndLocation));
         }
 
         public bool SelectRingByMPos(int mPosY)

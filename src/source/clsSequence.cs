@@ -78,7 +78,7 @@ namespace RenreTor
         {
             if (basic == null)
                 return;
-            Array.Clear(cSeq, 0, cSeq.Length - 1);
+            Array.Clear(cSeq, 0, cSeq.Length);
 
             List<int> temp = new List<int>();
             for (int i = 0; i < 4; i++)
@@ -92,7 +92,7 @@ namespace RenreTor
             }
 
 
-            if (temp.Count > cSeq.GetUpperBound(0))
+            if (temp.Count > cSeq.Length)
                 return;
 
             for (int i = 0; i < temp.Count; i++)

@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -7,7 +9,8 @@ namespace RenreTor.Tests
 {
     /// <summary>
     /// The ring-barrier diagram (panel1): what it draws for the selected pattern, dragging a split,
-    /// Lock Diagram, Resize to fit screen, the pattern button's menu and the sequence tables' order.
+    /// Lock Diagram, Resize to fit screen, its scroll bar and print, its barriers, the pattern button's menu
+    /// and the sequence tables' order, barriers and saved alternate sequence.
     /// </summary>
     public class DiagramTests
     {
@@ -108,6 +111,58 @@ namespace RenreTor.Tests
         }
 
         [Fact]
+        public void DraggingASplitBelowItsClearanceKeepsTheScrollRangeOnTheDiagram()
+        {
+            OBLENOR form = Timing();
+            Select(form, "Free Running"); // SG 1: 25 s, of which 5 s clearance
+            RingBarrier rb = Diagram(form);
+            Drag(rb.PhaseMap["Ring0:Barrier0"][1], rb.TimeDiagramWidth);
+            Drag(rb.PhaseMap["Ring0:Barrier0"][0], -(int)(24 * rb.CycleFactor));
+            Assert.Equal((int)System.Math.Round(5 * rb.CycleFactor), rb.PhaseMap["Ring0:Barrier0"][0].Splits);
+            Assert.Equal(rb.LastBarrierEnd + rb.ScrollBarValue, rb.ScrollBarMax);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ScrolledDiagramStaysScrolledOnRefreshAndPrints()
+        {
+            OBLENOR form = Timing();
+            Select(form, "Free Running");
+            RingBarrier rb = Diagram(form);
+            Drag(rb.PhaseMap["Ring0:Barrier0"][1], rb.TimeDiagramWidth);
+            rb.ScrollBarValue = 40;   // the first barrier starts left of the panel
+
+            TreeView tree = EditorHost.Get<TreeView>(form, "treeView1");
+            foreach (TreeNode node in tree.Nodes)
+                node.Checked = false;
+            form.GetChildNodeFromParent(tree.Nodes, "Base Timing\\Sequence", "\\").Checked = true;
+            PrintDocument doc = EditorHost.Get<PrintDocument>(form, "printDoc");
+            PreviewPrintController preview = new PreviewPrintController();
+            doc.PrintController = preview;
+            doc.Print();
+            Bitmap last = (Bitmap)preview.GetPreviewPageInfo().Last().Image;  // the diagram
+            Assert.Contains(Enumerable.Range(0, last.Width), x => last.GetPixel(x, last.Height / 2).ToArgb() == Color.Blue.ToArgb());
+
+            rb.Refresh(true);
+            Assert.Equal(40, rb.ScrollBarValue);
+            Assert.True(rb.ScrollBarVisibility);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void RemovingABarrierLeavesTheNextOneMovable()
+        {
+            OBLENOR form = Timing();
+            form.SequenceTable.addBarrier(0);   // 1 | 2 and 3 | 4
+            RingBarrier rb = Diagram(form);
+            rb.RemoveBarrier(0);
+            simplePhase two = rb.PhaseMap["Ring0:Barrier0"][0];
+            Drag(two, 40);
+            Assert.Equal(two.EndLocation, rb.BarrierList[0].EndLocationX);
+            form.Dispose();
+        }
+
+        [Fact]
         public void ResizeToFitScreenFitsTheDiagramIntoThePanel()
         {
             OBLENOR form = Timing();
@@ -150,6 +205,36 @@ namespace RenreTor.Tests
             Assert.Equal(new[] { 4, 3 }, Order(form, 1));
             Select(form, "Pattern 1");
             Assert.Equal(new[] { 3, 4 }, Order(form, 1));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AlternateSequenceFillsOnlyTheBarrierGroupOfTheSequence()
+        {
+            OBLENOR form = Timing();
+            form.SequenceTable.addBarrier(1);   // 1 2 | and 3 4 |
+            VarsSequenceAlt alt = form.SequenceTable.AltSeqEdit.Vars;
+            Assert.Equal(form.SequenceTable.Barriers, alt.Barriers);
+            Assert.Equal(-1, alt.FindNextAvailableColumnIndex(1, 0));  // where a phase typed into column 2 goes: none left before the barrier
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AlternateSequenceOfSixteenPhasesIsSavedAndOpened()
+        {
+            OBLENOR form = EditorHost.Start();
+            for (int c = 0; c < 16; c++)
+            {
+                Type(form.BasicTable, 0, c, (c + 1).ToString());
+                Type(form.SequenceTable, c / 4, c % 4, (c + 1).ToString());
+            }
+            Type(form.SequenceTable.AltSeqEdit, 0, 0, "2");   // ring 1: 2 1 3 4
+            string dir = FormTests.TempDir();
+            Assert.True(form.WriteFile(dir, "a.rbc", false));
+            form.PathName = dir;
+            form.FileName = "a.rbc";
+            Assert.True(form.openFile());
+            Assert.Equal(2, form.SequenceTable.AltSeqEdit.Vars.Cell[0, 0]);
             form.Dispose();
         }
     }

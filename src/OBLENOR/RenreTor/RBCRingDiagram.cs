@@ -305,7 +305,7 @@ namespace RenreTor
 					ScrollBarVisibility = false;
 			}
 
-			if (ScrollBarMax > LastBarrierEnd)
+			if (ScrollBarMax > LastBarrierEnd + ScrollBarValue)
 			{
 				ScrollBarMax = LastBarrierEnd;
 				ScrollBarValue = 0;
@@ -428,6 +428,18 @@ namespace RenreTor
 				{
 					barrierList.Remove(bar);
 					break;
+				}
+			}
+			foreach (Barrier bar in barrierList)	//the barriers after it take the numbers down by one
+			{
+				if (bar.Number > barNumber)
+				{
+					foreach (Ring r in ringList)
+					{
+						phaseMap.Add("Ring" + r.Number + ":Barrier" + (bar.Number - 1), phaseMap["Ring" + r.Number + ":Barrier" + bar.Number]);
+						phaseMap.Remove("Ring" + r.Number + ":Barrier" + bar.Number);
+					}
+					bar.Number--;
 				}
 			}
 			numBarriers--;
@@ -675,9 +687,9 @@ namespace RenreTor
 				{
 					if (b.StartLocationX > 0)
 						dest.SetPixel(b.StartLocationX - 1, i, Color.Blue);
-					if (b.StartLocationX + 1 < dest.Width)
+					if (b.StartLocationX >= 0 && b.StartLocationX + 1 < dest.Width)
 						dest.SetPixel(b.StartLocationX, i, Color.Blue);
-					if (b.StartLocationX + 2 < dest.Width)
+					if (b.StartLocationX >= -1 && b.StartLocationX + 2 < dest.Width)
 						dest.SetPixel(b.StartLocationX + 1, i, Color.Blue);
 				}
 			}

@@ -49,8 +49,8 @@ namespace RenreTor
 
 		public void Draw(Panel p, Graphics g)
 		{
-			Pen pen = new Pen(Color.Blue, 1f);
-			g.DrawLine(pen, new Point(EndLocationX, 0), new Point(EndLocationX, EndLocationY));
+			using (Pen pen = new Pen(Color.Blue, 1f))
+				g.DrawLine(pen, new Point(EndLocationX, 0), new Point(EndLocationX, EndLocationY));
 		}
 
 		public bool SelectBarrierByMPos(int mPosX)

@@ -395,7 +395,7 @@ namespace RenreTor
         public void SetBarriers(int colIndex, int width)
         {
             grid.Columns[colIndex].DividerWidth = width;
-            Vars.Barriers[colIndex] = Vars.Barriers[colIndex];
+            Vars.Barriers[colIndex] = width > colWidth;
         }
 
         public void SetSG(int colIndex, int rowIndex, string SG)
