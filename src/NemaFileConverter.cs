@@ -30,6 +30,7 @@ namespace RenreTor
 
         Double[] drrAdvance = new Double[2];
         Double[] drrAdvanceDelay = new Double[2];
+        Double[] maxDwell = new Double[0];
         
         public NemaFileConverter(Messenger logwriter)
         {
@@ -57,6 +58,7 @@ namespace RenreTor
                             break;
                         default:
                             msg.WriteMessage(level, "Error converting " + nseFile + ".", "NemaFileConverter::ConvertFiles()");
+                            errorLevel = true;
                             break;
                     }
                 }
@@ -86,6 +88,7 @@ namespace RenreTor
             Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
             str = new RBCStructure();
             rrcParsed = simpleNema = forceOffsSet = false;
+            maxDwell = new Double[0];
             currentFile = fileName;
 
             FileStream fs = null;
@@ -95,6 +98,7 @@ namespace RenreTor
             if (File.Exists(newFileName))
             {
                 msg.WriteMessage(ErrorLevel.Error, newFileName + " Already Exists, Please remove file to recreate", "NemaFileConverter::ConvertFile(" + fileName + ")");
+                Thread.CurrentThread.CurrentCulture = currentCulture;
                 return ErrorLevel.Warning;
             }
             else
@@ -795,11 +799,12 @@ namespace RenreTor
                     values = getValuesFromStringArray(arrayValues);
                     //Only defining transitional values for long mode, max dwell otherwise.
                     if (str.Globals.TransitionMode != TransitionMode.LongMode) return;
+                    maxDwell = values;
                     for (int i = 0; i < values.Length; i++)
                     {
                         //Transition Max is in long mode under NSP, while split + max dwell in long mode under RBC
-                        for (int j = 0; j < GetPattern(i).TransitionMax.Length;j++)
-                            GetPattern(i).TransitionMax[j] = GetPattern(i).Splits[j] + values[i];
+                        for (int j = 0; j < GetPattern(i + 1).TransitionMax.Length;j++)
+                            GetPattern(i + 1).TransitionMax[j] = GetPattern(i + 1).Splits[j] + values[i];
                     }
                     break;
                 case "PedPermissive":
@@ -817,9 +822,9 @@ namespace RenreTor
                         GetPattern(i + 1).TransitionMin = GetPattern(i + 1).Splits;
                         if (coordValues[i] > 0)
                         {
-                            //Recalculate the max based on the new min
-                            for (int j = 0; j < values.Length; j++)
-                                GetPattern(j + 1).TransitionMax[j] = GetPattern(j + 1).Splits[j] + values[j];
+                            //Recalculate the max based on the new min (split + max dwell in long mode, see MaxDwell)
+                            for (int j = 0; j < GetPattern(i + 1).TransitionMax.Length && i < maxDwell.Length; j++)
+                                GetPattern(i + 1).TransitionMax[j] = GetPattern(i + 1).Splits[j] + maxDwell[i];
                         }
                         else
                         {
@@ -895,7 +900,7 @@ namespace RenreTor
                                 if (!(ring1Leads == 0 && ring2Leads > 0 || ring2Leads == 0 && ring1Leads > 0))
                                     msg.WriteMessage(ErrorLevel.Error, "Incompatible coordination was detected, Pattern " + (i + 1) + " will not run as coordinated until this is corrected.", "NemaFileConverter::ConvertArray(" + currentFile + ")");
                                 //We either have an error or no Coordinated Value.
-                                break;
+                                continue;
                             }
                             if (leadTime > lagTime) GetPattern(i + 1).Globals.Offset = "" + (int.Parse(GetPattern(i + 1).Globals.Offset) - (leadTime - lagTime));
                             if (leadTime == lagTime) continue; //Will themselves always be correct RBC checks for this too.

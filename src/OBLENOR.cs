@@ -914,19 +914,23 @@ namespace RenreTor
             //..otherwise parse the ini stream that was used
             else
             {
-                if (localIniMap.Count == 0)
+                if (localIniStream.CanRead)
                 {
                     StreamReader oSR = new StreamReader(localIniStream);
+                    string section = "";
                     while (!oSR.EndOfStream)
                     {
-                        string[] kvpair = oSR.ReadLine().Split('=');
+                        string line = oSR.ReadLine();
+                        if (line.StartsWith("["))
+                            section = line.Trim('[', ']');
+                        string[] kvpair = line.Split('=');
                         if (kvpair.Length > 1)
-                            localIniMap[kvpair[0]] = kvpair[1];
+                            localIniMap[section + "]" + kvpair[0]] = kvpair[1];
                     }
                     localIniStream.Close();
                 }
-                if (localIniMap.ContainsKey(Key))
-                    return localIniMap[Key];
+                if (localIniMap.ContainsKey(Section + "]" + Key))
+                    return localIniMap[Section + "]" + Key];
                 else
                     return "";
             }

@@ -51,12 +51,12 @@ namespace RenreTor
         {
             foreach (LogItem item in mRetained)
             {
-                for (int i = 0; i < mList.Count; i++)
+                for (int i = 0; i <= mList.Count; i++)
                 {
-                    if (mList[i].TimeOccurred.CompareTo(item.TimeOccurred) > 0)
+                    if (i == mList.Count || mList[i].TimeOccurred.CompareTo(item.TimeOccurred) > 0)
                     {
                         mList.Insert(i, item);
-                        tab.insert_row(item.LogLocation, item.LogMessage, i);
+                        tab.insert_row(item.LogLocation, item.LogMessage, mList.Count - 1 - i); // the tab shows the newest first
                         break;
                     }
                 }
@@ -107,14 +107,16 @@ namespace RenreTor
 
         public void MergeLogFile(int nSessions)
         {
+            StreamWriter w = null;
+            StreamReader r = null;
             try
             {
                 if (File.Exists(fName.Substring(1)))
                 {
-                    StreamWriter w = new StreamWriter(fName, true);
+                    w = new StreamWriter(fName, true);
                     if (w == null)
                         return;
-                    StreamReader r = new StreamReader(fName.Substring(1));
+                    r = new StreamReader(fName.Substring(1));
                     if (r == null)
                     {
                         w.Close();
@@ -130,7 +132,13 @@ namespace RenreTor
                 File.Copy(fName, fName.Substring(1), true);
                 File.Delete(fName);
             }
-            catch { }
+            catch
+            {
+                if (w != null)
+                    w.Close();
+                if (r != null)
+                    r.Close();
+            }
         }
 
         private bool CopyLogBlock(StreamReader r, StreamWriter w)
@@ -151,7 +159,9 @@ namespace RenreTor
                         nP++;
                     else if (line.StartsWith("--------", System.StringComparison.OrdinalIgnoreCase))
                     {
+                        p = r.BaseStream.Length - r.CurrentEncoding.GetByteCount(line + Environment.NewLine + r.ReadToEnd()); // where this line starts
                         r.BaseStream.Seek(p, System.IO.SeekOrigin.Begin);
+                        r.DiscardBufferedData();
                         return true;
                     }
                     w.WriteLine(line);

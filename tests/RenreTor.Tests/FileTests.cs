@@ -83,11 +83,10 @@ namespace RenreTor.Tests
             }
         }
 
-        // Values that do not come back as the tables held them, by the file's layout as Reader reads it: not in the file,
-        // derived on reading, bytes the file shares (pattern 7's last SG with pattern 8's first, pattern 8's leads with
-        // the force-off modes), fewer bits or a coded range in the file, or kept by the table only where they are used.
-        static readonly string[] NotKept = { "Advanced.NoMinYel", ".MaxColumn", "Alternate Sequence Editor.",
-            "Pattern 7.MinGreen[0][15]", "Pattern 7.VehExt[0][15]", "Pattern 7.AlternativeMax[0][15]", "Pattern 8.Lead",
+        // Values that do not come back as the tables held them, by the file's layout as Reader reads it: not in the file
+        // (the leads of pattern 8, the custom sequence pattern, among them), derived on reading, fewer bits or a coded
+        // range in the file, or kept by the table only where they are used.
+        static readonly string[] NotKept = { "Advanced.NoMinYel", ".MaxColumn", "Alternate Sequence Editor.", "Pattern 8.Lead",
             "Track Clearance 1.TrackClearance2", "Transit Globals.FreeAlt", "Transit Globals.CoordAlt", "Transit Inputs.CallLRV",
             "Transit Inputs.CheckOut[", "Preempt Inputs.CallingPoint", "Preempt Inputs.CheckIn[", "Preempt Inputs.CheckOut[",
             "Preempts.PreemptInputs", "SC Communication.Index" };

@@ -716,7 +716,7 @@ namespace RenreTor {
                     fs.Position = page(5) - header + 146 + ((p.PatternNumber - 1) * 2) + 2;
                     byte[] cna_pattern = TryReadBytes(2, r);
                     p.CNA = parseBool(cna_pattern);
-                    fs.Position = page(5) - header + 164 + ((p.PatternNumber - 1) * 2) + 2;
+                    fs.Position = page(5) - header + 164 + ((p.PatternNumber - 1) * 2);
                     byte[] lead_pattern = TryReadBytes(2, r);
                     p.Lead = parseBool(lead_pattern);
                     fs.Position = page(5) - header + 180 + (p.PatternNumber - 1);
@@ -965,7 +965,7 @@ namespace RenreTor {
                     fs.Position = page(82 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 94 + 16 + c2;
                     p.SplitsExt[c2] = r.ReadByte();
 
-                    int page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + (c2 - 1)) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - 1)) % 21);
+                    int page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + (c2 - (hasPatternMinGreenBug ? 1 : 0))) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - (hasPatternMinGreenBug ? 1 : 0))) % 21);
                     fs.Position = page54 + 4;
                     p.MinGreen[c2] = r.ReadByte();
                     fs.Position = page54 + 6;

@@ -202,7 +202,7 @@ namespace RenreTor {
             putBits(rbc(5) + 130 + 2 * k, p.NSEMaxRecall);
             putBits(rbc(5) + 148 + 2 * k, p.CNA);
             if (!alt) {
-                putBits(rbc(5) + 166 + 2 * k, p.Lead);
+                putBits(rbc(5) + 164 + 2 * k, p.Lead);
                 put(rbc(5) + 180 + k, (int)g.ExplicitForceOffs);
                 put(rbc(5) + 188 + k, (int)g.ExplicitPermissives);
                 put(page(141) + k, (int)g.AltPattern1);
@@ -248,7 +248,7 @@ namespace RenreTor {
                 put(p3 + 53 + c, p.TransitionMax[c]);
                 put(p82 + 16 + c, p.SplitsExt[c]);
 
-                int i = k * 16 + c - (alt || hasPatternMinGreenBug ? 1 : 0);
+                int i = k * 16 + c - (hasPatternMinGreenBug ? 1 : 0);
                 int p54 = page(54 + i / 21) + 12 * (i % 21);
                 put(p54 + 4, p.MinGreen[c]);
                 tenths(p54 + 6, p.VehExt[c]);
