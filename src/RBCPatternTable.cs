@@ -422,11 +422,11 @@ namespace RenreTor
                                 double phase1offset = 0.0;
                                 if (lastProtectedPhase != phase)
                                 {
-                                    if (lastProtectedPhase <= 0 || lastProtectedPhase >= forceoff.Length)
+                                    if (lastProtectedPhase <= 0 || lastProtectedPhase > forceoff.Length)
                                         throw new Exception("This conversion contains a case where no phases exist in this barrier group, " +
                                             "but a phase was reported");
                                     phase1fo = forceoff[lastProtectedPhase - 1];
-                                    phase1offset = rbBar.IndexOf(bgroup) == 0 ?
+                                    phase1offset = rbBar.IndexOf(bgroup) == 0 && bgroup.IndexOf(phase) == 0 ?
                                                         (maxClr.Count > 0 ?
                                                             maxClr[maxBarrierNumber] :
                                                             basic.getClearance(lastProtectedPhase - 1)) :
@@ -447,9 +447,8 @@ namespace RenreTor
                                 splits[phase - 1] = Math.Round(gSplit, MidpointRounding.ToEven);
                                 WorstCaseSplits[phase - 1] = Math.Round(wSplit, MidpointRounding.ToEven);
                                 lastProtectedPhase = phase;
-                                if (bgroup.IndexOf(phase) == bgroup.Count - 1)
-                                    barrierNum++;
                             }
+                            barrierNum++;
                         }
                         i++;
                         barrierNum = 1;
@@ -505,7 +504,7 @@ namespace RenreTor
                 {
                     if (seq[j][i].Count > 0)
                     {
-                        maxs[j] = basic.getClearance(seq[j][i].Count - 1);
+                        maxs[j] = basic.getClearance(seq[j][i][seq[j][i].Count - 1] - 1);
                         timingmarkerfound = true;
                     }
                 }

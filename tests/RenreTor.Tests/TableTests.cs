@@ -23,7 +23,7 @@ namespace RenreTor.Tests
         }
 
         /// <summary>Picks items in a drop-down cell: enters the cell (its list opens), selects in the list, leaves it.</summary>
-        static void Pick(NodeTable t, int row, int col, params string[] items)
+        internal static void Pick(NodeTable t, int row, int col, params string[] items)
         {
             t.Grid.CurrentCell = t.Grid[col, row];
             ListBox list = EditorHost.Get<ListBox>(t, "sgList");

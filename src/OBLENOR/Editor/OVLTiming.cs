@@ -327,7 +327,7 @@ namespace RenreTor
                                 int.TryParse(tmpStr.Replace("D", ""), out sg);
                                 try
                                 {
-                                    sg = (OverlapNumbers[sg] == 0) ? -1 : OverlapNumbers[sg];
+                                    sg = (OverlapNumbers[sg - 1] == 0) ? -1 : OverlapNumbers[sg - 1];
                                 }
                                 catch
                                 {
@@ -637,7 +637,10 @@ namespace RenreTor
                         sgList.SelectedItems.Clear();
                     }
             }
-            catch { }
+            catch (Exception e)
+            {
+                GUI.Messenger.WriteMessage(ErrorLevel.Error, e.Message, tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")");
+            }
             finally
             {
                 isScheduledForUpdate = false;

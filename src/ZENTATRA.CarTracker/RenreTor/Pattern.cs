@@ -696,8 +696,9 @@ namespace RenreTor
             int left = (int)g.ClipBounds.Left;
             bool printed = false;
 
-            if (pd.DrawText(tableName, row + 15, left, g, new Font(grid.Font, FontStyle.Bold)))
-                printed = true;
+            using (Font bold = new Font(grid.Font, FontStyle.Bold))
+                if (pd.DrawText(tableName, row + 15, left, g, bold))
+                    printed = true;
             row = initial + 15;
 
             if (pd.DrawLine(new Point((int)g.ClipBounds.Left, (int)row + 16), new Point((int)g.ClipBounds.Right, (int)row + 16), g))
@@ -975,7 +976,7 @@ namespace RenreTor
                     {
 
                         List<List<Pair>> barriers = new List<List<Pair>>();
-                        foreach (int[] barrier in (List<int[]>)GUI.SequenceTable.GetParsedSequence(this).First)
+                        foreach (int[] barrier in (ArrayList)GUI.SequenceTable.GetParsedSequence(this).First)
                         {
                             List<Pair> phaseList = new List<Pair>();
                             foreach (int current in barrier)
@@ -995,6 +996,16 @@ namespace RenreTor
                         }
                         if (barriers.Count == 0)
                             return;
+
+                        //the clearance of each ring's last phase in each barrier
+                        maxRbClear.Clear();
+                        for (int r = 0; r < barriers.Count; r++)
+                            foreach (Pair current in barriers[r])
+                            {
+                                if (!maxRbClear.ContainsKey((int)current.Second))
+                                    maxRbClear.Add((int)current.Second, new double[barriers.Count]);
+                                maxRbClear[(int)current.Second][r] = GUI.BasicTable.Yellow[(int)current.First] + GUI.BasicTable.RedClr[(int)current.First];
+                            }
 
                         foreach (List<Pair> rings in barriers)
                         {
