@@ -519,7 +519,7 @@ namespace RenreTor
 			importTSP(openFileDialog1.FileName);
 		}
 
-		public void importTSP(string fileName)
+		public bool importTSP(string fileName)
 		{
 			try
 			{
@@ -535,9 +535,15 @@ namespace RenreTor
 					controls[dataMapping[typeof(TransitGlobals)]].readFromFile(reader);
 					controls[dataMapping[typeof(TransitDetector)]].readFromFile(reader);
 				}
-
+				else throw new IOException("Cannot read " + fileName);
+				return true;
 			}
-			catch{}
+			catch (Exception ex)
+			{
+				if (this.Messenger != null)
+					this.Messenger.WriteMessage(ErrorLevel.Error, ex.Message, "OBLENOR::importTSP(" + fileName + ")");
+				return false;
+			}
 		}
 
 		#region DRAG DROP handling
@@ -658,6 +664,7 @@ namespace RenreTor
 		#region event handlers for Notes textbox (whether in menu or not, and whether dialog is VISSIM or VISUM)
 		private void validateNoteBox()
 		{
+			if (this.MessageContainer == null) return;
 			this.MessageContainer.WarningsList.CheckForAnyWarnings("OBLENOR::validateNoteBox()");
 			this.MessageContainer.ErrorsList.CheckForAnyErrors("OBLENOR::validateNoteBox()");
 		}
@@ -701,25 +708,30 @@ namespace RenreTor
         public bool Backup()
         {
             bkFile = GetBackupName();
-            FileStream source, backup;
+            FileStream source, backup = null;
             if (!File.Exists(srcFile)) return false;
             source = new FileStream(srcFile, FileMode.Open, FileAccess.Read);
-            backup = new FileStream(bkFile, FileMode.Create, FileAccess.Write);
-            BinaryReader readerSource = new BinaryReader(source);
-            BinaryWriter readerBkup = new BinaryWriter(backup);
-            source.Position = 0;
-            backup.Position = 0;
+            try
+            {
+                backup = new FileStream(bkFile, FileMode.Create, FileAccess.Write);
+                BinaryReader readerSource = new BinaryReader(source);
+                BinaryWriter readerBkup = new BinaryWriter(backup);
+                source.Position = 0;
+                backup.Position = 0;
 
-            source.Seek(0, SeekOrigin.End);
-            int len = (int)source.Position;
-            source.Position = 0;
+                source.Seek(0, SeekOrigin.End);
+                int len = (int)source.Position;
+                source.Position = 0;
 
-            byte[] arr = new byte[len];
-            arr = readerSource.ReadBytes(len);
-            readerBkup.Write(arr);
-
-            source.Close();
-            backup.Close();
+                byte[] arr = new byte[len];
+                arr = readerSource.ReadBytes(len);
+                readerBkup.Write(arr);
+            }
+            finally
+            {
+                source.Close();
+                if (backup != null) backup.Close();
+            }
             return true;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -308,6 +309,32 @@ namespace RenreTor.Tests
             Assert.Equal(bTransit, Dump(Tsp(form, true)));
             Assert.Equal(aOthers, Dump(Tsp(form, false)));
             form.Dispose();
+        }
+
+        // Runs RenreTor.exe -TSPImport ./a.rbc ./second in the folder, as a script does, and gives its exit code.
+        static int TspImportRun(string dir, string second)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(typeof(GUILauncher).Assembly.Location, "-TSPImport ./a.rbc ./" + second);
+            start.WorkingDirectory = dir;
+            start.UseShellExecute = false;
+            using (Process p = Process.Start(start))
+            {
+                bool exited = p.WaitForExit(60000);
+                if (!exited) p.Kill();
+                Assert.True(exited);
+                return p.ExitCode;
+            }
+        }
+
+        [Fact]
+        public void TspImportOfAMissingFileFailsAndLeavesTheFileAsItWas()
+        {
+            string dir = TempDir(), a = MakeRbc(dir, "a");
+            File.Copy(a, Path.Combine(dir, "b.rbc"));
+            byte[] original = File.ReadAllBytes(a);
+            Assert.Equal(1, TspImportRun(dir, "c.rbc"));   // there is no c.rbc
+            Assert.Equal(original, File.ReadAllBytes(a));
+            Assert.Equal(0, TspImportRun(dir, "b.rbc"));
         }
     }
 }

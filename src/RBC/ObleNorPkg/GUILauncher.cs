@@ -53,6 +53,7 @@ namespace RenreTor
             }
             catch (Exception)//this may arise if we get -L once too much
             {
+                Environment.ExitCode = 1;
             }
         }
 
@@ -65,7 +66,11 @@ namespace RenreTor
                 int result = (int)tablePrototyper.ShowDialog();
                 tablePrototyper.Dispose(); // while GDI+ lives: Mono's finalizer would lay out the form (and the message boxes it owns) at exit
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                Environment.ExitCode = 1;
+                MessageBox.Show(e.Message + " :: " + e.StackTrace);
+            }
         }
 
         private static void startConverter()
@@ -82,11 +87,16 @@ namespace RenreTor
                 gui.Level = level;
                 gui.PathName = System.IO.Path.GetDirectoryName(tspImport1);
                 gui.FileName = System.IO.Path.GetFileName(tspImport1);
-                gui.openFile();
-                gui.importTSP(tspImport2);
-                gui.okButton_Click(new Object(), new EventArgs());
+                if (gui.openFile() && gui.importTSP(tspImport2))
+                    gui.okButton_Click(new Object(), new EventArgs());
+                if (gui.GetResult() != DialogResult.OK)
+                    Environment.ExitCode = 1; // not opened, imported or saved: the session log tells why
             }
-            catch { }
+            catch (Exception e)
+            {
+                Environment.ExitCode = 1;
+                MessageBox.Show(e.Message + " :: " + e.StackTrace);
+            }
         }
     }
 }

@@ -305,7 +305,6 @@ namespace RenreTor
             g.Clear(System.Drawing.SystemColors.Window);
             if (rbDiagram != null) // Draw the graphics for the ringBarrierDiagram.
                 rbDiagram.DrawAll(g);
-            g.Dispose();
         }
 
         /// <summary>
@@ -387,6 +386,7 @@ namespace RenreTor
                                         break;
                             }
                         }
+                        else throw new IOException("Cannot write " + pathName + @"\" + fileName);
                         writer.CloseFile();
                         writer = null;
 
@@ -397,6 +397,7 @@ namespace RenreTor
             }
             catch (Exception exc)
             {
+                this.handlingOK = false; // not saved: OK leaves the editor open
                 int dLg = (int)MessageBox.Show(exc.Message + " :: " + exc.StackTrace);
                 if (this.Messenger == null) return;
                 this.Messenger.WriteMessage(ErrorLevel.Error, exc.Message, "OBLENOR::SaveFile(" + pathName + @"\" + fileName + ")");
@@ -475,6 +476,8 @@ namespace RenreTor
                         readClass.readFromFile(reader);
                     }
                 }
+                else
+                    bRetVal = false;
                 if (reader.Errors != "" && this.Messenger != null)
                     this.Messenger.WriteMessage(ErrorLevel.Error, reader.Errors, "OBLENOR::openFile(" + fileName + ")");
                 propertyGrid1.Refresh();
@@ -487,7 +490,7 @@ namespace RenreTor
                     rbDiagram.Sequence.UpdateRingBarrierDiagram(true);
                     rbDiagram.FitDiagramToScreen();
                 }
-                if (this.Messenger != null)
+                if (bRetVal && this.Messenger != null)
                     this.Messenger.WriteMessage(ErrorLevel.Success, "File Loaded", "OBLENOR::openFile(" + fileName + ")");
             }
             catch (Exception e)
@@ -738,7 +741,7 @@ namespace RenreTor
                 this.Result = DialogResult.OK;
                 this.saveFileToolStripMenuItem_Click(saveSettingsToolStripMenuItem1, new EventArgs());
                 if (this.handlingOK == false)
-                    this.Result = DialogResult.Cancel; // The user pressed cancel on the save prompt
+                    this.Result = DialogResult.Cancel; // The user pressed cancel on the save prompt, or saving failed
                 else
                     Close();
             }
@@ -804,7 +807,7 @@ namespace RenreTor
                         vissimData[sgData[index]].exists = false;
                     sgData.Remove(index); sgNum = -1;
                 }
-                if (sgNum != 0 && !sgData.ContainsKey(index))
+                if (sgNum > 0 && !sgData.ContainsKey(index))
                     sgData.Add(index, sgNum);
             }
             sigGrNum[index] = sgNum;
@@ -853,7 +856,7 @@ namespace RenreTor
                         vissimData[sgData[index + 16]].exists = false;
                     sgData.Remove(index + 16); sgNum = -1;
                 }
-                if (sgNum != 0 && !sgData.ContainsKey(index + 16))
+                if (sgNum > 0 && !sgData.ContainsKey(index + 16))
                     sgData.Add(index + 16, sgNum);
             }
             pedSGNum[index] = sgNum;
@@ -904,7 +907,7 @@ namespace RenreTor
                         vissimData[sgData[index + 32]].exists = false;
                     sgData.Remove(index + 32); sgNum = -1;
                 }
-                if (sgNum != 0 && !sgData.ContainsKey(index + 32))
+                if (sgNum > 0 && !sgData.ContainsKey(index + 32))
                     sgData.Add(index + 32, sgNum);
             }
             ovlSGNum[index] = sgNum;

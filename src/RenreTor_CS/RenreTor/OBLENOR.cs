@@ -197,7 +197,8 @@ namespace RenreTor
             }
             else
                 pathname = File.Exists(DefaultPath + "\\" + "rbc.ini") ? DefaultPath + "\\" + "rbc.ini" : dllfilepath + "\\" + "rbc.ini";
-            this.settingsFileName = pathname;
+            if (pathname != "")
+                this.settingsFileName = pathname;
             if (!File.Exists(pathname))
                 return;
             if (!(pathname != ""))
@@ -636,7 +637,8 @@ namespace RenreTor
                     sw.Write(Frequency);
                     sw.Close();
 
-                    WriteFile(PathName, fileName, false);
+                    if (!WriteFile(PathName, fileName, false))
+                        return;
 
                     if (Messenger != null)
                         Messenger.WriteMessage(ErrorLevel.Success, "File Saved", "OBLENOR::SaveFile(" + pathName + "\\" + fileName + ")");
@@ -702,6 +704,7 @@ namespace RenreTor
                         }
                     }
                 }
+                else throw new IOException("Cannot write " + fName);
             }
             catch (Exception e)
             {
