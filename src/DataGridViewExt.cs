@@ -105,6 +105,7 @@ namespace RenreTor
         /// <param name="e">EventArgs</param>
         protected override void OnLostFocus(EventArgs e)
         {
+            base.OnLostFocus(e);
             _OnLostFocus(e);
         }
             
@@ -114,6 +115,7 @@ namespace RenreTor
         /// <param name="e">EventArgs</param>
         protected override void OnGotFocus(EventArgs e)
         {
+            base.OnGotFocus(e);
             _OnGotFocus(e);
         }
 
@@ -134,6 +136,7 @@ namespace RenreTor
         /// <param name="e">DataGridViewCellMouseEventArgs</param>
         protected override void OnColumnHeaderMouseDoubleClick(DataGridViewCellMouseEventArgs e)
         {
+            base.OnColumnHeaderMouseDoubleClick(e);
             _OnColumnHeaderMouseDoubleClick(e);
         }
 

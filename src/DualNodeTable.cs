@@ -241,14 +241,14 @@ namespace RenreTor
             int left = (int)g.ClipBounds.Left;
             bool texted = false;
 
-            if (pd.DrawText(tableName, row + 15, left, g,
-                            new Font(grid.Font, FontStyle.Bold)))
+            Font bold = new Font(grid.Font, FontStyle.Bold);
+            if (pd.DrawText(tableName, row + 15, left, g, bold))
                 texted = true;
 
             if (gridLabel2.Text != "" &&
-                pd.DrawText(gridLabel2.Text, row + 15, left + (float)grid.Width, g,
-                            new Font(grid.Font, FontStyle.Bold)))
+                pd.DrawText(gridLabel2.Text, row + 15, left + (float)grid.Width, g, bold))
                 texted = true;
+            bold.Dispose();
 
             float orig = origRow + 15;
 
@@ -317,20 +317,20 @@ namespace RenreTor
                         (myRow2 != null &&
                         myRow2.Cells[j2.Index].ValueType == typeof(System.Boolean)))
                     {
-                        if ((System.Boolean)myRow.Cells[j.Index].Value)
+                        if (true.Equals(myRow.Cells[j.Index].Value))
                         {
                             if (pd.FillRectangle(orig + 15, column, 10, 10, g))
                                 texted = true;
                         }
-                        else if (!(System.Boolean)myRow.Cells[j.Index].Value &&
+                        else if (false.Equals(myRow.Cells[j.Index].Value) &&
                             pd.DrawRectangle(orig + 15, column, 10, 10, g))
                             texted = true;
 
                         if (myRow2 != null)
                         {
-                            if ((System.Boolean)myRow2.Cells[j2.Index].Value)
+                            if (true.Equals(myRow2.Cells[j2.Index].Value))
                                 pd.FillRectangle(orig + 15, column + grid.Width, 10, 10, g);
-                            else if (!(System.Boolean)myRow2.Cells[j2.Index].Value)
+                            else if (false.Equals(myRow2.Cells[j2.Index].Value))
                                 pd.DrawRectangle(orig + 15, column + grid.Width, 10, 10, g);
                         }
                     }
@@ -364,7 +364,7 @@ namespace RenreTor
                         if (j2.DefaultCellStyle.Font != null)
                             pd.DrawText(strval2,
                                         orig + 15, (float)column + (float)grid.Width, g,
-                                        j.DefaultCellStyle.Font);
+                                        j2.DefaultCellStyle.Font);
                         else
                             pd.DrawText(strval2,
                                         orig + 15, (float)column + (float)grid.Width, g,

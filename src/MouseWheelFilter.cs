@@ -73,7 +73,7 @@ namespace RenreTor
                     if (m.Msg == WM_MOUSEWHEEL)
                     {
                         // WParam contains the high bit short which contains the number of lines to scroll by
-                        int delta = m.WParam.ToInt32();
+                        int delta = (short)(m.WParam.ToInt64() >> 16);
 
                         if (delta == 0)
                             return true;

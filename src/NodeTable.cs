@@ -673,7 +673,9 @@ namespace RenreTor
         {
             float origRow = row;
             int left = (int)g.ClipBounds.Left;
-            bool texted = pd.DrawText(tableName, row + 15, left, g, new Font(grid.Font, FontStyle.Bold));
+            Font bold = new Font(grid.Font, FontStyle.Bold);
+            bool texted = pd.DrawText(tableName, row + 15, left, g, bold);
+            bold.Dispose();
 
             float orig = origRow + 15;
             if (pd.DrawLine(new Point(left, (int)orig + 16), new Point((int)g.ClipBounds.Right, (int)orig + 16), g))

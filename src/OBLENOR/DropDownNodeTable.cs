@@ -281,7 +281,7 @@ namespace RenreTor
             int newX = rect.X + sender.Location.X;
             int newY = rect.Bottom + sender.Location.Y;
             if (newX + sgList.Width > parentPanel.Width)
-                newX = rect.X + sender.Location.X - rect.Width;
+                newX = rect.X + sender.Location.X - sgList.Width;
             if (newY + sgList.Height > parentPanel.Height)
                 newY = sender.Location.Y + rect.Top - sgList.Height;
             return new Point(newX, newY);

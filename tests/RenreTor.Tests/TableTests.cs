@@ -189,6 +189,30 @@ namespace RenreTor.Tests
         }
 
         [Fact]
+        public void GridsRaiseTheStandardFocusAndHeaderEvents()
+        {
+            OBLENOR form = EditorHost.Start();
+            DataGridViewExt g = form.BasicTable.Grid;
+            string log = "";
+            g.GotFocus += delegate { log += "got "; };
+            g.LostFocus += delegate { log += "lost "; };
+            g.Focus();
+            EditorHost.Get<TreeView>(form, "treeView1").Focus();
+            Assert.Contains("got", log);
+            Assert.Contains("lost", log);
+
+            // a double click on a column header of the sequence: the handler runs once, and the table still toggles its barrier
+            DataGridViewExt seq = form.SequenceTable.Grid;
+            int raised = 0, divider = seq.Columns[0].DividerWidth;
+            seq.ColumnHeaderMouseDoubleClick += delegate { raised++; };
+            EditorHost.Call(seq, "OnColumnHeaderMouseDoubleClick",
+                new DataGridViewCellMouseEventArgs(0, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0)));
+            Assert.Equal(1, raised);
+            Assert.NotEqual(divider, seq.Columns[0].DividerWidth);
+            form.Dispose();
+        }
+
+        [Fact]
         public void SignalGroupRenumberingCascadesAndZeroRemovesIt()
         {
             OBLENOR form = EditorHost.Start();

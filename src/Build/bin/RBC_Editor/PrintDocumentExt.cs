@@ -49,7 +49,7 @@ namespace RenreTor
             if (row < top || (row + height) > g.ClipBounds.Bottom)
                 return false;
 
-            g.FillRectangle(Brushes.Black, new Rectangle(column, (int)row, 10, 10));
+            g.FillRectangle(Brushes.Black, new Rectangle(column, (int)row, width, height));
             
             return false;
         }

@@ -53,24 +53,29 @@ namespace RenreTor
 
         protected override void OnLeave(System.EventArgs e)
         {
+            base.OnLeave(e);
             _OnLeave(e);
         }
 
         protected override void OnLostFocus(System.EventArgs e)
         {
+            base.OnLostFocus(e);
             _OnLostFocus(e);
         }
         protected override void OnGotFocus(System.EventArgs e)
         {
+            base.OnGotFocus(e);
             _OnGotFocus(e);
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
+            base.OnMouseDoubleClick(e);
             _OnMouseDoubleClick(e);
         }
         protected override void OnMouseClick(MouseEventArgs e)
         {
+            base.OnMouseClick(e);
             _OnMouseClick(e);
         }
 
