@@ -546,8 +546,10 @@ namespace RenreTor
                     sgList.SelectedItems.Clear();
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                GUI.MessageContainer.MessageList.Add(tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")", ex.Message, ClearLevel.OnExit);
+            }
             finally // make certain to reset the scedule for update
             {
                 isScheduledForUpdate = false;

@@ -182,6 +182,7 @@ namespace RenreTor
 
                 if (DetectorType[i] == 1)
                 {
+                    grid.Rows[(int)PreemptInputRowNames.Presence].Cells[i].Value = Presence[i].ToString();
                     grid.Rows[(int)PreemptInputRowNames.CheckIn].Cells[i].Value = CheckIn[i];
                     grid.Rows[(int)PreemptInputRowNames.CheckOut].Cells[i].Value = CheckOut[i];
                 }
@@ -426,6 +427,7 @@ namespace RenreTor
                     }
                     else
                         val = "";
+                    setMultipleCells(rowIndex, colIndex, val, gr);
                     break;
                 case PreemptInputRowNames.CallingPoint:
                     bool isCP = false;

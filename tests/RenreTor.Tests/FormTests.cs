@@ -169,7 +169,7 @@ namespace RenreTor.Tests
             Application.DoEvents();
         }
 
-        static OBLENOR Open(string dir, string name)
+        internal static OBLENOR Open(string dir, string name)
         {
             OBLENOR form = EditorHost.Start();
             form.PathName = dir;

@@ -181,7 +181,7 @@ namespace RenreTor
                                 CallLRV[colIndex] = GetPedCellValue(rowIndex, colIndex, grid);
                                 break;
                             case TransDetectRowNames.TransDetect:
-                                CheckOut[colIndex] = GetOVLCellValue(rowIndex, colIndex, grid);
+                                CheckOut[colIndex] = GetOVLValue(rowIndex, colIndex + 1)[colIndex];
                                 break;
                             case TransDetectRowNames.TransDetectCOMode:
                                 getCell(rowIndex, colIndex, ref value);
@@ -563,6 +563,7 @@ namespace RenreTor
                         }
                         else
                             value = "";
+                        setMultipleCells(rowIndex, colIndex, value, gr);
                         break;
                     case (int)TransDetectRowNames.TransDetectCheckOut:
                         getCell(rowIndex, colIndex, ref value);
@@ -637,7 +638,7 @@ namespace RenreTor
                     if (num >= 0)
                     {
                         for (int i = 0; i < 8; i++)
-                            if (num == i)
+                            if (num == (i + 1))
                             {
                                 dets[i] = true;
                                 break;
@@ -659,7 +660,7 @@ namespace RenreTor
                     string str = "";
                     List<int> detected = new List<int>();
                     for (int i = 0; i < 8; i++)
-                        if (setValues[col][i]) detected.Add(i);
+                        if (setValues[col][i]) detected.Add(i + 1);
                     for (int i = 0; i < detected.Count; i++)
                     {
                         if (i == (detected.Count - 1))

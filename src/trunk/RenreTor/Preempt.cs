@@ -200,7 +200,7 @@ namespace RenreTor {
                         else if (this.pedsgNums[i] == -1)
                             this.sgList2.Items.Add("D" + (i + 1));
                     }
-                    this.sgList.CollectionMap = pedsgNums;
+                    this.sgList2.CollectionMap = pedsgNums;
                     break;
                 case Preempt2RowNames.ZeroOVLGreen:
                     this.sgList2.SelectionMode = SelectionMode.MultiExtended;
@@ -211,7 +211,7 @@ namespace RenreTor {
                         else if (this.overlapNums[i] == -1)
                             this.sgList2.Items.Add("D" + (i + 1));
                     }
-                    this.sgList.CollectionMap = overlapNums;
+                    this.sgList2.CollectionMap = overlapNums;
                     break;
                 default:
                     this.sgList2.SelectionMode = SelectionMode.MultiExtended;
@@ -222,7 +222,7 @@ namespace RenreTor {
                         else if (this.sgNums[i] == -1)
                             this.sgList2.Items.Add("D" + (i + 1));
                     }
-                    this.sgList.CollectionMap = sgNums;
+                    this.sgList2.CollectionMap = sgNums;
                     break;
             }
         }
@@ -526,7 +526,9 @@ namespace RenreTor {
                 validateCell(rowIndex, colIndex, this.grid);
                 sgList.SelectedItems.Clear();
             }
-            catch { }
+            catch (Exception ex) {
+                GUI.MessageContainer.MessageList.Add(tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")", ex.Message, ClearLevel.OnExit);
+            }
             finally {
                 isScheduledForUpdate = false;
             }
@@ -610,7 +612,9 @@ namespace RenreTor {
                 validateCell(rowIndex, colIndex, this.grid2);
                 sgList2.SelectedItems.Clear();
             }
-            catch { }
+            catch (Exception ex) {
+                GUI.MessageContainer.MessageList.Add(tableName + "::grid2_CellUpdate(" + rowIndex + ", " + colIndex + ")", ex.Message, ClearLevel.OnExit);
+            }
             finally {
                 isScheduledForUpdate = false;
             }

@@ -408,6 +408,10 @@ namespace RenreTor
                             if (temp != 0)
                                 val = "" + temp;
 
+                            if (rowIndex == (int)TransitPriorityRowNames.ReserviceSame)
+                                ReserviceSame[colIndex] = temp;
+                            else
+                                ReserviceAll[colIndex] = temp;
                             setMultipleCells(rowIndex, colIndex, val, gr);
                             break;
                         }

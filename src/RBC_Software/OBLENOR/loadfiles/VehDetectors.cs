@@ -669,6 +669,7 @@ namespace RenreTor
         public override bool writeDirectToFile(Writer writer)
         {
             vars.writeToFile(writer);
+            if (rbc.Enable64Detectors) vars.writeExtToFile(writer);
             return true;
 
         }//end writeDirectToFile
@@ -694,6 +695,7 @@ namespace RenreTor
                         int x = getIntValue(dtmp, 65535);
                         if (x == 0 || (detNum.Contains(x) && DetectorNumber[colIndex] != x))
                         {
+                            detNum.Remove(DetectorNumber[colIndex]); //Frees the old detector on the column
                             DetectorNumber[colIndex] = 0;
                             if (rowIndex >= 0 && rowIndex < gr.RowCount && colIndex >= 0 && colIndex < gr.ColumnCount)
                                 gr.Rows[rowIndex].Cells[colIndex].Value = "";
