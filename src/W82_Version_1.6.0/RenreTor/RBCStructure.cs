@@ -124,8 +124,7 @@ namespace RenreTor
             get { return basic; }
             set
             {
-                vList[vList.IndexOf(basic)] = value;
-                basic = value;
+                basic = Replace(basic, value);
                 seq.Basic = value;
                 foreach (Vars v in vList)
                     if (v is VarsPattern) ((VarsPattern)v).Basic = value;
@@ -135,79 +134,79 @@ namespace RenreTor
         public VarsAdvanced Advanced
         {
             get { return advanced; }
-            set { vList[vList.IndexOf(advanced)] = value; advanced = value; }
+            set { advanced = Replace(advanced, value); }
         }
 
         public VarsCoordinationPriority CoordinationPriority
         {
             get { return coord; }
-            set { vList[vList.IndexOf(coord)] = value; coord = value; }
+            set { coord = Replace(coord, value); }
         }
 
         public VarsDetectors Detectors
         {
             get { return detect; }
-            set { vList[vList.IndexOf(detect)] = value; detect = value; }
+            set { detect = Replace(detect, value); }
         }
 
         public VarsFreeRunPriority FreeRunPriority
         {
             get { return free; }
-            set { vList[vList.IndexOf(free)] = value; free = value; }
+            set { free = Replace(free, value); }
         }
 
         public VarsOverlap Overlap
         {
             get { return ovl; }
-            set { vList[vList.IndexOf(ovl)] = value; ovl = value; }
+            set { ovl = Replace(ovl, value); }
         }
 
         public VarsPattern Pattern1
         {
             get { return patt1; }
-            set { vList[vList.IndexOf(patt1)] = value; patt1 = value; }
+            set { patt1 = Replace(patt1, value); }
         }
 
         public VarsPattern Pattern2
         {
             get { return patt2; }
-            set { vList[vList.IndexOf(patt2)] = value; patt2 = value; }
+            set { patt2 = Replace(patt2, value); }
         }
 
         public VarsPattern Pattern3
         {
             get { return patt3; }
-            set { vList[vList.IndexOf(patt3)] = value; patt3 = value; }
+            set { patt3 = Replace(patt3, value); }
         }
 
         public VarsPatternSchedule PatternSchedule
         {
             get { return pSched; }
-            set { vList[vList.IndexOf(pSched)] = value; pSched = value; }
+            set { pSched = Replace(pSched, value); }
         }
 
         public VarsPedDetectors PedDetectors
         {
             get { return pedDetect; }
-            set { vList[vList.IndexOf(pedDetect)] = value; pedDetect = value; }
+            set { pedDetect = Replace(pedDetect, value); }
         }
 
         public VarsPreempt Preempt
         {
             get { return preempt; }
-            set { vList[vList.IndexOf(preempt)] = value; preempt = value; }
+            set { preempt = Replace(preempt, value); }
         }
 
         public VarsPreemptExit PreemptExit
         {
             get { return preExit; }
-            set { vList[vList.IndexOf(preExit)] = value; preExit = value; }
+            set { preExit = Replace(preExit, value); }
         }
 
         public VarsPreemptInput PreemptInput
         {
             get { return preInput; }
-            set { vList[vList.IndexOf(preInput)] = value; preInput = value; }
+            set { preInput = Replace(preInput, value); }
         }
 
         public VarsSequence Sequence
@@ -215,8 +214,7 @@ namespace RenreTor
             get { return seq; }
             set
             {
-                vList[vList.IndexOf(seq)] = value;
-                seq = value;
+                seq = Replace(seq, value);
                 foreach (Vars v in vList)
                     if (v is VarsPattern) ((VarsPattern)v).Sequence = value;
             }
@@ -225,25 +223,34 @@ namespace RenreTor
         public VarsTrackClearance TrackClearance
         {
             get { return tc; }
-            set { vList[vList.IndexOf(tc)] = value; tc = value; }
+            set { tc = Replace(tc, value); }
         }
 
         public VarsTransitDetectors TransitDetectors
         {
             get { return transDetect; }
-            set { vList[vList.IndexOf(transDetect)] = value; transDetect = value; }
+            set { transDetect = Replace(transDetect, value); }
         }
 
         public VarsTransitGreenTime TransitGreenTime
         {
             get { return transGT; }
-            set { vList[vList.IndexOf(transGT)] = value; transGT = value; }
+            set { transGT = Replace(transGT, value); }
         }
 
         public VarsTransitPriority TransitPriority
         {
             get { return transPri; }
-            set { vList[vList.IndexOf(transPri)] = value; transPri = value; }
+            set { transPri = Replace(transPri, value); }
+        }
+
+        /// <summary>
+        /// Puts the new section in place of the old one in the list that Write and Clear use.
+        /// </summary>
+        private T Replace<T>(T old, T value) where T : Vars
+        {
+            vList[vList.IndexOf(old)] = value;
+            return value;
         }
 
         public void Clear()
