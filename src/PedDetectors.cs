@@ -548,7 +548,7 @@ namespace RenreTor
             }
             catch (Exception ex)
             {
-                GUI.MessageContainer.MessageList.Add(tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")", ex.Message, ClearLevel.OnExit);
+                GUI.Messenger.WriteMessage(ErrorLevel.Error, ex.Message, tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")");
             }
             finally // make certain to reset the scedule for update
             {

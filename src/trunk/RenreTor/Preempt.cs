@@ -527,7 +527,7 @@ namespace RenreTor {
                 sgList.SelectedItems.Clear();
             }
             catch (Exception ex) {
-                GUI.MessageContainer.MessageList.Add(tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")", ex.Message, ClearLevel.OnExit);
+                GUI.Messenger.WriteMessage(ErrorLevel.Error, ex.Message, tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")");
             }
             finally {
                 isScheduledForUpdate = false;
@@ -613,7 +613,7 @@ namespace RenreTor {
                 sgList2.SelectedItems.Clear();
             }
             catch (Exception ex) {
-                GUI.MessageContainer.MessageList.Add(tableName + "::grid2_CellUpdate(" + rowIndex + ", " + colIndex + ")", ex.Message, ClearLevel.OnExit);
+                GUI.Messenger.WriteMessage(ErrorLevel.Error, ex.Message, tableName + "::grid2_CellUpdate(" + rowIndex + ", " + colIndex + ")");
             }
             finally {
                 isScheduledForUpdate = false;
