@@ -65,6 +65,15 @@ namespace RenreTor.Tests
             return EditorHost.Get<RingBarrier>(form, "rbDiagram");
         }
 
+        /// <summary>The Free Running diagram with SG 2 dragged a panel's width longer, so it runs past the panel.</summary>
+        static RingBarrier WiderThanThePanel(OBLENOR form)
+        {
+            Select(form, "Free Running");
+            RingBarrier rb = Diagram(form);
+            Drag(rb.PhaseMap["Ring0:Barrier0"][1], rb.TimeDiagramWidth);
+            return rb;
+        }
+
         /// <summary>Phase numbers of a ring's phases in the diagram, in drawing order.</summary>
         static int[] Order(OBLENOR form, int ring)
         {
@@ -114,9 +123,7 @@ namespace RenreTor.Tests
         public void DraggingASplitBelowItsClearanceKeepsTheScrollRangeOnTheDiagram()
         {
             OBLENOR form = Timing();
-            Select(form, "Free Running"); // SG 1: 25 s, of which 5 s clearance
-            RingBarrier rb = Diagram(form);
-            Drag(rb.PhaseMap["Ring0:Barrier0"][1], rb.TimeDiagramWidth);
+            RingBarrier rb = WiderThanThePanel(form);   // SG 1: 25 s, of which 5 s clearance
             Drag(rb.PhaseMap["Ring0:Barrier0"][0], -(int)(24 * rb.CycleFactor));
             Assert.Equal((int)System.Math.Round(5 * rb.CycleFactor), rb.PhaseMap["Ring0:Barrier0"][0].Splits);
             Assert.Equal(rb.LastBarrierEnd + rb.ScrollBarValue, rb.ScrollBarMax);
@@ -127,9 +134,7 @@ namespace RenreTor.Tests
         public void ScrolledDiagramStaysScrolledOnRefreshAndPrints()
         {
             OBLENOR form = Timing();
-            Select(form, "Free Running");
-            RingBarrier rb = Diagram(form);
-            Drag(rb.PhaseMap["Ring0:Barrier0"][1], rb.TimeDiagramWidth);
+            RingBarrier rb = WiderThanThePanel(form);
             rb.ScrollBarValue = 40;   // the first barrier starts left of the panel
 
             TreeView tree = EditorHost.Get<TreeView>(form, "treeView1");
@@ -166,9 +171,7 @@ namespace RenreTor.Tests
         public void ResizeToFitScreenFitsTheDiagramIntoThePanel()
         {
             OBLENOR form = Timing();
-            Select(form, "Free Running");
-            RingBarrier rb = Diagram(form);
-            Drag(rb.PhaseMap["Ring0:Barrier0"][1], rb.TimeDiagramWidth);
+            RingBarrier rb = WiderThanThePanel(form);
             Assert.True(rb.LastBarrierEnd + rb.ScrollBarValue > rb.TimeDiagramWidth);
 
             EditorHost.Get<ToolStripMenuItem>(rb, "cMenuItem").PerformClick();
