@@ -1,987 +1,920 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Runtime.InteropServices;
+using System.Drawing;
 using System.Windows.Forms;
+using System.Text.RegularExpressions;
+using System.IO;
+using System.Collections;
+using System.Reflection;
+using System.Diagnostics;
+using System.Web;
+
 
 namespace RenreTor
 {
-    public class WarningMsg : MessageList
+    /// <summary>
+    /// Main editor form.
+    /// </summary>
+    public partial class OBLENOR : Form
     {
-        public WarningMsg(MessageContainer parent)
-            : base(parent)
+        #region Functions
+        /// <summary>
+        /// Starting with the given table, it updates the positions of all existing tables below
+        /// </summary>
+        /// <param name="aNode">Existing node that already has updated yLocation</param>
+        public void UpdateTablePositionsAfterNode(TreeNode aNode)
         {
-        }
-
-        public override void Add(string logLoc, string msg, ClearLevel level)
-        {
-            mList.Add(new LogItem(logLoc, msg, level));
-            if (mParent == null)
-                return;
-            mParent.WarningsTab.push_row(logLoc, msg);
-            mParent.WarningsTab.updateGrid(false);
-        }
-
-        public bool CheckForAnyWarnings(string entryString)
-        {
-            //Only do the checking when a file is completely loaded, and the log is visible
-            if (mParent == null || mParent.GUI == null || mParent.GUI.OpeningFile || !mParent.GUI.FormVisible)
-                return false;
-
-            bool retVar = false;
-
-            List<LogItem> Retained = new List<LogItem>();
-            for (int i = 0; i < mList.Count; i++)
-                Retained.Add(new LogItem(mList[i]));
-            Clear(ClearLevel.Always, mParent.WarningsTab);
-
-            //All methods that participate in logging messages should avoid having multi-line code with || or && or | or & because the initial
-            //comparison prevents the entire line from being called.
-            bool check00 = CheckForInvalidCoordinationAmongRBDiagram(entryString) | retVar;
-            bool check0 = CheckForInvalidWalkRestCoordination(entryString) | check00;
-            bool check1 = CheckForInitialEnabledInconsistency(entryString) | check0;
-            bool check2 = CheckForNonStandardFrequency(entryString) | check1;
-            bool check3 = CheckForSurpassedMinGreenLength(entryString) | check2;
-            bool check4 = CheckForZeroSplits(entryString) | check3;
-            bool check5 = CheckForPedPhaseOOB(entryString) | check4;
-            bool check6 = CheckForAmbiguouslyScheduledPattern(entryString) | check5;
-            bool check7 = CheckForInconsistantSGLocs(entryString) | check6;
-            bool check8 = CheckForConflictOOB(entryString) | check7;
-            bool check9 = CheckLicensing(entryString) | check8;
-            bool check10 = CheckSaveModeConflicts(entryString) | check9;
-            bool check11 = Check64DetectorConflicts(entryString) | check10;
-
-            for (int i = 0; i < Retained.Count; i++)
+            TreeNode updatedNode = aNode;
+            NodeTable updatedTable = GetTableFromNode(aNode);
+            if (updatedTable == null)  // Could also be sub-sequences, who's properties are under Pattern 8
             {
-                for (int j = 0; j < mList.Count; j++)
-                {
-                    if (Retained[i].LogMessage.Equals(mList[j].LogMessage))
-                    {
-                        //because the time stamps are part of the log, if the message was retained
-                        //we want to keep its original timestamp.  Otherwise each time the check method is called
-                        //the retained ones will have their timestamps updated otherwise.
-                        mList[j].LogLocation = Retained[i].LogLocation;
-                        mList[j].TimeOccurred = Retained[i].TimeOccurred;
-                        mParent.WarningsTab.update_row(mList.Count - (j + 1), Retained[i].LogLocation, Retained[i].LogMessage);
-                        break;
-                    }
-                }
+                updatedTable = BasicTable;
+                updatedNode = GetNodeFromTable(BasicTable);
+                if (updatedNode == null || BasicTable == null) return;
             }
+            
+            if (GetPattern(8) != null && updatedTable.tableName.Equals(GetPattern(8).tableName))
+                updatedTable = GetPatternSubSeq(8);         // Point to Sub-sequence for next
+            if (CoordinationTable != null && updatedTable.tableName.Equals(CoordinationTable.tableName))
+                updatedTable = CoordinatedGreenTimeTable;
+            if (FreeRunPriorityTable != null && updatedTable.tableName.Equals(FreeRunPriorityTable.tableName))
+                updatedTable = TransitGreenTimeTable;
 
-            //Remove any duplicate entries which have been added to the log.  The oldest ones are removed.
-            MergeRetainedMessages(mParent.WarningsTab);
-            return check11;
+            for (TreeNode node = GetNextTableNode(updatedNode); node != null; node = GetNextTableNode(node))
+            {
+                NodeTable curTable = GetTableFromNode(node);
+                if (curTable != null)
+                    curTable.yLoc = (updatedTable != null) ? updatedTable.yLoc + updatedTable.Height : 0; // update Y position
+                if (GetPattern(8) != null && curTable.tableName.Equals(GetPattern(8).tableName))
+                {
+                    NodeTable temp = curTable;
+                    curTable = GetPatternSubSeq(8);
+                    curTable.yLoc = temp.yLoc + temp.Height;
+                }
+                if (CoordinationTable != null && curTable.tableName.Equals(CoordinationTable.tableName))
+                {
+                    NodeTable temp = curTable;
+                    curTable = CoordinatedGreenTimeTable;
+                    curTable.yLoc = temp.yLoc + temp.Height;
+                }
+                if (FreeRunPriorityTable != null && curTable.tableName.Equals(FreeRunPriorityTable.tableName))
+                {
+                    NodeTable temp = curTable;
+                    curTable = TransitGreenTimeTable;
+                    curTable.yLoc = temp.yLoc + temp.Height;
+                }
+                updatedTable = curTable;
+            }
         }
 
         /// <summary>
-        /// Method to check for conflicting coordination among signal groups in a ring/barrier 
+        /// Gets the next table in the tree node structure using a depth first search utilizing the nodes
         /// </summary>
-        /// <returns>Returns true if a method of RBD table is in conflict with this flag</returns>
-        public bool CheckForInvalidCoordinationAmongRBDiagram(string loc)
+        /// <param name="aNode">Last node visited</param>
+        /// <returns>The next node in the sequence after aNode</returns>
+        public TreeNode GetNextTableNode(TreeNode aNode)
         {
-            bool retVar = false;
-            try
+            TreeNode retNode = (aNode != null) ? aNode : ((treeView1.Nodes.Count == 0) ? null : treeView1.Nodes[0]);
+            if (retNode == null) return null;
+            else if (aNode == null && GetTableFromNode(retNode) != null) return retNode;
+            else if (GetTableFromNode(retNode) == null && retNode.Nodes.Count > 0)
             {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.SequenceTable != null &&
-                    mParent.GUI.BasicTable != null && mParent.GUI.PatternScheduleTable != null)
-                {
-                    List<int> CoordSG = new List<int>();
-                    for (int P = 0; P < 8; P++)
-                    {
-                        if (mParent.GUI.PatternScheduleTable.ScheduleContainsPattern(P + 1))
-                        {
-                            CoordSG.Clear();
-                            Pattern pat = mParent.GUI.GetPattern(P + 1);
-                            if (pat != null)
-                            {
-                                //Get the list of SGs that are coordinated
-                                for (int i = 0; i < pat.Coordinated.Length; i++)
-                                {
-                                    if (pat.Coordinated[i])
-                                    {
-                                        int Sg = mParent.GUI.BasicTable.GetSignalGroupFromPhaseNumber(i + 1);
-                                        CoordSG.Add(Sg);
-                                    }
-                                }
-
-                                //Check each SG for similar pattern/timebase/ringsequence
-                                int ring = 0, barrier = 0;
-                                for (int i = 0; i < CoordSG.Count; i++)
-                                {
-                                    if (mParent.GUI.SequenceTable.get_ringBarrierPos(CoordSG[i], ref ring, ref barrier))
-                                    {
-                                        for (int j = 0; j < 4; ++j)
-                                        {
-                                            //Skip the ring that has this SG
-                                            if (j == ring)
-                                                continue;
-                                            //Skip the ring that has all barriers empty for the target barrier
-                                            if (mParent.GUI.SequenceTable.ringBarrierIsEmpty(j, barrier))
-                                                continue;
-
-                                            if (!mParent.GUI.SequenceTable.ringBarrierHasCoordinatedPhase(j, barrier, P + 1))
-                                            {
-                                                Add((loc.Length > 0) ? (loc) : ("---"), "SG:" + (CoordSG[i]) + " has been marked as coordinated" +
-                                                    ", and was placed in ring:" + (ring) + ", barrier:" + (barrier) + 
-                                                    ".  However ring:" + (j) + " does not contain any other SG in barrier:" + (barrier) + " that is also coordinated.  The signal will run in free mode unless at least"
-                                                    + " one coordinated SG exists in each ring.",
-                                                    ClearLevel.Always);
-                                                retVar = true;
-                                                //one instance is good enough
-                                                break;
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
+                if (GetTableFromNode(retNode.Nodes[0]) != null) return retNode.Nodes[0];
+                return GetNextTableNode(retNode.Nodes[0]);
             }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForInvalidCoordinationAmongRBDiagram");
-                return true;
-            }
-            return retVar;
-        }//CheckForInvalidCoordinationAmongRBDiagram
-
-        /// <summary>
-        /// Method to check if a signal group has been marked as WalkRest mode, but is not treated as a coordinated phase
-        /// Logs warning message if a hazard is detected.
-        /// </summary>
-        public bool CheckForInvalidWalkRestCoordination(string loc)
-        {
-            bool retVar = false;
-
-            if (mParent == null || mParent.GUI == null)
-                return false;
-
-            if (mParent.GUI.PatternScheduleTable==null)
-                return false;
-
-            try
-            {
-                for (int P = 0; P < 8; P++)
-                {
-                    if (mParent.GUI.PatternScheduleTable.ScheduleContainsPattern(P + 1))
-                    {
-                        Pattern pat = mParent.GUI.GetPattern(P + 1);
-                        for (int i = 0; i < pat.GridColumns; i++)
-                        {
-                            if (pat.WalkRest[i] && !pat.Coordinated[i])
-                            {
-                                Add((loc.Length > 0) ? (loc) : ("---"),
-                                    "Walk Rest Mode is only possible for coordinated SG's" +
-                                    ", however the SG:" + (mParent.GUI.BasicTable.GetSignalGroupFromPhaseNumber(i + 1)) +
-                                    " has been checked for WalkRest, but not for coordinated.  WalkRest will be ignored unless the coordinated box is checked.",
-                                    ClearLevel.Always);
-                                retVar = true;
-                            }
-                        }
-                    }
-                }
-            }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForInvalidWalkRestCoordination");
-                return true;
-            }
-            return retVar;
+            return GetNextTableNodeFromParent(retNode);
         }
 
         /// <summary>
-        /// Method to check if added/max initial has been enabled in a signal group, and that the veh detectors
-        /// also are configured properly.
+        /// look to the node's parent's neighbors to find the next table
         /// </summary>
-        public bool CheckForInitialEnabledInconsistency(string loc)
+        /// <param name="aNode">the node to look at for neighbors</param>
+        /// <returns>the first neighbor that resembles a 'Table' </returns>
+        public TreeNode GetNextTableNodeFromParent(TreeNode aNode)
         {
-            bool retVar = false;
-            try
+            if (aNode == null) return null;
+            TreeNode nextNode = aNode.NextNode;
+            if (GetTableFromNode(nextNode) != null)
+                return nextNode;
+            else if (nextNode == null && aNode.Parent != null && aNode.Parent.NextNode != null)
             {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.BasicTable != null &&
-                    mParent.GUI.AdvancedTable != null && mParent.GUI.VehDetectorsTable != null)
-                {
-                    Basic b = mParent.GUI.BasicTable;
-                    Advanced a = mParent.GUI.AdvancedTable;
-                    for (int n = 0; n < b.GridColumns; n++)
-                    {
-                        double addInit = 0, maxInit = 0;
-                        a.getCell(5, n, ref addInit);
-                        a.getCell(6, n, ref maxInit);
-
-                        if (addInit > 0 || maxInit > 0)
-                        {
-                            int sg = b.SigGrNum[n];
-                            VehDetectors v = mParent.GUI.VehDetectorsTable;
-                            for (int i = 0; i < v.GridColumns; i++)
-                            {
-                                string name = "";
-                                v.getCell(7, i, ref name);
-                                string[] groups = name.Split(',');
-                                for(int g = 0; g < groups.Length; g++)//adding a test for groups.length > 0 was useless
-                                {
-                                    if (groups[g].Length > 0 && int.Parse(groups[g]) == sg)
-                                    {
-                                        v.getCell(6, i, ref name);
-                                        if (v.ParseInitial(name) != 1)
-                                        {
-                                            Add((loc.Length > 0) ? (loc) : ("---"),
-                                                ((addInit > 0) ? ("Added Initial") : ("Max Initial")) + " has been set for SG:" + (sg) + ", but vehDetector:" + (i + 1) + 
-                                                " uses that SG, and does not have AddedInitial enabled.  The mode must be enabled in order to work as added initial.",
-                                                ClearLevel.Always);
-                                            retVar = true;
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
+                if (GetTableFromNode(aNode.Parent.NextNode) != null) return aNode.Parent.NextNode;
+                else return GetNextTableNode(aNode.Parent.NextNode);
             }
-            catch
+            else if (nextNode != null && aNode.Parent == null)
             {
-                Console.WriteLine("Bad Catch in CheckForInitialEnabledInconsistency");
-                return true;
+                return GetNextTableNode(nextNode);
             }
-            return retVar;
-        }//CheckForInitialEnabledInconsistency
-
-        /// <summary>
-        /// Checks to see if the Frequency flag is uncommon
-        /// </summary>
-        /// <returns>True if it detects a concern</returns>
-        public bool CheckForNonStandardFrequency(string loc)
-        {
-            bool retVar = false;
-
-            try
-            {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.Frequency != 1)
-                {
-                    Add((loc.Length > 0) ? (loc) : ("---"),
-                        "The simulation resolution in VISSIM must be greater than or equal to the controller frequency "+
-                        "in order for the simulation to run.  Make sure you set it to at least " + (mParent.GUI.Frequency) + " before you run it.",
-                        ClearLevel.Always);
-                    retVar = true;
-                }
-            }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForNonStandardFrequency");
-                return true;
-            }
-            return retVar;
+            return null;
         }
 
         /// <summary>
-        /// Checks if any signal group in any column has a circumstance where the MaxGreen is
-        /// less than the MinGreen.  Adds message to log if true.
+        /// Returns the NodeTable that is associated with the treeNode.
         /// </summary>
-        public bool CheckForSurpassedMinGreenLength(string loc)
+        /// <param name="aNode">The TreeNode that is associated with a NodeTable.</param>
+        /// <returns>The NodeTable that is associated with a TreeNode</returns>
+        public NodeTable GetTableFromNode(TreeNode aNode)
         {
-            bool retVar = false;
-            try
+            if (aNode == null) return null;
+            switch (aNode.Text)
             {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.SequenceTable != null && mParent.GUI.SequenceTable.RingBarrier != null &&
-                    mParent.GUI.PatternScheduleTable != null)
-                {
-                    for (int RingIdx = 0; RingIdx < mParent.GUI.SequenceTable.Control.Rows.Count; ++RingIdx)
-                    {
-                        for (int BarIdx = 0; BarIdx < mParent.GUI.SequenceTable.Control.Rows[RingIdx].Cells.Count; ++BarIdx)
-                        {
-                            int SGNum = 0;
-                            mParent.GUI.SequenceTable.getCell(RingIdx, BarIdx, ref SGNum);
-                            int Idx = mParent.GUI.BasicTable.GetPhaseIndexFromSignalGroupNumber(SGNum) - 1;
-                            if (Idx >= 0 && Idx < mParent.GUI.BasicTable.Max1.Length)
-                            {
-                                int SGMin = (int)mParent.GUI.BasicTable.MinGreen[Idx];
-                                int SGMax = (int)mParent.GUI.BasicTable.Max1[Idx];
-                                if (SGMax < SGMin)
-                                {
-                                    Add((loc.Length > 0) ? (loc) : ("---"),
-                                        "SG:" + (SGNum) + " has a MaxGreen of " + (SGMax) + "s, but a MinGreen of " + (SGMin) + "s.  The MinGreen will supersede the Max."
-                                        , ClearLevel.Always);
-                                    retVar = true;
-                                }
-
-                                for (int P = 0; P < 8; ++P)
-                                {
-                                    if (mParent.GUI.PatternScheduleTable.ScheduleContainsPattern(P + 1))
-                                    {
-                                        Pattern p = mParent.GUI.GetPattern(P + 1);
-                                        if (p != null)
-                                        {
-                                            if (p.Globals.cyLen == 0)
-                                            {
-                                                int MyMin = (int)p.MinGreen[Idx];
-                                                if (MyMin == 0)
-                                                    MyMin = (int)mParent.GUI.BasicTable.MinGreen[Idx];
-
-                                                //See which max value is utilized by this sg/pattern combo
-                                                int MyMax = (int)p.AlternativeMax[Idx];
-                                                if (MyMax == 0)
-                                                    MyMax = (p.Max3[Idx]) ? ((int)mParent.GUI.AdvancedTable.Max3[Idx]) : 
-                                                        ((p.Max2[Idx]) ? ((int)mParent.GUI.AdvancedTable.Max2[Idx]) : 
-                                                            ((int)mParent.GUI.BasicTable.Max1[Idx]));
-                                                        
-
-                                                if (MyMax < MyMin)
-                                                {
-                                                    Add((loc.Length > 0) ? (loc) : ("---"),
-                                                        "Pattern:" + (P + 1) + " uses SG:" + (SGNum) + " with a MaxGreen of " + (MyMax) + 
-                                                        "s, but a MinGreen of " + (MyMin) + "s.  The MinGreen will supersede the Max."
-                                                        , ClearLevel.Always);
-                                                    retVar = true;
-                                                }
-                                            }
-                                            else
-                                            {
-                                                int MyMin = (int)p.MinGreen[Idx];
-                                                if (MyMin == 0)
-                                                    MyMin = (int)mParent.GUI.BasicTable.MinGreen[Idx];
-                                                int Split = (int)p.Splits[Idx];
-                                                int ChangeTime = (int)mParent.GUI.BasicTable.Yellow[Idx] + (int)mParent.GUI.BasicTable.RedClr[Idx];
-                                                int Available = Split - ChangeTime;
-                                                if (Available < MyMin)
-                                                {
-                                                    Add((loc.Length > 0) ? (loc) : ("---"),
-                                                        "Pattern:" + (P + 1) + " uses SG:" + (SGNum) + " with a Split of " + (Split) +
-                                                        "s, and available green time of " + (Available) + "s, but its MinGreen is " + (MyMin) + "s."
-                                                        + "  The MinGreen will supersede the allotted green time.", ClearLevel.Always);
-                                                    retVar = true;
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
+                case "Basic": return BasicTable;
+                case "Advanced": return AdvancedTable;
+                case "Pattern 1": return GetPattern(1);
+                case "Pattern 2": return GetPattern(2);
+                case "Pattern 3": return GetPattern(3);
+                case "Pattern 4": return GetPattern(4);
+                case "Pattern 5": return GetPattern(5);
+                case "Pattern 6": return GetPattern(6);
+                case "Pattern 7": return GetPattern(7);
+                case "Pattern 8": return GetPattern(8);
+                case "Pattern Schedule": return PatternScheduleTable;
+                case "Sequence": return SequenceTable;
+                case "Conflict SGs": return ConflictPhasesTable;
+                case "Overlaps": return OVLTimingTable;
+                case "Vehicle": return VehDetectorsTable;
+                case "Pedestrian": return PedDetectorsTable;
+                case "Queue": return QueueDetectionTable;
+                case "SC Communication": return SCCommunicationTable;
+                case "Preempt": return PreemptTable;
+                case "Track Clearance": return TrackClearanceTable;
+                case "Dwell / Exit": return PreemptExitTable;
+                case "Preempt Inputs": return PreemptInputsTable;
+                case "Transit SGs": return TransitPriorityTable;
+                case "Transit Globals": return TransitGlobalsTable;
+                case "Coordination Priority": return CoordinationTable;
+                case "Free Running Priority": return FreeRunPriorityTable;
+                case "Transit Inputs": return TransitDetectorTable;
             }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForSurpassedMinGreenLength");
-                return true;
-            }
-            return retVar;
+            return null;
         }
 
         /// <summary>
-        /// Check if any coordinated signal groups have a split of 0 
+        /// Returns a child node of a parent TreeNode
         /// </summary>
-        public bool CheckForZeroSplits(string loc)
+        /// <param name="pNode">The parent node</param>
+        /// <param name="searchStr">The name of the node to search for</param>
+        /// <returns>The first matching child for the parent given</returns>
+        public TreeNode GetChildNodeFromParent(TreeNode pNode, string searchStr)
         {
-            bool retVar = false;
-            try
+            if (pNode == null) return null;
+            for (int i = 0; i < pNode.Nodes.Count; i++)
             {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.SequenceTable != null && mParent.GUI.SequenceTable.RingBarrier != null &&
-                    mParent.GUI.PatternScheduleTable != null)
-                {
-                    for (int P = 0; P < 8; ++P)
-                    {
-                        if (mParent.GUI.PatternScheduleTable.ScheduleContainsPattern(P + 1))
-                        {
-                            Pattern p = mParent.GUI.GetPattern(P + 1);
-                            if (p != null && p.Globals.cyLen != 0)
-                            {
-                                for (int RingIdx = 0; RingIdx < mParent.GUI.SequenceTable.Control.Rows.Count; ++RingIdx)
-                                {
-                                    for (int BarIdx = 0; BarIdx < mParent.GUI.SequenceTable.Control.Rows[RingIdx].Cells.Count; ++BarIdx)
-                                    {
-                                        int SGNum = 0;
-                                        mParent.GUI.SequenceTable.getCell(RingIdx, BarIdx, ref SGNum);
-                                        int Idx = mParent.GUI.BasicTable.GetPhaseIndexFromSignalGroupNumber(SGNum) - 1;
-
-                                        if (Idx >= 0 && Idx < p.Splits.Length && p.Splits[Idx] == 0)
-                                        {
-                                            Add((loc.Length > 0) ? (loc) : ("---"),
-                                                    "Pattern:" + (P + 1) + " uses SG:" + (SGNum) + ", which is coordinated" +
-                                                        ", but has a split of 0.  The controller will determine the split time "+
-                                                        "automatically, but it may not be what is desired, or expected.",
-                                                    ClearLevel.Always);
-                                            retVar = true;
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
+                if (pNode.Nodes[i].Text.Equals(searchStr)) return pNode.Nodes[i];
             }
-            catch
+            return null;
+        }
+        
+        public TreeNode GetChildNodeFromParent(TreeNodeCollection pNode, string searchStr)
+        {
+            if (pNode == null) return null;
+            for (int i = 0; i < pNode.Count; i++)
             {
-                Console.WriteLine("Bad Catch in CheckForZeroSplits");
-                return true;
+                if (pNode[i].Text.Equals(searchStr)) return pNode[i];
             }
-            return retVar;
+            return null;
         }
 
-
-        /// <summary>
-        /// Checks whether the ped phase length (walk + ped clear) exceeds the green time of the signal group
-        /// it is attached to, in free running mode and in each scheduled pattern.
-        /// </summary>
-        public bool CheckForPedPhaseOOB(string loc)
+        public TreeNode GetChildNodeFromParent(TreeNodeCollection pNode, string searchStr, string delim)
         {
-            bool retVar = false;
-            try
+            TreeNodeCollection parNode = pNode;
+            if (parNode == null) return null;
+            string[] delimStr = { delim };
+            string[] splitList = searchStr.Split(delimStr, System.StringSplitOptions.RemoveEmptyEntries);
+            for (int j = 0; j < splitList.Length; j++)
             {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.SequenceTable != null && mParent.GUI.SequenceTable.RingBarrier != null
-                    && mParent.GUI.PatternScheduleTable != null)
+                bool found = false;
+                for (int i = 0; i < parNode.Count; i++)
                 {
-                    int SGNum = 0;
-                    for (int RingIdx = 0; RingIdx < mParent.GUI.SequenceTable.Control.Rows.Count; ++RingIdx)
+                    if (parNode[i].Text.Equals(splitList[j].Trim(), System.StringComparison.CurrentCultureIgnoreCase))
                     {
-                        for (int BarIdx = 0; BarIdx < mParent.GUI.SequenceTable.Control.Rows[RingIdx].Cells.Count; ++BarIdx)
-                        {
-                            mParent.GUI.SequenceTable.getCell(RingIdx, BarIdx, ref SGNum);
-                            int Idx = mParent.GUI.BasicTable.GetPhaseIndexFromSignalGroupNumber(SGNum) - 1;
-                            if (Idx >= 0 && Idx < mParent.GUI.BasicTable.PedPhase.Length)
-                            {
-                                int PedPhase = mParent.GUI.BasicTable.PedPhase[Idx];
-                                if (PedPhase > 0)
-                                {
-                                    int PedLength = (int)(mParent.GUI.BasicTable.Walk[Idx] + mParent.GUI.BasicTable.PedClr[Idx]);
-                                    int GreenDuration = (int)mParent.GUI.BasicTable.Max1[Idx];
-                                    if (PedLength > GreenDuration)
-                                    {
-                                        Add((loc.Length > 0) ? (loc) : ("---"),
-                                             "In Free Running Mode with no pattern defined, PedPhase:" + (PedPhase) + " has a length of " + (PedLength) +
-                                            "s, but the SG:" + (SGNum) + " that it is attached to has a green time of " + GreenDuration + "s.  The ped phase cannot exceed that limit.",
-                                             ClearLevel.Always);
-                                        retVar = true;
-                                    }
-                                    for (int P = 0; P < 8; P++)
-                                    {
-                                        if (mParent.GUI.PatternScheduleTable.ScheduleContainsPattern(P + 1))
-                                        {
-                                            Pattern p = mParent.GUI.GetPattern(P + 1);
-                                            if (p != null)
-                                            {
-                                                int MyMax;
-                                                if (p.Globals.cyLen != 0)
-                                                {
-                                                    MyMax = (int)p.Splits[Idx] - (int)(mParent.GUI.BasicTable.Yellow[Idx] + mParent.GUI.BasicTable.RedClr[Idx]);
-                                                }
-                                                else
-                                                {
-                                                    if (p.AlternativeMax[Idx] > 0)
-                                                        MyMax = (int)p.AlternativeMax[Idx];
-                                                    else 
-                                                        MyMax = (p.Max3[Idx]) ? ((int)mParent.GUI.AdvancedTable.Max3[Idx]) : ((p.Max2[Idx]) ? ((int)mParent.GUI.AdvancedTable.Max2[Idx]) : ((int)mParent.GUI.BasicTable.Max1[Idx]));
-                                                }
-                                                if (PedLength > MyMax)
-                                                {
-                                                    Add((loc.Length > 0) ? (loc) : ("---"),
-                                                         "Pattern:" + (P + 1) + " uses PedPhase:" + (PedPhase) + ", which has a length of " + (PedLength) +
-                                                        "s, but the SG:" + (SGNum) + " that it is attached to has a green time of " + MyMax + "s.  The ped phase cannot exceed that limit.",
-                                                         ClearLevel.Always);
-                                                    retVar = true;
-                                                }
-                                            }
-                                        }
-                                    }//foreach pattern being checked for OOB
-                                }//if ped > 0
-                            }//if Idx OOB
-                        }//foreach barrier
-                    }//foreach ring
+                        if (j + 1 == splitList.Length) return parNode[i];
+                        found = true;
+                        parNode = parNode[i].Nodes;
+                    }
                 }
+                if (!found) return null;
             }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForPedPhaseOOB");
-                return true;
-            }
-            return retVar;
+            return null;
         }
 
         /// <summary>
-        /// Parses the pattern table to make sure that no patterns overlap in start times
+        /// Returns the TreeNode that a NodeTable is assosciated with
         /// </summary>
-        public bool CheckForAmbiguouslyScheduledPattern(string loc)
+        /// <param name="aTable">The NodeTable of interest</param>
+        /// <returns>The corresponding node of the NodeTable</returns>
+        public TreeNode GetNodeFromTable(NodeTable aTable)
         {
-            bool retVar = false;
-            try
-            {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.PatternScheduleTable != null)
-                {
-                    int PatNum = 0;
-                    int PatNum2 = 0;
-                    string PatName = "";
-                    List<int> PatNumList = new List<int>();
+            if (aTable == null) return null;
+            if (treeView1.Nodes.Count == 0) return null;
+            TreeNode baseTimingNode = GetChildNodeFromParent(treeView1.Nodes, "Base Timing");
+            TreeNode tbsNode = GetChildNodeFromParent(baseTimingNode, "Timing by SG");
+            TreeNode patCordNode = GetChildNodeFromParent(baseTimingNode, "Patterns / Coordination");
+            TreeNode detectorNode = GetChildNodeFromParent(treeView1.Nodes, "Detectors");
+            TreeNode commNode = GetChildNodeFromParent(treeView1.Nodes, "SC Communication");
+            TreeNode preemptNode = GetChildNodeFromParent(treeView1.Nodes, "Preempts");
+            TreeNode transitNode = GetChildNodeFromParent(treeView1.Nodes, "Transit Priority");
+            string table = "";
+            TreeNode retNode = null;
 
-                    PatNumList.Clear();
-                    for (int i = 0; i < mParent.GUI.PatternScheduleTable.Control.Rows.Count; i++)
-                    {
-                        mParent.GUI.PatternScheduleTable.getCell(i, 0, ref PatName);
-                        if (PatName == null || PatName.Length == 0)
-                            continue;
-                        mParent.GUI.PatternScheduleTable.getCell(i, 1, ref PatNum);
-                        if (!PatNumList.Contains(PatNum))
-                        {
-                            PatNumList.Add(PatNum);
-                            bool foundOne = false;
-                            string rows = "";
-                            int rowOne = i;
-                            for (int j = i + 1; j < mParent.GUI.PatternScheduleTable.Control.Rows.Count; j++)
-                            {
-                                mParent.GUI.PatternScheduleTable.getCell(j, 0, ref PatName);
-                                if (PatName == null || PatName.Length == 0)
-                                    continue;
-                                mParent.GUI.PatternScheduleTable.getCell(j, 1, ref PatNum2);
-                                if (PatNum == PatNum2)
-                                {
-                                    rows = rows + (foundOne ? (", ") : ("")) + ((rowOne >= 0) ? (rowOne + "") : (""));
-                                    foundOne = true;
-                                    rowOne = j;
-                                }
-                            }
-                            if (foundOne)
-                            {
-                                Add((loc.Length > 0) ? (loc) : ("---"),
-                                    "Pattern Schedule has overlapping start times (t=" + (PatNum) + "sec) for rows {" + (rows) + ", " + (rowOne) + "}.  Only the last one will take effect.",
-                                    ClearLevel.Always);
-                                retVar = true;
-                            }
-                        }
-                    }
-                }
-            }
-            catch
+            switch (aTable.tableName)
             {
-                Console.WriteLine("Bad Catch in CheckForAmbiguouslyScheduledPattern");
-                return true;
+                case "Basic": table = "Basic"; retNode = tbsNode; break;
+                case "Advanced": table = "Advanced"; retNode = tbsNode; break;
+                case "Pattern 1": table = "Pattern 1"; retNode = patCordNode; break;
+                case "Pattern 2": table = "Pattern 2"; retNode = patCordNode; break;
+                case "Pattern 3": table = "Pattern 3"; retNode = patCordNode; break;
+                case "Pattern 4": table = "Pattern 4"; retNode = patCordNode; break;
+                case "Pattern 5": table = "Pattern 5"; retNode = patCordNode; break;
+                case "Pattern 6": table = "Pattern 6"; retNode = patCordNode; break;
+                case "Pattern 7": table = "Pattern 7"; retNode = patCordNode; break;
+                case "Pattern 8": table = "Pattern 8"; retNode = patCordNode; break;
+                case "Pattern Schedule": table = "Pattern Schedule"; retNode = baseTimingNode; break;
+                case "Sequence": table = "Sequence"; retNode = baseTimingNode; break;
+                case "Conflict SGs": table = "Conflict SGs"; retNode = baseTimingNode; break;
+                case "Overlaps": table = "Overlaps"; retNode = baseTimingNode; break;
+                case "Vehicle Detectors": table = "Vehicle"; retNode = detectorNode; break;
+                case "Pedestrian Detectors": table = "Pedestrian"; retNode = detectorNode; break;
+                case "Queue Detection": table = "Queue"; retNode = detectorNode; break;
+                case "SC Communication": return commNode;
+                case "Preempts": table = "Preempt"; retNode = preemptNode; break;
+                case "Track Clearance 1": table = "Track Clearance"; retNode = preemptNode; break;
+                case "Dwell": table = "Dwell / Exit"; retNode = preemptNode; break;
+                case "Preempt Inputs": table = "Preempt Inputs"; retNode = preemptNode; break;
+                case "Transit Priority": table = "Transit SGs"; retNode = transitNode; break;
+                case "Transit Globals": table = "Transit Globals"; retNode = transitNode; break;
+                case "Coordinated": table = "Coordination Priority"; retNode = transitNode; break;
+                case "Free Running": table = "Free Running Priority"; retNode = transitNode; break;
+                case "Transit Inputs": table = "Transit Inputs"; retNode = transitNode; break;
             }
-            return retVar;
+            return GetChildNodeFromParent(retNode, table);
         }
 
         /// <summary>
-        /// Validate that the columns in the phase sequence tables are in ascending signal group order.  If not alert the user
-        /// that all the VissimaSG#'s will change when this is saved.  If they swap two SG #'s in a table and save, then
-        /// a warning message will alert them that the signal groups have changed.  Valid assignment concerns all rows.
+        /// When a new node is selected, the content will be changed
+        /// to correspond to the newly selected node.
         /// </summary>
-        public bool CheckForInconsistantSGLocs(string loc)
+        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            bool retVar = false;
-            try
+            if (CurrentTable != null)
             {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.BasicTable != null)
-                {
-                    for (int i = 0; i < mParent.GUI.BasicTable.SigGrNum.Length; i++)
-                    {
-                        int SgNum = mParent.GUI.BasicTable.GetSignalGroupFromPhaseNumber(i + 1);
-                        int idx = mParent.GUI.FindVissimSGIdx(SgNum);
-                        if (idx != i + 1 && idx != -1)
-                        {
-                            int vSG = mParent.GUI.FindVissimSGFromPhaseIdx(i);
-                            if (vSG != -1)
-                            {
-                                Add((loc.Length > 0) ? (loc) : ("---"),
-                                    "Signal Group Column " + (i + 1) + " had its SG changed from " + (vSG) + " to " + (SgNum) +
-                                    ".  This will update any signal group associations to signal heads, "
-                                    + "stop signs, etc. for the original signal group number to the new number within VISSIM.",
-                                    ClearLevel.Always);
-                                retVar = true;
-                            }
-                        }
-                    }
-                }
+                CurrentTable.updateGrid();
+                CurrentTable.grid_cleanup();
             }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForSwappedSGs");
-                return true;
-            }
-            return retVar;
-        }
-
-
-        /// <summary>
-        /// Checks to see if any of the conflicting phases are currently marked conflicting with an invalid 0 signal group
-        /// </summary>
-        public bool CheckForConflictOOB(string loc)
-        {
-            bool retVar = false;
-            try
-            {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.BasicTable != null &&
-                    mParent.GUI.ConflictPhasesTable != null)
-                {
-                    for (int i = 0; i < mParent.GUI.BasicTable.SigGrNum.Length; i++)
-                    {
-                        if (mParent.GUI.BasicTable.GetSignalGroupFromPhaseNumber(i + 1) <= 0)
-                        {
-                            for (int j = 0; j < mParent.GUI.ConflictPhasesTable.Control.RowCount; j++)
-                            {
-                                if (mParent.GUI.ConflictPhasesTable.Conflicts[i, j])
-                                {
-                                    int sg = mParent.GUI.BasicTable.GetSignalGroupFromPhaseNumber(j + 1);
-                                    string tloc = (loc.Length > 0) ? (loc) : ("---");
-                                    if (sg <= 0)
-                                        Add(tloc, "No Signal Groups have been defined for columns " + (i + 1) + " or " + (j + 1) +
-                                        ", but these are set as conflicting.", ClearLevel.Always);
-                                    else
-                                        Add(tloc, "No Signal Group has been defined for column: " + (i + 1) + ", but it is set as conflicting with SG:" + sg + ".", ClearLevel.Always);
-                                    retVar = true;
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForConflictOOB");
-                return true;
-            }
-            return retVar;
+            lastSelectedNode = e.Node;
+            NodeTable selected = GetTableFromNode(e.Node);
+            if( selected == null && e.Node != null)
+                selected = GetTableFromNode(e.Node.Parent);
+            selected?.focus();
         }
 
         /// <summary>
-        /// If the license level is below 3, log an error saying that the selected license will not support these features and that they
-        /// will be ignored.
+        /// This function will open a new file.
         /// </summary>
-        public bool CheckLicensing(string loc)
+        private void openFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool retVar = false;
-            try
+            if (CurrentTable != null)
             {
-                if (mParent == null || mParent.GUI == null)
-                    return false;
-
-                switch (mParent.GUI.Level)
-                {
-                    case 0: 
-                        Add((loc.Length > 0) ? (loc) : ("---"),
-                        "Your license level does not support any functionality.",
-                        ClearLevel.Always);
-                        retVar = true;
-                        break;
-                    case 1:
-                        Add((loc.Length > 0) ? (loc) : ("---"),
-                        "Your license level does not support Preempts or Transit Priority.  Values set in these tables will be ignored during simulation.",
-                        ClearLevel.Always);
-                        retVar = true;
-                        break;
-                    case 2:
-                        Add((loc.Length > 0) ? (loc) : ("---"),
-                        "Your license level does not support Transit Priority.  Values set in this table will be ignored during simulation.",
-                        ClearLevel.Always);
-                        retVar = true;
-                        break;
-                    case 3:
-                        break;
-                    default:
-                        Add((loc.Length > 0) ? (loc) : ("---"),
-                        "Your license level has somehow become corrupted, and is not recognized as " 
-                        + "being valid.", ClearLevel.Always);
-                        retVar = true;
-                        break;
-                }
-
+                CurrentTable.updateGrid();
+                CurrentTable.grid_cleanup();
             }
-            catch
+            string tst = "";
+            foreach (NodeTable item in controls)
+                tst += item.FindChanges();
+            if (tst.Length > 0 && DialogResult.Yes == MessageBox.Show("You have unsaved changes.  Do you wish to save before leaving?", "Warning!", MessageBoxButtons.YesNo))
+                saveFileToolStripMenuItem_Click(saveSettingsToolStripMenuItem1, new System.EventArgs());
+
+            if (PathName != "") this.openFileDialog1.InitialDirectory = PathName;
+            else if (DefaultPath != "") this.openFileDialog1.InitialDirectory = DefaultPath;
+            if (openFileDialog1.ShowDialog() == DialogResult.OK && openFileDialog1.FileName != "")
             {
-                Console.WriteLine("Bad Catch in CheckLicensing");
-                return true;
+                fileName = Path.GetFileName(openFileDialog1.FileName);
+                pathName = Path.GetDirectoryName(openFileDialog1.FileName);
+                openFile(openFileDialog1.FileName);
+                if (PathName.EndsWith("\\")) PathName = PathName.Substring(0, PathName.Length - 1);
             }
-            return retVar;
+            if (DefaultPath != "")
+                Environment.CurrentDirectory = this.DefaultPath;
         }
 
         /// <summary>
-        /// Warn the user that the file must be located in a certain path when the file isn't open in advanced mode
+        /// Covers the "background" of the panel where controls are added.
         /// </summary>
-        public bool CheckSaveModeConflicts(string loc)
+        private void panel1_Paint(object sender, PaintEventArgs e)
         {
-            bool retVar = false;
-            try
-            {
-                if (mParent == null || mParent.GUI == null || mParent.GUI.AllowSaveToAnywhere)
-                    return false;
-
-                if(!mParent.GUI.DefaultPath.ToLower().Equals(mParent.GUI.PathName.ToLower()))
-                {
-                    Add((loc.Length> 0)?(loc):("---"), 
-                        "Your file is not in the correct path: "+mParent.GUI.DefaultPath,
-                        ClearLevel.Always);
-                    retVar = true;
-                }
-                
-            }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckLicensing");
-                return true;
-            }
-            return retVar;
+            Graphics g = e.Graphics;
+            g.Clear(System.Drawing.SystemColors.Window);
+            if (rbDiagram != null) // Draw the graphics for the ringBarrierDiagram.
+                rbDiagram.DrawAll(g);
         }
 
         /// <summary>
-        /// If the signal controller name has 78 or more characters, or the notes have 94 or more characters, and the user
-        /// has defined vehicle detectors 33-64, then warn the user that this configuration means that they will not be saved,
-        /// and they are recommended to shorten the notes/scName variables if they wish to retain detectors 33-64.
+        /// If the window gets resized, the panel that holds the tables will be resized, and
+        /// all its members will fit to this new size also.
         /// </summary>
-        public bool Check64DetectorConflicts(string loc)
+        private void panel2_Resize(object sender, EventArgs e)
         {
-            bool retVar = false;
+            foreach (NodeTable table in controls)
+                table.PanelSize = panel2.Width;
+            panel2.Height = splitContainer1.Panel2.Height;
+            CheckAndUpdateIfVScrollBarNeeded();
+            panel2.Width = splitContainer1.Panel2.Width - (PanelScrollBar.Visible ? PanelScrollBar.Width + 2 : 0);
+            this.vScrollBar_ValueChanged(this, new EventArgs());
+        }
+
+        /// <summary>
+        /// Ensures that the groupBox is being shown appropriately on resizing.
+        /// </summary>
+        private void panel1_Resize(object sender, EventArgs e)
+        {
+
+            if (rbDiagram == null) return;
+            rbDiagram.ScrollBarLargeChange = panel1.Width;
+            if (rbDiagram.updateSizeFromWithin == false) return;
+            rbDiagram.updateSizeFromWithin = false;
+            panel1.Location = new Point(panel1.Location.X, buttonPanel.Location.Y - panel1.Height);
+            button1.Location = new Point(button1.Location.X, panel1.Location.Y - button1.Height);
+            splitContainer1.Height = (button1.Location.Y - splitContainer1.Location.Y);
+            panel2.Height = splitContainer1.Height;
+            PanelScrollBar.Height = splitContainer1.Height;
+        }
+
+        /// <summary>
+        /// Saves the current file.  If no file is currently in use, saveAs is called to save to a new file.
+        /// </summary>
+        private void saveFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
             try
             {
-                if (mParent == null || mParent.GUI == null || mParent.GUI.VehDetectorsTable == null)
-                    return false;
-
-                if (mParent.GUI.SCName.Length >= 78 || mParent.GUI.NoteBox.Length >= 94)
+                if (fileName == "")
                 {
-                    for (int i = 32; i < mParent.GUI.VehDetectorsTable.DetectorNumber.Length; i++)
-                    {
-                        if (mParent.GUI.VehDetectorsTable.DetectorNumber[i] > 0)
-                        {
-                            Add((loc.Length > 0) ? (loc) : ("---"),
-                                "RBC cannot retain more than 32 detector numbers if the notes field exceeds 93 characters (currently "
-                                + mParent.GUI.NoteBox.Length + "), or if the signal controller name exceeds 77 characters (currently "
-                                + mParent.GUI.SCName.Length + ").",
-                                ClearLevel.Always);
-                            retVar = true;
-                            break;
-                        }
-                    }
+                    saveAstoolStripMenuItem_Click(sender, e);
                 }
-
-            }
-            catch
-            {
-                Console.WriteLine("Bad Catch in Check64DetectorConflicts");
-                return true;
-            }
-            return retVar;
-        }
-    }
-
-    public class ErrorMsg : MessageList
-    {
-        public ErrorMsg(MessageContainer parent)
-            : base(parent)
-        {
-        }
-
-        public override void Add(string logLoc, string msg, ClearLevel level)
-        {
-            mList.Add(new LogItem(logLoc, msg, level));
-            if (mParent == null)
-                return;
-            mParent.ErrorsTab.push_row(logLoc, msg);
-            mParent.ErrorsTab.updateGrid(false);
-        }
-        public void AddCritical(string logLoc, string msg, ClearLevel level)
-        {
-            mList.Add(new LogItem(logLoc, "CRITICAL!!! " + msg, level));
-            if (mParent == null)
-                return;
-            mParent.ErrorsTab.push_row(logLoc, "CRITICAL!!! "+msg);
-            mParent.ErrorsTab.updateGrid(false);
-        }
-        public void AddFatal(string logLoc, string msg, ClearLevel level)
-        {
-            mList.Add(new LogItem(logLoc, "FATAL!!! " + msg, level));
-            if (mParent == null)
-                return;
-            mParent.ErrorsTab.push_row(logLoc, "FATAL!!! "+msg);
-            mParent.ErrorsTab.updateGrid(false);
-        }
-
-        public bool CheckForAnyErrors(string entryString)
-        {
-            //Only do the checking when a file is completely loaded, and the log is visible
-            if (mParent == null || mParent.GUI == null || mParent.GUI.OpeningFile || !mParent.GUI.FormVisible)
-                return false;
-
-            bool retVar = false;
-
-            List<LogItem> Retained = new List<LogItem>();
-            for (int i = 0; i < mList.Count; i++)
-                Retained.Add(new LogItem(mList[i]));
-            Clear(ClearLevel.Always, mParent.ErrorsTab);
-
-            bool check0 = CheckForInconsistantCycleLength(entryString) | retVar;
-
-            for (int i = 0; i < Retained.Count; i++)
-            {
-                for (int j = 0; j < mList.Count; j++)
-                {
-                    if (Retained[i].LogMessage.Equals(mList[j].LogMessage))
-                    {
-                        //because the time stamps are part of the log, if the message was retained
-                        //we want to keep its original timestamp.  Otherwise each time the check method is called
-                        //the retained ones will have their timestamps updated otherwise.
-                        mList[j].LogLocation = Retained[i].LogLocation;
-                        mList[j].TimeOccurred = Retained[i].TimeOccurred;
-                        mParent.ErrorsTab.update_row(mList.Count - (j + 1), Retained[i].LogLocation, Retained[i].LogMessage);
-                        break;
-                    }
-                }
-            }
-
-            //Remove any duplicate entries which have been added to the log.  The oldest ones are removed.
-            MergeRetainedMessages(mParent.ErrorsTab);
-            return check0;
-        }
-
-        public bool CheckForInconsistantCycleLength(string loc)
-        {
-            bool retVar = false;
-            try
-            {
-                if (mParent != null && mParent.GUI != null && mParent.GUI.SequenceTable != null && mParent.GUI.SequenceTable.RingBarrier != null &&
-                    mParent.GUI.PatternScheduleTable != null)
-                {
-                    for (int P = 0; P < 8; ++P)
-                    {
-                        if (mParent.GUI.PatternScheduleTable.ScheduleContainsPattern(P + 1))
-                        {
-                            Pattern p = mParent.GUI.GetPattern(P + 1);
-                            if (p != null)
-                            {
-                                int Len = p.Globals.cyLen;
-                                if (Len != 0)
-                                {
-                                    int Sum = mParent.GUI.SequenceTable.RingBarrier.GetTotalPhaseLength(p);
-                                    if (Sum != Len)
-                                    {
-                                        Add((loc.Length > 0) ? (loc) : ("---"),
-                                            "The cycle length:" + (Len) + " for Pattern:" + (P + 1) + " does not match the accumulated split length:" + (Sum) + ".  This may cause problems in the simulation.",
-                                            ClearLevel.Always);
-                                        retVar = true;
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-            catch
-            {
-                Console.WriteLine("Bad Catch in CheckForInconsistantCycleLength");
-                return true;
-            }
-            return retVar;
-        }
-    }
-
-    class INIFileIO
-    {
-        public string path;
-        Stream localIniStream;
-
-        [DllImport("kernel32")]
-        static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
-
-        [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
-        static extern int GetPrivateProfileString(string section, string key, string def, System.Text.StringBuilder retVal, int size, string filePath);
-        Dictionary<string, string> localIniMap = new Dictionary<string, string>();
-        public INIFileIO(string INIPath)
-        {
-            path = INIPath;
-        }
-
-        public INIFileIO(Stream iniStream)
-        {
-            localIniStream = iniStream;
-        }
-
-        public void IniWriteValue(string Section, string Key, string Value)
-        {
-            WritePrivateProfileString(Section, Key, Value, this.path);
-        }
-
-
-        public string IniReadValue(string Section, string Key)
-        {
-            //If no ini file was initialized, use the path option
-            if (localIniStream == null)
-            {
-                try
-                {
-                    System.Text.StringBuilder temp = new System.Text.StringBuilder(255);
-                    GetPrivateProfileString(Section, Key, "", temp, 255, this.path);
-                    return temp.ToString();
-                }
-                catch (Exception)
-                {
-                    return "";
-                }
-            }
-            //..otherwise parse the ini stream that was used
-            else
-            {
-                if (localIniStream.CanRead)
-                {
-                    StreamReader oSR = new StreamReader(localIniStream);
-                    string section = "";
-                    while (!oSR.EndOfStream)
-                    {
-                        string line = oSR.ReadLine();
-                        if (line.StartsWith("["))
-                            section = line.Trim('[', ']');
-                        string[] kvpair = line.Split('=');
-                        if (kvpair.Length > 1)
-                            localIniMap[section + "]" + kvpair[0]] = kvpair[1];
-                    }
-                    localIniStream.Close();
-                }
-                if (localIniMap.ContainsKey(Section + "]" + Key))
-                    return localIniMap[Section + "]" + Key];
                 else
-                    return "";
+                {
+                    if (CurrentTable != null)
+                    {
+                        CurrentTable.updateGrid();
+                        CurrentTable.grid_cleanup();
+                    }
+                    if (ValidateSpecialCasesOnSave() == false)
+                    {
+                        if (this.handlingOK == false) // OK clicked and now done with validation and destroying interface.
+                            return;
+                        else
+                            this.handlingOK = false; // Propogating back to OKclick function; don't want the rest of the file to be output.
+                    }
+                    else
+                    {
+                        if (locked) return;
+                        if (DefaultPath != "") 
+                            Environment.CurrentDirectory = DefaultPath;
+                        StreamWriter frqW = new StreamWriter(PathName + @"\rbc.frq", false);
+                        frqW.Write(Frequency);
+                        frqW.Close();
+
+                        if (bkMgr.Backup() == false && Messenger != null)
+                            Messenger.WriteMessage(ErrorLevel.Error, "Error backing up file", "OBLENOR::SaveFile(" + pathName + @"\" + fileName + ")");
+                        writer = new Writer();
+                        if (writer.Load(pathName + @"\" + fileName)) // true on success
+                        {
+                            writer.writeGlobals(this);                  // Write struct SGlobals to buffer for saving to file
+                            /* Do this list of Write Clases to the file writer class */
+                            foreach (NodeTable writeClass in controls)
+                            {
+                                if (writeClass != null)
+                                    if (writeClass.writeToFile(writer) == false)
+                                        break;
+                            }
+                        }
+                        else throw new IOException("Cannot write " + pathName + @"\" + fileName);
+                        writer.CloseFile();
+                        writer = null;
+
+                        if (this.Messenger == null) return;
+                        this.Messenger.WriteMessage(ErrorLevel.Success, "File Saved", "OBLENOR::SaveFile(" + pathName + @"\" + fileName + ")");
+                    }
+                }
             }
+            catch (Exception exc)
+            {
+                this.handlingOK = false; // not saved: OK leaves the editor open
+                int dLg = (int)MessageBox.Show(exc.Message + " :: " + exc.StackTrace);
+                if (this.Messenger == null) return;
+                this.Messenger.WriteMessage(ErrorLevel.Error, exc.Message, "OBLENOR::SaveFile(" + pathName + @"\" + fileName + ")");
+            }
+            finally
+            {
+                if( writer != null)
+                    writer.CloseFile();
+                bkMgr.SourceFile = pathName + @"\" + fileName;
 
-
+                this.Text = baseHeader + " (" + fileName + ")";
+                Environment.CurrentDirectory = parentWorkingDirectory;
+            }
         }
 
-
-        public void Clear()
+        /// <summary>
+        /// Ensures that the DetectorNumbers are 32 or less if the notes field is large enough to accommodate 
+        /// retaining DetectorNumbers past 32 in a soft comment.
+        /// </summary>
+        /// <returns>true if we can save, false if there is something we need to resolve with the user.</returns>
+        private bool ValidateSpecialCasesOnSave()
         {
-            localIniStream = null;
-            this.localIniMap.Clear();
-        }
-    }
-
-    public class VarsPatternSchedule : Vars
-    {
-        int[,] patternSched;
-
-        public VarsPatternSchedule()
-            : base()
-        {
-            patternSched = new int[2, 8];// col 0 = # seconds since midnight, col 1 = pattern number to use
-        }
-
-        public void Copy(VarsPatternSchedule src)
-        {
-            patternSched = (int[,])src.Schedule.Clone();
-        }
-
-        public int[,] Schedule
-        {
-            get { return this.patternSched; }
-            set { this.patternSched = value; }
-        }
-
-        public override void readFromFile(Reader reader)
-        {
-            this.clear();
-            reader.read(this);
-        }
-
-        public override bool writeToFile(Writer writer)
-        {
-            writer.write(this);
+            if (scName.Length >= 78 || NoteBox.Length >= 94)
+            {
+                // This is for RBC - RBC 8.49 now retains the detector numbers out past 32 in the validity field.
+                // Therefore, we need to make sure there are less than 33 detectors and auto-create detectors when needed.
+                for (int i = 32; i < VehDetectorsTable.DetectorNumber.Length; i++)
+                {
+                    if (VehDetectorsTable.DetectorNumber[i] > 0)
+                    {
+                        DialogResult result = MessageBox.Show("RBC cannot retain more than 32 detector numbers if the notes field exceeds 93 characters (currently " + NoteBox.Length +
+                            "),\nor if the signal controller name exceeds 77 characters (currently " + scName.Length + ").\n\nDo you still wish to save?", "Warning", MessageBoxButtons.YesNo);
+                        return result == DialogResult.Yes;
+                    }
+                }
+            }
             return true;
         }
 
-        public override void clear()
+        /// <summary>
+        /// Focuses the notes toolstrip box
+        /// </summary>
+        private void notesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Array.Clear(patternSched, 0, patternSched.Length);
+            if (CurrentTable != null)
+            {
+                CurrentTable.updateGrid();
+                CurrentTable.grid_cleanup();
+            }
+            toolStripTextBox1.Focus();
         }
+
+        /// <summary>
+        /// Opens a file by calling importFile.
+        /// </summary>
+        /// <param name="fileName">Name of file to be opened.</param>
+        private bool openFile(string fileName)
+        {
+            if (fileName == null || fileName.Length == 0) return true;
+            bool bRetVal = true;
+            this.openingFile = true;
+            try
+            {
+                this.Cursor = Cursors.WaitCursor;
+                clear();
+                loadFRQ();
+
+                reader = new Reader();
+                if (reader.Load(fileName))                  // True on success
+                {
+                    // readclasses
+                    reader.ReadGlobals(this);               // Read struct SGlobals from the file
+                    foreach (NodeTable readClass in controls) // Do this list as the clases read from the file reader class
+                    {
+                        if (readClass == null) continue;
+                        readClass.readFromFile(reader);
+                    }
+                }
+                else
+                    bRetVal = false;
+                if (reader.Errors != "" && this.Messenger != null)
+                    this.Messenger.WriteMessage(ErrorLevel.Error, reader.Errors, "OBLENOR::openFile(" + fileName + ")");
+                propertyGrid1.Refresh();
+                fileLoaded = true;
+
+                recalcForceOffs();
+                //Draw the ringbarrier diagram.
+                if (rbDiagram != null && rbDiagram.Sequence != null)
+                {
+                    rbDiagram.Sequence.UpdateRingBarrierDiagram(true);
+                    rbDiagram.FitDiagramToScreen();
+                }
+                if (bRetVal && this.Messenger != null)
+                    this.Messenger.WriteMessage(ErrorLevel.Success, "File Loaded", "OBLENOR::openFile(" + fileName + ")");
+            }
+            catch (Exception e)
+            {
+                try
+                {
+                    if (this.Messenger != null)
+                    {
+                        this.Messenger.WriteMessage(ErrorLevel.Critical, e.Message, "OBLENOR::openFile(" + fileName + ")");
+                        int dLg = (int)MessageBox.Show("Error loading file, please see " + this.Messenger.LogFileWriter.FileName + ".");
+                    }
+                }
+                catch { }
+                bRetVal = false;
+            }
+            try
+            {
+                // we may have already closed by this time, it is safe to try to close again.
+                if( reader != null )
+                {
+                    reader.CloseFile();
+                    reader = null;
+                }
+
+                if (Directory.Exists(parentWorkingDirectory)) Environment.CurrentDirectory = parentWorkingDirectory; // allow for rbcDLL to open file.
+                this.openingFile = false;
+                if (MessageContainer != null)
+                {
+                    if (MessageContainer.WarningsList != null)
+                        MessageContainer.WarningsList.CheckForAnyWarnings("OBLENOR::openFile(" + fileName + ")");
+                    if (MessageContainer.ErrorsList != null)
+                        MessageContainer.ErrorsList.CheckForAnyErrors("OBLENOR::openFile(" + fileName + ")");
+                }
+                if (rbDiagram != null)
+                    rbDiagram.Refresh(true);
+                if (bkMgr != null) bkMgr.SourceFile = fileName;
+                this.Text = this.baseHeader + " (" + Path.GetFileName(fileName) + ")";
+                this.Cursor = Cursors.Arrow;
+            }
+            catch { bRetVal = false; }
+            return bRetVal;
+        }
+        public bool openFile() { return openFile(PathName + (PathName.EndsWith("\\") ? "" : "\\") + fileName); }
+
+        /// <summary>
+        /// Expands the globals grid when clicked.
+        /// </summary>
+        private void button4_Click(object sender, EventArgs e)
+        {
+            if (CurrentTable != null)
+            {
+                CurrentTable.updateGrid();
+                CurrentTable.grid_cleanup();
+            }
+            if (globalsExpanded) // collapse it
+            {
+                Directory.SetCurrentDirectory(Application.StartupPath);
+                button4.Image = Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("RenreTor.Graphics.expandplus.ico"));
+                button4.ImageAlign = ContentAlignment.MiddleRight;
+                propertyGrid2.Size = new Size(propertyGrid2.Parent.Width, 0);
+                propertyGrid2.Location = new Point(propertyGrid2.Location.X, propertyGrid2.Parent.Height);
+                button4.Location = new Point(button4.Location.X, propertyGrid2.Location.Y - button4.Height);
+                globalsExpanded = false; //now it's collapsed
+            }
+            else
+            {
+                Directory.SetCurrentDirectory(Application.StartupPath);
+                button4.Image = Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream("RenreTor.Graphics.collapseminus.ico"));
+                button4.ImageAlign = ContentAlignment.MiddleRight;
+                propertyGrid2.Size = new Size(propertyGrid2.Width, 38);
+                propertyGrid2.Location = new Point(propertyGrid2.Location.X, propertyGrid2.Parent.Height - propertyGrid2.Height);
+                button4.Location = new Point(button4.Location.X, propertyGrid2.Location.Y - button4.Height);
+                globalsExpanded = true; //now it's expanded
+            }
+            propertyGrid1.Location = new Point(propertyGrid1.Location.X, button4.Location.Y - propertyGrid1.Height);
+            button2.Location = new Point(button2.Location.X, propertyGrid1.Location.Y - button2.Height);
+            treeView1.Height = button2.Location.Y;
+        }
+        
+        /// <summary>
+        /// Selects the PatternForm matching currPattern in the UI
+        /// </summary>
+        private void SelectPattern()
+        {
+            propertyGrid1.SelectedObject = GetPattern(currPattern).Globals;
+            rbDiagram.Pattern = GetPattern(currPattern);
+            BasicTable.Pattern = GetPattern(currPattern);
+            AdvancedTable.Pattern = GetPattern(currPattern);
+            if (SequenceTable != null) SequenceTable.UpdateRingBarrierDiagram(false);
+            if (rbDiagram != null)
+            {
+                rbDiagram.FitDiagramToScreen();
+                rbDiagram.RequestRepaint();
+            }
+            string func = "OBLENOR::SelectPattern()";
+            if (MessageContainer == null) return;
+            MessageContainer.WarningsList.CheckForAnyWarnings(func);
+            MessageContainer.ErrorsList.CheckForAnyErrors(func);
+        }
+
+        /// <summary>
+        /// When Calling SelectBaseTiming, the ProertyGrid will show no GlobalsForm,
+        /// the TableController will show no Pattern, and the rbDiaram will show no 
+        /// Pattern, so that it is in the state of displaying default timing.
+        /// </summary>
+        private void SelectBaseTiming()
+        {
+            propertyGrid1.SelectedObject = null;
+            rbDiagram.Pattern = null;
+            BasicTable.Pattern = null;
+            AdvancedTable.Pattern = null;
+            if (SequenceTable != null) SequenceTable.UpdateRingBarrierDiagram(false);
+            if (rbDiagram != null)
+            {
+                rbDiagram.FitDiagramToScreen();
+                rbDiagram.RequestRepaint();
+            }
+            string func = "OBLENOR::SelectBaseTiming()";
+            if (MessageContainer == null) return;
+            MessageContainer.WarningsList.CheckForAnyWarnings(func);
+            MessageContainer.ErrorsList.CheckForAnyErrors(func);
+        }
+
+        /// <summary>
+        /// Opens the help file.
+        /// </summary>
+        private void helpToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            if (CurrentTable != null)
+            {
+                CurrentTable.updateGrid();
+                CurrentTable.grid_cleanup();
+            }
+            Help.ShowHelp(this, helpProvider1.HelpNamespace, HelpNavigator.Find, @"");
+        }
+
+        /// <summary>
+        /// Opens the about form.
+        /// </summary>
+        private void aboutToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            if (CurrentTable != null)
+            {
+                CurrentTable.updateGrid();
+                CurrentTable.grid_cleanup();
+            }
+            About aboutBox = new About(VersionNo, FileVersion);
+            aboutBox.Show();
+        }
+
+        /// <summary>
+        /// This function reverts all tables back to revision stored by the backup manager bkMgr.
+        /// </summary>
+        private void revertTables(bool updateControls)
+        {
+            if (updateControls == false)
+            {
+                foreach( NodeTable n in controls )
+                    n.revert();
+            }
+            else
+                openFile(bkMgr.SourceFile);
+        }
+
+        /// <summary>
+        /// Convenience method for invoking the work function revertTables(bool updateControls) with updateControls = true.
+        /// </summary>
+        private void revertTables()
+        {
+            revertTables(true); // Update control handles are not working when it is on another thread.
+        }
+
+        /// <summary>
+        /// This function closes the dialog box and performs some cleanup.
+        /// </summary>
+        private void closeDialog()
+        {
+            if (Result != DialogResult.OK) // We only want to revert when we exit the program without selecting "ok".
+                revertTables(false);    // Revert settings because the program was canceled.
+
+            Environment.CurrentDirectory = (DefaultPath != "") ? DefaultPath : exeLocation;
+            try
+            {
+                if (messenger != null) messenger.MergeLogFile();
+            }
+            catch { }
+            if( mouseWheelFilter != null ) Application.RemoveMessageFilter(mouseWheelFilter);
+            if (parentWorkingDirectory != "")
+                Environment.CurrentDirectory = parentWorkingDirectory; // last thing in this function
+        }
+
+        /// <summary>
+        /// If the cancel button is clicked, no updates to files are made.
+        /// </summary>
+        private void cancelButton_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// If the ok button is clicked, the project settings are saved to the current rbc.ini file.
+        /// The new start-up state of the ringbarrierdiagram is set.
+        /// </summary>
+        public void okButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                this.handlingOK = true; // Required in case there isn't a filename selected yet.  This way we'll know that it's OK to just write the file out when
+                if (fileName == "") // we get to that block at the end of this function.
+                {
+                    saveAstoolStripMenuItem_Click(sender, e);
+                    if (this.handlingOK == false) // OK clicked and now done with validation and destroying interface.
+                        return;
+                }
+
+                if (AllowSaveToAnywhere == false) // true unless we came in by clicking on the link from the lwc file
+                {
+                    if (DefaultPath.EndsWith("\\")) DefaultPath = DefaultPath.Substring(0, DefaultPath.Length - 1);
+                    if (PathName.EndsWith("\\")) PathName = PathName.Substring(0, PathName.Length - 1);
+                    while (DefaultPath.ToLower().Equals(PathName.ToLower()) == false) // Inform the user about the current file being saved off of the default path, and ask if they want to save it to the default path.
+                    {
+                        DialogResult res = MessageBox.Show("The current file referenced is not in the default path (" + DefaultPath + ").  Do you wish to save it to the default path?",
+                            "Warning", MessageBoxButtons.YesNoCancel);
+                        if (res == DialogResult.Yes)
+                        {
+                            saveAstoolStripMenuItem_Click(saveAstoolStripMenuItem, new EventArgs()); // Save to a new name or overwrite existing.
+                            if (this.handlingOK == false) return; // Canceled
+                            if (this.DefaultPath.ToLower().Equals(PathName.ToLower()))
+                            {
+                                this.Result = DialogResult.OK;
+                                Close(); return;					// Actually do the closing of the window
+                            }
+                        }
+                        else if (res == DialogResult.No) // User doesn't want to save to the default path.  We need to save it to the soft comments
+                        {
+                            this.saveFileToolStripMenuItem_Click(saveSettingsToolStripMenuItem1, new EventArgs());
+                            if (this.handlingOK == false)
+                                return; // Validation canceled.  We've already saved off the rbc file or new file name so there's no need to do anything differently
+                            this.Result = DialogResult.Cancel;
+                            Close(); return;
+                        }
+                        else // Cancel everything
+                        {
+                            return;
+                        }
+                    }
+                }
+                this.Result = DialogResult.OK;
+                this.saveFileToolStripMenuItem_Click(saveSettingsToolStripMenuItem1, new EventArgs());
+                if (this.handlingOK == false)
+                    this.Result = DialogResult.Cancel; // The user pressed cancel on the save prompt, or saving failed
+                else
+                    Close();
+            }
+            catch (Exception exc)
+            {
+                int dLg = (int)MessageBox.Show(exc.Message + " :: " + exc.StackTrace);
+                exc.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Brings up the OBLENOR in a dialog.
+        /// </summary>
+        private void showEditor()
+        {
+            int i = (int)this.ShowDialog();
+        }
+
+        /// <summary>
+        /// Closes the gui.
+        /// </summary>
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+        /// <summary>
+        /// Method that is called by the SignalGroupNumber class to allow the
+        /// effect of changes in on numbers to cascade throughout the UI.
+        /// </summary>
+        /// <param name="index">the index in the array of on numbers to update</param>
+        /// <param name="sgNum">the new on number</param>
+        public void updateSGNums(int index, int sgNum)
+        {
+            if (openingFile)
+            {
+                if (sgNum != 0 && vissimData.ContainsKey(sgNum))
+                {
+                    vissimData[sgNum].PhaseIndex = index;
+                    vissimData[sgNum].exists = true;
+                    sgData.Add(index, sgNum);
+                }
+                if (sgNum != 0 && !vissimData.ContainsKey(sgNum))
+                    sgData.Add(index, sgNum);
+            }
+            else
+            {
+                if (vissimData.ContainsKey(sgNum) && !vissimData[sgNum].exists)
+                {
+                    DialogResult result = MessageBox.Show("Signal Group " + sgNum + " currently exists in VISSIM, but not in RBC.\n Would you like to associate "
+                        + sgNum + " with the VISSIM Signal Group?", "Signal Group exists in VISSIM", MessageBoxButtons.YesNo);
+                    if (result == DialogResult.Yes)
+                    {
+                        vissimData[sgNum].PhaseIndex = index;
+                        vissimData[sgNum].exists = true;
+                    }
+                }
+                if (sgNum != 0 && sgData.ContainsKey(index))
+                    sgData[index] = sgNum;
+
+                if (sgNum == 0 && sgData.ContainsKey(index))
+                {
+                    if (vissimData.ContainsKey(sgData[index]))
+                        vissimData[sgData[index]].exists = false;
+                    sgData.Remove(index); sgNum = -1;
+                }
+                if (sgNum > 0 && !sgData.ContainsKey(index))
+                    sgData.Add(index, sgNum);
+            }
+            sigGrNum[index] = sgNum;
+            foreach (NodeTable curTable in controls)
+            {
+                curTable.updateSG(index, sgNum);
+            }
+        }
+
+        /// <summary>
+        /// Called from SignalGroupNumber to cascade changes in Ped signal group
+        /// numbers throughout the UI.
+        /// </summary>
+        /// <param name="index">Index of the number to update</param>
+        /// <param name="sgNum">The new number</param>
+        public void updatePedNums(int index, int sgNum)
+        {
+            if (openingFile)
+            {
+                if (sgNum != 0 && vissimData.ContainsKey(sgNum))
+                {
+                    vissimData[sgNum].PhaseIndex = index + 16;
+                    vissimData[sgNum].exists = true;
+                    sgData.Add(index + 16, sgNum);
+                }
+                if (sgNum != 0 && !vissimData.ContainsKey(sgNum))
+                    sgData.Add(index + 16, sgNum);
+            }
+            else
+            {
+                if (vissimData.ContainsKey(sgNum) && !vissimData[sgNum].exists)
+                {
+                    DialogResult result = MessageBox.Show("Signal Group " + sgNum + " currently exists in VISSIM, but not in RBC.\n Would you like to associate "
+                        + sgNum + " with the VISSIM Signal Group?", "Signal Group exists in VISSIM", MessageBoxButtons.YesNo);
+                    if (result == DialogResult.Yes)
+                    {
+                        vissimData[sgNum].PhaseIndex = index + 16;
+                        vissimData[sgNum].exists = true;
+                    }
+                }
+                if (sgNum != 0 && sgData.ContainsKey(index + 16))
+                    sgData[index + 16] = sgNum;
+                if (sgNum == 0 && sgData.ContainsKey(index + 16))
+                {
+                    if (vissimData.ContainsKey(sgData[index + 16]))
+                        vissimData[sgData[index + 16]].exists = false;
+                    sgData.Remove(index + 16); sgNum = -1;
+                }
+                if (sgNum > 0 && !sgData.ContainsKey(index + 16))
+                    sgData.Add(index + 16, sgNum);
+            }
+            pedSGNum[index] = sgNum;
+            ((PedDetectors)(controls[dataMapping[typeof(PedDetectors)]])).updatePedSG(index, sgNum);
+            ((Preempt)(controls[dataMapping[typeof(Preempt)]])).updatePedSG(index, sgNum);
+            ((TrackClearance)(controls[dataMapping[typeof(TrackClearance)]])).updatePedSG(index, sgNum);
+            ((PreemptExit)(controls[dataMapping[typeof(PreemptExit)]])).updatePedSG(index, sgNum);
+            ((Coordination)(controls[dataMapping[typeof(Coordination)]])).updatePedSG(index, sgNum);
+            ((FreeRunPriority)(controls[dataMapping[typeof(FreeRunPriority)]])).updatePedSG(index, sgNum);
+        }
+
+        /// <summary>
+        /// Called from SignalGroupNumber to cascade changes in overlap signal group
+        /// numbers throughout the UI.
+        /// </summary>
+        /// <param name="index">Index of the number to update</param>
+        /// <param name="sgNum">The new number</param>
+        public void updateOvlNums(int index, int sgNum)
+        {
+            if (openingFile)
+            {
+                if (sgNum != 0 && vissimData.ContainsKey(sgNum))
+                {
+                    vissimData[sgNum].PhaseIndex = index + 32;
+                    vissimData[sgNum].exists = true;
+                    sgData.Add(index + 32, sgNum);
+                }
+                if (sgNum != 0 && !vissimData.ContainsKey(sgNum))
+                    sgData.Add(index + 32, sgNum);
+            }
+            else
+            {
+                if (vissimData.ContainsKey(sgNum) && !vissimData[sgNum].exists)
+                {
+                    DialogResult result = MessageBox.Show("Signal Group " + sgNum + " currently exists in VISSIM, but not in RBC.\n Would you like to associate "
+                        + sgNum + " with the VISSIM Signal Group?", "Signal Group exists in VISSIM", MessageBoxButtons.YesNo);
+                    if (result == DialogResult.Yes)
+                    {
+                        vissimData[sgNum].PhaseIndex = index + 32;
+                        vissimData[sgNum].exists = true;
+                    }
+                }
+                if (sgNum != 0 && sgData.ContainsKey(index + 32))
+                    sgData[index + 32] = sgNum;
+                if (sgNum == 0 && sgData.ContainsKey(index + 32))
+                {
+                    if (vissimData.ContainsKey(sgData[index + 32]))
+                        vissimData[sgData[index + 32]].exists = false;
+                    sgData.Remove(index + 32); sgNum = -1;
+                }
+                if (sgNum > 0 && !sgData.ContainsKey(index + 32))
+                    sgData.Add(index + 32, sgNum);
+            }
+            ovlSGNum[index] = sgNum;
+            ((Preempt)(controls[dataMapping[typeof(Preempt)]])).updateOvlSG(index, sgNum);
+            ((TrackClearance)(controls[dataMapping[typeof(TrackClearance)]])).updateOvlSG(index, sgNum);
+            ((PreemptExit)(controls[dataMapping[typeof(PreemptExit)]])).updateOvlSG(index, sgNum);
+        }
+        #endregion
     }
 }
