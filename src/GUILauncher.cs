@@ -61,10 +61,10 @@ namespace RenreTor
         {
             try
             {
-                OBLENOR tablePrototyper = new OBLENOR();
-                tablePrototyper.Level = level;
-                int result = (int)tablePrototyper.ShowDialog();
-                tablePrototyper.Dispose(); // while GDI+ lives: Mono's finalizer would lay out the form (and the message boxes it owns) at exit
+                OBLENOR editor = new OBLENOR();
+                editor.Level = level;
+                int result = (int)editor.ShowDialog();
+                editor.Dispose(); // while GDI+ lives: Mono's finalizer would lay out the form (and the message boxes it owns) at exit
             }
             catch (Exception e)
             {
