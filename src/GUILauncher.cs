@@ -63,7 +63,7 @@ namespace RenreTor
             {
                 OBLENOR editor = new OBLENOR();
                 editor.Level = level;
-                int result = (int)editor.ShowDialog();
+                editor.ShowDialog();
                 editor.Dispose(); // while GDI+ lives: Mono's finalizer would lay out the form (and the message boxes it owns) at exit
             }
             catch (Exception e)
@@ -76,7 +76,7 @@ namespace RenreTor
         private static void startConverter()
         {
             BatchConvert batchConverter = new BatchConvert();
-            int result = (int)batchConverter.ShowDialog();
+            batchConverter.ShowDialog();
         }
 
         private static void startImport()

@@ -394,7 +394,7 @@ namespace RenreTor
 			}
 			catch (Exception ex)
 			{
-				DialogResult ret = MessageBox.Show("There was an error loading basic settings","Basic View Load Error",MessageBoxButtons.OK,MessageBoxIcon.Error);;
+				MessageBox.Show("There was an error loading basic settings","Basic View Load Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 				expanding = false;
 				if (this.Messenger != null)
 					this.Messenger.WriteMessage(ErrorLevel.Error, ex.Message,"OBLENOR::basicViewToolStripMenuItem_Click()");

@@ -398,7 +398,7 @@ namespace RenreTor
             catch (Exception exc)
             {
                 this.handlingOK = false; // not saved: OK leaves the editor open
-                int dLg = (int)MessageBox.Show(exc.Message + " :: " + exc.StackTrace);
+                MessageBox.Show(exc.Message + " :: " + exc.StackTrace);
                 if (this.Messenger == null) return;
                 this.Messenger.WriteMessage(ErrorLevel.Error, exc.Message, "OBLENOR::SaveFile(" + pathName + @"\" + fileName + ")");
             }
@@ -500,7 +500,7 @@ namespace RenreTor
                     if (this.Messenger != null)
                     {
                         this.Messenger.WriteMessage(ErrorLevel.Critical, e.Message, "OBLENOR::openFile(" + fileName + ")");
-                        int dLg = (int)MessageBox.Show("Error loading file, please see " + this.Messenger.LogFileWriter.FileName + ".");
+                        MessageBox.Show("Error loading file, please see " + this.Messenger.LogFileWriter.FileName + ".");
                     }
                 }
                 catch { }
@@ -747,7 +747,7 @@ namespace RenreTor
             }
             catch (Exception exc)
             {
-                int dLg = (int)MessageBox.Show(exc.Message + " :: " + exc.StackTrace);
+                MessageBox.Show(exc.Message + " :: " + exc.StackTrace);
                 exc.ToString();
             }
         }
@@ -757,7 +757,7 @@ namespace RenreTor
         /// </summary>
         private void showEditor()
         {
-            int i = (int)this.ShowDialog();
+            this.ShowDialog();
         }
 
         /// <summary>
