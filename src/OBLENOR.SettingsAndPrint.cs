@@ -814,7 +814,7 @@ namespace RenreTor
                 e.Graphics.DrawString("Notes : " + NoteBox, this.Font, Brushes.Black, e.Graphics.ClipBounds.Left, 45);
                 e.Graphics.DrawString("Ring Barrier Controller Timing", new Font(this.Font, FontStyle.Bold), Brushes.Black, (float)(0.5 * e.Graphics.ClipBounds.Width - 20), 15);
                 e.Graphics.DrawString("Date : " + DateTime.Now.Date.ToShortDateString(), this.Font, Brushes.Black, e.Graphics.ClipBounds.Right - 100, 30);
-                e.Graphics.DrawString("Page " + (printDoc.pageNum + 1) + " of " + pages, new Font(this.Font, FontStyle.Bold), Brushes.Black, (float)(e.Graphics.ClipBounds.Right - 100), 45);
+                e.Graphics.DrawString("Page " + (printDoc.pageNum + 1) + " of " + pages, new Font(this.Font, FontStyle.Bold), Brushes.Black, e.Graphics.ClipBounds.Right - 100, 45);
 
                 if (lastLocation <= y2)
                     e.HasMorePages = true;
