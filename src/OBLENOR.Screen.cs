@@ -80,9 +80,9 @@ namespace RenreTor
 			// Don't forget to remove/hide the rows from our tables....
 			if (EnableBalance) return;
 
-			HideTableRow(BasicTable, 17);
-			HideTableRow(VehDetectorsTable, 12);
-			HideTableRow(VehDetectorsTable, 13);
+			HideTableRow(BasicTable, (int)BasicRowNames.BalMaxSpeed);
+			HideTableRow(VehDetectorsTable, (int)VehDetectorRows.BalCallID);
+			HideTableRow(VehDetectorsTable, (int)VehDetectorRows.BalSubCallID);
 			for (int i = 1; i <= 8; i++)
 			{
 				// the three WF rows are the last ones (pattern 8 has no Lead row)

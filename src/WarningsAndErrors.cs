@@ -207,8 +207,8 @@ namespace RenreTor
                     for (int n = 0; n < b.GridColumns; n++)
                     {
                         double addInit = 0, maxInit = 0;
-                        a.getCell(5, n, ref addInit);
-                        a.getCell(6, n, ref maxInit);
+                        a.getCell((int)AdvancedRowNames.AddedInitial, n, ref addInit);
+                        a.getCell((int)AdvancedRowNames.MaxInitial, n, ref maxInit);
 
                         if (addInit > 0 || maxInit > 0)
                         {
@@ -217,13 +217,13 @@ namespace RenreTor
                             for (int i = 0; i < v.GridColumns; i++)
                             {
                                 string name = "";
-                                v.getCell(7, i, ref name);
+                                v.getCell((int)VehDetectorRows.CallRow, i, ref name);
                                 string[] groups = name.Split(',');
                                 for(int g = 0; g < groups.Length; g++)//adding a test for groups.length > 0 was useless
                                 {
                                     if (groups[g].Length > 0 && int.Parse(groups[g]) == sg)
                                     {
-                                        v.getCell(6, i, ref name);
+                                        v.getCell((int)VehDetectorRows.AddedInitialModeRow, i, ref name);
                                         if (v.ParseInitial(name) != 1)
                                         {
                                             Add((loc.Length > 0) ? (loc) : ("---"),
