@@ -715,7 +715,7 @@ namespace RenreTor
             {
                 backup = new FileStream(bkFile, FileMode.Create, FileAccess.Write);
                 BinaryReader readerSource = new BinaryReader(source);
-                BinaryWriter readerBkup = new BinaryWriter(backup);
+                BinaryWriter writerBkup = new BinaryWriter(backup);
                 source.Position = 0;
                 backup.Position = 0;
 
@@ -725,7 +725,7 @@ namespace RenreTor
 
                 byte[] arr = new byte[len];
                 arr = readerSource.ReadBytes(len);
-                readerBkup.Write(arr);
+                writerBkup.Write(arr);
             }
             finally
             {
