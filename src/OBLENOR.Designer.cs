@@ -874,7 +874,7 @@ namespace RenreTor
             this.previewButton.TabIndex = 3;
             this.previewButton.Text = "Preview";
             this.previewButton.UseVisualStyleBackColor = true;
-            this.previewButton.Click += new System.EventHandler(this.applyButton_Click);
+            this.previewButton.Click += new System.EventHandler(this.previewButton_Click);
             // 
             // lbl_fileName
             // 

@@ -630,7 +630,7 @@ namespace RenreTor
 		#endregion // Revert and Import TSP
 
         #region PREVIEW (dialog event handler)
-        private void applyButton_Click(object sender, EventArgs e)
+        private void previewButton_Click(object sender, EventArgs e)
 		{
 			OnPreviewClicked?.Invoke(this);
 		}
