@@ -401,12 +401,12 @@ namespace RenreTor
 
             if (Result != DialogResult.OK)
             {
-                string chk = "";
+                string changes = "";
 
                 foreach (NodeTable tbl in controls)
-                    chk += tbl.FindChanges();
+                    changes += tbl.FindChanges();
 
-                if (chk.Length > 0)
+                if (changes.Length > 0)
                     savediffs = MessageBox.Show("All unsaved changes will be lost, do you want to continue?", "Save Needed", MessageBoxButtons.YesNo);
 
                 if (savediffs == DialogResult.No)

@@ -277,10 +277,10 @@ namespace RenreTor
                 CurrentTable.updateGrid();
                 CurrentTable.grid_cleanup();
             }
-            string tst = "";
+            string changes = "";
             foreach (NodeTable item in controls)
-                tst += item.FindChanges();
-            if (tst.Length > 0 && DialogResult.Yes == MessageBox.Show("You have unsaved changes.  Do you wish to save before leaving?", "Warning!", MessageBoxButtons.YesNo))
+                changes += item.FindChanges();
+            if (changes.Length > 0 && DialogResult.Yes == MessageBox.Show("You have unsaved changes.  Do you wish to save before leaving?", "Warning!", MessageBoxButtons.YesNo))
                 saveFileToolStripMenuItem_Click(saveSettingsToolStripMenuItem1, new System.EventArgs());
 
             if (PathName != "") this.openFileDialog1.InitialDirectory = PathName;
