@@ -71,26 +71,26 @@ namespace RenreTor
             {
                 string dllfilepath = DefaultPath != "" ? DefaultPath : System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
 
-                string pathName;
+                string iniPath;
                 if (sender == saveSettingsToolStripMenuItem1)
                 {
-                    SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-                    saveFileDialog1.DefaultExt = ".ini";
-                    saveFileDialog1.InitialDirectory = dllfilepath;
-                    saveFileDialog1.Filter = ("RBC Settings (.ini) | *.ini");
-                    saveFileDialog1.FileName = "rbc.ini";
-                    if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK && saveFileDialog1.FileName != "")
-                        pathName = saveFileDialog1.FileName;
+                    SaveFileDialog saveFileDialog = new SaveFileDialog();
+                    saveFileDialog.DefaultExt = ".ini";
+                    saveFileDialog.InitialDirectory = dllfilepath;
+                    saveFileDialog.Filter = ("RBC Settings (.ini) | *.ini");
+                    saveFileDialog.FileName = "rbc.ini";
+                    if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && saveFileDialog.FileName != "")
+                        iniPath = saveFileDialog.FileName;
                     else
-                        pathName = dllfilepath + "\\" + "rbc.ini";
+                        iniPath = dllfilepath + "\\" + "rbc.ini";
                 }
                 else
-                    pathName = settingsFileName;
+                    iniPath = settingsFileName;
                 
-                if (File.Exists(pathName))
-                    File.Delete(pathName);
+                if (File.Exists(iniPath))
+                    File.Delete(iniPath);
                 
-                INIFileIO ini = new INIFileIO(pathName);
+                INIFileIO ini = new INIFileIO(iniPath);
 
                 foreach (TreeNode node in treeView1.Nodes)
                     processNodes(node, ini);
