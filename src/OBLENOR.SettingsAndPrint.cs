@@ -147,9 +147,9 @@ namespace RenreTor
                 if (Messenger != null)
                     Messenger.WriteMessage(ErrorLevel.Info, "Settings saved", "OBLENOR::SaveSettings()");
             }
-            catch (Exception r)
+            catch (Exception ex)
             {
-                MessageBox.Show(r.Message + " :: " + r.StackTrace);
+                MessageBox.Show(ex.Message + " :: " + ex.StackTrace);
                 if (Messenger != null)
                     Messenger.WriteMessage(ErrorLevel.Error, "Settings could not be saved", "OBLENOR::SaveSettings()");
                 
@@ -650,12 +650,12 @@ namespace RenreTor
 
                 }
             }
-            catch (Exception myE)
+            catch (Exception ex)
             {
-                MessageBox.Show(myE.Message + " :: " + myE.StackTrace);
+                MessageBox.Show(ex.Message + " :: " + ex.StackTrace);
                 
                 if (Messenger != null)
-                    Messenger.WriteMessage(ErrorLevel.Error, myE.Message, "OBLENOR::SaveFileAs(" + pathName + "\\" + fileName + ")");
+                    Messenger.WriteMessage(ErrorLevel.Error, ex.Message, "OBLENOR::SaveFileAs(" + pathName + "\\" + fileName + ")");
                 
             }
             finally
