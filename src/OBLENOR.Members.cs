@@ -295,7 +295,7 @@ namespace RenreTor
         int[] ovlSGNum = new int[16];
         int treeWidth;
         int minTreeWidth;
-        int newHeight = 24;          // message area height when collapsed (0 if hidden by the View menu)
+        int collapsedMessagesHeight = 24; // message area height when collapsed (0 if hidden by the View menu)
         bool propertiesExpanded;
         bool globalsExpanded;
         bool timingExpanded = true;
@@ -346,7 +346,7 @@ namespace RenreTor
             messagingExpanded = !messagingExpanded;
             button3.Image = Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream(
                 messagingExpanded ? "RenreTor.Graphics.collapseminus.ico" : "RenreTor.Graphics.expandplus.ico"));
-            panel3.Height = messagingExpanded ? 150 : newHeight;
+            panel3.Height = messagingExpanded ? 150 : collapsedMessagesHeight;
         }
 
         private void panel3_Click(object sender, EventArgs e)

@@ -257,11 +257,11 @@ namespace RenreTor
 
 		private void viewErrorsMenuItem_Click(object sender, EventArgs e)
 		{
-			newHeight = (viewErrorsMenuItem.CheckState == CheckState.Checked) ? 24 : 0;
+			collapsedMessagesHeight = (viewErrorsMenuItem.CheckState == CheckState.Checked) ? 24 : 0;
 			if (!messagingExpanded)
 			{
-				this.splitContainer1.Height += panel3.Height - newHeight;
-				panel3.Height = newHeight;
+				this.splitContainer1.Height += panel3.Height - collapsedMessagesHeight;
+				panel3.Height = collapsedMessagesHeight;
 			}
 		}
 
