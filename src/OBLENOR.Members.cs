@@ -305,7 +305,6 @@ namespace RenreTor
         float lastLocation;
         bool imageDrawn;
         bool LastPage;
-        string[] bl;
         #endregion
 
         #region Event handlers

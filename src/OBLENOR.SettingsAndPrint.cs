@@ -851,8 +851,6 @@ namespace RenreTor
         private void printDoc_BeginPrint(object sender, PrintEventArgs e)
         {
             lastLocation = 0;
-            string input = "hi <tag> I'm a string </tag><tag> and you are not!</tag>";
-            bl = input.Split(new string[] { "<tag>", "</tag>" }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         private void toolStripComboBox2_SelectedIndexChanged(object sender, EventArgs e)
