@@ -451,9 +451,9 @@ namespace RenreTor
         }
 
         /// <summary>
-        /// Opens a file by calling importFile.
+        /// Opens a file: reads it with a Reader into every table.
         /// </summary>
-        /// <param name="fileName">Name of file to be opened.</param>
+        /// <param name="fileName">Path of the file to be opened.</param>
         private bool openFile(string fileName)
         {
             if (fileName == null || fileName.Length == 0) return true;
@@ -768,11 +768,11 @@ namespace RenreTor
             Close();
         }
         /// <summary>
-        /// Method that is called by the SignalGroupNumber class to allow the
-        /// effect of changes in on numbers to cascade throughout the UI.
+        /// Method that is called by the Basic table to allow the
+        /// effect of changes in SG numbers to cascade throughout the UI.
         /// </summary>
-        /// <param name="index">the index in the array of on numbers to update</param>
-        /// <param name="sgNum">the new on number</param>
+        /// <param name="index">the index in the array of SG numbers to update</param>
+        /// <param name="sgNum">the new SG number</param>
         public void updateSGNums(int index, int sgNum)
         {
             if (openingFile)
@@ -818,7 +818,7 @@ namespace RenreTor
         }
 
         /// <summary>
-        /// Called from SignalGroupNumber to cascade changes in Ped signal group
+        /// Called from the Basic table to cascade changes in Ped signal group
         /// numbers throughout the UI.
         /// </summary>
         /// <param name="index">Index of the number to update</param>
@@ -869,7 +869,7 @@ namespace RenreTor
         }
 
         /// <summary>
-        /// Called from SignalGroupNumber to cascade changes in overlap signal group
+        /// Called from the OVLTiming table to cascade changes in overlap signal group
         /// numbers throughout the UI.
         /// </summary>
         /// <param name="index">Index of the number to update</param>
