@@ -1,4 +1,4 @@
-/* Stand-in for the two kernel32 profile-string calls used by INIFileIO (src/OBLENOR.cs),
+/* Stand-in for the two kernel32 profile-string calls used by INIFileIO (src/INIFileIO.cs),
    WritePrivateProfileString and GetPrivateProfileString, for Mono on Linux; it is built as
    libkernel32.so by RenreTor.csproj. Windows uses the real kernel32.
    INI text: "[section]" and "key=value" lines; names match case-insensitively. */
