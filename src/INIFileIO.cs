@@ -53,11 +53,11 @@ namespace RenreTor
             {
                 if (localIniStream.CanRead)
                 {
-                    StreamReader oSR = new StreamReader(localIniStream);
+                    StreamReader reader = new StreamReader(localIniStream);
                     string section = "";
-                    while (!oSR.EndOfStream)
+                    while (!reader.EndOfStream)
                     {
-                        string line = oSR.ReadLine();
+                        string line = reader.ReadLine();
                         if (line.StartsWith("["))
                             section = line.Trim('[', ']');
                         string[] kvpair = line.Split('=');
