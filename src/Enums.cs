@@ -2,7 +2,7 @@ using System;
 
 namespace RenreTor
 {
-    public delegate void CustomVoidCallbackType(OBLENOR ref_dlg_object);
+    public delegate void CustomVoidCallbackType(OBLENOR editor);
 
     public enum AdvancedRowNames
     {
