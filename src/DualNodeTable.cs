@@ -625,20 +625,20 @@ namespace RenreTor
 
         protected void addTextRow2(String header, bool text)
         {
-            DataGridViewRow dgvr = new DataGridViewRow();
-            dgvr.HeaderCell.Value = header;
+            DataGridViewRow newRow = new DataGridViewRow();
+            newRow.HeaderCell.Value = header;
 
             if (text)
             {
                 for (int i = 0; i < preSize; i++)
                 {
-                    dgvr.Cells.Add(new DataGridViewTextBoxCell());
-                    dgvr.Cells[i].ValueType = typeof(String);
-                    dgvr.Cells[i].Value = ""; // not null, so we can add stuff later
+                    newRow.Cells.Add(new DataGridViewTextBoxCell());
+                    newRow.Cells[i].ValueType = typeof(String);
+                    newRow.Cells[i].Value = ""; // not null, so we can add stuff later
                 }
             }
 
-            grid2.Rows.Add(dgvr);
+            grid2.Rows.Add(newRow);
             grid2Height += 22;
 
             rowSelected.Add(true);

@@ -378,45 +378,45 @@ namespace RenreTor
         /// <summary>Adds a row of check boxes (b true) or of the columns' cells (b false).</summary>
         protected void addRow(string header, bool b)
         {
-            DataGridViewRow dgvr = new DataGridViewRow();
-            dgvr.HeaderCell.Value = header;
+            DataGridViewRow newRow = new DataGridViewRow();
+            newRow.HeaderCell.Value = header;
             if (b)
                 for (int i = 0; i < grid.ColumnCount; i++)
                 {
-                    dgvr.Cells.Add(new DataGridViewCheckBoxCell());
-                    dgvr.Cells[i].Value = false;
+                    newRow.Cells.Add(new DataGridViewCheckBoxCell());
+                    newRow.Cells[i].Value = false;
                 }
-            grid.Rows.Add(dgvr);
+            grid.Rows.Add(newRow);
             rowSelected.Add(true);
         }
 
         /// <summary>Adds a row of text cells (b true) or of the columns' cells, e.g. drop-down lists (b false).</summary>
         protected void addTextRow(string header, bool b)
         {
-            DataGridViewRow dgvr = new DataGridViewRow();
-            dgvr.HeaderCell.Value = header;
+            DataGridViewRow newRow = new DataGridViewRow();
+            newRow.HeaderCell.Value = header;
             if (b)
                 for (int i = 0; i < grid.ColumnCount; i++)
                 {
-                    dgvr.Cells.Add(new DataGridViewTextBoxCell());
-                    dgvr.Cells[i].ValueType = typeof(string);
-                    dgvr.Cells[i].Value = ""; // not null, so we can add stuff later
+                    newRow.Cells.Add(new DataGridViewTextBoxCell());
+                    newRow.Cells[i].ValueType = typeof(string);
+                    newRow.Cells[i].Value = ""; // not null, so we can add stuff later
                 }
-            grid.Rows.Add(dgvr);
+            grid.Rows.Add(newRow);
             rowSelected.Add(true);
         }
 
         /// <summary>Adds a row with check boxes in its first n columns; the other cells are locked.</summary>
         protected void addTriangleRow(string header, int n)
         {
-            DataGridViewRow dgvr = new DataGridViewRow();
-            dgvr.HeaderCell.Value = header;
+            DataGridViewRow newRow = new DataGridViewRow();
+            newRow.HeaderCell.Value = header;
             for (int i = 0; i < grid.ColumnCount; i++)
             {
-                dgvr.Cells.Add(i < n ? (DataGridViewCell)new DataGridViewCheckBoxCell() : new DataGridViewTextBoxCell());
-                dgvr.Cells[i].Value = (i < n) ? (object)false : "";
+                newRow.Cells.Add(i < n ? (DataGridViewCell)new DataGridViewCheckBoxCell() : new DataGridViewTextBoxCell());
+                newRow.Cells[i].Value = (i < n) ? (object)false : "";
             }
-            int row = grid.Rows.Add(dgvr);
+            int row = grid.Rows.Add(newRow);
             rowSelected.Add(true);
             for (int i = n; i < grid.ColumnCount; i++)
                 lockCell(row, i);
