@@ -375,12 +375,12 @@ namespace RenreTor
             return (int)Math.Max(min, Math.Min(Math.Round(v, MidpointRounding.AwayFromZero), max));
         }
 
-        /// <summary>Adds a row of check boxes (b true) or of the columns' cells (b false).</summary>
-        protected void addRow(string header, bool b)
+        /// <summary>Adds a row of check boxes (checkBoxes true) or of the columns' cells (checkBoxes false).</summary>
+        protected void addRow(string header, bool checkBoxes)
         {
             DataGridViewRow newRow = new DataGridViewRow();
             newRow.HeaderCell.Value = header;
-            if (b)
+            if (checkBoxes)
                 for (int i = 0; i < grid.ColumnCount; i++)
                 {
                     newRow.Cells.Add(new DataGridViewCheckBoxCell());
@@ -390,12 +390,12 @@ namespace RenreTor
             rowSelected.Add(true);
         }
 
-        /// <summary>Adds a row of text cells (b true) or of the columns' cells, e.g. drop-down lists (b false).</summary>
-        protected void addTextRow(string header, bool b)
+        /// <summary>Adds a row of text cells (text true) or of the columns' cells, e.g. drop-down lists (text false).</summary>
+        protected void addTextRow(string header, bool text)
         {
             DataGridViewRow newRow = new DataGridViewRow();
             newRow.HeaderCell.Value = header;
-            if (b)
+            if (text)
                 for (int i = 0; i < grid.ColumnCount; i++)
                 {
                     newRow.Cells.Add(new DataGridViewTextBoxCell());
