@@ -1071,7 +1071,6 @@ namespace RenreTor
 
         public virtual bool CheckForChanges2(int row, int col)
         {
-            bool Return = false;
             try
             {
                 String cur = GetStoredValueAsString2(row, col);
@@ -1082,7 +1081,7 @@ namespace RenreTor
             catch
             {
                 Console.WriteLine("  error: " + tableName + "[" + row + ", " + col + "]");
-                return Return;
+                return false;
             }
         }
 
