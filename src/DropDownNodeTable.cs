@@ -303,7 +303,7 @@ namespace RenreTor
                         int.TryParse(str.Replace("D", ""), out cellSG);
                         try
                         {
-                            cellSG = (int)(sgNums[cellSG - 1] == 0 ? -1 : sgNums[cellSG - 1]);
+                            cellSG = sgNums[cellSG - 1] == 0 ? -1 : sgNums[cellSG - 1];
                         }
                         catch
                         {
@@ -341,7 +341,7 @@ namespace RenreTor
                         int.TryParse(str.Replace("D", ""), out cellSG);
                         try
                         {
-                            cellSG = (int)(sgNums[cellSG - 1] == 0 ? -1 : sgNums[cellSG - 1]);
+                            cellSG = sgNums[cellSG - 1] == 0 ? -1 : sgNums[cellSG - 1];
                         }
                         catch
                         {
@@ -383,7 +383,7 @@ namespace RenreTor
                             int.TryParse(str.Replace("D", ""), out cellSG);
                             try
                             {
-                                cellSG = (int)(sgNums[cellSG - 1] == 0 ? -1 : sgNums[cellSG - 1]);
+                                cellSG = sgNums[cellSG - 1] == 0 ? -1 : sgNums[cellSG - 1];
                             }
                             catch
                             {
@@ -426,7 +426,7 @@ namespace RenreTor
                         int.TryParse(str.Replace("D", ""), out cellSG);
                         try
                         {
-                            cellSG = (int)(pedsgNums[cellSG - 1] == 0 ? -1 : pedsgNums[cellSG - 1]);
+                            cellSG = pedsgNums[cellSG - 1] == 0 ? -1 : pedsgNums[cellSG - 1];
                         }
                         catch
                         {
@@ -468,7 +468,7 @@ namespace RenreTor
                             int.TryParse(str.Replace("D", ""), out cellSG);
                             try
                             {
-                                cellSG = (int)(pedsgNums[cellSG - 1] == 0 ? -1 : pedsgNums[cellSG - 1]);
+                                cellSG = pedsgNums[cellSG - 1] == 0 ? -1 : pedsgNums[cellSG - 1];
                             }
                             catch
                             {
@@ -511,7 +511,7 @@ namespace RenreTor
                         int.TryParse(str.Replace("D", ""), out cellSG);
                         try
                         {
-                            cellSG = (int)(overlapNums[cellSG - 1] == 0 ? -1 : overlapNums[cellSG - 1]);
+                            cellSG = overlapNums[cellSG - 1] == 0 ? -1 : overlapNums[cellSG - 1];
                         }
                         catch
                         {
@@ -553,7 +553,7 @@ namespace RenreTor
                             int.TryParse(str.Replace("D", ""), out cellSG);
                             try
                             {
-                                cellSG = (int)(overlapNums[cellSG - 1] == 0 ? -1 : overlapNums[cellSG - 1]);
+                                cellSG = overlapNums[cellSG - 1] == 0 ? -1 : overlapNums[cellSG - 1];
                             }
                             catch
                             {

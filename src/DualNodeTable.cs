@@ -514,8 +514,8 @@ namespace RenreTor
             this.grid2.AllowUserToResizeRows = false;
             cellStyle1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(245)))), ((int)(((byte)(245)))), ((int)(((byte)(255)))));
             this.grid2.AlternatingRowsDefaultCellStyle = cellStyle1;
-            this.grid2.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left)
-                                                | AnchorStyles.Right));
+            this.grid2.Anchor = ((AnchorStyles.Top | AnchorStyles.Left)
+                                                | AnchorStyles.Right);
             this.grid2.BackgroundColor = System.Drawing.SystemColors.Control;
             cellStyle2.Alignment = DataGridViewContentAlignment.MiddleCenter;
             cellStyle2.BackColor = System.Drawing.SystemColors.Control;
