@@ -114,12 +114,12 @@ namespace RenreTor
                 // to the current cell's value.
                 if ((gr.Rows[rowIdx].Cells[j].Selected) || (j == colIdx))
                 {
-                    object tmpObj = gr.Rows[rowIdx].Cells[j].Value;
-                    if (tmpObj == null && srcVal == null)
+                    object cellValue = gr.Rows[rowIdx].Cells[j].Value;
+                    if (cellValue == null && srcVal == null)
                         continue;
-                    else if (tmpObj != null && srcVal != null)
+                    else if (cellValue != null && srcVal != null)
                     {
-                        if (!tmpObj.Equals(srcVal))
+                        if (!cellValue.Equals(srcVal))
                         {
                             gr.Rows[rowIdx].Cells[j].Value = srcVal;
                             if (j != colIdx)
@@ -369,7 +369,7 @@ namespace RenreTor
             List<bool[]> values = new List<bool[]>();
             for (int i = 0; i < columns; i++)
             {
-                bool[] tempValue = new bool[16];
+                bool[] selected = new bool[16];
                 List<object> sels = ((ExtendedDGVCell)currentGrid.Rows[param].Cells[i]).GetSelected();
                 foreach (object o in sels)
                 {
@@ -399,12 +399,12 @@ namespace RenreTor
                     {
                         if (cellSG == sgNums[j])
                         {
-                            tempValue[j] = true;
+                            selected[j] = true;
                             break;
                         }
                     }
                 }
-                values.Add(tempValue);
+                values.Add(selected);
             }
             return values;
         }
@@ -454,7 +454,7 @@ namespace RenreTor
             List<bool[]> values = new List<bool[]>();
             for (int i = 0; i < columns; i++)
             {
-                bool[] tempValue = new bool[16];
+                bool[] selected = new bool[16];
                 List<object> sels = ((ExtendedDGVCell)currentGrid.Rows[param].Cells[i]).GetSelected();
                 foreach (object o in sels)
                 {
@@ -484,12 +484,12 @@ namespace RenreTor
                     {
                         if (cellSG == pedsgNums[j])
                         {
-                            tempValue[j] = true;
+                            selected[j] = true;
                             break;
                         }
                     }
                 }
-                values.Add(tempValue);
+                values.Add(selected);
             }
             return values;
         }
@@ -539,7 +539,7 @@ namespace RenreTor
             List<bool[]> values = new List<bool[]>();
             for (int i = 0; i < columns; i++)
             {
-                bool[] tempValue = new bool[16];
+                bool[] selected = new bool[16];
                 List<object> sels = ((ExtendedDGVCell)currentGrid.Rows[param].Cells[i]).GetSelected();
                 foreach (object o in sels)
                 {
@@ -569,12 +569,12 @@ namespace RenreTor
                     {
                         if (cellSG == overlapNums[j])
                         {
-                            tempValue[j] = true;
+                            selected[j] = true;
                             break;
                         }
                     }
                 }
-                values.Add(tempValue);
+                values.Add(selected);
             }
             return values;
         }
