@@ -12,8 +12,8 @@ namespace RenreTor
         /// <summary>
         /// Base scrollbar object
         /// </summary>
-        protected VScrollBar obj;
-        protected Panel pObj;
+        protected VScrollBar scrollBar;
+        protected Panel panel;
 
         /// <summary>
         /// Message component to filter
@@ -21,14 +21,14 @@ namespace RenreTor
         protected int WM_MOUSEWHEEL = 0x020A;
 
         /// <summary>
-        /// Constructor.  Initializes obj to baseObj.
+        /// Constructor.  Initializes scrollBar to baseObj.
         /// </summary>
         /// <param name="baseObj">scrollbar object to base filter upon</param>
         /// <param name="basePnl">panel whose focus enables the filter</param>
         public MouseWheelFilter(VScrollBar baseObj, Panel basePnl)
         {
-            this.obj = baseObj;
-            pObj = basePnl;
+            this.scrollBar = baseObj;
+            panel = basePnl;
         }
 
         /// <summary>
@@ -39,31 +39,31 @@ namespace RenreTor
         public virtual bool PreFilterMessage(ref Message m)
         {
 
-            if ((obj != null && obj.Visible && pObj != null))
+            if ((scrollBar != null && scrollBar.Visible && panel != null))
             {
-                int oldValue = obj.Value;
+                int oldValue = scrollBar.Value;
 
                 try
                 {
-                    if(!pObj.Focused)
+                    if(!panel.Focused)
                     {
                         bool hasFocus = false;
-                        for (int i = 0; i < pObj.Controls.Count; i++)
+                        for (int i = 0; i < panel.Controls.Count; i++)
                         {
-                            if (pObj.Controls[i] != null)
+                            if (panel.Controls[i] != null)
                             {
-                                if (pObj.Controls[i].Focused)
+                                if (panel.Controls[i].Focused)
                                 {
                                     hasFocus = true;
                                     break;
                                 }
-                                for (int j = 0; j < pObj.Controls[i].Controls.Count; j++)
+                                for (int j = 0; j < panel.Controls[i].Controls.Count; j++)
                                 {
-                                    if (pObj.Controls[i].Controls[j] != null && pObj.Controls[i].Controls[j].Focused)
+                                    if (panel.Controls[i].Controls[j] != null && panel.Controls[i].Controls[j].Focused)
                                     {
                                         hasFocus = true;
-                                        j = pObj.Controls[i].Controls.Count;
-                                        i = pObj.Controls.Count;
+                                        j = panel.Controls[i].Controls.Count;
+                                        i = panel.Controls.Count;
                                     }
                                 }
                             }
@@ -79,14 +79,14 @@ namespace RenreTor
                             return true;
 
                         int lineScroll = SystemInformation.MouseWheelScrollLines;
-                        int newVal = this.obj.Value - ((delta / Math.Abs(delta)) * this.obj.SmallChange * lineScroll);
-                        int maxVal = this.obj.Maximum - this.obj.LargeChange;
+                        int newVal = this.scrollBar.Value - ((delta / Math.Abs(delta)) * this.scrollBar.SmallChange * lineScroll);
+                        int maxVal = this.scrollBar.Maximum - this.scrollBar.LargeChange;
 
                         if (newVal > maxVal)
                             newVal = maxVal;
-                        if (newVal < this.obj.Minimum)
-                            newVal = this.obj.Minimum;
-                        this.obj.Value = newVal;
+                        if (newVal < this.scrollBar.Minimum)
+                            newVal = this.scrollBar.Minimum;
+                        this.scrollBar.Value = newVal;
                         
                         return true;
                     }
@@ -95,7 +95,7 @@ namespace RenreTor
                 {
                     try 
                     {
-                        obj.Value = oldValue;
+                        scrollBar.Value = oldValue;
                     }
                     catch{}
                     return false;
