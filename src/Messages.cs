@@ -143,7 +143,7 @@ namespace RenreTor
 
         private bool CopyLogBlock(StreamReader r, StreamWriter w)
         {
-            int nP = 0;
+            int headerLines = 0;
             long p = r.BaseStream.Position;
             do
             {
@@ -155,8 +155,8 @@ namespace RenreTor
                 }
                 else
                 {
-                    if (nP < 3)
-                        nP++;
+                    if (headerLines < 3)
+                        headerLines++;
                     else if (line.StartsWith("--------", System.StringComparison.OrdinalIgnoreCase))
                     {
                         p = r.BaseStream.Length - r.CurrentEncoding.GetByteCount(line + Environment.NewLine + r.ReadToEnd()); // where this line starts
