@@ -41,9 +41,9 @@ namespace RenreTor
         /// Adds a button to make second grid viewable.
         /// </summary>
         /// <param name="p">Panel to draw this in.</param>
-        /// <param name="mParent">GUI that this will eventually belong to.</param>
-        public DualNodeTable(Panel p, OBLENOR mParent)
-            : base(p, mParent)
+        /// <param name="parent">GUI that this will eventually belong to.</param>
+        public DualNodeTable(Panel p, OBLENOR parent)
+            : base(p, parent)
         {
             
         }
