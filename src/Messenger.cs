@@ -9,9 +9,9 @@ namespace RenreTor
         public MessageContainer MessageContainer { get { return msgs; } }
         public LogFileWriter LogFileWriter { get { return log; } }
 
-        public Messenger(string filename, MessageContainer mMsgs)
+        public Messenger(string filename, MessageContainer container)
         {
-            msgs = mMsgs;
+            msgs = container;
             log = new LogFileWriter(filename);
         }
         public Messenger(string filename)
