@@ -309,28 +309,28 @@ namespace RenreTor
                 column += grid.RowHeadersWidth;
 
                 // draw the actual cell
-                foreach (DataGridViewColumn j in grid.Columns)
+                foreach (DataGridViewColumn col in grid.Columns)
                 {
-                    DataGridViewColumn j2 = grid2.Columns[j.Index];
+                    DataGridViewColumn col2 = grid2.Columns[col.Index];
 
-                    if (myRow.Cells[j.Index].ValueType == typeof(System.Boolean) ||
+                    if (myRow.Cells[col.Index].ValueType == typeof(System.Boolean) ||
                         (myRow2 != null &&
-                        myRow2.Cells[j2.Index].ValueType == typeof(System.Boolean)))
+                        myRow2.Cells[col2.Index].ValueType == typeof(System.Boolean)))
                     {
-                        if (true.Equals(myRow.Cells[j.Index].Value))
+                        if (true.Equals(myRow.Cells[col.Index].Value))
                         {
                             if (pd.FillRectangle(orig + 15, column, 10, 10, g))
                                 texted = true;
                         }
-                        else if (false.Equals(myRow.Cells[j.Index].Value) &&
+                        else if (false.Equals(myRow.Cells[col.Index].Value) &&
                             pd.DrawRectangle(orig + 15, column, 10, 10, g))
                             texted = true;
 
                         if (myRow2 != null)
                         {
-                            if (true.Equals(myRow2.Cells[j2.Index].Value))
+                            if (true.Equals(myRow2.Cells[col2.Index].Value))
                                 pd.FillRectangle(orig + 15, column + grid.Width, 10, 10, g);
-                            else if (false.Equals(myRow2.Cells[j2.Index].Value))
+                            else if (false.Equals(myRow2.Cells[col2.Index].Value))
                                 pd.DrawRectangle(orig + 15, column + grid.Width, 10, 10, g);
                         }
                     }
@@ -339,17 +339,17 @@ namespace RenreTor
                         // is it null, or contains 'null'?
                         string strval = "";
                         string strval2 = "";
-                        if (myRow.Cells[j.Index].Value != null) 
-                            strval = myRow.Cells[j.Index].Value.ToString();
-                        if (myRow2 != null && myRow2.Cells[j2.Index].Value != null)
-                            strval2 = myRow2.Cells[j2.Index].Value.ToString();
+                        if (myRow.Cells[col.Index].Value != null) 
+                            strval = myRow.Cells[col.Index].Value.ToString();
+                        if (myRow2 != null && myRow2.Cells[col2.Index].Value != null)
+                            strval2 = myRow2.Cells[col2.Index].Value.ToString();
 
                         // use font of defaultCellStyle if there is one
-                        if (j.DefaultCellStyle.Font != null)
+                        if (col.DefaultCellStyle.Font != null)
                         {
                             if (pd.DrawText(strval,
                                             orig + 15, column, g,
-                                            j.DefaultCellStyle.Font))
+                                            col.DefaultCellStyle.Font))
                                 texted = true;
                         }
                         else
@@ -361,16 +361,16 @@ namespace RenreTor
                         }
 
                         // also do the same for secondary grid
-                        if (j2.DefaultCellStyle.Font != null)
+                        if (col2.DefaultCellStyle.Font != null)
                             pd.DrawText(strval2,
                                         orig + 15, (float)column + (float)grid.Width, g,
-                                        j2.DefaultCellStyle.Font);
+                                        col2.DefaultCellStyle.Font);
                         else
                             pd.DrawText(strval2,
                                         orig + 15, (float)column + (float)grid.Width, g,
                                         grid.Font);
                     }
-                    column += j.Width;
+                    column += col.Width;
                 }
 
                 orig += 15;
