@@ -51,17 +51,17 @@ namespace RenreTor
                 currentGrid.Focus();
         }
 
-        protected virtual void setupListBox(Panel p, ListBoxExt sgList)
+        protected virtual void setupListBox(Panel p, ListBoxExt listBox)
         {
-            sgList.Visible = false;
-            sgList.Click += new System.EventHandler(this.sgList_Click);
-            sgList.DoubleClick += new System.EventHandler(this.sgList_DoubleClick);
-            sgList.KeyDown += new KeyEventHandler(this.sgList_KeyDown);
-            sgList.OnLostFocusExt += new System.EventHandler(this.listBox_OnLostFocus);
-            sgList.OnLeaveExt += new System.EventHandler(this.listBox_OnLeave);
-            sgList.OnGotFocusExt += new System.EventHandler(this.listBox_OnGotFocus);
-            sgList.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
-            p.Controls.Add(sgList);
+            listBox.Visible = false;
+            listBox.Click += new System.EventHandler(this.sgList_Click);
+            listBox.DoubleClick += new System.EventHandler(this.sgList_DoubleClick);
+            listBox.KeyDown += new KeyEventHandler(this.sgList_KeyDown);
+            listBox.OnLostFocusExt += new System.EventHandler(this.listBox_OnLostFocus);
+            listBox.OnLeaveExt += new System.EventHandler(this.listBox_OnLeave);
+            listBox.OnGotFocusExt += new System.EventHandler(this.listBox_OnGotFocus);
+            listBox.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
+            p.Controls.Add(listBox);
         }
         protected virtual void listBox_OnLostFocus(object sender, EventArgs e)
         {
@@ -275,15 +275,15 @@ namespace RenreTor
             grid_CellUpdate(updRow, updCol);
         }
 
-        protected virtual Point checkListPos(DataGridViewCellEventArgs e, System.Windows.Forms.ListBox sgList, DataGridViewExt sender)
+        protected virtual Point checkListPos(DataGridViewCellEventArgs e, System.Windows.Forms.ListBox listBox, DataGridViewExt sender)
         {
             Rectangle rect = sender.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
             int newX = rect.X + sender.Location.X;
             int newY = rect.Bottom + sender.Location.Y;
-            if (newX + sgList.Width > parentPanel.Width)
-                newX = rect.X + sender.Location.X - sgList.Width;
-            if (newY + sgList.Height > parentPanel.Height)
-                newY = sender.Location.Y + rect.Top - sgList.Height;
+            if (newX + listBox.Width > parentPanel.Width)
+                newX = rect.X + sender.Location.X - listBox.Width;
+            if (newY + listBox.Height > parentPanel.Height)
+                newY = sender.Location.Y + rect.Top - listBox.Height;
             return new Point(newX, newY);
         }
 

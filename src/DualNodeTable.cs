@@ -463,17 +463,17 @@ namespace RenreTor
         ///
         /// Configure a given listbox 
         ///
-        protected override void setupListBox(Panel p, ListBoxExt sgList)
+        protected override void setupListBox(Panel p, ListBoxExt listBox)
         {
-            sgList.Visible = false;
-            sgList.Click += new System.EventHandler(sgList_Click);
-            sgList.DoubleClick += new System.EventHandler(sgList_DoubleClick);
-            sgList.KeyDown += new System.Windows.Forms.KeyEventHandler(sgList_KeyDown);
-            sgList.OnLostFocusExt +=
+            listBox.Visible = false;
+            listBox.Click += new System.EventHandler(sgList_Click);
+            listBox.DoubleClick += new System.EventHandler(sgList_DoubleClick);
+            listBox.KeyDown += new System.Windows.Forms.KeyEventHandler(sgList_KeyDown);
+            listBox.OnLostFocusExt +=
                 new System.EventHandler(this.listBox_OnLostFocus);
-            sgList.SelectionMode = SelectionMode.MultiExtended;
+            listBox.SelectionMode = SelectionMode.MultiExtended;
 
-            p.Controls.Add(sgList);
+            p.Controls.Add(listBox);
         }
 
         /// <summary>
