@@ -105,8 +105,8 @@ namespace RenreTor
                 yellow = RB.Basic.PedClr[(pNum + 15) % 16] * rb.CycleFactor;
                 red = 0;
                 greenTime = this.GetMaxGreen(RB.Pattern) * rb.CycleFactor;
-                panelHeight = RB.RingHeight - RB.PedHeight;
-                panelY = RB.PedHeight;
+                panelY = RB.RingHeight - RB.PedHeight;
+                panelHeight = RB.PedHeight;
             }
             else
             {
@@ -114,14 +114,14 @@ namespace RenreTor
                 yellow = RB.Basic.Yellow[(pNum + 15) % 16] * rb.CycleFactor;
                 red = RB.Basic.RedClr[(pNum + 15) % 16] * rb.CycleFactor;
                 greenTime = this.GetMaxGreen(RB.Pattern) * rb.CycleFactor;
-                panelHeight = 0;
-                panelY = RB.RingHeight - RB.PedHeight;
+                panelY = 0;
+                panelHeight = RB.RingHeight - RB.PedHeight;
             }
 
             amberPanel = new Panel();
-            amberPanel.Location = new Point(50, panelHeight);
+            amberPanel.Location = new Point(50, panelY);
             amberPanel.Name = "amber";
-            amberPanel.Size = new Size((int)yellow, panelY);
+            amberPanel.Size = new Size((int)yellow, panelHeight);
             amberPanel.BackColor = Color.Yellow;
             amberPanel.BorderStyle = BorderStyle.FixedSingle;
             amberPanel.MouseDown += new MouseEventHandler(PanelDown);
@@ -129,9 +129,9 @@ namespace RenreTor
             amberPanel.MouseMove += new MouseEventHandler(PanelMove);
 
             redClearance = new Panel();
-            redClearance.Location = new Point(70, panelHeight);
+            redClearance.Location = new Point(70, panelY);
             redClearance.Name = "clearance";
-            redClearance.Size = new Size((int)red, panelY);
+            redClearance.Size = new Size((int)red, panelHeight);
             redClearance.BackColor = Color.Red;
             redClearance.BorderStyle = BorderStyle.FixedSingle;
             redClearance.MouseDown += new MouseEventHandler(PanelDown);
@@ -139,9 +139,9 @@ namespace RenreTor
             redClearance.MouseMove += new MouseEventHandler(PanelMove);
 
             preGreenPanel = new Panel();
-            preGreenPanel.Location = new Point(0, panelHeight);
+            preGreenPanel.Location = new Point(0, panelY);
             preGreenPanel.Name = "pre-green";
-            preGreenPanel.Size = new Size((int)walkTime, panelY);
+            preGreenPanel.Size = new Size((int)walkTime, panelHeight);
             preGreenPanel.BackColor = Color.Red;
             preGreenPanel.BorderStyle = BorderStyle.FixedSingle;
             preGreenPanel.MouseDown += new MouseEventHandler(PanelDown);
@@ -150,9 +150,9 @@ namespace RenreTor
             preGreenPanel.Paint += new PaintEventHandler(Draw);
 
             greenPanel = new Panel();
-            greenPanel.Location = new Point(10, panelHeight);
+            greenPanel.Location = new Point(10, panelY);
             greenPanel.Name = "green";
-            greenPanel.Size = new Size((int)greenTime, panelY);
+            greenPanel.Size = new Size((int)greenTime, panelHeight);
             greenPanel.BackColor = Color.Lime;
             greenPanel.BorderStyle = BorderStyle.FixedSingle;
             greenPanel.MouseDown += new MouseEventHandler(PanelDown);
@@ -160,7 +160,7 @@ namespace RenreTor
             greenPanel.MouseMove += new MouseEventHandler(PanelMove);
             greenPanel.Paint += new PaintEventHandler(Draw);
 
-            SetLocation(b.StartLocationX + xLoc, r.StartLocation + panelHeight);
+            SetLocation(b.StartLocationX + xLoc, r.StartLocation + panelY);
 
             if (this.EndLocation > this.Barrier.EndLocationX)
                 this.RB.Move(this.Barrier, this.EndLocation - this.Barrier.EndLocationX);
