@@ -411,37 +411,37 @@ namespace RenreTor
                 return;
 
             Graphics g = e.Graphics;
-            string str1, str2;
+            string phaseLabel, timeLabel;
 
             if (this.IsPedPhase)
             {
                 double maxGreen = this.GetMaxGreen(this.RB.Pattern);
 
-                str1 = "Ø" + RB.Basic.PedPhase[PhaseNumber - 1];
-                str2 = ((int)Math.Round(maxGreen, 0, MidpointRounding.ToEven)).ToString() + "sec";
+                phaseLabel = "Ø" + RB.Basic.PedPhase[PhaseNumber - 1];
+                timeLabel = ((int)Math.Round(maxGreen, 0, MidpointRounding.ToEven)).ToString() + "sec";
             }
             else if (this.RB.Pattern != null && this.RB.Pattern.Globals != null && this.RB.Pattern.Globals.cyLen > 0)
             {
                 double maxGreen = Math.Round(this.GetMaxGreen(this.RB.Pattern), 0, MidpointRounding.ToEven);
 
-                str1 = "Ø" + RB.Basic.GetSignalGroupFromPhaseNumber(this.PhaseNumber);
-                str2 = Math.Round(maxGreen, 1, MidpointRounding.ToEven).ToString() + "sec";
+                phaseLabel = "Ø" + RB.Basic.GetSignalGroupFromPhaseNumber(this.PhaseNumber);
+                timeLabel = Math.Round(maxGreen, 1, MidpointRounding.ToEven).ToString() + "sec";
             }
             else
             {
                 double maxGreen = Math.Round(this.GetMaxGreen(this.RB.Pattern) - RB.Basic.Yellow[this.PhaseNumber - 1] - RB.Basic.RedClr[this.PhaseNumber - 1], 0, MidpointRounding.ToEven) + (RB.Basic.Yellow[this.PhaseNumber - 1] + RB.Basic.RedClr[this.PhaseNumber - 1]);
 
-                str1 = "Ø" + RB.Basic.GetSignalGroupFromPhaseNumber(this.PhaseNumber);
-                str2 = Math.Round(maxGreen, 1, MidpointRounding.ToEven).ToString() + "sec";
+                phaseLabel = "Ø" + RB.Basic.GetSignalGroupFromPhaseNumber(this.PhaseNumber);
+                timeLabel = Math.Round(maxGreen, 1, MidpointRounding.ToEven).ToString() + "sec";
             }
 
-            Font font1 = new Font("Times New Roman", 8, FontStyle.Bold);
-            SolidBrush solidBrush1 = new SolidBrush(Color.Black);
-            PointF pntF1 = new PointF(this.preGreenPanel.Width + 2, 2);
+            Font phaseFont = new Font("Times New Roman", 8, FontStyle.Bold);
+            SolidBrush phaseBrush = new SolidBrush(Color.Black);
+            PointF phaseLoc = new PointF(this.preGreenPanel.Width + 2, 2);
 
-            Font font2 = new Font("Arial", 8, FontStyle.Regular);
-            SolidBrush solidBrush2 = new SolidBrush(Color.Black);
-            PointF pntF2 = new PointF((float)(g.MeasureString(str1, font1).Width + pntF1.X + 2), 2);
+            Font timeFont = new Font("Arial", 8, FontStyle.Regular);
+            SolidBrush timeBrush = new SolidBrush(Color.Black);
+            PointF timeLoc = new PointF((float)(g.MeasureString(phaseLabel, phaseFont).Width + phaseLoc.X + 2), 2);
 
             if (!this.IsPedPhase)
             {
@@ -449,13 +449,13 @@ namespace RenreTor
 
                 Font signalGroupFont = new Font("Times New Roman", 8, FontStyle.Regular);
                 SolidBrush signalGroupBrush = new SolidBrush(Color.Black);
-                PointF signalGroupLoc = new PointF(pntF2.X, (float)(g.MeasureString(str1, font1).Height + pntF1.Y + 2));
+                PointF signalGroupLoc = new PointF(timeLoc.X, (float)(g.MeasureString(phaseLabel, phaseFont).Height + phaseLoc.Y + 2));
 
                 g.DrawString(strSignalGroup, signalGroupFont, signalGroupBrush, signalGroupLoc);
             }
 
-            g.DrawString(str1, font1, solidBrush1, pntF1);
-            g.DrawString(str2, font2, solidBrush2, pntF2);
+            g.DrawString(phaseLabel, phaseFont, phaseBrush, phaseLoc);
+            g.DrawString(timeLabel, timeFont, timeBrush, timeLoc);
         }
 
         public void DrawToBitmap(Bitmap dest)
