@@ -286,9 +286,9 @@ namespace RenreTor
                 this.x -= n_val;
             }
 
-            double splits = (double)Splits / (double)rb.CycleFactor;
-            double max = splits - (double)(rb.Basic.Yellow[PhaseNumber - 1] + rb.Basic.RedClr[PhaseNumber - 1]);
-            double walk = splits - (double)(rb.Advanced.DelayWalk[PhaseNumber - 1] + rb.Basic.PedClr[PhaseNumber - 1]);
+            double splits = (double)Splits / rb.CycleFactor;
+            double max = splits - (rb.Basic.Yellow[PhaseNumber - 1] + rb.Basic.RedClr[PhaseNumber - 1]);
+            double walk = splits - (rb.Advanced.DelayWalk[PhaseNumber - 1] + rb.Basic.PedClr[PhaseNumber - 1]);
 
             int monSplits = (int)Math.Round(splits, 0, System.MidpointRounding.ToEven);
             int monMax = (int)Math.Round(max, 0, System.MidpointRounding.ToEven);
@@ -441,7 +441,7 @@ namespace RenreTor
 
             Font timeFont = new Font("Arial", 8, FontStyle.Regular);
             SolidBrush timeBrush = new SolidBrush(Color.Black);
-            PointF timeLoc = new PointF((float)(g.MeasureString(phaseLabel, phaseFont).Width + phaseLoc.X + 2), 2);
+            PointF timeLoc = new PointF(g.MeasureString(phaseLabel, phaseFont).Width + phaseLoc.X + 2, 2);
 
             if (!this.IsPedPhase)
             {
@@ -449,7 +449,7 @@ namespace RenreTor
 
                 Font signalGroupFont = new Font("Times New Roman", 8, FontStyle.Regular);
                 SolidBrush signalGroupBrush = new SolidBrush(Color.Black);
-                PointF signalGroupLoc = new PointF(timeLoc.X, (float)(g.MeasureString(phaseLabel, phaseFont).Height + phaseLoc.Y + 2));
+                PointF signalGroupLoc = new PointF(timeLoc.X, g.MeasureString(phaseLabel, phaseFont).Height + phaseLoc.Y + 2);
 
                 g.DrawString(strSignalGroup, signalGroupFont, signalGroupBrush, signalGroupLoc);
             }
