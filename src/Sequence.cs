@@ -468,7 +468,7 @@ namespace RenreTor
 						{
 							maxRow = i+1;
 							int sig = 0;
-							RB.Basic.getCell(7, pIdx-1, ref sig);
+							RB.Basic.getCell((int)BasicRowNames.PedPhase, pIdx-1, ref sig);
 							RB.AddPhase(i, barrier, pIdx, sig);
 						}
 						if(grid.Columns[j].DividerWidth > colWidth) barrier++;
@@ -517,7 +517,7 @@ namespace RenreTor
 									}
 
 									int sig = 0;
-									RB.Basic.getCell(7, (int)phasesWlead[minIdx]-1, ref sig);
+									RB.Basic.getCell((int)BasicRowNames.PedPhase, (int)phasesWlead[minIdx]-1, ref sig);
 									RB.AddPhase(i, barrier, (int) phasesWlead[minIdx], sig);
 									phasesWlead.RemoveAt(minIdx);
 								}
@@ -526,7 +526,7 @@ namespace RenreTor
 							for(k=0; k<phaseNums.Count; k++)
 							{
 								int sig = 0;
-								RB.Basic.getCell(7, (int)phaseNums[k]-1, ref sig);
+								RB.Basic.getCell((int)BasicRowNames.PedPhase, (int)phaseNums[k]-1, ref sig);
       							RB.AddPhase(i, barrier, (int) phaseNums[k], sig);
 							}
 							barrier++;

@@ -303,7 +303,7 @@ namespace RenreTor
 
             if (isPedPhase)
             {
-                rb.Basic.Control.Rows[8].Cells[PhaseNumber - 1].Value = monWalk;
+                rb.Basic.Control.Rows[(int)BasicRowNames.Walk].Cells[PhaseNumber - 1].Value = monWalk;
                 rb.Basic.Walk[PhaseNumber - 1] = walk;
             }
             else
@@ -312,36 +312,36 @@ namespace RenreTor
                 {
                     if (this.RB.CycleLength > 0)
                     {
-                        rb.Pattern.Control.Rows[0].Cells[PhaseNumber - 1].Value = monSplits;
+                        rb.Pattern.Control.Rows[(int)PatternRowNames.Splits].Cells[PhaseNumber - 1].Value = monSplits;
                         rb.Pattern.Splits[PhaseNumber - 1] = splits;
                     }
                     else
                     {
                         if (rb.Pattern.AlternativeMax[PhaseNumber - 1] > 0)
                         {
-                            rb.Pattern.Control.Rows[5].Cells[PhaseNumber - 1].Value = monMax;
+                            rb.Pattern.Control.Rows[(int)PatternRowNames.AltMax].Cells[PhaseNumber - 1].Value = monMax;
                             rb.Pattern.AlternativeMax[PhaseNumber - 1] = max;
                         }
                         else if (rb.Pattern.Max3[PhaseNumber - 1])
                         {
-                            rb.Advanced.Control.Rows[1].Cells[PhaseNumber - 1].Value = monMax;
+                            rb.Advanced.Control.Rows[(int)AdvancedRowNames.Max3].Cells[PhaseNumber - 1].Value = monMax;
                             rb.Advanced.Max3[PhaseNumber - 1] = max;
                         }
                         else if (rb.Pattern.Max2[PhaseNumber - 1])
                         {
-                            rb.Advanced.Control.Rows[0].Cells[PhaseNumber - 1].Value = monMax;
+                            rb.Advanced.Control.Rows[(int)AdvancedRowNames.Max2].Cells[PhaseNumber - 1].Value = monMax;
                             rb.Advanced.Max2[PhaseNumber - 1] = max;
                         }
                         else
                         {
-                            rb.Basic.Control.Rows[4].Cells[PhaseNumber - 1].Value = monMax;
+                            rb.Basic.Control.Rows[(int)BasicRowNames.Max1].Cells[PhaseNumber - 1].Value = monMax;
                             rb.Basic.Max1[PhaseNumber - 1] = max;
                         }
                     }
                 }
                 else
                 {
-                    this.RB.Basic.Control.Rows[4].Cells[this.PhaseNumber - 1].Value = monMax;
+                    this.RB.Basic.Control.Rows[(int)BasicRowNames.Max1].Cells[this.PhaseNumber - 1].Value = monMax;
                     this.RB.Basic.Max1[this.PhaseNumber - 1] = max;
                 }
             }
