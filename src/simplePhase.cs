@@ -14,7 +14,7 @@ namespace RenreTor
         Barrier barrier;
         RingBarrier rb;
         bool isPedPhase, isDrag;
-        int x;
+        int dragX;
 
         #region Properties
         public int PhaseNumber
@@ -193,7 +193,7 @@ namespace RenreTor
                 }
 
                 this.isDrag = true;
-                this.x = e.X;
+                this.dragX = e.X;
             }
             else if (p == this.amberPanel || p == this.redClearance)
                 this.PanelDown(this.greenPanel, new MouseEventArgs(e.Button, e.Clicks, e.X + p.Location.X, e.Y + p.Location.Y, e.Delta));
@@ -211,10 +211,10 @@ namespace RenreTor
 
                 // check to see if signal group max has been rounded to the nearest integer
                 double zeroAmount = this.GetMaxGreen(this.RB.Pattern) - ((this.RB.Pattern != null && this.RB.Pattern.Globals != null && this.RB.Pattern.Globals.cyLen > 0) ? 0 : (this.isPedPhase ? Math.Round(this.RB.Advanced.DelayWalk[this.PhaseNumber - 1] + this.RB.Basic.PedClr[this.PhaseNumber - 1]) : Math.Round(this.RB.Basic.Yellow[this.PhaseNumber - 1] + this.RB.Basic.RedClr[this.PhaseNumber - 1], 1, MidpointRounding.ToEven)));
-                int math = (int)(((int)Math.Round(zeroAmount, 0, MidpointRounding.ToEven) - zeroAmount) * this.RB.CycleFactor);
+                int roundOff = (int)(((int)Math.Round(zeroAmount, 0, MidpointRounding.ToEven) - zeroAmount) * this.RB.CycleFactor);
 
-                if (math != 0)
-                    DoAMove(math);
+                if (roundOff != 0)
+                    DoAMove(roundOff);
 
                 string name = "SimplePhase::PanelUp(" + this.PhaseNumber + ")";
                 this.RB.Basic.GUI.MessageContainer.WarningsList.CheckForAnyWarnings(name);
@@ -272,18 +272,18 @@ namespace RenreTor
 
             if (this.RB.LastBarrierEnd < this.RB.TimeDiagramWidth && this.RB.ScrollBarValue > 0)
             {
-                int n_val = this.RB.TimeDiagramWidth - this.RB.LastBarrierEnd;
+                int change = this.RB.TimeDiagramWidth - this.RB.LastBarrierEnd;
 
-                if (n_val > this.RB.ScrollBarValue)
-                    n_val = this.RB.ScrollBarValue;
+                if (change > this.RB.ScrollBarValue)
+                    change = this.RB.ScrollBarValue;
 
-                this.RB.ScrollBarValue -= n_val;
+                this.RB.ScrollBarValue -= change;
                 this.RB.ScrollBarMax = this.RB.LastBarrierEnd + this.RB.ScrollBarValue;
 
                 if (this.RB.ScrollBarMax <= this.RB.TimeDiagramWidth)
                     this.RB.ScrollBarVisibility = false;
 
-                this.x -= n_val;
+                this.dragX -= change;
             }
 
             double splits = (double)Splits / rb.CycleFactor;
@@ -366,13 +366,13 @@ namespace RenreTor
 
             if (p == this.greenPanel)
             {
-                if (e.X == this.x)
+                if (e.X == this.dragX)
                     return;
 
                 int dx;
 
-                dx = e.X - x;
-                this.x = e.X;
+                dx = e.X - dragX;
+                this.dragX = e.X;
 
                 DoAMove(dx);
             }
