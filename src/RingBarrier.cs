@@ -28,8 +28,8 @@ namespace RenreTor
 
 		//calculated
 		private int cycle;
-		private double cycleFactor1;
-		private double cycleFactor2 = 4.0;
+		private double cycleLengthFactor;
+		private double freeFactor = 4.0;
 
 		private int numBarriers;
 		private int numRings;
@@ -189,7 +189,7 @@ namespace RenreTor
 					return;
 				cycle = value;
 				if (value > 0 && mPatt != null)
-					cycleFactor1 = TimeDiagramWidth / (double)(cycle);
+					cycleLengthFactor = TimeDiagramWidth / (double)(cycle);
 			}
 		}
 
@@ -198,9 +198,9 @@ namespace RenreTor
 			get 
 			{
 				if (cycle == 0 || mPatt == null)
-					return cycleFactor2;
+					return freeFactor;
 				else if (cycle > 0 && mPatt != null)
-					return cycleFactor1;
+					return cycleLengthFactor;
 				return 0.0;
 			}
 		}
@@ -745,9 +745,9 @@ namespace RenreTor
 		public void FitDiagramToScreen()
 		{
 			if (CycleLength > 0 && mPatt != null)
-				cycleFactor1 = TimeDiagramWidth / (double)(CycleLength);
+				cycleLengthFactor = TimeDiagramWidth / (double)(CycleLength);
 			else
-				cycleFactor2 = (barrierEnd + ScrollBarValue != 0) ? (CycleFactor * TimeDiagramWidth) / (ScrollBarValue + barrierEnd) : 1.0;
+				freeFactor = (barrierEnd + ScrollBarValue != 0) ? (CycleFactor * TimeDiagramWidth) / (ScrollBarValue + barrierEnd) : 1.0;
 			
 			Refresh(false);
 		}
