@@ -508,24 +508,24 @@ namespace RenreTor
 
 		public int GetHighestPhasesLengthOfBarrier(Barrier b)
 		{
-			int max = 0, tmp;
+			int max = 0, length;
 			foreach (Ring r in ringList)//nest do rings inside
 			{
-				tmp = GetPhaseCollectionLength(b, r);
-				if (tmp > max)
-					max = tmp;
+				length = GetPhaseCollectionLength(b, r);
+				if (length > max)
+					max = length;
 			}
 			return max;
 		}
 
 		public int GetHighestPhasesLengthOfBarrierTime(Barrier b, Pattern curPattern)//Time instead of Splits
 		{
-			int max = 0, tmp;
+			int max = 0, length;
 			foreach (Ring r in ringList)//nest do rings inside
 			{
-				tmp = GetPhaseCollectionLengthTime(b, r, curPattern);
-				if (tmp > max)
-					max = tmp;
+				length = GetPhaseCollectionLengthTime(b, r, curPattern);
+				if (length > max)
+					max = length;
 			}
 			return max;
 		}
