@@ -8,7 +8,7 @@ namespace RenreTor
 	/// </summary>
 	public class Sequence : NodeTable
 	{
-		private int colWidth;
+		private int dividerWidth;
 		private int barriers;
 
 		private RingBarrier RB;
@@ -63,7 +63,7 @@ namespace RenreTor
 			grid.MouseMove +=
 					new System.Windows.Forms.MouseEventHandler(grid_MouseMove);
 
-			colWidth = grid.Columns[0].DividerWidth;		// Default divider width
+			dividerWidth = grid.Columns[0].DividerWidth;		// Default divider width
 
 			grid.TopLeftHeaderCell.Value = 
 				" ";						// For now, "Ring" only introduces confusion
@@ -120,7 +120,7 @@ namespace RenreTor
 			RB.Clear();		// phases
 			barriers = 0;	 // zero barriers
 			
-			for(i=0; i<16; i++) grid.Columns[i].DividerWidth = colWidth;
+			for(i=0; i<16; i++) grid.Columns[i].DividerWidth = dividerWidth;
 
 			grid.CancelEdit();
 			this.clear();
@@ -162,16 +162,16 @@ namespace RenreTor
 				if(vars.Barriers[i] == true)
 				{
 					barrierLocations.Add(i);
-					grid.Columns[i].DividerWidth = colWidth + 8;
+					grid.Columns[i].DividerWidth = dividerWidth + 8;
 				}
 				ase.SetBarriers(i, grid.Columns[i].DividerWidth);
 			}
 
 			// Workaround for legacy data: Make sure there's a barrier at the end.
-			if(grid.Columns[grid.Columns.Count-1].DividerWidth == colWidth) 
+			if(grid.Columns[grid.Columns.Count-1].DividerWidth == dividerWidth) 
 			{
 				barrierLocations.Add(grid.Columns.Count-1);
-				grid.Columns[grid.Columns.Count-1].DividerWidth = colWidth + 8;
+				grid.Columns[grid.Columns.Count-1].DividerWidth = dividerWidth + 8;
 				ase.SetBarriers(grid.Columns.Count-1, grid.Columns[grid.Columns.Count-1].DividerWidth);
 			}
 
@@ -260,7 +260,7 @@ namespace RenreTor
 				Lock();
 				clear(grid);
 				for(int i = 0; i < grid.Columns.Count; i++)
-					grid.Columns[i].DividerWidth = colWidth;
+					grid.Columns[i].DividerWidth = dividerWidth;
 				UnLock();
 			}
 			vars.clearPhases();
@@ -361,12 +361,12 @@ namespace RenreTor
 													vars.Cell[i,j] = 0;
 												}
 											}
-											if(grid.Columns[p].DividerWidth > colWidth) barrier2++;
+											if(grid.Columns[p].DividerWidth > dividerWidth) barrier2++;
 										}
 									}
 								}
 							}
-							if(grid.Columns[j].DividerWidth > colWidth) barrier++;
+							if(grid.Columns[j].DividerWidth > dividerWidth) barrier++;
 						}
 					}
 				}
@@ -414,13 +414,13 @@ namespace RenreTor
 
 			for(j = 0; j < grid.Columns.Count; j++)
 			{
-				if(grid.Columns[j].DividerWidth > colWidth)
+				if(grid.Columns[j].DividerWidth > dividerWidth)
 				{
 					hasBarrier = true;
 					vars.Barriers[j] = true;
 					if(ase != null)
 					{
-						ase.Control.Columns[j].DividerWidth = colWidth + 8;
+						ase.Control.Columns[j].DividerWidth = dividerWidth + 8;
 						ase.Vars.Barriers[j] = true;
 					}
 					RB.AddBarrier();
@@ -430,7 +430,7 @@ namespace RenreTor
 					vars.Barriers[j] = false;
 					if(ase != null)
 					{
-						ase.Control.Columns[j].DividerWidth = colWidth;
+						ase.Control.Columns[j].DividerWidth = dividerWidth;
 						ase.Vars.Barriers[j] = false;
 					}
 				}
@@ -439,11 +439,11 @@ namespace RenreTor
 			// Workaround for legacy data: Make sure there's a barrier at the end.
 			if(hasBarrier == false) 
 			{
-				grid.Columns[grid.Columns.Count-1].DividerWidth = colWidth + 8;
+				grid.Columns[grid.Columns.Count-1].DividerWidth = dividerWidth + 8;
 				vars.Barriers[grid.Columns.Count-1] = true;
 				if(ase != null)
 				{
-					ase.Control.Columns[grid.Columns.Count-1].DividerWidth = colWidth + 8;
+					ase.Control.Columns[grid.Columns.Count-1].DividerWidth = dividerWidth + 8;
 					ase.Vars.Barriers[grid.Columns.Count-1] = true;
 				}
 				barriers++;
@@ -471,7 +471,7 @@ namespace RenreTor
 							RB.Basic.getCell((int)BasicRowNames.PedPhase, pIdx-1, ref sig);
 							RB.AddPhase(i, barrier, pIdx, sig);
 						}
-						if(grid.Columns[j].DividerWidth > colWidth) barrier++;
+						if(grid.Columns[j].DividerWidth > dividerWidth) barrier++;
 					}
 				}
 				else
@@ -486,7 +486,7 @@ namespace RenreTor
 							phaseNums.Add(pIdx);
 							maxRow = i+1;
 						}
-						if(grid.Columns[j].DividerWidth > colWidth)	// Add phases to barrier if this is the last one to appear
+						if(grid.Columns[j].DividerWidth > dividerWidth)	// Add phases to barrier if this is the last one to appear
 						{
 							if(RB.Pattern != null)
 							{
@@ -601,7 +601,7 @@ namespace RenreTor
 				/* barriers */
 				for(int j = 0; j < grid.Columns.Count; j++)
 				{
-					if(grid.Columns[j].DividerWidth > colWidth)
+					if(grid.Columns[j].DividerWidth > dividerWidth)
 					{
 						hasBarrier = true;
 						barriers[j] = true;
@@ -614,7 +614,7 @@ namespace RenreTor
 				if(hasBarrier == false) 
 				{
 					barriers[barriers.Length-1] = true;
-					grid.Columns[grid.Columns.Count-1].DividerWidth = colWidth + 8;
+					grid.Columns[grid.Columns.Count-1].DividerWidth = dividerWidth + 8;
 					this.barriers++;
 				}
 		
@@ -734,12 +734,12 @@ namespace RenreTor
 		public void addBarrier(int index)
 		{
 			string descr;
-			if(grid.Columns[index].DividerWidth > colWidth)
+			if(grid.Columns[index].DividerWidth > dividerWidth)
 			{
-				grid.Columns[index].DividerWidth = colWidth;	// Remove barrier and
+				grid.Columns[index].DividerWidth = dividerWidth;	// Remove barrier and
 				barriers--;										// decrement barrier total
 				Barriers[index] = false;
-				ase.SetBarriers(index, colWidth);
+				ase.SetBarriers(index, dividerWidth);
 			}
 			else if(barriers < 7)
 			{
@@ -747,7 +747,7 @@ namespace RenreTor
 				int nextBarrier = grid.Columns.Count;
 				for(int i = index + 1; i < grid.Columns.Count; i++)
 				{
-					if(grid.Columns[i].DividerWidth > colWidth)
+					if(grid.Columns[i].DividerWidth > dividerWidth)
 					{
 						nextBarrier = i;
 						break;
@@ -755,7 +755,7 @@ namespace RenreTor
 				}
 				for(int i = index - 1; i > 0; i--)
 				{
-					if(grid.Columns[i].DividerWidth > colWidth)
+					if(grid.Columns[i].DividerWidth > dividerWidth)
 					{
 						prevBarrier = i;
 						break;
@@ -769,7 +769,7 @@ namespace RenreTor
 						synchAseAndSeq(r, index + 1, nextBarrier);
 					}
 				}
-				grid.Columns[index].DividerWidth = colWidth + 8;	// Flag barrier and
+				grid.Columns[index].DividerWidth = dividerWidth + 8;	// Flag barrier and
 				barriers++;											// increment barrier total
 				Barriers[index] = true;
 				ase.SetBarriers(index, grid.Columns[index].DividerWidth);
@@ -901,7 +901,7 @@ namespace RenreTor
 						if(RB.NonPedPhaseWithPedPhaseAttached(e.RowIndex, sel_Barrier, sel_Col-1)) sel_Col++;
 					}
 
-					if(grid.Columns[i].DividerWidth > colWidth)
+					if(grid.Columns[i].DividerWidth > dividerWidth)
 					{
 						sel_Barrier++;
 						sel_Col = 0;
@@ -930,7 +930,7 @@ namespace RenreTor
 				{
 					getCell(e.RowIndex, e.ColumnIndex, ref sigNum);
 
-					if(grid.Columns[e.ColumnIndex].DividerWidth > colWidth)
+					if(grid.Columns[e.ColumnIndex].DividerWidth > dividerWidth)
 					{
 						int pIdx = RB.Basic.GetPhaseIndexFromSignalGroupNumber(sigNum);
 						if(pIdx < 0) pIdx = 0;
@@ -1101,7 +1101,7 @@ namespace RenreTor
 						barrierPos = barCount;
 						return true;
 					}
-					if(grid.Columns[j].DividerWidth > colWidth) barCount++;
+					if(grid.Columns[j].DividerWidth > dividerWidth) barCount++;
 				}
 			}
 			return false;
@@ -1128,7 +1128,7 @@ namespace RenreTor
 							return true;
 					}
 				}
-				if(grid.Columns[j].DividerWidth > colWidth) barCount++;
+				if(grid.Columns[j].DividerWidth > dividerWidth) barCount++;
 			}
 			if(!nonEmptyBar) return true; else return false;
 		}
@@ -1145,7 +1145,7 @@ namespace RenreTor
 					int phase = rbc.BasicTable.GetPhaseIndexFromSignalGroupNumber(sigNum) - 1;
 					if(phase >= 0) return false;
 				}
-				if(grid.Columns[j].DividerWidth > colWidth) barCount++;
+				if(grid.Columns[j].DividerWidth > dividerWidth) barCount++;
 			}
 			return true;
 		}
@@ -1173,7 +1173,7 @@ namespace RenreTor
 		public void SynchBarrierColWidths()
 		{
 			for(int i=0; i<Barriers.Length && i<grid.Columns.Count; i++)
-				grid.Columns[i].DividerWidth = Barriers[i] ? (colWidth + 8) : colWidth;
+				grid.Columns[i].DividerWidth = Barriers[i] ? (dividerWidth + 8) : dividerWidth;
 		}
 
 	}

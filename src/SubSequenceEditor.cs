@@ -10,7 +10,7 @@ namespace RenreTor
         private VarsSequenceAlt bVars = new VarsSequenceAlt();
         private DataGridViewTextBoxColumn[] sequence =
             new DataGridViewTextBoxColumn[16];
-        private int colWidth;
+        private int dividerWidth;
         public bool skipSeqSynch;
 
         public SubSequenceEditor(Panel p, int altSeqNum, VarsBasic b, OBLENOR rbcParent) : base(p, rbcParent)
@@ -20,7 +20,7 @@ namespace RenreTor
             gridLabel.Width = (int)(1.5 * gridLabel.Width);
             gridLabel.Text = "Alternate Sequence Editor";
             grid.Name = "sequenceEditorGrid";
-            colWidth = grid.Columns[0].DividerWidth;
+            dividerWidth = grid.Columns[0].DividerWidth;
             grid.TopLeftHeaderCell.Value = " ";
             grid.CellEnter +=
                 new DataGridViewCellEventHandler(grid_CellEnter);
@@ -62,7 +62,7 @@ namespace RenreTor
             if (GUI == null)
                 return;
             for (int c = 0; c < 16; c++)
-                grid.Columns[c].DividerWidth = colWidth;
+                grid.Columns[c].DividerWidth = dividerWidth;
             grid.CancelEdit();
             clear();
         }
@@ -123,7 +123,7 @@ namespace RenreTor
                         g.Rows[r].Cells[c].Value = false;
                 }
                 
-                g.Columns[c].DividerWidth = colWidth;
+                g.Columns[c].DividerWidth = dividerWidth;
             }
         }
 
@@ -191,7 +191,7 @@ namespace RenreTor
                     int TurnPt = 0;
                     for (int c = 1; c <= col; c++)
                     {
-                        if (grid.Columns[c - 1].DividerWidth > colWidth)
+                        if (grid.Columns[c - 1].DividerWidth > dividerWidth)
                             TurnPt++;
                     }
                     return (TurnPt == BarrierNum);
@@ -395,7 +395,7 @@ namespace RenreTor
         public void SetBarriers(int colIndex, int width)
         {
             grid.Columns[colIndex].DividerWidth = width;
-            Vars.Barriers[colIndex] = width > colWidth;
+            Vars.Barriers[colIndex] = width > dividerWidth;
         }
 
         public void SetSG(int colIndex, int rowIndex, string SG)
