@@ -17,7 +17,7 @@ namespace RenreTor
 
 		private VarsSequence vars = new VarsSequence();
 		private VarsSequence bVars = new VarsSequence();
-		private System.Windows.Forms.Cursor c = new System.Windows.Forms.Cursor(
+		private System.Windows.Forms.Cursor barrierCursor = new System.Windows.Forms.Cursor(
 			System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("RenreTor.Graphics.Cursor1.cur"));
 		private System.Windows.Forms.DataGridViewTextBoxColumn[] sequence = new System.Windows.Forms.DataGridViewTextBoxColumn[16];
 
@@ -76,7 +76,7 @@ namespace RenreTor
 		private void grid_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if(e.Y < grid.ColumnHeadersHeight && e.Y > 0)
-				grid.Cursor = c;
+				grid.Cursor = barrierCursor;
 			else grid.Cursor = System.Windows.Forms.Cursors.Arrow;
 		}
 
