@@ -579,7 +579,7 @@ namespace RenreTor
 			if(RB == null) return new System.Web.UI.Pair();
 			if(RB.Basic == null) return new System.Web.UI.Pair();
 
-			System.Collections.ArrayList dualTableCheck = new System.Collections.ArrayList();
+			System.Collections.ArrayList ringPhases = new System.Collections.ArrayList();
 
 			bool [] barriers = new bool[16];
 
@@ -596,7 +596,7 @@ namespace RenreTor
 			try
 			{
 				for(int i = 0; i < grid.Rows.Count; i++)
-					dualTableCheck.Add(new int[16]);
+					ringPhases.Add(new int[16]);
 
 				/* barriers */
 				for(int j = 0; j < grid.Columns.Count; j++)
@@ -620,7 +620,7 @@ namespace RenreTor
 		
 
 				// Now fill the barriers with phases
-				for(int i = 0; i < dualTableCheck.Count; i++)
+				for(int i = 0; i < ringPhases.Count; i++)
 				{
 					int barrier = 0;
 
@@ -634,7 +634,7 @@ namespace RenreTor
 							int pIdx = RB.Basic.GetPhaseIndexFromSignalGroupNumber(sigNum);
 							if(pIdx > 0 && pIdx < 17)
 							{
-								(dualTableCheck[i] as int[])[j] = pIdx;
+								(ringPhases[i] as int[])[j] = pIdx;
 							}
 							if(barriers[j] == true) barrier++;
 							if(barriers[j] == true) lastPhase = j;
@@ -687,7 +687,7 @@ namespace RenreTor
 											}
 										}
 
-										(dualTableCheck[i] as int[])[prevBarrierCol+1+totalPhases] = (int) phasesWlead[minIdx];
+										(ringPhases[i] as int[])[prevBarrierCol+1+totalPhases] = (int) phasesWlead[minIdx];
 										phasesWlead.RemoveAt(minIdx);
 										totalPhases++;
 									}
@@ -695,7 +695,7 @@ namespace RenreTor
 
 								for(int k = 0; k < phaseNums.Count; k++)
 								{
-									(dualTableCheck[i] as int[])[prevBarrierCol + 1 + totalPhases + k] = (int) phaseNums[k];
+									(ringPhases[i] as int[])[prevBarrierCol + 1 + totalPhases + k] = (int) phaseNums[k];
 								}
 
 								phaseNums.Clear();
@@ -706,14 +706,14 @@ namespace RenreTor
 							}
 						}	// end for j=0; j<barriers.Length; j++
 					}// end else
-				}	// end for i=0; i<dualTableCheck.Count; i++
+				}	// end for i=0; i<ringPhases.Count; i++
 			}
 			catch(System.Exception E)
 			{
 				E.ToString();
 			}
 
-			return new System.Web.UI.Pair(dualTableCheck, barriers);
+			return new System.Web.UI.Pair(ringPhases, barriers);
 		}
 
 		private void grid_ColumnHeaderMouseDoubleClick(
