@@ -214,7 +214,7 @@ namespace RenreTor
                 }
                 else
                 {
-                    if (GUI.CurrentTable == (NodeTable)this)
+                    if (GUI.CurrentTable == this)
                         return;
                     GUI.CurrentTable.updateGrid(sender, new EventArgs());
                 }
