@@ -43,30 +43,30 @@ namespace RenreTor
 
 
             int col = 0;
-            int tempBarrier = 0;
-            int tempRing = 0;
-            int barLoc = 0;
-            int yLoc = 0;
-            int ringLoc = 0;
+            int curRing = 0;
+            int curBarrier = 0;
+            int firstColCurBar = 0;
+            int ringIdx = 0;
+            int barIdx = 0;
 
             for (int i = 0; i < cSeq.Length; i++)
             {
                 if (cSeq[i] > 0)
                 {
                     
-                    if (par.FindRingAndBarrierLoc(cSeq[i], ref yLoc, ref ringLoc, ref barLoc))
+                    if (par.FindRingAndBarrierLoc(cSeq[i], ref ringIdx, ref barIdx, ref firstColCurBar))
                     {
-                        if (tempBarrier != yLoc)
+                        if (curRing != ringIdx)
                         {
-                            tempBarrier = yLoc;
-                            col = barLoc;
+                            curRing = ringIdx;
+                            col = firstColCurBar;
                         }
-                        if (tempRing != ringLoc)
+                        if (curBarrier != barIdx)
                         {
-                            tempRing = ringLoc;
-                            col = barLoc;
+                            curBarrier = barIdx;
+                            col = firstColCurBar;
                         }
-                        Phases[tempBarrier, col] = cSeq[i];
+                        Phases[curRing, col] = cSeq[i];
                         col++;
                     }
                 }
