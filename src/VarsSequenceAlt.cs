@@ -80,23 +80,23 @@ namespace RenreTor
                 return;
             Array.Clear(cSeq, 0, cSeq.Length);
 
-            List<int> temp = new List<int>();
+            List<int> phases = new List<int>();
             for (int i = 0; i < 4; i++)
             {
                 for (int j = 0; j < 16; j++)
                 {
-                    int tmp = Math.Abs(Phases[i,j]);
-                    if (tmp > 0 && tmp < 17)
-                        temp.Add(tmp);
+                    int ph = Math.Abs(Phases[i,j]);
+                    if (ph > 0 && ph < 17)
+                        phases.Add(ph);
                 }
             }
 
 
-            if (temp.Count > cSeq.Length)
+            if (phases.Count > cSeq.Length)
                 return;
 
-            for (int i = 0; i < temp.Count; i++)
-                cSeq[i] = (byte)temp[i];
+            for (int i = 0; i < phases.Count; i++)
+                cSeq[i] = (byte)phases[i];
         }
         
     }
