@@ -51,8 +51,8 @@ namespace RenreTor
 
         public virtual void clearPhases()
         {
-            for (int r = 0; r < 4; r++)
-                for (int c = 0; c < 16; c++)
+            for (int r = 0; r < PhaseHeight; r++)
+                for (int c = 0; c < PhaseWidth; c++)
                     Phases[r, c] = 0;
             Array.Clear(barriers, 0, barriers.Length);
         }
@@ -140,9 +140,9 @@ namespace RenreTor
             List<int> phases = new List<int>();
             List<int> leadPhases = new List<int>();
             List<int> cSeqT = new List<int>();
-            for (int r = 0; r < 4; r++)
+            for (int r = 0; r < PhaseHeight; r++)
             {
-                for (int c = 0; c < 16; c++)
+                for (int c = 0; c < PhaseWidth; c++)
                 {
                     int ph = Math.Abs(Phases[r, c]);
                     if (ph > 0 && ph <= 16)

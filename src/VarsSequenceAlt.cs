@@ -81,9 +81,9 @@ namespace RenreTor
             Array.Clear(cSeq, 0, cSeq.Length);
 
             List<int> phases = new List<int>();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < PhaseHeight; i++)
             {
-                for (int j = 0; j < 16; j++)
+                for (int j = 0; j < PhaseWidth; j++)
                 {
                     int ph = Math.Abs(Phases[i,j]);
                     if (ph > 0 && ph < 17)
