@@ -975,11 +975,11 @@ namespace RenreTor
                     if (anyCoords && vars.Globals.CycleLength != "0")
                     {
 
-                        List<List<Pair>> barriers = new List<List<Pair>>();
-                        foreach (int[] barrier in (ArrayList)GUI.SequenceTable.GetParsedSequence(this).First)
+                        List<List<Pair>> rings = new List<List<Pair>>();
+                        foreach (int[] ring in (ArrayList)GUI.SequenceTable.GetParsedSequence(this).First)
                         {
                             List<Pair> phaseList = new List<Pair>();
-                            foreach (int current in barrier)
+                            foreach (int current in ring)
                             {
                                 //get the index of the sg/phase
                                 int ind = -1;
@@ -992,47 +992,47 @@ namespace RenreTor
                                 if (ind > -1 && barrNum > -1)
                                     phaseList.Add(new Pair(ind, barrNum));
                             }
-                            barriers.Add(phaseList);
+                            rings.Add(phaseList);
                         }
-                        if (barriers.Count == 0)
+                        if (rings.Count == 0)
                             return;
 
                         //the clearance of each ring's last phase in each barrier
                         maxRbClear.Clear();
-                        for (int r = 0; r < barriers.Count; r++)
-                            foreach (Pair current in barriers[r])
+                        for (int r = 0; r < rings.Count; r++)
+                            foreach (Pair current in rings[r])
                             {
                                 if (!maxRbClear.ContainsKey((int)current.Second))
-                                    maxRbClear.Add((int)current.Second, new double[barriers.Count]);
+                                    maxRbClear.Add((int)current.Second, new double[rings.Count]);
                                 maxRbClear[(int)current.Second][r] = GUI.BasicTable.Yellow[(int)current.First] + GUI.BasicTable.RedClr[(int)current.First];
                             }
 
-                        foreach (List<Pair> rings in barriers)
+                        foreach (List<Pair> ring in rings)
                         {
-                            if (rings.Count == 0)
+                            if (ring.Count == 0)
                                 continue;
                             List<double> temp = new List<double>();
-                            foreach (Pair current in rings)
+                            foreach (Pair current in ring)
                             {
                                 if (Coordinated[(int)current.First])
                                 {
                                     int ph = (int)current.First;
                                     int thisBarrier = (int)current.Second;
                                     double startOfGreenCandidate;
-                                    if (rings.IndexOf(current) == 0 && rings.Count == 1)
+                                    if (ring.IndexOf(current) == 0 && ring.Count == 1)
                                     {
-                                        int thisRing = barriers.IndexOf(rings);
+                                        int thisRing = rings.IndexOf(ring);
                                         if (thisBarrier == 0)
                                         {
                                             //for every other ring, find the last pair in the ring, and get its barrier switch
                                             List<Pair> pp = new List<Pair>();
-                                            for (int i = 0; i < barriers.Count; i++)
+                                            for (int i = 0; i < rings.Count; i++)
                                             {
                                                 if (i != thisRing)
                                                 {
-                                                    if (barriers[i].Count > 0)
+                                                    if (rings[i].Count > 0)
                                                     {
-                                                        List<Pair> r = barriers[i];
+                                                        List<Pair> r = rings[i];
                                                         pp.Add(r[r.Count - 1]);
                                                     }
                                                 }
@@ -1044,14 +1044,14 @@ namespace RenreTor
                                             //for every other ring, find the last element of this barrier
                                             List<Pair> pp = new List<Pair>();
 
-                                            for (int i = 0; i < barriers.Count; i++)
+                                            for (int i = 0; i < rings.Count; i++)
                                             {
                                                 if (i != thisRing)
                                                 {
 
-                                                    if (barriers[i].Count > 0)
+                                                    if (rings[i].Count > 0)
                                                     {
-                                                        List<Pair> r = barriers[i];
+                                                        List<Pair> r = rings[i];
                                                         Pair found = null;
                                                         for (int rcounter = 0; rcounter < r.Count; rcounter++)
                                                         {
@@ -1072,22 +1072,22 @@ namespace RenreTor
 
                                         }
                                     }
-                                    else if (rings.IndexOf(current) == 0)
+                                    else if (ring.IndexOf(current) == 0)
                                     {
-                                        int prevRing = (int)rings[rings.Count - 1].First;
-                                        int prevBarr = (int)rings[rings.Count - 1].Second;
+                                        int prevPhase = (int)ring[ring.Count - 1].First;
+                                        int prevBarr = (int)ring[ring.Count - 1].Second;
 
-                                        startOfGreenCandidate = getMaxClearofAllRings(prevRing, barriers.IndexOf(rings), maxRbClear[prevBarr]) + this.ForceOff[prevRing];
+                                        startOfGreenCandidate = getMaxClearofAllRings(prevPhase, rings.IndexOf(ring), maxRbClear[prevBarr]) + this.ForceOff[prevPhase];
 
                                     }
                                     else
                                     {
-                                        int prevRing = (int)rings[rings.IndexOf(current) - 1].First;
-                                        int prevBarr = (int)rings[rings.IndexOf(current) - 1].Second;
+                                        int prevPhase = (int)ring[ring.IndexOf(current) - 1].First;
+                                        int prevBarr = (int)ring[ring.IndexOf(current) - 1].Second;
                                         if (prevBarr == thisBarrier)
-                                            startOfGreenCandidate = GUI.BasicTable.Yellow[prevRing] + GUI.BasicTable.RedClr[prevRing] + this.ForceOff[prevRing];
+                                            startOfGreenCandidate = GUI.BasicTable.Yellow[prevPhase] + GUI.BasicTable.RedClr[prevPhase] + this.ForceOff[prevPhase];
                                         else
-                                            startOfGreenCandidate = getMaxClearofAllRings(prevRing, barriers.IndexOf(rings), maxRbClear[prevBarr]) + this.ForceOff[prevRing];
+                                            startOfGreenCandidate = getMaxClearofAllRings(prevPhase, rings.IndexOf(ring), maxRbClear[prevBarr]) + this.ForceOff[prevPhase];
                                     }
                                     int cLen = int.Parse(this.Globals.CycleLength);
                                     while (startOfGreenCandidate > cLen)
