@@ -1016,7 +1016,6 @@ namespace RenreTor
                             {
                                 if (Coordinated[(int)current.First])
                                 {
-                                    int ph = (int)current.First;
                                     int thisBarrier = (int)current.Second;
                                     double startOfGreenCandidate;
                                     if (ring.IndexOf(current) == 0 && ring.Count == 1)
