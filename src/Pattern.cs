@@ -758,11 +758,11 @@ namespace RenreTor
             if (pd.DrawText("Cycle Length :", Initial + 15, (int)g.ClipBounds.Left, g, grid.Font))
                 printed = true;
             pd.DrawText(Globals.CycleLength, Initial + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
-            float NotPerm = Initial + 15;
-            if (pd.DrawText("Max Green Mode :", NotPerm + 15, (int)g.ClipBounds.Left, g, grid.Font))
+            float MaxGreen = Initial + 15;
+            if (pd.DrawText("Max Green Mode :", MaxGreen + 15, (int)g.ClipBounds.Left, g, grid.Font))
                 printed = true;
-            pd.DrawText(Globals.MaxGreenMode.ToString(), NotPerm + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
-            float Offset = NotPerm + 15;
+            pd.DrawText(Globals.MaxGreenMode.ToString(), MaxGreen + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
+            float Offset = MaxGreen + 15;
             if (pd.DrawText("Offset :", Offset + 15, (int)g.ClipBounds.Left, g, grid.Font))
                 printed = true;
             pd.DrawText(Globals.Offset, Offset + 15, (int)g.ClipBounds.Left + 130, g, grid.Font);
