@@ -408,11 +408,11 @@ namespace RenreTor
                     CalcMaxClearance(seq, basic, ref maxBarrierNumber, ref barrierNum, ref maxRbClear, ref maxClr);
 
                     int i = 0;
-                    foreach (List<List<int>> rbBar in seq)
+                    foreach (List<List<int>> ring in seq)
                     {
-                        int last = getLastPhase(rbBar);
+                        int last = getLastPhase(ring);
                         int lastProtectedPhase = -1;
-                        foreach (List<int> bgroup in rbBar)
+                        foreach (List<int> bgroup in ring)
                         {
                             foreach (int phase in bgroup)
                             {
@@ -426,7 +426,7 @@ namespace RenreTor
                                         throw new Exception("This conversion contains a case where no phases exist in this barrier group, " +
                                             "but a phase was reported");
                                     phase1fo = forceoff[lastProtectedPhase - 1];
-                                    phase1offset = rbBar.IndexOf(bgroup) == 0 && bgroup.IndexOf(phase) == 0 ?
+                                    phase1offset = ring.IndexOf(bgroup) == 0 && bgroup.IndexOf(phase) == 0 ?
                                                         (maxClr.Count > 0 ?
                                                             maxClr[maxBarrierNumber] :
                                                             basic.getClearance(lastProtectedPhase - 1)) :
