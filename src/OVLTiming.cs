@@ -210,7 +210,7 @@ namespace RenreTor
             return true;
         }
 
-        private void setValue(int overlap, List<bool[]> setValues)
+        private void setValue(int row, List<bool[]> setValues)
         {
             for (int x = 0; x < setValues.Count; x++)
             {
@@ -229,11 +229,11 @@ namespace RenreTor
                     else
                         text += "" + sgNums[tempList[y]] + ",";
                 }
-                grid.Rows[overlap].Cells[x].Value = text;
+                grid.Rows[row].Cells[x].Value = text;
             }
         }
 
-        private void setOVLValue(int overlap, List<bool[]> setValues)
+        private void setOVLValue(int row, List<bool[]> setValues)
         {
             for (int x = 0; x < 16; x++)
             {
@@ -252,18 +252,18 @@ namespace RenreTor
                     else
                         text += "" + OverlapNumbers[tempList[y]] + ",";
                 }
-                grid.Rows[overlap].Cells[x].Value = text;
+                grid.Rows[row].Cells[x].Value = text;
             }
         }
 
-        private List<bool[]> GetValue(int overlap)
+        private List<bool[]> GetValue(int row)
         {
             List<bool[]> list = new List<bool[]>();
             for (int x = 0; x < 16; x++)
             {
                 bool[] vals = new bool[16];
 
-                List<object> selList = ((ExtendedDGVCell)grid.Rows[overlap].Cells[x]).GetSelected();
+                List<object> selList = ((ExtendedDGVCell)grid.Rows[row].Cells[x]).GetSelected();
 
                 if (selList.Count > 0)
                 {
@@ -305,14 +305,14 @@ namespace RenreTor
             return list;
         }
 
-        private List<bool[]> GetOVLValue(int overlap)
+        private List<bool[]> GetOVLValue(int row)
         {
             List<bool[]> list = new List<bool[]>();
             for (int x = 0; x < 16; x++)
             {
                 bool[] vals = new bool[16];
 
-                List<object> selList = ((ExtendedDGVCell)grid.Rows[overlap].Cells[x]).GetSelected();
+                List<object> selList = ((ExtendedDGVCell)grid.Rows[row].Cells[x]).GetSelected();
 
                 if (selList.Count > 0)
                 {
