@@ -12,7 +12,7 @@ namespace RenreTor
         private VarsOverlap vars = new VarsOverlap();
         private VarsOverlap bVars = new VarsOverlap();
 
-        ExtendedDGVColumn[] phases = new ExtendedDGVColumn[16];
+        ExtendedDGVColumn[] overlaps = new ExtendedDGVColumn[16];
         
         public OVLTiming(Panel p, OBLENOR mParent) : base(p, mParent)
         {            
@@ -358,18 +358,18 @@ namespace RenreTor
         {
             for (int x = 0; x < 16; x++)
             {
-                phases[x] = new ExtendedDGVColumn();
-                phases[x].HeaderText = " ";
-                phases[x].Name = "overlap" + (x + 1);
-                phases[x].SortMode = DataGridViewColumnSortMode.NotSortable;
-                phases[x].Width = 38;
-                phases[x].MinimumWidth = 38;
-                phases[x].Resizable = DataGridViewTriState.False;
+                overlaps[x] = new ExtendedDGVColumn();
+                overlaps[x].HeaderText = " ";
+                overlaps[x].Name = "overlap" + (x + 1);
+                overlaps[x].SortMode = DataGridViewColumnSortMode.NotSortable;
+                overlaps[x].Width = 38;
+                overlaps[x].MinimumWidth = 38;
+                overlaps[x].Resizable = DataGridViewTriState.False;
 
                 columnsDisplayed++;
             }
 
-            this.grid.Columns.AddRange(phases);
+            this.grid.Columns.AddRange(overlaps);
         }
 
         protected override void addRows()
