@@ -234,7 +234,7 @@ namespace RenreTor
 
         protected void UpdateScheduledPatterns()
         {
-            int tmpData = 0;
+            int pattern = 0;
             String val = "";
             scheduledPatterns.Clear();
             for(int i = 0; i < grid.Rows.Count; i++)
@@ -242,8 +242,8 @@ namespace RenreTor
                 getCell(i, 0, ref val);
                 if(val != null && val.Length <= 1 && val.Length != 0)
                 {
-                    getCell(i, 0, ref tmpData);
-                    if(!scheduledPatterns.Contains(tmpData)) scheduledPatterns.Add(tmpData);
+                    getCell(i, 0, ref pattern);
+                    if(!scheduledPatterns.Contains(pattern)) scheduledPatterns.Add(pattern);
                 }
             }
         }
