@@ -94,9 +94,9 @@ namespace RenreTor
         }
 
 
-        private string ParsePriorityMode(int i)
+        private string ParsePriorityMode(int mode)
         {
-            switch (i)
+            switch (mode)
             {
                 case 0:
                     return "None";
@@ -110,9 +110,9 @@ namespace RenreTor
         }
 
 
-        private int ParsePriorityMode(string i)
+        private int ParsePriorityMode(string mode)
         {
-            switch (i)
+            switch (mode)
             {
                 case "None":
                     return 0;
