@@ -521,8 +521,7 @@ namespace RenreTor
                 }
                 else
                 {
-                    List<double> tmp = new List<double>(maxs);
-                    maxRbClear.Add(barrierNum + 1, tmp);
+                    maxRbClear.Add(barrierNum + 1, new List<double>(maxs));
                 }
                 if (timingmarkerfound)
                 {
