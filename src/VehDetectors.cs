@@ -333,7 +333,7 @@ namespace RenreTor
             if (e.RowIndex == 0 && e.ColumnIndex > -1)
             {
                 //Creates gradient that covers the cell, going vertically
-                Brush b = (Brush)new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+                Brush b = new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 e.Graphics.FillRectangle(b, e.CellBounds);
                 b.Dispose();
                 //Applies gride line and text to the cell
@@ -344,7 +344,7 @@ namespace RenreTor
             else if (e.RowIndex == 0 && e.ColumnIndex == -1)
             {
                 //Creates gradient that covers the cell, going diagonally
-                Brush b = (Brush)new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal);
+                Brush b = new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal);
                 e.Graphics.FillRectangle(b, e.CellBounds);
                 b.Dispose();
                 //Applies gride line and text to the cell
@@ -355,7 +355,7 @@ namespace RenreTor
             else if (e.RowIndex > 0 && e.ColumnIndex == -1)
             {
                 //Creates gradient that covers the cell, going horizontally
-                Brush b = (Brush)new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+                Brush b = new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
                 e.Graphics.FillRectangle(b, e.CellBounds);
                 b.Dispose();
                 //Applies gride line and text to the cell
