@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
-using System.Reflection; //added for single dll merging
+using System.Reflection;
 using System.Threading;
 
 
