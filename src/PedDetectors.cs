@@ -99,7 +99,7 @@ namespace RenreTor
         VarsPedDetectors vars = new VarsPedDetectors();
         VarsPedDetectors bVars = new VarsPedDetectors();
 
-        ExtendedDGVColumn[] phases = new ExtendedDGVColumn[16];
+        ExtendedDGVColumn[] detectors = new ExtendedDGVColumn[16];
         Button extendButton;
         private List<int> detNum = new List<int>();
         private int lastColumnDisplayed = 7;
@@ -297,21 +297,21 @@ namespace RenreTor
             // add 16 columns
             for (int i = 0; i < 16; i++)
             {
-                phases[i] = new ExtendedDGVColumn();
-                phases[i].HeaderText = " ";
-                phases[i].Name = "detector" + (i + 1);
-                phases[i].SortMode = DataGridViewColumnSortMode.NotSortable;
-                phases[i].Width = 38;
-                phases[i].MinimumWidth = 38;
-                phases[i].Resizable = DataGridViewTriState.False;
+                detectors[i] = new ExtendedDGVColumn();
+                detectors[i].HeaderText = " ";
+                detectors[i].Name = "detector" + (i + 1);
+                detectors[i].SortMode = DataGridViewColumnSortMode.NotSortable;
+                detectors[i].Width = 38;
+                detectors[i].MinimumWidth = 38;
+                detectors[i].Resizable = DataGridViewTriState.False;
                 columnsDisplayed++;
 
                 if (i > lastColumnDisplayed)
-                    phases[i].Visible = false;
+                    detectors[i].Visible = false;
             }
 
             // add the columns in the grid
-            grid.Columns.AddRange(phases);
+            grid.Columns.AddRange(detectors);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace RenreTor
         #region private_variables
         private VarsDetectors vars = new VarsDetectors();
         private VarsDetectors bVars = new VarsDetectors();
-        private ExtendedDGVColumn[] phases = new ExtendedDGVColumn[VarsDetectors.maxDetectors];
+        private ExtendedDGVColumn[] detectors = new ExtendedDGVColumn[VarsDetectors.maxDetectors];
         private List<int> detNum = new List<int>();    //List of all the detectors on table
 
         private int lastColumnDisplayed = 7;            //last column displayed on the grid view
@@ -399,26 +399,26 @@ namespace RenreTor
         {
             for (int c = 0; c < VarsDetectors.maxDetectors; c++)
             {
-                phases[c] = new ExtendedDGVColumn();
-                phases[c].HeaderText = " ";
-                phases[c].Name = "detector" + (c + 1);
-                phases[c].SortMode = DataGridViewColumnSortMode.NotSortable;
-                phases[c].Width = 38;
-                phases[c].MinimumWidth = 38;
-                phases[c].Resizable = DataGridViewTriState.False;
+                detectors[c] = new ExtendedDGVColumn();
+                detectors[c].HeaderText = " ";
+                detectors[c].Name = "detector" + (c + 1);
+                detectors[c].SortMode = DataGridViewColumnSortMode.NotSortable;
+                detectors[c].Width = 38;
+                detectors[c].MinimumWidth = 38;
+                detectors[c].Resizable = DataGridViewTriState.False;
                 if (c % 8 == 7)
                 {
-                    phases[c].DividerWidth = 6;
+                    detectors[c].DividerWidth = 6;
                 }
                 else if (c % 8 == 3)
                 {
-                    phases[c].DividerWidth = 3;    //Use divider lines to separate groups of detectors
+                    detectors[c].DividerWidth = 3;    //Use divider lines to separate groups of detectors
                 }//end if else
                 columnsDisplayed++;
                 if (c > lastColumnDisplayed)
-                    phases[c].Visible = false;
+                    detectors[c].Visible = false;
             }//end looping through each detector
-            grid.Columns.AddRange(phases);
+            grid.Columns.AddRange(detectors);
         }//end addColumns
 
 
