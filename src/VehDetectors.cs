@@ -690,10 +690,10 @@ namespace RenreTor
                 switch (rowIndex)
                 {
                     case 0: //detector number
-                        double dtmp = 0;
-                        getCell(rowIndex, colIndex, ref dtmp);
-                        int x = getIntValue(dtmp, 65535);
-                        if (x == 0 || (detNum.Contains(x) && DetectorNumber[colIndex] != x))
+                        double result = 0;
+                        getCell(rowIndex, colIndex, ref result);
+                        int detector = getIntValue(result, 65535);
+                        if (detector == 0 || (detNum.Contains(detector) && DetectorNumber[colIndex] != detector))
                         {
                             detNum.Remove(DetectorNumber[colIndex]); //Frees the old detector on the column
                             DetectorNumber[colIndex] = 0;
@@ -704,40 +704,40 @@ namespace RenreTor
                         {
                             if (detNum.Contains(DetectorNumber[colIndex]))
                                 detNum.Remove(DetectorNumber[colIndex]); //Removes the old detector on the column if it exists
-                            detNum.Add(x); //Adds the value of the detector number in the list
+                            detNum.Add(detector); //Adds the value of the detector number in the list
 
-                            DetectorNumber[colIndex] = x;
+                            DetectorNumber[colIndex] = detector;
                             if (rowIndex >= 0 && rowIndex < gr.RowCount && colIndex >= 0 && colIndex < gr.ColumnCount)
-                                gr.Rows[rowIndex].Cells[colIndex].Value = x + "";
+                                gr.Rows[rowIndex].Cells[colIndex].Value = detector + "";
                             
                         }//end else
                         break;
                     case 1:
                     case 2: 
                     case 3:
-                        dtmp = 0;
-                        getCell(rowIndex, colIndex, ref dtmp);
-                        double tmpd = getDoubleValue(dtmp, 25.5);
-                        if (tmpd == 0) 
+                        result = 0;
+                        getCell(rowIndex, colIndex, ref result);
+                        double constrainedResult = getDoubleValue(result, 25.5);
+                        if (constrainedResult == 0) 
                             st = "";
                         else
-                            st = "" + tmpd;
+                            st = "" + constrainedResult;
                         switch (rowIndex)
                         {
-                            case 1: Delay[colIndex] = tmpd; break;
-                            case 2: Extend[colIndex] = tmpd; break;
-                            case 3: CarryOver[colIndex] = tmpd; break;
+                            case 1: Delay[colIndex] = constrainedResult; break;
+                            case 2: Extend[colIndex] = constrainedResult; break;
+                            case 3: CarryOver[colIndex] = constrainedResult; break;
                         }//end switch
                         setMultipleCells(rowIndex, colIndex, st, gr);
                         break;
                     case 4:
-                        string temp = "";
-                        dtmp = 0;
-                        getCell(rowIndex, colIndex, ref dtmp);
-                        int y = getIntValue(dtmp, 255);
-                        if (y != 0) temp = "" + y;
-                        QueueLimit[colIndex] = y;
-                        setMultipleCells(rowIndex, colIndex, temp, gr);
+                        string toSet = "";
+                        result = 0;
+                        getCell(rowIndex, colIndex, ref result);
+                        int queueLimit = getIntValue(result, 255);
+                        if (queueLimit != 0) toSet = "" + queueLimit;
+                        QueueLimit[colIndex] = queueLimit;
+                        setMultipleCells(rowIndex, colIndex, toSet, gr);
                         break;
                     case 6://added initial mode
                         setMultipleCells(rowIndex, colIndex, gr.Rows[rowIndex].Cells[colIndex].Value, gr);
@@ -752,9 +752,9 @@ namespace RenreTor
                     case 12: //call
                     case 13:
                         string call = "";
-                        dtmp = 0;
-                        getCell(rowIndex, colIndex, ref dtmp);
-                        int callid = getIntValue(dtmp, 127);
+                        result = 0;
+                        getCell(rowIndex, colIndex, ref result);
+                        int callid = getIntValue(result, 127);
                         if (callid != 0) call = "" + callid;
                         switch (rowIndex)
                         {
