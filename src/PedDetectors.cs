@@ -573,16 +573,16 @@ namespace RenreTor
         {
             string rt = "";
 
-            VarsPedDetectors verif = ver ? vars : bVars;
+            VarsPedDetectors v = ver ? vars : bVars;
             switch (row)
             {
                 case 0:
-                    rt = ConvertValToString(verif.DetectorNumber[col]);
+                    rt = ConvertValToString(v.DetectorNumber[col]);
                     break;
                 case 1:
-                    if (verif.CallPeds.Count > col)
+                    if (v.CallPeds.Count > col)
                     {
-                        rt = ConvertValToString(verif.CallPeds[col]);
+                        rt = ConvertValToString(v.CallPeds[col]);
                     }
                     break;
             }
