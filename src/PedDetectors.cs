@@ -162,7 +162,7 @@ namespace RenreTor
         public override int CalculateHeight()
         {
             // height should be based on how many rows are displaying and hidden columns
-            return (grid.Rows.Count) * (22) + 3 + (horizShowing ? ((18)) : 0);
+            return grid.Rows.Count * 22 + 3 + (horizShowing ? 18 : 0);
         }
 
         /// <summary>
