@@ -494,9 +494,7 @@ namespace RenreTor
 
     {
 
-      int tasknumber = rowIdx;
-
-      switch (tasknumber)
+      switch (rowIdx)
 
       {
 
