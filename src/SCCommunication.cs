@@ -32,7 +32,7 @@ namespace RenreTor
 
 
 
-    public SCCommunication(Panel p, OBLENOR g) : base(p, g)
+    public SCCommunication(Panel p, OBLENOR mParent) : base(p, mParent)
 
     {
 
