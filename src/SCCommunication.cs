@@ -188,7 +188,7 @@ namespace RenreTor
 
 
 
-      string io = "", co = "", sgtmp = "";
+      string io = "", co = "", idx = "";
 
 
 
@@ -202,7 +202,7 @@ namespace RenreTor
 
         getCell(1, i, ref co);
 
-        getCell(3, i, ref sgtmp);
+        getCell(3, i, ref idx);
 
 
 
@@ -210,7 +210,7 @@ namespace RenreTor
 
         ConnectTo[i] = parseConnectTo(co);
 
-        Index[i] = parseIndex(sgtmp, i);
+        Index[i] = parseIndex(idx, i);
 
       }
 
@@ -374,13 +374,13 @@ namespace RenreTor
 
           getCell(row, col, ref val);
 
-          int tmpVal = getIntValue(val, 999999999);
+          int channel = getIntValue(val, 999999999);
 
 
 
-          if (tmpVal != 0)
+          if (channel != 0)
 
-            s = "" + tmpVal;
+            s = "" + channel;
 
 
 
