@@ -608,7 +608,7 @@ namespace RenreTor
 
       string storedVal = "";
 
-      VarsSCCommunication vars = ver ? this.vars : bVars;
+      VarsSCCommunication v = ver ? vars : bVars;
 
       switch (row)
 
@@ -616,25 +616,25 @@ namespace RenreTor
 
         case 0:
 
-          storedVal = ConvertValToString(vars.ChannelNumber[col]);
+          storedVal = ConvertValToString(v.ChannelNumber[col]);
 
           break;
 
         case 1:
 
-          storedVal = ConvertValToString(vars.ConnectTo[col]);
+          storedVal = ConvertValToString(v.ConnectTo[col]);
 
           break;
 
         case 2:
 
-          storedVal = ConvertValToString(vars.InOut[col]);
+          storedVal = ConvertValToString(v.InOut[col]);
 
           break;
 
         case 3:
 
-          storedVal = ConvertValToString(vars.Index[col]);
+          storedVal = ConvertValToString(v.Index[col]);
 
           break;
 
