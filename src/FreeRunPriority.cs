@@ -299,9 +299,9 @@ namespace RenreTor
             {
                 case 4:
                     {
-                        double i = 0;
-                        getCell(rowIndex, colIndex, ref i);
-                        int iVal = getIntValue(i, 255);
+                        double result = 0;
+                        getCell(rowIndex, colIndex, ref result);
+                        int iVal = getIntValue(result, 255);
                         if (iVal != 0) value = "" + iVal;
                         ExtendLimit[colIndex] = iVal;
 
