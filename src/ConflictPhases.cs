@@ -134,9 +134,9 @@ namespace RenreTor
                 Conflicts[col, row + 1] = val;
                 setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 
-                string warningCode = "ConflictPhases::validateCell(" + row + ", " + col + ")";
-                GUI.MessageContainer.WarningsList.CheckForAnyWarnings(warningCode);
-                GUI.MessageContainer.ErrorsList.CheckForAnyErrors(warningCode);
+                string location = "ConflictPhases::validateCell(" + row + ", " + col + ")";
+                GUI.MessageContainer.WarningsList.CheckForAnyWarnings(location);
+                GUI.MessageContainer.ErrorsList.CheckForAnyErrors(location);
             }
         }
 
