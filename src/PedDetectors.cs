@@ -99,7 +99,7 @@ namespace RenreTor
         VarsPedDetectors vars = new VarsPedDetectors();
         VarsPedDetectors bVars = new VarsPedDetectors();
 
-        ExtendedDGVColumn[] detectors = new ExtendedDGVColumn[16];
+        ExtendedDGVColumn[] detectors = new ExtendedDGVColumn[VarsPedDetectors.maxDetectors];
         Button extendButton;
         private List<int> detNum = new List<int>();
         private int lastColumnDisplayed = 7;
@@ -295,7 +295,7 @@ namespace RenreTor
         protected override void addColumns()
         {
             // add 16 columns
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < VarsPedDetectors.maxDetectors; i++)
             {
                 detectors[i] = new ExtendedDGVColumn();
                 detectors[i].HeaderText = " ";
@@ -401,7 +401,7 @@ namespace RenreTor
 
             vars.readFromFile(reader);
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < VarsPedDetectors.maxDetectors; i++)
             {
                 if (DetectorNumber[i] > 0)
                     detNum.Add(DetectorNumber[i]);
@@ -412,7 +412,7 @@ namespace RenreTor
             setListBox("", 0);
 
             // set the rest of the columns
-            setPedValue(1, vars.CallPeds, 16);
+            setPedValue(1, vars.CallPeds, VarsPedDetectors.maxDetectors);
             
             // see if we need to block out more columns, can use the button here
             if ((vars.MaxColumn / 4) > 2)
@@ -435,11 +435,11 @@ namespace RenreTor
             bVars.Copy(vars); 
             grid.EndEdit();
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < VarsPedDetectors.maxDetectors; i++)
                 getCell(0, i, ref DetectorNumber[i]);
 
             // get the ped values
-            CallPeds = GetPedValue(1, 16);
+            CallPeds = GetPedValue(1, VarsPedDetectors.maxDetectors);
 
             vars.writeToFile(writer);
 
