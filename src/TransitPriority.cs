@@ -326,7 +326,7 @@ namespace RenreTor
 
                 switch (rowIndex)
                 {
-                    case 0:
+                    case (int)TransitPriorityRowNames.UseAsSG:
                         {
                             bool isBool = false;
 
@@ -345,9 +345,9 @@ namespace RenreTor
                             setMultipleCells(rowIndex, colIndex, gr.Rows[rowIndex].Cells[colIndex].Value, gr);
                             break;
                         }
-                    case 4:
-                    case 5:
-                    case 6:
+                    case (int)TransitPriorityRowNames.PriotityMinGreen:
+                    case (int)TransitPriorityRowNames.PriorityYellow:
+                    case (int)TransitPriorityRowNames.PriorityClearance:
                         {
                             double gValue = 0;
                             getCell(rowIndex, colIndex, ref gValue);
@@ -372,9 +372,9 @@ namespace RenreTor
                             setMultipleCells(rowIndex, colIndex, val, gr);
                             break;
                         }
-                    case 7:
-                    case 8:
-                    case 10:
+                    case (int)TransitPriorityRowNames.AdvCallTime:
+                    case (int)TransitPriorityRowNames.PriorityExtension:
+                    case (int)TransitPriorityRowNames.Priority:
                         {
                             double gValue = 0;
                             getCell(rowIndex, colIndex, ref gValue);
@@ -399,8 +399,8 @@ namespace RenreTor
                             setMultipleCells(rowIndex, colIndex, val, gr);
                             break;
                         }
-                    case 11:
-                    case 12:
+                    case (int)TransitPriorityRowNames.ReserviceSame:
+                    case (int)TransitPriorityRowNames.ReserviceAll:
                         {
                             double gValue = 0;
                             getCell(rowIndex, colIndex, ref gValue);
