@@ -168,10 +168,10 @@ namespace RenreTor
             for (int i = 0; i < 8; i++)
             {
                 string tmpCallMode = "";
-                bool tmp = false;
+                bool useAsSG = false;
 
-                getCell((int)TransitPriorityRowNames.UseAsSG, i, ref tmp);
-                UseAsSG[i] = (!tmp) ? 0 : (i + 301);
+                getCell((int)TransitPriorityRowNames.UseAsSG, i, ref useAsSG);
+                UseAsSG[i] = (!useAsSG) ? 0 : (i + 301);
 
                 getCell((int)TransitPriorityRowNames.PriotityMinGreen, i, ref MinGreen[i]);
                 getCell((int)TransitPriorityRowNames.PriorityYellow, i, ref Yellow[i]);
@@ -328,10 +328,10 @@ namespace RenreTor
                 {
                     case (int)TransitPriorityRowNames.UseAsSG:
                         {
-                            bool isBool = false;
+                            bool useAsSG = false;
 
-                            getCell(rowIndex, colIndex, ref isBool);
-                            if (isBool)
+                            getCell(rowIndex, colIndex, ref useAsSG);
+                            if (useAsSG)
                             {
                                 rbc.addTransitSGNums(colIndex, colIndex + 301);
                                 UseAsSG[colIndex] = colIndex + 301;
@@ -422,9 +422,9 @@ namespace RenreTor
                         }
                 }
 
-                string sfile = "TransitPriority::validateCell(" + rowIndex + ", " + colIndex + ")";
-                GUI.MessageContainer.WarningsList.CheckForAnyWarnings(sfile);
-                GUI.MessageContainer.ErrorsList.CheckForAnyErrors(sfile);
+                string loc = "TransitPriority::validateCell(" + rowIndex + ", " + colIndex + ")";
+                GUI.MessageContainer.WarningsList.CheckForAnyWarnings(loc);
+                GUI.MessageContainer.ErrorsList.CheckForAnyErrors(loc);
             }
         }
         //---------------------------------------------------------------------------------------------------------
@@ -462,59 +462,59 @@ namespace RenreTor
             finally
             {
                 isScheduledForUpdate = false;
-                string sfile = tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")";
-                GUI.MessageContainer.WarningsList.CheckForAnyWarnings(sfile);
-                GUI.MessageContainer.ErrorsList.CheckForAnyErrors(sfile);
+                string loc = tableName + "::grid_CellUpdate(" + rowIndex + ", " + colIndex + ")";
+                GUI.MessageContainer.WarningsList.CheckForAnyWarnings(loc);
+                GUI.MessageContainer.ErrorsList.CheckForAnyErrors(loc);
             }
         }
         //---------------------------------------------------------------------------------------------------------
         public override string GetStoredValueAsString(int row, int col, bool ver)
         {
             string retValue = "";
-            VarsTransitPriority tmp = ver ? vars : bVars;
+            VarsTransitPriority v = ver ? vars : bVars;
             switch (row)
             {
                 case (int)TransitPriorityRowNames.UseAsSG:
-                    retValue = ConvertValToString(tmp.UseAsSG[col]);
+                    retValue = ConvertValToString(v.UseAsSG[col]);
                     break;
                 case (int)TransitPriorityRowNames.PriorityParent:
-                    if (tmp.ParentPhase.Count > col)
-                        retValue = ConvertValToString(tmp.ParentPhase[col]);
+                    if (v.ParentPhase.Count > col)
+                        retValue = ConvertValToString(v.ParentPhase[col]);
                     break;
                 case (int)TransitPriorityRowNames.NoCallPriority:
-                    if (tmp.NoCallPhase.Count > col)
-                        retValue = ConvertValToString(tmp.NoCallPhase[col]);
+                    if (v.NoCallPhase.Count > col)
+                        retValue = ConvertValToString(v.NoCallPhase[col]);
                     break;
                 case (int)TransitPriorityRowNames.PriorityPhases:
-                    if (tmp.PriorityPhase.Count > col)
-                        retValue = ConvertValToString(tmp.PriorityPhase[col]);
+                    if (v.PriorityPhase.Count > col)
+                        retValue = ConvertValToString(v.PriorityPhase[col]);
                     break;
                 case (int)TransitPriorityRowNames.PriotityMinGreen:
-                    retValue = ConvertValToString(tmp.MinGreen[col]);
+                    retValue = ConvertValToString(v.MinGreen[col]);
                     break;
                 case (int)TransitPriorityRowNames.PriorityYellow:
-                    retValue = ConvertValToString(tmp.Yellow[col]);
+                    retValue = ConvertValToString(v.Yellow[col]);
                     break;
                 case (int)TransitPriorityRowNames.PriorityClearance:
-                    retValue = ConvertValToString(tmp.RedClearance[col]);
+                    retValue = ConvertValToString(v.RedClearance[col]);
                     break;
                 case (int)TransitPriorityRowNames.AdvCallTime:
-                    retValue = ConvertValToString(tmp.AdvancedCallTime[col]);
+                    retValue = ConvertValToString(v.AdvancedCallTime[col]);
                     break;
                 case (int)TransitPriorityRowNames.PriorityExtension:
-                    retValue = ConvertValToString(tmp.Extension[col]);
+                    retValue = ConvertValToString(v.Extension[col]);
                     break;
                 case (int)TransitPriorityRowNames.PriorityCallMode:
-                    retValue = ConvertValToString(tmp.CallMode[col]);
+                    retValue = ConvertValToString(v.CallMode[col]);
                     break;
                 case (int)TransitPriorityRowNames.Priority:
-                    retValue = ConvertValToString(tmp.Priority[col]);
+                    retValue = ConvertValToString(v.Priority[col]);
                     break;
                 case (int)TransitPriorityRowNames.ReserviceSame:
-                    retValue = ConvertValToString(tmp.ReserviceSame[col]);
+                    retValue = ConvertValToString(v.ReserviceSame[col]);
                     break;
                 case (int)TransitPriorityRowNames.ReserviceAll:
-                    retValue = ConvertValToString(tmp.ReserviceAll[col]);
+                    retValue = ConvertValToString(v.ReserviceAll[col]);
                     break;
             }
             return retValue;
