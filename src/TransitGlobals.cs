@@ -112,13 +112,13 @@ namespace RenreTor
             for (int i = 0; i < 16; i++)
             {
                 string freealt = "", coordalt = "";
-                int teValue = 0, dt = 0;
+                int slack = 0, threshold = 0;
 
-                this.getCell(0, 0, ref teValue);
-                DetectorSlack = teValue;
+                this.getCell(0, 0, ref slack);
+                DetectorSlack = slack;
 
-                this.getCell(1, 0, ref dt);
-                DetectorThreshold = dt;
+                this.getCell(1, 0, ref threshold);
+                DetectorThreshold = threshold;
 
                 this.getCell(2, 0, ref freealt);
                 FreeAltSequence = ParseAltSequence(freealt);
@@ -199,9 +199,9 @@ namespace RenreTor
                     return 0;
             }
         }
-        private string ParseAltSequence(int str)
+        private string ParseAltSequence(int pattern)
         {
-            switch (str)
+            switch (pattern)
             {
                 case 0:
                     return "None";
