@@ -237,8 +237,8 @@ namespace RenreTor
             double d = 0;
             switch (rowIndex)
             {
-                case 0:
-                case 1:
+                case (int)TransitGlobalsRowNames.DetectorSlack:
+                case (int)TransitGlobalsRowNames.DetectorThreshold:
                     getCell(rowIndex, colIndex, ref d);
                     int i = getIntValue(d, 255);
                     if (i != 0)
@@ -248,10 +248,10 @@ namespace RenreTor
 
                     switch (rowIndex)
                     {
-                        case 0:
+                        case (int)TransitGlobalsRowNames.DetectorSlack:
                             DetectorSlack = i;
                             break;
-                        case 1:
+                        case (int)TransitGlobalsRowNames.DetectorThreshold:
                             DetectorThreshold = i;
                             break;
                     }
@@ -282,11 +282,11 @@ namespace RenreTor
                     string str = "";
                     switch (rowIndex)
                     {
-                        case 2:
+                        case (int)TransitGlobalsRowNames.FreeAltSequence:
                             this.getCell(rowIndex, colIndex, ref str);
                             FreeAltSequence = ParseAltSequence(str);
                             break;
-                        case 3:
+                        case (int)TransitGlobalsRowNames.CoordAltSequence:
                             this.getCell(rowIndex, colIndex, ref str);
                             CoordAltSequence = ParseAltSequence(str);
                             break;
@@ -320,16 +320,16 @@ namespace RenreTor
             VarsTransitGlobals tg = (ver == true ? vars : bVars);
             switch (row)
             {
-                case 0:
+                case (int)TransitGlobalsRowNames.DetectorSlack:
                     ret = ConvertValToString(tg.DetectorSlack);
                     break;
-                case 1:
+                case (int)TransitGlobalsRowNames.DetectorThreshold:
                     ret = ConvertValToString(tg.DetectorThreshold);
                     break;
-                case 2:
+                case (int)TransitGlobalsRowNames.FreeAltSequence:
                     ret = ConvertValToString(tg.FreeAltSequence);
                     break;
-                case 3:
+                case (int)TransitGlobalsRowNames.CoordAltSequence:
                     ret = ConvertValToString(tg.CoordAltSequence);
                     break;
             }
