@@ -308,15 +308,15 @@ namespace RenreTor
                         {
                             switch (rowIndex)
                             {
-                                case 1:
+                                case (int)TrackClearance1RowNames.TCVehSGs:
                                     ((ExtendedDGVCell)this.grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
                                     TC1VehPermit[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                                     break;
-                                case 2:
+                                case (int)TrackClearance1RowNames.TCPedSGs:
                                     ((ExtendedDGVCell)this.grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
                                     TC1PedPermit[colIndex] = GetPedCellValue(rowIndex, colIndex, grid);
                                     break;
-                                case 3:
+                                case (int)TrackClearance1RowNames.TCOvlSGs:
                                     ((ExtendedDGVCell)this.grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
                                     TC1OvlPermit[colIndex] = GetOVLCellValue(rowIndex, colIndex, grid);
                                     break;
@@ -354,15 +354,15 @@ namespace RenreTor
                         {
                             switch (rowIndex)
                             {
-                                case 1:
+                                case (int)TrackClearance2RowNames.TCVehSGs:
                                     ((ExtendedDGVCell)this.grid2.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy2.SelectedItems, sgListCopy2.Items);
                                     TC2VehPermit[colIndex] = GetCellValue(rowIndex, colIndex, grid2);
                                     break;
-                                case 2:
+                                case (int)TrackClearance2RowNames.TCPedSGs:
                                     ((ExtendedDGVCell)this.grid2.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy2.SelectedItems, sgListCopy2.Items);
                                     TC2PedPermit[colIndex] = GetPedCellValue(rowIndex, colIndex, grid2);
                                     break;
-                                case 3:
+                                case (int)TrackClearance2RowNames.TCOvlSGs:
                                     ((ExtendedDGVCell)this.grid2.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy2.SelectedItems, sgListCopy2.Items);
                                     TC2OvlPermit[colIndex] = GetOVLCellValue(rowIndex, colIndex, grid2);
                                     break;
@@ -528,7 +528,7 @@ namespace RenreTor
 
                 if (gr.Equals(grid))
                 {
-                    if (rowIndex == 0)
+                    if (rowIndex == (int)TrackClearance1RowNames.TrackClearance)
                     {
                         double tmpVal = 0;
                         getCell(rowIndex, colIndex, ref tmpVal, gr);
@@ -545,7 +545,7 @@ namespace RenreTor
                 }
                 else if (gr.Equals(grid2))
                 {
-                    if (rowIndex == 0)
+                    if (rowIndex == (int)TrackClearance2RowNames.TrackClearance)
                     {
                         double tmpVal = 0;
                         getCell(rowIndex, colIndex, ref tmpVal, gr);
@@ -574,16 +574,16 @@ namespace RenreTor
 
             switch (row)
             {
-                case 0:
+                case (int)TrackClearance1RowNames.TrackClearance:
                     ret = ConvertValToString(v.TrackClearance1[col]);
                     break;
-                case 1:
+                case (int)TrackClearance1RowNames.TCVehSGs:
                     if (v.TC1VehPermit.Count > col) { ret = ConvertValToString(v.TC1VehPermit[col]); } else return ret;
                     break;
-                case 2:
+                case (int)TrackClearance1RowNames.TCPedSGs:
                     if (v.TC1PedPermit.Count > col) { ret = ConvertValToString(v.TC1PedPermit[col]); } else return ret;
                     break;
-                case 3:
+                case (int)TrackClearance1RowNames.TCOvlSGs:
                     if (v.TC1OvlPermit.Count > col) { ret = ConvertValToString(v.TC1OvlPermit[col]); } else return ret;
                     break;
             }
@@ -598,16 +598,16 @@ namespace RenreTor
 
             switch (row)
             {
-                case 0:
+                case (int)TrackClearance2RowNames.TrackClearance:
                     ret = ConvertValToString(v.TrackClearance2[col]);
                     break;
-                case 1:
+                case (int)TrackClearance2RowNames.TCVehSGs:
                     if (v.TC2VehPermit.Count > col) { ret = ConvertValToString(v.TC2VehPermit[col]); } else return ret;
                     break;
-                case 2:
+                case (int)TrackClearance2RowNames.TCPedSGs:
                     if (v.TC2PedPermit.Count > col) { ret = ConvertValToString(v.TC2PedPermit[col]); } else return ret;
                     break;
-                case 3:
+                case (int)TrackClearance2RowNames.TCOvlSGs:
                     if (v.TC2OvlPermit.Count > col) { ret = ConvertValToString(v.TC2OvlPermit[col]); } else return ret;
                     break;
             }
