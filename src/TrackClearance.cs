@@ -524,19 +524,19 @@ namespace RenreTor
         {
             if (rowIndex >= 0 && rowIndex < gr.Rows.Count && colIndex >= 0 && colIndex < gr.Columns.Count)
             {
-                string tmp = "";
+                string text = "";
 
                 if (gr.Equals(grid))
                 {
                     if (rowIndex == (int)TrackClearance1RowNames.TrackClearance)
                     {
-                        double tmpVal = 0;
-                        getCell(rowIndex, colIndex, ref tmpVal, gr);
-                        int printVal = getIntValue(tmpVal, 255);
-                        if (printVal != 0)
-                            tmp = printVal.ToString();
-                        this.TrackClearance1[colIndex] = printVal;
-                        setMultipleCells(rowIndex, colIndex, tmp, gr);
+                        double value = 0;
+                        getCell(rowIndex, colIndex, ref value, gr);
+                        int clearance = getIntValue(value, 255);
+                        if (clearance != 0)
+                            text = clearance.ToString();
+                        this.TrackClearance1[colIndex] = clearance;
+                        setMultipleCells(rowIndex, colIndex, text, gr);
                     }
                     else
                     {
@@ -547,13 +547,13 @@ namespace RenreTor
                 {
                     if (rowIndex == (int)TrackClearance2RowNames.TrackClearance)
                     {
-                        double tmpVal = 0;
-                        getCell(rowIndex, colIndex, ref tmpVal, gr);
-                        int printVal = getIntValue(tmpVal, 255);
-                        if (printVal != 0)
-                            tmp = printVal.ToString();
-                        this.TrackClearance2[colIndex] = printVal;
-                        setMultipleCells(rowIndex, colIndex, tmp, gr);
+                        double value = 0;
+                        getCell(rowIndex, colIndex, ref value, gr);
+                        int clearance = getIntValue(value, 255);
+                        if (clearance != 0)
+                            text = clearance.ToString();
+                        this.TrackClearance2[colIndex] = clearance;
+                        setMultipleCells(rowIndex, colIndex, text, gr);
                     }
                     else
                     {
