@@ -886,30 +886,30 @@ namespace RenreTor {
             VarsPreempt vObj = (ver ? vars : bVars);
 
             switch (row) {
-                case 0:
+                case (int)Preempt1RowNames.Enabled:
                     sval = ConvertValToString(vObj.Enabled[col]);
                     break;
-                case 1:
+                case (int)Preempt1RowNames.ExitMode:
                     sval = ConvertValToString(vObj.ExitMode[col]);
                     break;
-                case 2:
+                case (int)Preempt1RowNames.ChangePhaseNext:
                     sval = ConvertValToString(vObj.ChangePhaseNext[col]);
                     break;
-                case 3:
+                case (int)Preempt1RowNames.EnablePhases:
                     if (vObj.EnablePhases.Count > col)
                         sval = ConvertValToString(vObj.EnablePhases[col]);
                     break;
-                case 4:
+                case (int)Preempt1RowNames.PreemptInputs:
                     if (vObj.PreemptInputs.Count > col)
                         sval = ConvertValToString(vObj.PreemptInputs[col]);
                     break;
-                case 5:
+                case (int)Preempt1RowNames.StartGreen:
                     sval = ConvertValToString(vObj.StartGreen[col]);
                     break;
-                case 6:
+                case (int)Preempt1RowNames.StartWalk:
                     sval = ConvertValToString(vObj.StartWalk[col]);
                     break;
-                case 7:
+                case (int)Preempt1RowNames.StartPedClr:
                     sval = ConvertValToString(vObj.StartPedClr[col]);
                     break;
             }
@@ -921,29 +921,29 @@ namespace RenreTor {
             VarsPreempt vObj = (ver ? vars : bVars);
 
             switch (row) {
-                case 0:
+                case (int)Preempt2RowNames.ZeroPhaseWalk:
                     if (vObj.ZeroPhaseWalk.Count > col)
                         sval = ConvertValToString(vObj.ZeroPhaseWalk[col]);
                     break;
-                case 1:
+                case (int)Preempt2RowNames.ZeroPhasePedClr:
                     if (vObj.ZeroPhaseClear.Count > col)
                         sval = ConvertValToString(vObj.ZeroPhaseClear[col]);
                     break;
-                case 2:
+                case (int)Preempt2RowNames.ZeroPhaseGreen:
                     if (vObj.ZeroPhaseGreen.Count > col)
                         sval = ConvertValToString(vObj.ZeroPhaseGreen[col]);
                     break;
-                case 3:
+                case (int)Preempt2RowNames.ZeroOVLGreen:
                     if (vObj.ZeroOvlGreen.Count > col)
                         sval = ConvertValToString(vObj.ZeroOvlGreen[col]);
                     break;
-                case 4:
+                case (int)Preempt2RowNames.ReserviceInSame:
                     sval = ConvertValToString(vObj.ReserviceInSame[col]);
                     break;
-                case 5:
+                case (int)Preempt2RowNames.ReserviceInAll:
                     sval = ConvertValToString(vObj.ReserviceInAll[col]);
                     break;
-                case 6:
+                case (int)Preempt2RowNames.ServicePriority:
                     sval = ConvertValToString(vObj.ServicePriority[col]);
                     break;
             }
