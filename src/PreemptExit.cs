@@ -499,13 +499,13 @@ namespace RenreTor
 						((ExtendedDGVCell)grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
 						switch (rowIndex)
 						{
-							case 0:
+							case (int)PreemptExit1RowNames.DwellVehSGs:
 								DwellVehPermit[colIndex] = GetCellValue(rowIndex, colIndex, grid);
 								break;
-							case 1:
+							case (int)PreemptExit1RowNames.DwellPedSGs:
 								DwellPedPermit[colIndex] = GetPedCellValue(rowIndex, colIndex, grid);
 								break;
-							case 2:
+							case (int)PreemptExit1RowNames.DwellOVLSGs:
 								DwellOvlPermit[colIndex] = GetOVLCellValue(rowIndex, colIndex, grid);
 								break;
 						}
@@ -537,10 +537,10 @@ namespace RenreTor
 						((ExtendedDGVCell)grid2.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy2.SelectedItems, sgListCopy2.Items);
 						switch (rowIndex)
 						{
-							case 0:
+							case (int)PreemptExit2RowNames.ExitVehSGs:
 								ExitVehPermit[colIndex] = GetCellValue(rowIndex, colIndex, grid2);
 								break;
-							case 1:
+							case (int)PreemptExit2RowNames.ExitPedSGs:
 								ExitPedPermit[colIndex] = GetPedCellValue(rowIndex, colIndex, grid2);
 								break;
 						}
@@ -567,15 +567,15 @@ namespace RenreTor
 			VarsPreemptExit v = ver ? vars : bVars;
 			switch (row)
 			{
-				case 0:
+				case (int)PreemptExit1RowNames.DwellVehSGs:
 					if (v.DwellVehPermit.Count > col)
 						ret = ConvertValToString(v.DwellVehPermit[col]);
 					break;
-				case 1:
+				case (int)PreemptExit1RowNames.DwellPedSGs:
 					if (v.DwellPedPermit.Count > col)
 						ret = ConvertValToString(v.DwellPedPermit[col]);
 					break;
-				case 2:
+				case (int)PreemptExit1RowNames.DwellOVLSGs:
 					if (v.DwellOvlPermit.Count > col)
 						ret = ConvertValToString(v.DwellOvlPermit[col]);
 					break;
@@ -588,11 +588,11 @@ namespace RenreTor
 			VarsPreemptExit v = ver ? vars : bVars;
 			switch (row)
 			{
-				case 0:
+				case (int)PreemptExit2RowNames.ExitVehSGs:
 					if (v.ExitVehPermit.Count > col)
 						ret = ConvertValToString(v.ExitVehPermit[col]);
 					break;
-				case 1:
+				case (int)PreemptExit2RowNames.ExitPedSGs:
 					if (v.ExitPedPermit.Count > col)
 						ret = ConvertValToString(v.ExitPedPermit[col]);
 					break;
