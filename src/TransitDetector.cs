@@ -370,11 +370,11 @@ namespace RenreTor
 
         public override void updateSG(int index, int SG)
         {
-            int tempSG = sgNums[index];
+            int oldSG = sgNums[index];
             sgNums[index] = SG;
             sgList.Items.Clear();
             for (int i = 0; i < grid.Columns.Count; i++)
-                ((ExtendedDGVCell)grid.Rows[0].Cells[i]).validate(tempSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[0].Cells[i]).validate(oldSG, SG, index);
         }
 
         private string ParseDetectorType(int i)
@@ -492,13 +492,13 @@ namespace RenreTor
                         break;
 
                     case (int)TransDetectRowNames.TransDetectLateness:
-                        double temp = 0;
+                        double lateness = 0;
                         if(!CallingPoint[colIndex])
                             value = Lateness[colIndex] + "";                            
                         else
                         {
-                            getCell(rowIndex, colIndex, ref temp);
-                            int l = getIntRange(temp, -600, 600);
+                            getCell(rowIndex, colIndex, ref lateness);
+                            int l = getIntRange(lateness, -600, 600);
                             Lateness[colIndex] = l;
                             string s = l + "";
                             setMultipleCells(rowIndex, colIndex, s, gr);
@@ -516,10 +516,10 @@ namespace RenreTor
                         break;
 
                     case (int)TransDetectRowNames.TransDetectType:
-                        string tmp = "";
-                        getCell(rowIndex, colIndex, ref tmp);
-                        if (tmp == "")
-                            DetectorType[colIndex] = ParseDetectorType(tmp);
+                        string type = "";
+                        getCell(rowIndex, colIndex, ref type);
+                        if (type == "")
+                            DetectorType[colIndex] = ParseDetectorType(type);
                         else
                         {
                             getCell(rowIndex, colIndex, ref value);
