@@ -500,8 +500,7 @@ namespace RenreTor
                             getCell(rowIndex, colIndex, ref lateness);
                             int l = getIntRange(lateness, -600, 600);
                             Lateness[colIndex] = l;
-                            string s = l + "";
-                            setMultipleCells(rowIndex, colIndex, s, gr);
+                            setMultipleCells(rowIndex, colIndex, l + "", gr);
                         }
                         break;
 
