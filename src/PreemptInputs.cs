@@ -127,16 +127,16 @@ namespace RenreTor
                                  ((ExtendedDGVCell)grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
                                  break;
                         }
-                        string val4SG = "";
+                        string value = "";
                         switch ((PreemptInputRowNames)rowIndex)
                         {
                             case PreemptInputRowNames.DetectorType:
-                                getCell(rowIndex, colIndex, ref val4SG);
-                                DetectorType[colIndex] = ParseDetectorType(val4SG);
+                                getCell(rowIndex, colIndex, ref value);
+                                DetectorType[colIndex] = ParseDetectorType(value);
                                 break;
                             case PreemptInputRowNames.LockedCall:
-                                getCell(rowIndex, colIndex, ref val4SG);
-                                LockedCall[colIndex] = ParseLockedCall(val4SG);
+                                getCell(rowIndex, colIndex, ref value);
+                                LockedCall[colIndex] = ParseLockedCall(value);
                                 break;
                         }
                     }
@@ -411,19 +411,19 @@ namespace RenreTor
                 case PreemptInputRowNames.CheckIn:
                     double valC = 0;
                     getCell(rowIndex, colIndex, ref valC);
-                    int tInt = getIntValue(valC, 65535);
+                    int checkIn = getIntValue(valC, 65535);
                     getCell(0, colIndex, ref val);
                     if (ParseDetectorType(val) == 1)
                     {
-                        if (vars.detNums.Contains(tInt))
-                            tInt = CheckIn[colIndex];
+                        if (vars.detNums.Contains(checkIn))
+                            checkIn = CheckIn[colIndex];
                         else if (vars.detNums.Contains(CheckIn[colIndex]))
                         {
                             vars.detNums.Remove(CheckIn[colIndex]);
-                            vars.detNums.Add(tInt);
+                            vars.detNums.Add(checkIn);
                         }
-                        CheckIn[colIndex] = tInt;
-                        val = tInt.ToString();
+                        CheckIn[colIndex] = checkIn;
+                        val = checkIn.ToString();
                     }
                     else
                         val = "";
@@ -458,18 +458,18 @@ namespace RenreTor
                 case PreemptInputRowNames.CheckOutLimTime:
                     tDouble = 0;
                     getCell(rowIndex, colIndex, ref tDouble);
-                    int tDelay = getIntValue(tDouble, 255);
-                    if (tDelay != 0)
-                        val = tDelay.ToString();
+                    int time = getIntValue(tDouble, 255);
+                    if (time != 0)
+                        val = time.ToString();
                     else
                         val = "";
                     switch ((PreemptInputRowNames)rowIndex)
                     {
                         case PreemptInputRowNames.DelayCall:
-                            DelayCallTime[colIndex] = tDelay;
+                            DelayCallTime[colIndex] = time;
                             break;
                         case PreemptInputRowNames.CheckOutLimTime:
-                            CheckOutLimitTime[colIndex] = tDelay;
+                            CheckOutLimitTime[colIndex] = time;
                             break;
                     }
                     setMultipleCells(rowIndex, colIndex, val, gr);
