@@ -412,7 +412,7 @@ namespace RenreTor
                     double valC = 0;
                     getCell(rowIndex, colIndex, ref valC);
                     int checkIn = getIntValue(valC, 65535);
-                    getCell(0, colIndex, ref val);
+                    getCell((int)PreemptInputRowNames.DetectorType, colIndex, ref val);
                     if (ParseDetectorType(val) == 1)
                     {
                         if (vars.detNums.Contains(checkIn))
