@@ -161,9 +161,9 @@ namespace RenreTor
 
             //Check if value is a valid int
             string newVal = "";
-            double getter = 0;
-            getCell(rowIndex, colIndex, ref getter);
-            int val = getIntValue(getter, 255); 
+            double cellValue = 0;
+            getCell(rowIndex, colIndex, ref cellValue);
+            int val = getIntValue(cellValue, 255); 
             if (val != 0)
                 newVal = "" + val;
 
