@@ -197,7 +197,7 @@ namespace RenreTor
         {
             string val = ""; VarsTransitGreenTime v;
             v = ver ? this.vars : this.bVars;
-            if (row == 0)
+            if (row == (int)TransMinGreenRowNames.TransMinGreen)
                 val = ConvertValToString(v.MinGreen[col]);
             return val;
         }//GetStoredValueAsString
