@@ -207,31 +207,31 @@ namespace RenreTor
             vars.readFromFile(reader);
             for(int index = 0; index<8; index++)
             {
-                grid.Rows[13].Cells[index].Value = ParseDetectorType(DetectorType[index]);
-                grid.Rows[3].Cells[index].Value = DelayTime[index];
-                grid.Rows[4].Cells[index].Value = ExtendTime[index];
-                grid.Rows[5].Cells[index].Value = TravelTime[index];
-                grid.Rows[6].Cells[index].Value = TravelTimeSlack[index];
-                grid.Rows[7].Cells[index].Value = AdjustStep[index];
-                grid.Rows[8].Cells[index].Value = AdjustMax[index];
-                grid.Rows[10].Cells[index].Value = Lateness[index];
-                grid.Rows[11].Cells[index].Value = CheckoutLimit[index];
-                grid.Rows[12].Cells[index].Value = ParseCheckoutMode(CheckoutMode[index]);
-                grid.Rows[9].Cells[index].Value = CallingPoint[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectType].Cells[index].Value = ParseDetectorType(DetectorType[index]);
+                grid.Rows[(int)TransDetectRowNames.TransDetectDelay].Cells[index].Value = DelayTime[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectExtend].Cells[index].Value = ExtendTime[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectTravelTime].Cells[index].Value = TravelTime[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectTravelTimeSlack].Cells[index].Value = TravelTimeSlack[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectAdjustStep].Cells[index].Value = AdjustStep[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectAdjustMax].Cells[index].Value = AdjustMax[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectLateness].Cells[index].Value = Lateness[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectCheckOutLimit].Cells[index].Value = CheckoutLimit[index];
+                grid.Rows[(int)TransDetectRowNames.TransDetectCOMode].Cells[index].Value = ParseCheckoutMode(CheckoutMode[index]);
+                grid.Rows[(int)TransDetectRowNames.TransDetectCallPoint].Cells[index].Value = CallingPoint[index];
                 if (PresenceNumber[index] == 0) PresenceNumber[index] = (301 + index);
                 if (CheckinNumber[index] == 0) CheckinNumber[index] = (311 + index);
                 if (CheckoutNumber[index] == 0) CheckoutNumber[index] = (321 + index);
                 if (DetectorType[index] == 1)
                 {
-                    grid.Rows[15].Cells[index].Value = CheckinNumber[index];
-                    grid.Rows[16].Cells[index].Value = CheckoutNumber[index];
+                    grid.Rows[(int)TransDetectRowNames.TransDetectCheckIn].Cells[index].Value = CheckinNumber[index];
+                    grid.Rows[(int)TransDetectRowNames.TransDetectCheckOut].Cells[index].Value = CheckoutNumber[index];
                 }
                 else
-                    grid.Rows[14].Cells[index].Value = PresenceNumber[index] + "";
+                    grid.Rows[(int)TransDetectRowNames.TransDetectPresence].Cells[index].Value = PresenceNumber[index] + "";
             }
-            setValue(0, Call, 8);
-            setPedValue(1, CallLRV, 8);
-            setOVLValue(2, CheckOut, 8);
+            setValue((int)TransDetectRowNames.TransDetectCall, Call, 8);
+            setPedValue((int)TransDetectRowNames.TransDetectCallLRV, CallLRV, 8);
+            setOVLValue((int)TransDetectRowNames.TransDetect, CheckOut, 8);
             bVars.Copy(vars);            
         }
 
@@ -243,24 +243,24 @@ namespace RenreTor
             {
                 string Type = "";
                 string Mode = "";
-                getCell(13, col, ref Type);
-                getCell(12, col, ref Mode);
-                getCell(3, col, ref DelayTime[col]);
-                getCell(4, col, ref ExtendTime[col]);
-                getCell(5, col, ref TravelTime[col]);
-                getCell(6, col, ref TravelTimeSlack[col]);
-                getCell(7, col, ref AdjustStep[col]);
-                getCell(8, col, ref AdjustMax[col]);
-                getCell(10, col, ref Lateness[col]);
-                getCell(11, col, ref CheckoutLimit[col]);
-                getCell(9, col, ref CallingPoint[col]);
+                getCell((int)TransDetectRowNames.TransDetectType, col, ref Type);
+                getCell((int)TransDetectRowNames.TransDetectCOMode, col, ref Mode);
+                getCell((int)TransDetectRowNames.TransDetectDelay, col, ref DelayTime[col]);
+                getCell((int)TransDetectRowNames.TransDetectExtend, col, ref ExtendTime[col]);
+                getCell((int)TransDetectRowNames.TransDetectTravelTime, col, ref TravelTime[col]);
+                getCell((int)TransDetectRowNames.TransDetectTravelTimeSlack, col, ref TravelTimeSlack[col]);
+                getCell((int)TransDetectRowNames.TransDetectAdjustStep, col, ref AdjustStep[col]);
+                getCell((int)TransDetectRowNames.TransDetectAdjustMax, col, ref AdjustMax[col]);
+                getCell((int)TransDetectRowNames.TransDetectLateness, col, ref Lateness[col]);
+                getCell((int)TransDetectRowNames.TransDetectCheckOutLimit, col, ref CheckoutLimit[col]);
+                getCell((int)TransDetectRowNames.TransDetectCallPoint, col, ref CallingPoint[col]);
           
                 DetectorType[col] = ParseDetectorType(Type);
                 CheckoutMode[col] = ParseCheckoutMode(Mode);
             }
-            Call = GetValue(0, 8);
-            CallLRV = GetPedValue(1, 8);
-            CheckOut = GetOVLValue(2, 8);
+            Call = GetValue((int)TransDetectRowNames.TransDetectCall, 8);
+            CallLRV = GetPedValue((int)TransDetectRowNames.TransDetectCallLRV, 8);
+            CheckOut = GetOVLValue((int)TransDetectRowNames.TransDetect, 8);
             vars.writeToFile(writer);
             bVars.Copy(vars);
             return true;
@@ -312,9 +312,9 @@ namespace RenreTor
             lockRow();
             for (int i = 0; i < grid.Columns.Count; i++)
             {          
-                grid.Rows[13].Cells[i].Value = "Checkin / Checkout";
-                grid.Rows[15].Cells[i].Value = CheckinNumber[i];
-                grid.Rows[16].Cells[i].Value = CheckoutNumber[i];
+                grid.Rows[(int)TransDetectRowNames.TransDetectType].Cells[i].Value = "Checkin / Checkout";
+                grid.Rows[(int)TransDetectRowNames.TransDetectCheckIn].Cells[i].Value = CheckinNumber[i];
+                grid.Rows[(int)TransDetectRowNames.TransDetectCheckOut].Cells[i].Value = CheckoutNumber[i];
             }
         }
 
@@ -326,10 +326,10 @@ namespace RenreTor
                 clear(grid);
                 for (int i = 0; i < grid.Columns.Count; i++)
                 {
-                    grid.Rows[13].Cells[i].Value = "Checkin / Checkout";
-                    grid.Rows[15].Cells[i].Value = CheckinNumber[i];
-                    grid.Rows[16].Cells[i].Value = CheckoutNumber[i];
-                    grid.Rows[14].Cells[i].Value = "";
+                    grid.Rows[(int)TransDetectRowNames.TransDetectType].Cells[i].Value = "Checkin / Checkout";
+                    grid.Rows[(int)TransDetectRowNames.TransDetectCheckIn].Cells[i].Value = CheckinNumber[i];
+                    grid.Rows[(int)TransDetectRowNames.TransDetectCheckOut].Cells[i].Value = CheckoutNumber[i];
+                    grid.Rows[(int)TransDetectRowNames.TransDetectPresence].Cells[i].Value = "";
                 }
                 UnLock();
             }
@@ -341,7 +341,7 @@ namespace RenreTor
         {
             for (int i = 0; i < g.Rows.Count; i++)
             {
-                if (i != 14 && i != 15 && i != 16)
+                if (i != (int)TransDetectRowNames.TransDetectPresence && i != (int)TransDetectRowNames.TransDetectCheckIn && i != (int)TransDetectRowNames.TransDetectCheckOut)
                 {
                     for (int c = 0; c < g.Columns.Count; c++)
                     {
@@ -356,10 +356,10 @@ namespace RenreTor
 
             for (int i = 0; i < grid.Columns.Count; i++)
             {
-                grid.Rows[13].Cells[i].Value = "Checkin / Checkout";
-                grid.Rows[15].Cells[i].Value = CheckinNumber[i];
-                grid.Rows[16].Cells[i].Value = CheckoutNumber[i];
-                grid.Rows[14].Cells[i].Value = "";
+                grid.Rows[(int)TransDetectRowNames.TransDetectType].Cells[i].Value = "Checkin / Checkout";
+                grid.Rows[(int)TransDetectRowNames.TransDetectCheckIn].Cells[i].Value = CheckinNumber[i];
+                grid.Rows[(int)TransDetectRowNames.TransDetectCheckOut].Cells[i].Value = CheckoutNumber[i];
+                grid.Rows[(int)TransDetectRowNames.TransDetectPresence].Cells[i].Value = "";
             }
         }
 
@@ -374,7 +374,7 @@ namespace RenreTor
             sgNums[index] = SG;
             sgList.Items.Clear();
             for (int i = 0; i < grid.Columns.Count; i++)
-                ((ExtendedDGVCell)grid.Rows[0].Cells[i]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)TransDetectRowNames.TransDetectCall].Cells[i]).validate(oldSG, SG, index);
         }
 
         private string ParseDetectorType(int i)
