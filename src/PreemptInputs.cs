@@ -254,11 +254,11 @@ namespace RenreTor
             addTextRow("Locked Call", false);
             for (int i = 0; i < grid.Columns.Count; i++)
             {
-                grid.Rows[0].Cells[i].Value = "Presence";
-                grid.Rows[2].Cells[i].Value = "";
-                grid.Rows[3].Cells[i].Value = "";
-                grid.Rows[1].Cells[i].Value = Presence[i].ToString();
-                grid.Rows[8].Cells[i].Value = "Yes";
+                grid.Rows[(int)PreemptInputRowNames.DetectorType].Cells[i].Value = "Presence";
+                grid.Rows[(int)PreemptInputRowNames.CheckIn].Cells[i].Value = "";
+                grid.Rows[(int)PreemptInputRowNames.CheckOut].Cells[i].Value = "";
+                grid.Rows[(int)PreemptInputRowNames.Presence].Cells[i].Value = Presence[i].ToString();
+                grid.Rows[(int)PreemptInputRowNames.LockedCall].Cells[i].Value = "Yes";
             }
         }
 
@@ -270,11 +270,11 @@ namespace RenreTor
                 clear(grid);
                 for (int i = 0; i < grid.Columns.Count; i++)
                 {
-                    grid.Rows[0].Cells[i].Value = "Presence";
-                    grid.Rows[2].Cells[i].Value = "";
-                    grid.Rows[3].Cells[i].Value = "";
-                    grid.Rows[1].Cells[i].Value = Presence[i].ToString();
-                    grid.Rows[8].Cells[i].Value = "Yes";
+                    grid.Rows[(int)PreemptInputRowNames.DetectorType].Cells[i].Value = "Presence";
+                    grid.Rows[(int)PreemptInputRowNames.CheckIn].Cells[i].Value = "";
+                    grid.Rows[(int)PreemptInputRowNames.CheckOut].Cells[i].Value = "";
+                    grid.Rows[(int)PreemptInputRowNames.Presence].Cells[i].Value = Presence[i].ToString();
+                    grid.Rows[(int)PreemptInputRowNames.LockedCall].Cells[i].Value = "Yes";
                 }
                 UnLock();
             }
@@ -285,7 +285,7 @@ namespace RenreTor
         {
             for (int r = 0; r < g.Rows.Count; r++)
             {
-                if(r != 1 && r != 2 && r != 3)
+                if(r != (int)PreemptInputRowNames.Presence && r != (int)PreemptInputRowNames.CheckIn && r != (int)PreemptInputRowNames.CheckOut)
                 { 
                     for (int c = 0; c < g.Columns.Count; c++)
                     {
@@ -299,11 +299,11 @@ namespace RenreTor
             }
             for (int i = 0; i < grid.Columns.Count; i++)
             {
-                grid.Rows[0].Cells[i].Value = "Presence";
-                grid.Rows[2].Cells[i].Value = "";
-                grid.Rows[3].Cells[i].Value = "";
-                grid.Rows[1].Cells[i].Value = Presence[i];
-                grid.Rows[8].Cells[i].Value = "Yes";
+                grid.Rows[(int)PreemptInputRowNames.DetectorType].Cells[i].Value = "Presence";
+                grid.Rows[(int)PreemptInputRowNames.CheckIn].Cells[i].Value = "";
+                grid.Rows[(int)PreemptInputRowNames.CheckOut].Cells[i].Value = "";
+                grid.Rows[(int)PreemptInputRowNames.Presence].Cells[i].Value = Presence[i];
+                grid.Rows[(int)PreemptInputRowNames.LockedCall].Cells[i].Value = "Yes";
             }            
         }
         public override void revert()
