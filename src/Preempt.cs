@@ -137,9 +137,9 @@ namespace RenreTor {
 
             for (int i = 0; i < PreemptSize; i++) {
                 setListBox(Preempt1RowNames.ChangePhaseNext);
-                grid.Rows[2].Cells[i].Value = ParseChangePhsNxt(this.ChangePhaseNext[i]);
+                grid.Rows[(int)Preempt1RowNames.ChangePhaseNext].Cells[i].Value = ParseChangePhsNxt(this.ChangePhaseNext[i]);
                 setListBox(Preempt1RowNames.PreemptInputs);
-                setinputValue(4, PreemptInputs, PreemptSize);
+                setinputValue((int)Preempt1RowNames.PreemptInputs, PreemptInputs, PreemptSize);
             }
 
 
@@ -278,8 +278,8 @@ namespace RenreTor {
             addTextRow("Start Ped Clr", true);
 
             for (int i = 0; i < grid.Columns.Count; i++) {
-                grid.Rows[0].Cells[i].Value = "No";
-                grid.Rows[1].Cells[i].Value = "Normal";
+                grid.Rows[(int)Preempt1RowNames.Enabled].Cells[i].Value = "No";
+                grid.Rows[(int)Preempt1RowNames.ExitMode].Cells[i].Value = "Normal";
             }
         }
 
@@ -305,8 +305,8 @@ namespace RenreTor {
             int oldSG = sgNums[index];
             sgNums[index] = SG;
             for (int i = 0; i < PreemptSize; i++) {
-                ((ExtendedDGVCell)grid.Rows[3].Cells[i]).validate(oldSG, SG, index);
-                ((ExtendedDGVCell)grid2.Rows[2].Cells[i]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)Preempt1RowNames.EnablePhases].Cells[i]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid2.Rows[(int)Preempt2RowNames.ZeroPhaseGreen].Cells[i]).validate(oldSG, SG, index);
             }
         }
 
@@ -315,8 +315,8 @@ namespace RenreTor {
             pedsgNums[index] = SG;
 
             for (int i = 0; i < PreemptSize; i++) {
-                ((ExtendedDGVCell)grid2.Rows[0].Cells[i]).validate(oldSG, SG, index);
-                ((ExtendedDGVCell)grid2.Rows[1].Cells[i]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid2.Rows[(int)Preempt2RowNames.ZeroPhaseWalk].Cells[i]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid2.Rows[(int)Preempt2RowNames.ZeroPhasePedClr].Cells[i]).validate(oldSG, SG, index);
             }
         }
 
@@ -325,7 +325,7 @@ namespace RenreTor {
             overlapNums[index] = SG;
 
             for (int i = 0; i < PreemptSize; i++)
-                ((ExtendedDGVCell)grid2.Rows[3].Cells[i]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid2.Rows[(int)Preempt2RowNames.ZeroOVLGreen].Cells[i]).validate(oldSG, SG, index);
         }
 
         /// <summary>
@@ -340,34 +340,34 @@ namespace RenreTor {
             vars.readFromFile(reader);
             for (int i = 0; i < PreemptSize; i++) {
                 setListBox(Preempt1RowNames.Enabled);
-                grid.Rows[0].Cells[i].Value = ParseEnabled(Enabled[i]);
+                grid.Rows[(int)Preempt1RowNames.Enabled].Cells[i].Value = ParseEnabled(Enabled[i]);
                 setListBox(Preempt1RowNames.ExitMode);
-                grid.Rows[1].Cells[i].Value = ParseExitMode(ExitMode[i]);
+                grid.Rows[(int)Preempt1RowNames.ExitMode].Cells[i].Value = ParseExitMode(ExitMode[i]);
                 setListBox(Preempt1RowNames.ChangePhaseNext);
-                grid.Rows[2].Cells[i].Value = ParseChangePhsNxt(ChangePhaseNext[i]);
-                grid.Rows[5].Cells[i].Value = StartGreen[i];
-                grid.Rows[6].Cells[i].Value = StartWalk[i];
-                grid.Rows[7].Cells[i].Value = StartPedClr[i];
-                grid2.Rows[4].Cells[i].Value = ReserviceInSame[i];
-                grid2.Rows[5].Cells[i].Value = ReserviceInAll[i];
-                grid2.Rows[6].Cells[i].Value = ServicePriority[i];
+                grid.Rows[(int)Preempt1RowNames.ChangePhaseNext].Cells[i].Value = ParseChangePhsNxt(ChangePhaseNext[i]);
+                grid.Rows[(int)Preempt1RowNames.StartGreen].Cells[i].Value = StartGreen[i];
+                grid.Rows[(int)Preempt1RowNames.StartWalk].Cells[i].Value = StartWalk[i];
+                grid.Rows[(int)Preempt1RowNames.StartPedClr].Cells[i].Value = StartPedClr[i];
+                grid2.Rows[(int)Preempt2RowNames.ReserviceInSame].Cells[i].Value = ReserviceInSame[i];
+                grid2.Rows[(int)Preempt2RowNames.ReserviceInAll].Cells[i].Value = ReserviceInAll[i];
+                grid2.Rows[(int)Preempt2RowNames.ServicePriority].Cells[i].Value = ServicePriority[i];
             }
 
             currentGrid = grid;
             setListBox(Preempt1RowNames.EnablePhases);
-            setValue(3, EnablePhases, PreemptSize);
+            setValue((int)Preempt1RowNames.EnablePhases, EnablePhases, PreemptSize);
             setListBox(Preempt1RowNames.PreemptInputs);
-            setinputValue(4, PreemptInputs, PreemptSize);
+            setinputValue((int)Preempt1RowNames.PreemptInputs, PreemptInputs, PreemptSize);
             
             currentGrid = grid2;
             setListBox(Preempt2RowNames.ZeroPhaseWalk);
-            setPedValue(0, ZeroPhaseWalk, PreemptSize);
+            setPedValue((int)Preempt2RowNames.ZeroPhaseWalk, ZeroPhaseWalk, PreemptSize);
             setListBox(Preempt2RowNames.ZeroPhasePedClr);
-            setPedValue(1, ZeroPhaseClear, PreemptSize);
+            setPedValue((int)Preempt2RowNames.ZeroPhasePedClr, ZeroPhaseClear, PreemptSize);
             setListBox(Preempt2RowNames.ZeroPhaseGreen);
-            setValue(2, ZeroPhaseGreen, PreemptSize);
+            setValue((int)Preempt2RowNames.ZeroPhaseGreen, ZeroPhaseGreen, PreemptSize);
             setListBox(Preempt2RowNames.ZeroOVLGreen);
-            setOVLValue(3, ZeroOvlGreen, PreemptSize);
+            setOVLValue((int)Preempt2RowNames.ZeroOVLGreen, ZeroOvlGreen, PreemptSize);
             
 
             bVars.Copy(vars); // used for revert
@@ -388,17 +388,17 @@ namespace RenreTor {
                 string enabled = "";
                 string exit = "";
                 string change = "";
-                getCell(0, i, ref enabled, grid);
-                getCell(1, i, ref exit, grid);
-                getCell(2, i, ref change, grid);
-                getCell(5, i, ref StartGreen[i], grid);
-                getCell(6, i, ref StartWalk[i], grid);
-                getCell(7, i, ref StartPedClr[i], grid);
+                getCell((int)Preempt1RowNames.Enabled, i, ref enabled, grid);
+                getCell((int)Preempt1RowNames.ExitMode, i, ref exit, grid);
+                getCell((int)Preempt1RowNames.ChangePhaseNext, i, ref change, grid);
+                getCell((int)Preempt1RowNames.StartGreen, i, ref StartGreen[i], grid);
+                getCell((int)Preempt1RowNames.StartWalk, i, ref StartWalk[i], grid);
+                getCell((int)Preempt1RowNames.StartPedClr, i, ref StartPedClr[i], grid);
 
                 // table 2 stuff
-                getCell(4, i, ref ReserviceInSame[i], grid2);
-                getCell(5, i, ref ReserviceInAll[i], grid2);
-                getCell(6, i, ref ServicePriority[i], grid2);
+                getCell((int)Preempt2RowNames.ReserviceInSame, i, ref ReserviceInSame[i], grid2);
+                getCell((int)Preempt2RowNames.ReserviceInAll, i, ref ReserviceInAll[i], grid2);
+                getCell((int)Preempt2RowNames.ServicePriority, i, ref ServicePriority[i], grid2);
 
                 Enabled[i] = ParseEnabled(enabled);
                 ExitMode[i] = ParseExitMode(exit);
@@ -406,15 +406,15 @@ namespace RenreTor {
             }
 
             currentGrid = grid;
-            EnablePhases = GetValue(3, PreemptSize);
-            PreemptInputs = GetinputValue(4, PreemptSize);
+            EnablePhases = GetValue((int)Preempt1RowNames.EnablePhases, PreemptSize);
+            PreemptInputs = GetinputValue((int)Preempt1RowNames.PreemptInputs, PreemptSize);
             
 
             currentGrid = grid2;
-            ZeroPhaseWalk = GetPedValue(0, PreemptSize);
-            ZeroPhaseClear = GetPedValue(1, PreemptSize);
-            ZeroPhaseGreen = GetValue(2, PreemptSize);
-            ZeroOvlGreen = GetOVLValue(3, PreemptSize);
+            ZeroPhaseWalk = GetPedValue((int)Preempt2RowNames.ZeroPhaseWalk, PreemptSize);
+            ZeroPhaseClear = GetPedValue((int)Preempt2RowNames.ZeroPhasePedClr, PreemptSize);
+            ZeroPhaseGreen = GetValue((int)Preempt2RowNames.ZeroPhaseGreen, PreemptSize);
+            ZeroOvlGreen = GetOVLValue((int)Preempt2RowNames.ZeroOVLGreen, PreemptSize);
 
             vars.writeToFile(writer);
             bVars.Copy(vars);
@@ -740,8 +740,8 @@ namespace RenreTor {
                 clear(grid2);
 
                 for (int i = 0; i < grid.Columns.Count; i++) {
-                    grid.Rows[0].Cells[i].Value = "No";
-                    grid.Rows[1].Cells[i].Value = "Normal";
+                    grid.Rows[(int)Preempt1RowNames.Enabled].Cells[i].Value = "No";
+                    grid.Rows[(int)Preempt1RowNames.ExitMode].Cells[i].Value = "Normal";
                 }
                 UnLock();
             }
