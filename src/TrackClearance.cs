@@ -191,8 +191,8 @@ namespace RenreTor
             sgNums[index] = SG;
             for (int i = 0; i < PreemptSize; i++)
             {
-                ((ExtendedDGVCell)grid.Rows[1].Cells[i]).validate(prevVal, SG, index);
-                ((ExtendedDGVCell)grid2.Rows[1].Cells[i]).validate(prevVal, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)TrackClearance1RowNames.TCVehSGs].Cells[i]).validate(prevVal, SG, index);
+                ((ExtendedDGVCell)grid2.Rows[(int)TrackClearance2RowNames.TCVehSGs].Cells[i]).validate(prevVal, SG, index);
             }
             
         }
@@ -203,8 +203,8 @@ namespace RenreTor
             pedsgNums[index] = SG;
             for (int i = 0; i < PreemptSize; i++)
             {
-                ((ExtendedDGVCell)grid.Rows[2].Cells[i]).validate(prevVal, SG, index);
-                ((ExtendedDGVCell)grid2.Rows[2].Cells[i]).validate(prevVal, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)TrackClearance1RowNames.TCPedSGs].Cells[i]).validate(prevVal, SG, index);
+                ((ExtendedDGVCell)grid2.Rows[(int)TrackClearance2RowNames.TCPedSGs].Cells[i]).validate(prevVal, SG, index);
             }
             
         }
@@ -215,8 +215,8 @@ namespace RenreTor
             overlapNums[index] = SG;
             for (int i = 0; i < PreemptSize; i++)
             {
-                ((ExtendedDGVCell)grid.Rows[3].Cells[i]).validate(prevVal, SG, index);
-                ((ExtendedDGVCell)grid2.Rows[3].Cells[i]).validate(prevVal, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)TrackClearance1RowNames.TCOvlSGs].Cells[i]).validate(prevVal, SG, index);
+                ((ExtendedDGVCell)grid2.Rows[(int)TrackClearance2RowNames.TCOvlSGs].Cells[i]).validate(prevVal, SG, index);
             }
             
         }
@@ -230,31 +230,31 @@ namespace RenreTor
 
             for (int i = 0; i < PreemptSize; i++)
             {
-                grid.Rows[0].Cells[i].Value = TrackClearance1[i];
-                grid2.Rows[0].Cells[i].Value = TrackClearance2[i];
+                grid.Rows[(int)TrackClearance1RowNames.TrackClearance].Cells[i].Value = TrackClearance1[i];
+                grid2.Rows[(int)TrackClearance2RowNames.TrackClearance].Cells[i].Value = TrackClearance2[i];
             }
 
             currentGrid = grid;
 
-            setListBox(grid.Rows[1].HeaderCell.Value.ToString(), sgList);
-            setValue(1, TC1VehPermit, PreemptSize);
+            setListBox(grid.Rows[(int)TrackClearance1RowNames.TCVehSGs].HeaderCell.Value.ToString(), sgList);
+            setValue((int)TrackClearance1RowNames.TCVehSGs, TC1VehPermit, PreemptSize);
 
-            setListBox(grid.Rows[2].HeaderCell.Value.ToString(), sgList);
-            setPedValue(2, TC1PedPermit, PreemptSize);
+            setListBox(grid.Rows[(int)TrackClearance1RowNames.TCPedSGs].HeaderCell.Value.ToString(), sgList);
+            setPedValue((int)TrackClearance1RowNames.TCPedSGs, TC1PedPermit, PreemptSize);
 
-            setListBox(grid.Rows[3].HeaderCell.Value.ToString(), sgList);
-            setOVLValue(3, TC1OvlPermit, PreemptSize);
+            setListBox(grid.Rows[(int)TrackClearance1RowNames.TCOvlSGs].HeaderCell.Value.ToString(), sgList);
+            setOVLValue((int)TrackClearance1RowNames.TCOvlSGs, TC1OvlPermit, PreemptSize);
 
             currentGrid = grid2;
 
-            setListBox(grid2.Rows[1].HeaderCell.Value.ToString(), sgList2);
-            setValue(1, TC2VehPermit, PreemptSize);
+            setListBox(grid2.Rows[(int)TrackClearance2RowNames.TCVehSGs].HeaderCell.Value.ToString(), sgList2);
+            setValue((int)TrackClearance2RowNames.TCVehSGs, TC2VehPermit, PreemptSize);
 
-            setListBox(grid2.Rows[2].HeaderCell.Value.ToString(), sgList2);
-            setPedValue(2, TC2PedPermit, PreemptSize);
+            setListBox(grid2.Rows[(int)TrackClearance2RowNames.TCPedSGs].HeaderCell.Value.ToString(), sgList2);
+            setPedValue((int)TrackClearance2RowNames.TCPedSGs, TC2PedPermit, PreemptSize);
 
-            setListBox(grid2.Rows[3].HeaderCell.Value.ToString(), sgList2);
-            setOVLValue(3, TC2OvlPermit, PreemptSize);
+            setListBox(grid2.Rows[(int)TrackClearance2RowNames.TCOvlSGs].HeaderCell.Value.ToString(), sgList2);
+            setOVLValue((int)TrackClearance2RowNames.TCOvlSGs, TC2OvlPermit, PreemptSize);
 
             bVars.Copy(vars);
         }
@@ -266,21 +266,21 @@ namespace RenreTor
             grid2.EndEdit();
             for (int i = 0; i < PreemptSize; i++)
             {
-                getCell(0, i, ref TrackClearance1[i], grid);
-                getCell(0, i, ref TrackClearance2[i], grid2);
+                getCell((int)TrackClearance1RowNames.TrackClearance, i, ref TrackClearance1[i], grid);
+                getCell((int)TrackClearance2RowNames.TrackClearance, i, ref TrackClearance2[i], grid2);
             }
 
             currentGrid = grid;
 
-            TC1VehPermit = GetValue(1, PreemptSize);
-            TC1PedPermit = GetPedValue(2,PreemptSize);
-            TC1OvlPermit = GetOVLValue(3, PreemptSize);
+            TC1VehPermit = GetValue((int)TrackClearance1RowNames.TCVehSGs, PreemptSize);
+            TC1PedPermit = GetPedValue((int)TrackClearance1RowNames.TCPedSGs,PreemptSize);
+            TC1OvlPermit = GetOVLValue((int)TrackClearance1RowNames.TCOvlSGs, PreemptSize);
 
             currentGrid = grid2;
 
-            TC2VehPermit = GetValue(1, PreemptSize);
-            TC2PedPermit = GetPedValue(2, PreemptSize);
-            TC2OvlPermit = GetOVLValue(3, PreemptSize);
+            TC2VehPermit = GetValue((int)TrackClearance2RowNames.TCVehSGs, PreemptSize);
+            TC2PedPermit = GetPedValue((int)TrackClearance2RowNames.TCPedSGs, PreemptSize);
+            TC2OvlPermit = GetOVLValue((int)TrackClearance2RowNames.TCOvlSGs, PreemptSize);
 
             vars.writeToFile(writer);
             bVars.Copy(vars);
