@@ -187,8 +187,8 @@ namespace RenreTor
 
 			for (int j = 0; j < PreemptSize; j++)
 			{
-				((ExtendedDGVCell)grid.Rows[0].Cells[j]).validate(prev, SG, index);
-				((ExtendedDGVCell)grid2.Rows[0].Cells[j]).validate(prev, SG, index);
+				((ExtendedDGVCell)grid.Rows[(int)PreemptExit1RowNames.DwellVehSGs].Cells[j]).validate(prev, SG, index);
+				((ExtendedDGVCell)grid2.Rows[(int)PreemptExit2RowNames.ExitVehSGs].Cells[j]).validate(prev, SG, index);
 			}
 		}
 		public void updatePedSG(int index, int SG)
@@ -198,8 +198,8 @@ namespace RenreTor
 
 			for (int j = 0; j < PreemptSize; j++)
 			{
-				((ExtendedDGVCell)grid.Rows[1].Cells[j]).validate(prev, SG, index);
-				((ExtendedDGVCell)grid2.Rows[1].Cells[j]).validate(prev, SG, index);
+				((ExtendedDGVCell)grid.Rows[(int)PreemptExit1RowNames.DwellPedSGs].Cells[j]).validate(prev, SG, index);
+				((ExtendedDGVCell)grid2.Rows[(int)PreemptExit2RowNames.ExitPedSGs].Cells[j]).validate(prev, SG, index);
 			}
 		}
 		public void updateOvlSG(int index, int SG)
@@ -209,7 +209,7 @@ namespace RenreTor
 
 			for (int j = 0; j < PreemptSize; j++)
 			{
-				((ExtendedDGVCell)grid.Rows[2].Cells[j]).validate(prev, SG, index);
+				((ExtendedDGVCell)grid.Rows[(int)PreemptExit1RowNames.DwellOVLSGs].Cells[j]).validate(prev, SG, index);
 			}
 		}
 
@@ -224,33 +224,33 @@ namespace RenreTor
 
 			// dwells
 			currentGrid = grid;
-			if (grid.Rows[1].HeaderCell.Value != null)
+			if (grid.Rows[(int)PreemptExit1RowNames.DwellPedSGs].HeaderCell.Value != null)
 			{
-				setListBox(grid.Rows[1].HeaderCell.Value.ToString(), sgList);
-				setPedValue(1, DwellPedPermit, PreemptSize);
+				setListBox(grid.Rows[(int)PreemptExit1RowNames.DwellPedSGs].HeaderCell.Value.ToString(), sgList);
+				setPedValue((int)PreemptExit1RowNames.DwellPedSGs, DwellPedPermit, PreemptSize);
 			}
-			if (grid.Rows[0].HeaderCell.Value != null)
+			if (grid.Rows[(int)PreemptExit1RowNames.DwellVehSGs].HeaderCell.Value != null)
 			{
-				setListBox(grid.Rows[0].HeaderCell.Value.ToString(), sgList);
-				setValue(0, DwellVehPermit, PreemptSize);
+				setListBox(grid.Rows[(int)PreemptExit1RowNames.DwellVehSGs].HeaderCell.Value.ToString(), sgList);
+				setValue((int)PreemptExit1RowNames.DwellVehSGs, DwellVehPermit, PreemptSize);
 			}
-			if (grid.Rows[2].HeaderCell.Value != null)
+			if (grid.Rows[(int)PreemptExit1RowNames.DwellOVLSGs].HeaderCell.Value != null)
 			{
-				setListBox(grid.Rows[2].HeaderCell.Value.ToString(), sgList);
-				setOVLValue(2, DwellOvlPermit, PreemptSize);
+				setListBox(grid.Rows[(int)PreemptExit1RowNames.DwellOVLSGs].HeaderCell.Value.ToString(), sgList);
+				setOVLValue((int)PreemptExit1RowNames.DwellOVLSGs, DwellOvlPermit, PreemptSize);
 			}
 
 			// exits
 			currentGrid = grid2;
-			if (grid2.Rows[1].HeaderCell.Value != null)
+			if (grid2.Rows[(int)PreemptExit2RowNames.ExitPedSGs].HeaderCell.Value != null)
 			{
-				setListBox(grid2.Rows[1].HeaderCell.Value.ToString(), sgList2);
-				setPedValue(1, ExitPedPermit, PreemptSize);
+				setListBox(grid2.Rows[(int)PreemptExit2RowNames.ExitPedSGs].HeaderCell.Value.ToString(), sgList2);
+				setPedValue((int)PreemptExit2RowNames.ExitPedSGs, ExitPedPermit, PreemptSize);
 			}
-			if (grid2.Rows[0].HeaderCell.Value != null)
+			if (grid2.Rows[(int)PreemptExit2RowNames.ExitVehSGs].HeaderCell.Value != null)
 			{
-				setListBox(grid2.Rows[0].HeaderCell.Value.ToString(), sgList2);
-				setValue(0, ExitVehPermit, PreemptSize);
+				setListBox(grid2.Rows[(int)PreemptExit2RowNames.ExitVehSGs].HeaderCell.Value.ToString(), sgList2);
+				setValue((int)PreemptExit2RowNames.ExitVehSGs, ExitVehPermit, PreemptSize);
 			}
 
 			bVars.Copy(vars);
@@ -265,14 +265,14 @@ namespace RenreTor
 
 			// dwells
 			currentGrid = grid;
-			DwellPedPermit = GetPedValue(1, PreemptSize);
-			DwellVehPermit = GetValue(0, PreemptSize);
-			DwellOvlPermit = GetOVLValue(2, PreemptSize);
+			DwellPedPermit = GetPedValue((int)PreemptExit1RowNames.DwellPedSGs, PreemptSize);
+			DwellVehPermit = GetValue((int)PreemptExit1RowNames.DwellVehSGs, PreemptSize);
+			DwellOvlPermit = GetOVLValue((int)PreemptExit1RowNames.DwellOVLSGs, PreemptSize);
 
 			// exits
 			currentGrid = grid2;
-			ExitPedPermit = GetPedValue(1, PreemptSize);
-			ExitVehPermit = GetValue(0, PreemptSize);
+			ExitPedPermit = GetPedValue((int)PreemptExit2RowNames.ExitPedSGs, PreemptSize);
+			ExitVehPermit = GetValue((int)PreemptExit2RowNames.ExitVehSGs, PreemptSize);
 
 			vars.writeToFile(writer);
 
