@@ -98,10 +98,10 @@ namespace RenreTor
             clear();
             grid.CancelEdit();
             vars.readFromFile(reader);
-            grid.Rows[0].Cells[0].Value = DetectorSlack;
-            grid.Rows[1].Cells[0].Value = DetectorThreshold;
-            grid.Rows[2].Cells[0].Value = ParseAltSequence(FreeAltSequence);
-            grid.Rows[3].Cells[0].Value = ParseAltSequence(CoordAltSequence);
+            grid.Rows[(int)TransitGlobalsRowNames.DetectorSlack].Cells[0].Value = DetectorSlack;
+            grid.Rows[(int)TransitGlobalsRowNames.DetectorThreshold].Cells[0].Value = DetectorThreshold;
+            grid.Rows[(int)TransitGlobalsRowNames.FreeAltSequence].Cells[0].Value = ParseAltSequence(FreeAltSequence);
+            grid.Rows[(int)TransitGlobalsRowNames.CoordAltSequence].Cells[0].Value = ParseAltSequence(CoordAltSequence);
             bVars.Copy(vars);
         }
 
@@ -114,16 +114,16 @@ namespace RenreTor
                 string freealt = "", coordalt = "";
                 int slack = 0, threshold = 0;
 
-                this.getCell(0, 0, ref slack);
+                this.getCell((int)TransitGlobalsRowNames.DetectorSlack, 0, ref slack);
                 DetectorSlack = slack;
 
-                this.getCell(1, 0, ref threshold);
+                this.getCell((int)TransitGlobalsRowNames.DetectorThreshold, 0, ref threshold);
                 DetectorThreshold = threshold;
 
-                this.getCell(2, 0, ref freealt);
+                this.getCell((int)TransitGlobalsRowNames.FreeAltSequence, 0, ref freealt);
                 FreeAltSequence = ParseAltSequence(freealt);
 
-                this.getCell(3, 0, ref coordalt);
+                this.getCell((int)TransitGlobalsRowNames.CoordAltSequence, 0, ref coordalt);
                 CoordAltSequence = ParseAltSequence(coordalt);
             }
 
