@@ -73,7 +73,7 @@ namespace RenreTor
             vars.readFromFile(reader);            
             //Fills the grid with corresponding data
             for (int i = 0; i < 16; i++)
-                grid.Rows[0].Cells[i].Value = MinGreen[i];
+                grid.Rows[(int)TransMinGreenRowNames.TransMinGreen].Cells[i].Value = MinGreen[i];
             bVars.Copy(vars);
         }//readFromFile()
 
@@ -84,7 +84,7 @@ namespace RenreTor
             //First write everything in the grid to vars
             //Then call writeToFile() of Vars
             for (int i = 0; i < 16; i++)
-                getCell(0, i, ref MinGreen[i]); 
+                getCell((int)TransMinGreenRowNames.TransMinGreen, i, ref MinGreen[i]); 
             vars.writeToFile(writer);
             bVars.Copy(vars);
             return true;
