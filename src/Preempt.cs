@@ -833,9 +833,9 @@ namespace RenreTor {
                 }
             }
 
-            string warn = "Preempt::validateCell(" + rowIndex + ", " + colIndex + ")";
-            GUI.MessageContainer.WarningsList.CheckForAnyWarnings(warn);
-            GUI.MessageContainer.ErrorsList.CheckForAnyErrors(warn);
+            string loc = "Preempt::validateCell(" + rowIndex + ", " + colIndex + ")";
+            GUI.MessageContainer.WarningsList.CheckForAnyWarnings(loc);
+            GUI.MessageContainer.ErrorsList.CheckForAnyErrors(loc);
         }
 
         private List<bool[]> GetinputValue(int param, int columns) { //getting the list of input values on a row
