@@ -9,7 +9,7 @@ namespace RenreTor {
         private bool isRBC;
         private bool hasTrailEnableBug;
         private bool hasPatternMinGreenBug;
-        private bool hasreserviceInhibitBug;
+        private bool hasReserviceInhibitBug;
         FileStream fs;
         BinaryReader r;
 
@@ -49,12 +49,12 @@ namespace RenreTor {
             int.TryParse(p[2], out build);
             if (major > 1) return;
             if (minor == 4) {//7710
-                hasreserviceInhibitBug = true;
+                hasReserviceInhibitBug = true;
                 if (build <= 2) hasTrailEnableBug = true;
                 if (build <= 3) hasPatternMinGreenBug = true;
             }
             if (minor == 5) {//7750
-                hasreserviceInhibitBug = true;
+                hasReserviceInhibitBug = true;
                 if (build <= 1) hasPatternMinGreenBug = true;
             }
         }
@@ -1197,7 +1197,7 @@ namespace RenreTor {
                     fs.Position = page(43) + 38 * i + 36;
                     byte[] zeroOvl = TryReadBytes(2, r);
                     p.ZeroOvlGreen.Add(parseBool(zeroOvl));
-                    if (hasreserviceInhibitBug) {
+                    if (hasReserviceInhibitBug) {
                         fs.Position = page(133) + 24 * i + 6;
                         p.ReserviceInSame[i] = r.ReadByte();
                         fs.Position = page(133) + 24 * i + 8;

@@ -13,7 +13,7 @@ namespace RenreTor {
         private const byte formatVersion = 1;
         private bool hasTrailEnableBug;
         private bool hasPatternMinGreenBug;
-        private bool hasreserviceInhibitBug;
+        private bool hasReserviceInhibitBug;
         private bool ext64;
         private byte[] buf;
         FileStream fs;
@@ -88,7 +88,7 @@ namespace RenreTor {
             // same controller bugs as Reader.checkBug, so tables go where Reader will look for them
             int major = buf[p + 134] * 10 + buf[p + 135], minor = buf[p + 136] * 10 + buf[p + 137], build = buf[p + 138] * 10 + buf[p + 139];
             bool old = major <= 1;
-            hasreserviceInhibitBug = old && (minor == 4 || minor == 5);
+            hasReserviceInhibitBug = old && (minor == 4 || minor == 5);
             hasTrailEnableBug = old && minor == 4 && build <= 2;
             hasPatternMinGreenBug = old && (minor == 4 && build <= 3 || minor == 5 && build <= 1);
         }
@@ -369,7 +369,7 @@ namespace RenreTor {
                 putBits(p43 + 28, p.ZeroPhaseClear[i]);
                 putBits(p43 + 30, p.ZeroPhaseGreen[i]);
                 putBits(p43 + 36, p.ZeroOvlGreen[i]);
-                if (hasreserviceInhibitBug) {
+                if (hasReserviceInhibitBug) {
                     put(p133 + 6, p.ReserviceInSame[i]);
                     put(p133 + 8, p.ReserviceInAll[i]);
                 }
