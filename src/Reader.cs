@@ -126,7 +126,6 @@ namespace RenreTor {
 
         public void read(VarsBasic b) {
             try {
-                byte[] Min_Front1_, Min_Recalls1_, Max_Recalls1_, Ped_Recalls1_, Soft_Recall1_, Dual_Entry1_;
                 for (int v = 0; v < 8; v++) {
                     if (isRBC) {
                         fs.Position = page(2) - header + 2 * v;
@@ -138,20 +137,20 @@ namespace RenreTor {
                         b.SignalGroupName[v] = new string(r.ReadChars(5)).Trim('\0');
                     }
 
-                    int NoMinPhase = v * 32 + page(0);
-                    fs.Position = NoMinPhase + 2;
+                    int phaseRecord = v * 32 + page(0);
+                    fs.Position = phaseRecord + 2;
                     b.MinGreen[v + 8] = r.ReadByte();
-                    fs.Position = NoMinPhase + 5;
+                    fs.Position = phaseRecord + 5;
                     b.VehExt[v + 8] = r.ReadByte() / (double)10;
-                    fs.Position = NoMinPhase + 13;
+                    fs.Position = phaseRecord + 13;
                     b.Max1[v + 8] = r.ReadByte();
-                    fs.Position = NoMinPhase + 16;
+                    fs.Position = phaseRecord + 16;
                     b.Yellow[v + 8] = r.ReadByte() / (double)10;
-                    fs.Position = NoMinPhase + 17;
+                    fs.Position = phaseRecord + 17;
                     b.RedClr[v + 8] = r.ReadByte() / (double)10;
-                    fs.Position = NoMinPhase;
+                    fs.Position = phaseRecord;
                     b.Walk[v + 8] = r.ReadByte();
-                    fs.Position = NoMinPhase + 1;
+                    fs.Position = phaseRecord + 1;
                     b.PedClr[v + 8] = r.ReadByte();
                 }
 
@@ -166,20 +165,20 @@ namespace RenreTor {
                         b.SignalGroupName[v + 8] = new string(r.ReadChars(5)).Trim('\0');
                     }
 
-                    int NoMinPhase = v * 32 + page(1);
-                    fs.Position = NoMinPhase + 2;
+                    int phaseRecord = v * 32 + page(1);
+                    fs.Position = phaseRecord + 2;
                     b.MinGreen[v] = r.ReadByte();
-                    fs.Position = NoMinPhase + 5;
+                    fs.Position = phaseRecord + 5;
                     b.VehExt[v] = r.ReadByte() / (double)10;
-                    fs.Position = NoMinPhase + 13;
+                    fs.Position = phaseRecord + 13;
                     b.Max1[v] = r.ReadByte();
-                    fs.Position = NoMinPhase + 16;
+                    fs.Position = phaseRecord + 16;
                     b.Yellow[v] = r.ReadByte() / (double)10;
-                    fs.Position = NoMinPhase + 17;
+                    fs.Position = phaseRecord + 17;
                     b.RedClr[v] = r.ReadByte() / (double)10;
-                    fs.Position = NoMinPhase;
+                    fs.Position = phaseRecord;
                     b.Walk[v] = r.ReadByte();
-                    fs.Position = NoMinPhase + 1;
+                    fs.Position = phaseRecord + 1;
                     b.PedClr[v] = r.ReadByte();
                 }
 
@@ -189,29 +188,22 @@ namespace RenreTor {
                 }
 
                 fs.Position = page(19);
-                byte[] d = TryReadBytes(2, r);
-                b.StartUp = parseBool(d);
+                b.StartUp = parseBool(TryReadBytes(2, r));
 
-                int NoMinPhase1 = page(2);
-                fs.Position = NoMinPhase1;
-                Min_Front1_ = TryReadBytes(2, r);
-                b.MinRecalls = parseBool(Min_Front1_);
-                fs.Position = NoMinPhase1 + 2;
-                Min_Recalls1_ = TryReadBytes(2, r);
-                b.MaxRecalls = parseBool(Min_Recalls1_);
-                fs.Position = NoMinPhase1 + 4;
-                Max_Recalls1_ = TryReadBytes(2, r);
-                b.PedRecalls = parseBool(Max_Recalls1_);
-                fs.Position = NoMinPhase1 + 10;
-                Ped_Recalls1_ = TryReadBytes(2, r);
-                b.SoftRecall = parseBool(Ped_Recalls1_);
-                fs.Position = NoMinPhase1 + 14;
-                Soft_Recall1_ = TryReadBytes(2, r);
-                b.DualEntry = parseBool(Soft_Recall1_);
+                int page2 = page(2);
+                fs.Position = page2;
+                b.MinRecalls = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 2;
+                b.MaxRecalls = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 4;
+                b.PedRecalls = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 10;
+                b.SoftRecall = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 14;
+                b.DualEntry = parseBool(TryReadBytes(2, r));
 
                 fs.Position = page(5) - header + 128;
-                Dual_Entry1_ = TryReadBytes(2, r);
-                b.NSETypeRecall = parseBool(Dual_Entry1_);
+                b.NSETypeRecall = parseBool(TryReadBytes(2, r));
             }
             catch (EndOfStreamException) { }
             catch { readerError += "Problems reading Basic table, not all data was read.\n"; }
@@ -220,88 +212,79 @@ namespace RenreTor {
         public void read(VarsAdvanced v) {
             try {
                 for (int c = 0; c < 8; c++) {
-                    int no_min_phase = c * 32 + page(0);
-                    fs.Position = no_min_phase + 19;
+                    int phaseRecord = c * 32 + page(0);
+                    fs.Position = phaseRecord + 19;
                     v.MaxExt[c + 8] = r.ReadByte();
-                    fs.Position = no_min_phase + 14;
+                    fs.Position = phaseRecord + 14;
                     v.Max2[c + 8] = r.ReadByte();
-                    fs.Position = no_min_phase + 15;
+                    fs.Position = phaseRecord + 15;
                     v.Max3[c + 8] = r.ReadByte();
-                    fs.Position = no_min_phase + 23;
+                    fs.Position = phaseRecord + 23;
                     v.CSMinGreen[c + 8] = r.ReadByte();
 
-                    fs.Position = no_min_phase + 18;
+                    fs.Position = phaseRecord + 18;
                     v.RedRevert[c + 8] = r.ReadByte() / (double)10;
-                    fs.Position = no_min_phase + 3;
+                    fs.Position = phaseRecord + 3;
                     v.AddedInitial[c + 8] = r.ReadByte() / (double)10;
-                    fs.Position = no_min_phase + 4;
+                    fs.Position = phaseRecord + 4;
                     v.MaxInitial[c + 8] = r.ReadByte();
-                    fs.Position = no_min_phase + 7;
+                    fs.Position = phaseRecord + 7;
                     v.MinGap[c + 8] = r.ReadByte() / (double)10;
-                    fs.Position = no_min_phase + 9;
+                    fs.Position = phaseRecord + 9;
                     v.ReduceAfter[c + 8] = r.ReadByte();
-                    fs.Position = no_min_phase + 10;
+                    fs.Position = phaseRecord + 10;
                     v.TTReduce[c + 8] = r.ReadByte();
-                    fs.Position = no_min_phase + 21;
+                    fs.Position = phaseRecord + 21;
                     v.DelayWalk[c + 8] = r.ReadByte();
                 }
 
                 for (int c = 0; c < 8; c++) {
-                    int no_min_phase = c * 32 + page(1);
-                    fs.Position = no_min_phase + 19;
+                    int phaseRecord = c * 32 + page(1);
+                    fs.Position = phaseRecord + 19;
                     v.MaxExt[c] = r.ReadByte();
-                    fs.Position = no_min_phase + 14;
+                    fs.Position = phaseRecord + 14;
                     v.Max2[c] = r.ReadByte();
-                    fs.Position = no_min_phase + 15;
+                    fs.Position = phaseRecord + 15;
                     v.Max3[c] = r.ReadByte();
-                    fs.Position = no_min_phase + 23;
+                    fs.Position = phaseRecord + 23;
                     v.CSMinGreen[c] = r.ReadByte();
 
-                    fs.Position = no_min_phase + 18;
+                    fs.Position = phaseRecord + 18;
                     v.RedRevert[c] = r.ReadByte() / (double)10;
-                    fs.Position = no_min_phase + 3;
+                    fs.Position = phaseRecord + 3;
                     v.AddedInitial[c] = r.ReadByte() / (double)10;
-                    fs.Position = no_min_phase + 4;
+                    fs.Position = phaseRecord + 4;
                     v.MaxInitial[c] = r.ReadByte();
-                    fs.Position = no_min_phase + 7;
+                    fs.Position = phaseRecord + 7;
                     v.MinGap[c] = r.ReadByte() / (double)10;
-                    fs.Position = no_min_phase + 9;
+                    fs.Position = phaseRecord + 9;
                     v.ReduceAfter[c] = r.ReadByte();
-                    fs.Position = no_min_phase + 10;
+                    fs.Position = phaseRecord + 10;
                     v.TTReduce[c] = r.ReadByte();
-                    fs.Position = no_min_phase + 21;
+                    fs.Position = phaseRecord + 21;
                     v.DelayWalk[c] = r.ReadByte();
                 }
 
-                int no_min_phase1 = page(2);
-                fs.Position = no_min_phase1 + 52;
-                byte[] d = TryReadBytes(2, r);
-                v.WalkExpand = parseBool(d);
-                fs.Position = no_min_phase1 + 12;
-                byte[] e = TryReadBytes(2, r);
-                v.WalkRest = parseBool(e);
-                fs.Position = no_min_phase1 + 56;
-                byte[] f = TryReadBytes(2, r);
-                v.PedRecycle = parseBool(f);
-                fs.Position = no_min_phase1 + 24;
-                byte[] g = TryReadBytes(2, r);
-                v.PedScramble = parseBool(g);
-                fs.Position = no_min_phase1 + 20;
-                byte[] h = TryReadBytes(2, r);
-                v.YelLock = parseBool(h);
-                fs.Position = no_min_phase1 + 22;
-                byte[] i = TryReadBytes(2, r);
-                v.RedLock = parseBool(i);
-                fs.Position = no_min_phase1 + 60;
-                byte[] j = TryReadBytes(2, r);
-                v.NoTermCall = parseBool(j);
-                fs.Position = no_min_phase1 + 8;
-                byte[] k = TryReadBytes(2, r);
-                v.CondService = parseBool(k);
+                int page2 = page(2);
+                fs.Position = page2 + 52;
+                v.WalkExpand = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 12;
+                v.WalkRest = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 56;
+                v.PedRecycle = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 24;
+                v.PedScramble = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 20;
+                v.YelLock = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 22;
+                v.RedLock = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 60;
+                v.NoTermCall = parseBool(TryReadBytes(2, r));
+                fs.Position = page2 + 8;
+                v.CondService = parseBool(TryReadBytes(2, r));
 
                 fs.Position = page(5) - header + 146;
-                byte[] l = TryReadBytes(2, r);
-                v.CNA = parseBool(l);
+                v.CNA = parseBool(TryReadBytes(2, r));
             }
             catch (EndOfStreamException) { }
             catch { readerError += "Problems reading Advanced table, not all data was read.\n"; }
