@@ -583,14 +583,11 @@ namespace RenreTor {
                     fs.Position = page(5) - header + 234 + (p.PatternNumber - 1);
                     p.StartOfGreen = r.ReadByte();
                     fs.Position = page(5) - header + 128 + ((p.PatternNumber - 1) * 2) + 2;
-                    byte[] nse = TryReadBytes(2, r);
-                    p.NSEMaxRecall = parseBool(nse);
+                    p.NSEMaxRecall = parseBool(TryReadBytes(2, r));
                     fs.Position = page(5) - header + 146 + ((p.PatternNumber - 1) * 2) + 2;
-                    byte[] cna_pattern = TryReadBytes(2, r);
-                    p.CNA = parseBool(cna_pattern);
+                    p.CNA = parseBool(TryReadBytes(2, r));
                     fs.Position = page(5) - header + 164 + ((p.PatternNumber - 1) * 2);
-                    byte[] lead_pattern = TryReadBytes(2, r);
-                    p.Lead = parseBool(lead_pattern);
+                    p.Lead = parseBool(TryReadBytes(2, r));
                     fs.Position = page(5) - header + 180 + (p.PatternNumber - 1);
                     p.Globals.ExplicitForceOffs = (forceOffMode)r.ReadByte();
                     fs.Position = page(5) - header + 188 + (p.PatternNumber - 1);
@@ -598,16 +595,14 @@ namespace RenreTor {
                 }
 
                 //Read pp offset augment for pattern number
-                int pagenum = page(3 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 108;
+                int pagenum = page(3 + (p.PatternNumber - 1) / 2) + (p.PatternNumber - 1) % 2 * 108;
 
                 fs.Position = pagenum;
                 p.Globals.cyLen = r.ReadByte();
                 fs.Position = pagenum + 100;
-                byte[] c = TryReadBytes(2, r);
-                p.Coordinated = parseBool(c);
+                p.Coordinated = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum + 98;
-                byte[] d = TryReadBytes(2, r);
-                p.WalkRest = parseBool(d);
+                p.WalkRest = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum + 1;
                 p.Globals.off = r.ReadByte();
                 fs.Position = pagenum + 89;
@@ -618,44 +613,34 @@ namespace RenreTor {
                 p.Globals.MaxGreenMode = (MaxGreenMode)readInt16(TryReadBytes(2, r));
                 if ((int)p.Globals.MaxGreenMode > 3 || (int)p.Globals.MaxGreenMode < 0) p.Globals.MaxGreenMode = MaxGreenMode.Max1;
 
-                int pagenum2 = page(82 + (int)((p.PatternNumber - 1) / 2)) + ((p.PatternNumber - 1) % 2 * 94);
+                int pagenum2 = page(82 + (p.PatternNumber - 1) / 2) + ((p.PatternNumber - 1) % 2 * 94);
                 fs.Position = pagenum2 + 64;
                 p.Globals.PedPermMode = (PedPermissiveMode)r.ReadByte();
                 fs.Position = pagenum2 + 78;
-                byte[] h = TryReadBytes(2, r);
-                p.FloatForceOff = parseBool(h);
+                p.FloatForceOff = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum2 + 88;
-                byte[] i = TryReadBytes(2, r);
-                p.MaxInhibit = parseBool(i);
+                p.MaxInhibit = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum2 + 84;
-                byte[] j = TryReadBytes(2, r);
-                p.VehPedPermissive = parseBool(j);
+                p.VehPedPermissive = parseBool(TryReadBytes(2, r));
 
-                int pagenum3 = page(26 + (int)((p.PatternNumber - 1) / 6)) + (p.PatternNumber - 1) % 6 * 40;
+                int pagenum3 = page(26 + (p.PatternNumber - 1) / 6) + (p.PatternNumber - 1) % 6 * 40;
                 fs.Position = pagenum3 + 14;
-                byte[] k = TryReadBytes(2, r);
-                p.Max2 = parseBool(k);
+                p.Max2 = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 16;
-                byte[] l = TryReadBytes(2, r);
-                p.Max3 = parseBool(l);
+                p.Max3 = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 22;
-                byte[] m = TryReadBytes(2, r);
-                p.VehOmit = parseBool(m);
+                p.VehOmit = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 24;
-                byte[] n = TryReadBytes(2, r);
-                p.PedOmit = parseBool(n);
+                p.PedOmit = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 12;
-                byte[] o = TryReadBytes(2, r);
-                p.PedRecall = parseBool(o);
+                p.PedRecall = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 8;
-                byte[] q = TryReadBytes(2, r);
-                p.MinRecall = parseBool(q);
+                p.MinRecall = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 10;
-                byte[] s = TryReadBytes(2, r);
-                p.MaxRecall = parseBool(s);
+                p.MaxRecall = parseBool(TryReadBytes(2, r));
 
                 for (int c2 = 0; c2 < 16; c2++) {
-                    int page3 = page(3 + (int)((p.PatternNumber - 1) / 2)) + ((p.PatternNumber - 1) % 2 * 108);
+                    int page3 = page(3 + (p.PatternNumber - 1) / 2) + ((p.PatternNumber - 1) % 2 * 108);
                     if (isRBC) {
                         fs.Position = page(5) - header + 16 * (p.PatternNumber - 1) + c2;
                         p.ForceOff[c2] = r.ReadByte();
@@ -687,15 +672,15 @@ namespace RenreTor {
                     p.TransitionMin[c2] = r.ReadByte();
                     fs.Position = page3 + 53 + c2;
                     p.TransitionMax[c2] = r.ReadByte();
-                    fs.Position = page(82 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 94 + 16 + c2;
+                    fs.Position = page(82 + (p.PatternNumber - 1) / 2) + (p.PatternNumber - 1) % 2 * 94 + 16 + c2;
                     p.SplitsExt[c2] = r.ReadByte();
 
                     int page54;
                     if (!hasPatternMinGreenBug) {
-                        page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + c2) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + c2) % 21);
+                        page54 = page(54 + ((p.PatternNumber - 1) * 16 + c2) / 21) + 12 * (((p.PatternNumber - 1) * 16 + c2) % 21);
                     }
                     else {
-                        page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + (c2 - 1)) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - 1)) % 21);
+                        page54 = page(54 + ((p.PatternNumber - 1) * 16 + (c2 - 1)) / 21) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - 1)) % 21);
                     }
                     fs.Position = page54 + 4;
                     p.MinGreen[c2] = r.ReadByte();
@@ -705,9 +690,9 @@ namespace RenreTor {
                     p.AlternativeMax[c2] = r.ReadByte();
                 }
 
-                byte t7, u7, v7;
+                byte curByte1, curByte2, curByte3;
                 int curPos1, curPos2, curPos3, curOffset1, curOffset2, curOffset3;
-                t7 = u7 = v7 = 0;
+                curByte1 = curByte2 = curByte3 = 0;
                 curOffset1 = curOffset2 = curOffset3 = 0;
                 if (p.PatternNumber < 5)
                     curPos1 = page(3) - header + 88 + ((p.PatternNumber - 1) * 14);
@@ -716,9 +701,9 @@ namespace RenreTor {
                 curPos2 = page(3) - header + 144 + ((p.PatternNumber - 1) * 14);
                 curPos3 = page(7) - header + 128 + ((p.PatternNumber - 1) * 14);
                 for (int c3 = 0; c3 < 16; c3++) {
-                    p.BalanceWFDelay[c3] = Read7BitData(ref t7, ref curPos1, ref curOffset1);
-                    p.BalanceWFNumStops[c3] = Read7BitData(ref u7, ref curPos2, ref curOffset2);
-                    p.BalanceWFQueueLen[c3] = Read7BitData(ref v7, ref curPos3, ref curOffset3);
+                    p.BalanceWFDelay[c3] = Read7BitData(ref curByte1, ref curPos1, ref curOffset1);
+                    p.BalanceWFNumStops[c3] = Read7BitData(ref curByte2, ref curPos2, ref curOffset2);
+                    p.BalanceWFQueueLen[c3] = Read7BitData(ref curByte3, ref curPos3, ref curOffset3);
                 }
 
                 int curTable = page(141);
@@ -738,24 +723,20 @@ namespace RenreTor {
                     fs.Position = page(5) - header + 234 + (p.PatternNumber - 1);
                     p.StartOfGreen = r.ReadByte();
                     fs.Position = page(5) - header + 128 + ((p.PatternNumber - 1) * 2) + 2;
-                    byte[] nse = TryReadBytes(2, r);
-                    p.NSEMaxRecall = parseBool(nse);
+                    p.NSEMaxRecall = parseBool(TryReadBytes(2, r));
                     fs.Position = page(5) - header + 146 + ((p.PatternNumber - 1) * 2) + 2;
-                    byte[] cna_pattern = TryReadBytes(2, r);
-                    p.CNA = parseBool(cna_pattern);
+                    p.CNA = parseBool(TryReadBytes(2, r));
                 }
 
                 //Read pp offset augment for pattern number
-                int pagenum = page(3 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 108;
+                int pagenum = page(3 + (p.PatternNumber - 1) / 2) + (p.PatternNumber - 1) % 2 * 108;
 
                 fs.Position = pagenum;
                 p.Globals.cyLen = r.ReadByte();
                 fs.Position = pagenum + 100;
-                byte[] c = TryReadBytes(2, r);
-                p.Coordinated = parseBool(c);
+                p.Coordinated = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum + 98;
-                byte[] d = TryReadBytes(2, r);
-                p.WalkRest = parseBool(d);
+                p.WalkRest = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum + 1;
                 p.Globals.off = r.ReadByte();
                 fs.Position = pagenum + 89;
@@ -765,44 +746,34 @@ namespace RenreTor {
                 fs.Position = pagenum + 95;
                 p.Globals.MaxGreenMode = (MaxGreenMode)r.ReadByte();
                 
-                int pagenum2 = page(82 + (int)((p.PatternNumber - 1) / 2)) + ((p.PatternNumber - 1) % 2 * 94);
+                int pagenum2 = page(82 + (p.PatternNumber - 1) / 2) + ((p.PatternNumber - 1) % 2 * 94);
                 fs.Position = pagenum2 + 64;
                 p.Globals.PedPermMode = (PedPermissiveMode)r.ReadByte();
                 fs.Position = pagenum2 + 78;
-                byte[] h = TryReadBytes(2, r);
-                p.FloatForceOff = parseBool(h);
+                p.FloatForceOff = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum2 + 88;
-                byte[] i = TryReadBytes(2, r);
-                p.MaxInhibit = parseBool(i);
+                p.MaxInhibit = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum2 + 84;
-                byte[] j = TryReadBytes(2, r);
-                p.VehPedPermissive = parseBool(j);
+                p.VehPedPermissive = parseBool(TryReadBytes(2, r));
 
-                int pagenum3 = page(26 + (int)((p.PatternNumber - 1) / 6)) + (p.PatternNumber - 1) % 6 * 40;
+                int pagenum3 = page(26 + (p.PatternNumber - 1) / 6) + (p.PatternNumber - 1) % 6 * 40;
                 fs.Position = pagenum3 + 14;
-                byte[] k = TryReadBytes(2, r);
-                p.Max2 = parseBool(k);
+                p.Max2 = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 16;
-                byte[] l = TryReadBytes(2, r);
-                p.Max3 = parseBool(l);
+                p.Max3 = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 22;
-                byte[] m = TryReadBytes(2, r);
-                p.VehOmit = parseBool(m);
+                p.VehOmit = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 24;
-                byte[] n = TryReadBytes(2, r);
-                p.PedOmit = parseBool(n);
+                p.PedOmit = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 12;
-                byte[] o = TryReadBytes(2, r);
-                p.PedRecall = parseBool(o);
+                p.PedRecall = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 8;
-                byte[] q = TryReadBytes(2, r);
-                p.MinRecall = parseBool(q);
+                p.MinRecall = parseBool(TryReadBytes(2, r));
                 fs.Position = pagenum3 + 10;
-                byte[] s = TryReadBytes(2, r);
-                p.MaxRecall = parseBool(s);
+                p.MaxRecall = parseBool(TryReadBytes(2, r));
 
                 for (int c2 = 0; c2 < 16; c2++) {
-                    int page3 = page(3 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 108;
+                    int page3 = page(3 + (p.PatternNumber - 1) / 2) + (p.PatternNumber - 1) % 2 * 108;
                     if (isRBC) {
                         fs.Position = page(5) - header + 16 * (p.PatternNumber - 1) + c2;
                         p.ForceOff[c2] = r.ReadByte();
@@ -834,10 +805,10 @@ namespace RenreTor {
                     p.TransitionMin[c2] = r.ReadByte();
                     fs.Position = page3 + 53 + c2;
                     p.TransitionMax[c2] = r.ReadByte();
-                    fs.Position = page(82 + (int)((p.PatternNumber - 1) / 2)) + (p.PatternNumber - 1) % 2 * 94 + 16 + c2;
+                    fs.Position = page(82 + (p.PatternNumber - 1) / 2) + (p.PatternNumber - 1) % 2 * 94 + 16 + c2;
                     p.SplitsExt[c2] = r.ReadByte();
 
-                    int page54 = page(54 + (int)(((p.PatternNumber - 1) * 16 + (c2 - (hasPatternMinGreenBug ? 1 : 0))) / 21)) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - (hasPatternMinGreenBug ? 1 : 0))) % 21);
+                    int page54 = page(54 + ((p.PatternNumber - 1) * 16 + (c2 - (hasPatternMinGreenBug ? 1 : 0))) / 21) + 12 * (((p.PatternNumber - 1) * 16 + (c2 - (hasPatternMinGreenBug ? 1 : 0))) % 21);
                     fs.Position = page54 + 4;
                     p.MinGreen[c2] = r.ReadByte();
                     fs.Position = page54 + 6;
@@ -846,9 +817,9 @@ namespace RenreTor {
                     p.AlternativeMax[c2] = r.ReadByte();
                 }
 
-                byte t7, u7, v7;
+                byte curByte1, curByte2, curByte3;
                 int curPos1, curPos2, curPos3, curOffset1, curOffset2, curOffset3;
-                t7 = u7 = v7 = 0;
+                curByte1 = curByte2 = curByte3 = 0;
                 curOffset1 = curOffset2 = curOffset3 = 0;
                 if (p.PatternNumber < 5)
                     curPos1 = page(3) - header + 88 + ((p.PatternNumber - 1) * 14);
@@ -857,9 +828,9 @@ namespace RenreTor {
                 curPos2 = page(3) - header + 144 + ((p.PatternNumber - 1) * 14);
                 curPos3 = page(7) - header + 128 + ((p.PatternNumber - 1) * 14);
                 for (int c3 = 0; c3 < 16; c3++) {
-                    p.BalanceWFDelay[c3] = Read7BitData(ref t7, ref curPos1, ref curOffset1);
-                    p.BalanceWFNumStops[c3] = Read7BitData(ref u7, ref curPos2, ref curOffset2);
-                    p.BalanceWFQueueLen[c3] = Read7BitData(ref v7, ref curPos3, ref curOffset3);
+                    p.BalanceWFDelay[c3] = Read7BitData(ref curByte1, ref curPos1, ref curOffset1);
+                    p.BalanceWFNumStops[c3] = Read7BitData(ref curByte2, ref curPos2, ref curOffset2);
+                    p.BalanceWFQueueLen[c3] = Read7BitData(ref curByte3, ref curPos3, ref curOffset3);
                 }
             }
             catch (EndOfStreamException) { }
