@@ -840,8 +840,7 @@ namespace RenreTor {
         public void read(VarsConflictPhases p) {
             try {
                 fs.Position = page(20) + 100;
-                byte[] co = TryReadBytes(32, r);
-                p.Conflicts = parseBool(co, 16, 2);
+                p.Conflicts = parseBool(TryReadBytes(32, r), 16, 2);
             }
             catch (EndOfStreamException) { }
             catch { readerError += "Problems reading VarsConflictPhases, not all data was read.\n"; }
@@ -871,8 +870,7 @@ namespace RenreTor {
         public void read(VarsSequenceAlt s, VarsSequence par) {
             try {
                 fs.Position = page(156) + ((s.AltSequenceNumber - 1) * 16);
-                byte[] seq = TryReadBytes(16, r);
-                s.PopulateCustomSubSequence(par, seq);
+                s.PopulateCustomSubSequence(par, TryReadBytes(16, r));
             }
             catch (EndOfStreamException) { }
             catch { readerError += "Problems reading AltSequencePattern, not all data was read.\n"; }
@@ -1016,11 +1014,9 @@ namespace RenreTor {
                     p.ChangePhaseNext[i] = r.ReadByte();
 
                     fs.Position = page(40) + 52 * i + 24;
-                    byte[] enablePhases = TryReadBytes(2, r);
-                    p.EnablePhases.Add(parseBool(enablePhases));
+                    p.EnablePhases.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(40) + 52 * i + 28;
-                    byte[] preempts = TryReadBytes(2, r);
-                    p.PreemptInputs.Add(parseBool(preempts));
+                    p.PreemptInputs.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(40) + 52 * i + 42;
                     p.StartGreen[i] = r.ReadByte();
@@ -1029,17 +1025,13 @@ namespace RenreTor {
                     fs.Position = page(40) + 52 * i + 46;
                     p.StartPedClr[i] = r.ReadByte();
                     fs.Position = page(43) + 38 * i + 26;
-                    byte[] zeroWalk = TryReadBytes(2, r);
-                    p.ZeroPhaseWalk.Add(parseBool(zeroWalk));
+                    p.ZeroPhaseWalk.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(43) + 38 * i + 28;
-                    byte[] zeroClr = TryReadBytes(2, r);
-                    p.ZeroPhaseClear.Add(parseBool(zeroClr));
+                    p.ZeroPhaseClear.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(43) + 38 * i + 30;
-                    byte[] zeroGrn = TryReadBytes(2, r);
-                    p.ZeroPhaseGreen.Add(parseBool(zeroGrn));
+                    p.ZeroPhaseGreen.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(43) + 38 * i + 36;
-                    byte[] zeroOvl = TryReadBytes(2, r);
-                    p.ZeroOvlGreen.Add(parseBool(zeroOvl));
+                    p.ZeroOvlGreen.Add(parseBool(TryReadBytes(2, r)));
                     if (hasReserviceInhibitBug) {
                         fs.Position = page(133) + 24 * i + 6;
                         p.ReserviceInSame[i] = r.ReadByte();
@@ -1047,11 +1039,9 @@ namespace RenreTor {
                         p.ReserviceInAll[i] = r.ReadByte();
                     } else {
                         fs.Position = page(133) + 24 * i + 6;
-                        byte[] reserviceSame = TryReadBytes(2, r);
-                        p.ReserviceInSame[i] = readInt16(reserviceSame);
+                        p.ReserviceInSame[i] = readInt16(TryReadBytes(2, r));
                         fs.Position = page(133) + 24 * i + 8;
-                        byte[] reserviceAll = TryReadBytes(2, r);
-                        p.ReserviceInAll[i] = readInt16(reserviceAll);
+                        p.ReserviceInAll[i] = readInt16(TryReadBytes(2, r));
                     }
 
                     fs.Position = page(109) + i;
@@ -1068,24 +1058,19 @@ namespace RenreTor {
 
                     //Exit
                     fs.Position = page(40) + 52 * i + 16;  //offset 16 in document offsets
-                    byte[] dVehPermit = TryReadBytes(2, r);
-                    p.DwellVehPermit.Add(parseBool(dVehPermit));
+                    p.DwellVehPermit.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(40) + 52 * i + 18;
-                    byte[] dPedPermit = TryReadBytes(2, r);
-                    p.DwellPedPermit.Add(parseBool(dPedPermit));
+                    p.DwellPedPermit.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(40) + 52 * i + 20;
-                    byte[] dOvlPermit = TryReadBytes(2, r);
-                    p.DwellOvlPermit.Add(parseBool(dOvlPermit));
+                    p.DwellOvlPermit.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(40) + 52 * i + 34;
-                    byte[] eVehPermit = TryReadBytes(2, r);
-                    p.ExitVehPermit.Add(parseBool(eVehPermit));
+                    p.ExitVehPermit.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(40) + 52 * i + 36;
-                    byte[] ePedPermit = TryReadBytes(2, r);
-                    p.ExitPedPermit.Add(parseBool(ePedPermit));
+                    p.ExitPedPermit.Add(parseBool(TryReadBytes(2, r)));
                 }
             }
             catch (EndOfStreamException) { }
@@ -1125,25 +1110,19 @@ namespace RenreTor {
                     fs.Position = page(40) + 52 * i + 47;
                     t.TrackClearance1[i] = r.ReadByte();
                     fs.Position = page(40) + 52 * i + 0;
-                    byte[] tcVehPermit = TryReadBytes(2, r);
-                    t.TC1VehPermit.Add(parseBool(tcVehPermit));
+                    t.TC1VehPermit.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(40) + 52 * i + 2;
-                    byte[] tcPedPermit = TryReadBytes(2, r);
-                    t.TC1PedPermit.Add(parseBool(tcPedPermit));
+                    t.TC1PedPermit.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(40) + 52 * i + 4;
-                    byte[] tcOvlPermit = TryReadBytes(2, r);
-                    t.TC1OvlPermit.Add(parseBool(tcOvlPermit));
+                    t.TC1OvlPermit.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(40) + 52 * i + 48;
                     t.TrackClearance2[i] = r.ReadByte();
                     fs.Position = page(40) + 52 * i + 8;
-                    byte[] tcVehPermit2 = TryReadBytes(2, r);
-                    t.TC2VehPermit.Add(parseBool(tcVehPermit2));
+                    t.TC2VehPermit.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(40) + 52 * i + 10;
-                    byte[] tcPedPermit2 = TryReadBytes(2, r);
-                    t.TC2PedPermit.Add(parseBool(tcPedPermit2));
+                    t.TC2PedPermit.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(40) + 52 * i + 12;
-                    byte[] tcOvlPermit2 = TryReadBytes(2, r);
-                    t.TC2OvlPermit.Add(parseBool(tcOvlPermit2));
+                    t.TC2OvlPermit.Add(parseBool(TryReadBytes(2, r)));
                 }
             }
             catch (EndOfStreamException) { }
@@ -1173,21 +1152,16 @@ namespace RenreTor {
                     t.Priority[i] = r.ReadByte();
 
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 14;
-                    byte[] NoCallPhase = TryReadBytes(2, r);
-                    t.NoCallPhase.Add(parseBool(NoCallPhase));
+                    t.NoCallPhase.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 0;
-                    byte[] ParentPhase = TryReadBytes(2, r);
-                    t.ParentPhase.Add(parseBool(ParentPhase));
+                    t.ParentPhase.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 6;
-                    byte[] PriorityPhase = TryReadBytes(2, r);
-                    t.PriorityPhase.Add(parseBool(PriorityPhase));
+                    t.PriorityPhase.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 18;
-                    byte[] reserviceSame = TryReadBytes(2, r);
-                    t.ReserviceSame[i] = readInt16(reserviceSame);
+                    t.ReserviceSame[i] = readInt16(TryReadBytes(2, r));
                     fs.Position = page(121) + 36 * i + 26;
-                    byte[] reserviceAll = TryReadBytes(2, r);
-                    t.ReserviceAll[i] = readInt16(reserviceAll);
+                    t.ReserviceAll[i] = readInt16(TryReadBytes(2, r));
                 }
             }
             catch (EndOfStreamException) { }
@@ -1197,11 +1171,9 @@ namespace RenreTor {
             try {
                 for (int i = 0; i < 8; i++) {
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 2;
-                    byte[] forceOffPhases = TryReadBytes(2, r);
-                    t.VehiclePhaseOmits.Add(parseBool(forceOffPhases));
+                    t.VehiclePhaseOmits.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 4;
-                    byte[] pedPhaseOmitsCoord = TryReadBytes(2, r);
-                    t.PedPhaseOmits.Add(parseBool((pedPhaseOmitsCoord)));
+                    t.PedPhaseOmits.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 36;
                     t.PriorityMode[i] = r.ReadByte();
 
@@ -1218,11 +1190,9 @@ namespace RenreTor {
             try {
                 for (int i = 0; i < 8; i++) {
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 10;
-                    byte[] forceOffPhases = TryReadBytes(2, r);
-                    t.VehiclePhaseOmits.Add(parseBool(forceOffPhases));
+                    t.VehiclePhaseOmits.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 12;
-                    byte[] pedPhaseOmitsCoord = TryReadBytes(2, r);
-                    t.PedPhaseOmits.Add(parseBool((pedPhaseOmitsCoord)));
+                    t.PedPhaseOmits.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(121) + 36 * i + 13;
                     t.PriorityMode[i] = r.ReadByte();
@@ -1246,14 +1216,11 @@ namespace RenreTor {
                     t.DetectorType[i] = t0[i] ? 1 : 0;
 
                     fs.Position = page(110) + 16 * i + 2;
-                    byte[] call = TryReadBytes(2, r);
-                    t.Call.Add(parseBool(call));
+                    t.Call.Add(parseBool(TryReadBytes(2, r)));
                     fs.Position = page(110) + 16 * i + 1;
-                    byte[] callLRV = TryReadBytes(1, r);
-                    t.CallLRV.Add(parseBool(callLRV, 1));
+                    t.CallLRV.Add(parseBool(TryReadBytes(1, r), 1));
                     fs.Position = page(110) + 16 * i + 14;
-                    byte[] outMode = TryReadBytes(1, r);
-                    t.CheckOut.Add(parseBool(outMode, 1));
+                    t.CheckOut.Add(parseBool(TryReadBytes(1, r), 1));
 
 
                     fs.Position = page(110) + 16 * i + 8;
@@ -1265,8 +1232,7 @@ namespace RenreTor {
                     fs.Position = page(110) + 16 * i + 13;
                     t.TravelTimeSlack[i] = r.ReadByte();
                     fs.Position = page(110) + 16 * i + 4;
-                    byte[] outLimit = TryReadBytes(2, r);
-                    t.CheckoutLimit[i] = readInt16(outLimit);
+                    t.CheckoutLimit[i] = readInt16(TryReadBytes(2, r));
                     fs.Position = page(110) + 16 * i + 15;
                     t.CheckoutMode[i] = r.ReadByte();
 
@@ -1285,8 +1251,7 @@ namespace RenreTor {
                     t.CheckoutNumber[i] = r.ReadInt16();
                 }
                 fs.Position = page(1) - header + 181;
-                byte[] callPointStopLine = TryReadBytes(1, r);
-                t.CallingPoint = parseBool(callPointStopLine, 1);
+                t.CallingPoint = parseBool(TryReadBytes(1, r), 1);
             }
             catch (EndOfStreamException) { }
             catch { readerError += "Problems reading Transit Detectors tables, not all data was read.\n"; }
@@ -1314,8 +1279,7 @@ namespace RenreTor {
                         t.RecoveryMinGreen[j] = r.ReadByte();
                     }
                     fs.Position = pagenum + 48;
-                    byte[] priorityAug = TryReadBytes(2, r);
-                    t.PriorityProgression = parseBool(priorityAug);
+                    t.PriorityProgression = parseBool(TryReadBytes(2, r));
                 }
             }
             catch (EndOfStreamException) { }
