@@ -897,7 +897,7 @@ namespace RenreTor {
                         ds.DetectorNumber[g] = r.ReadInt16();
                     }
 
-                    int detPage = page(45 + (int)(g / 10)) + (g % 10) * 22;
+                    int detPage = page(45 + g / 10) + (g % 10) * 22;
                     fs.Position = detPage + 14;
                     ds.Delay[g] = r.ReadByte() / (double)10;
                     if (ds.Delay[g] > 0)
@@ -944,7 +944,7 @@ namespace RenreTor {
 
                     //veh detector from Ped switch
                     if (xSwitchPhases[0] > 0 || xSwitchPhases[1] > 0) ds.MaxColumn = g;
-                    if (g < 32) fs.Position = page(3) - header + (int)(g / 4) * 9 + 5 + g % 4;
+                    if (g < 32) fs.Position = page(3) - header + g / 4 * 9 + 5 + g % 4;
                     else if (g < 40) fs.Position = page(6) - header + 56 + (g - 32);
                     else if (g < 48) fs.Position = page(6) - header + 248 + (g - 40);
                     else fs.Position = page(7) - header + 240 + (g - 48);
@@ -1136,29 +1136,29 @@ namespace RenreTor {
                         fs.Position = page(1) - header + 101 + 2 * i;
                         t.UseAsSG[i] = r.ReadInt16();
                     }
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 22;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 22;
                     t.MinGreen[i] = r.ReadByte() / (double)10;
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 23;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 23;
                     t.Yellow[i] = r.ReadByte() / (double)10;
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 24;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 24;
                     t.RedClearance[i] = r.ReadByte() / (double)10;
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 38;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 38;
                     t.AdvancedCallTime[i] = r.ReadByte();
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 27;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 27;
                     t.Extension[i] = r.ReadByte();
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 25;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 25;
                     t.CallMode[i] = r.ReadByte();
                     fs.Position = page(121) + 36 * i + 19;
                     t.Priority[i] = r.ReadByte();
 
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 14;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 14;
                     t.NoCallPhase.Add(parseBool(TryReadBytes(2, r)));
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 0;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 0;
                     t.ParentPhase.Add(parseBool(TryReadBytes(2, r)));
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 6;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 6;
                     t.PriorityPhase.Add(parseBool(TryReadBytes(2, r)));
 
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 18;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 18;
                     t.ReserviceSame[i] = readInt16(TryReadBytes(2, r));
                     fs.Position = page(121) + 36 * i + 26;
                     t.ReserviceAll[i] = readInt16(TryReadBytes(2, r));
@@ -1170,15 +1170,15 @@ namespace RenreTor {
         public void read(VarsCoordinationPriority t) {
             try {
                 for (int i = 0; i < 8; i++) {
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 2;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 2;
                     t.VehiclePhaseOmits.Add(parseBool(TryReadBytes(2, r)));
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 4;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 4;
                     t.PedPhaseOmits.Add(parseBool(TryReadBytes(2, r)));
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 36;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 36;
                     t.PriorityMode[i] = r.ReadByte();
 
                     
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 39;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 39;
                     t.ExtendLimit[i] = r.ReadByte();
                 }
             }
@@ -1189,9 +1189,9 @@ namespace RenreTor {
         public void read(VarsFreeRunPriority t) {
             try {
                 for (int i = 0; i < 8; i++) {
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 10;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 10;
                     t.VehiclePhaseOmits.Add(parseBool(TryReadBytes(2, r)));
-                    fs.Position = page(52 + (int)(i / 4)) + 52 * (i % 4) + 12;
+                    fs.Position = page(52 + i / 4) + 52 * (i % 4) + 12;
                     t.PedPhaseOmits.Add(parseBool(TryReadBytes(2, r)));
 
                     fs.Position = page(121) + 36 * i + 13;
@@ -1271,7 +1271,7 @@ namespace RenreTor {
         public void read(VarsCoordinatedGreenTime t) {
             try {
                 for (int i = 0; i < 8; i++) {
-                    int pagenum = page(82 + (int)(i / 2)) + ((i % 2) * 94);
+                    int pagenum = page(82 + i / 2) + ((i % 2) * 94);
                     for (int j = 0; j < 16; j++) {
                         fs.Position = pagenum + j;
                         t.MinGreen[j] = r.ReadByte();
@@ -1355,7 +1355,7 @@ namespace RenreTor {
                 result = (((curByte << curOffset) & 255) >> 1);
                 r.BaseStream.Position = ++curPos;
                 curByte = r.ReadByte();
-                result += (int)(curByte >> (9 - curOffset));
+                result += curByte >> (9 - curOffset);
                 curOffset = (curOffset + 7) % 8;
                 return (result / 10.0);
             }
