@@ -950,13 +950,13 @@ namespace RenreTor {
                     else fs.Position = page(7) - header + 240 + (g - 48);
                     ds.BalanceSubCallID[g] = r.ReadByte();
                 }
-                byte t;
+                byte curByte;
                 int curPos, curOffset;
-                t = 0;
+                curByte = 0;
                 curOffset = 0;
                 curPos = page(6) - header + 192;
                 for (int j = 0; j < 64; j++)
-                    ds.BalanceCallID[j] = Read7BitIData(ref t, ref curPos, ref curOffset);
+                    ds.BalanceCallID[j] = Read7BitIData(ref curByte, ref curPos, ref curOffset);
             }
             catch (EndOfStreamException) { }
             catch { readerError += "Problems reading Veh. Detector table, not all data was read.\n"; }
@@ -1211,9 +1211,9 @@ namespace RenreTor {
             // Transit DETECTORS
             try {
                 fs.Position = page(1) - header + 100;
-                bool[] t0 = parseBool(TryReadBytes(1, r), 1);
+                bool[] detectorTypes = parseBool(TryReadBytes(1, r), 1);
                 for (int i = 0; i < 8; i++) {
-                    t.DetectorType[i] = t0[i] ? 1 : 0;
+                    t.DetectorType[i] = detectorTypes[i] ? 1 : 0;
 
                     fs.Position = page(110) + 16 * i + 2;
                     t.Call.Add(parseBool(TryReadBytes(2, r)));
