@@ -245,14 +245,14 @@ namespace RenreTor
                         else
                             callPedDict.Add((int)values[i], new List<int>() { i });
                     }
-                    int i3 = 0;
+                    int pedDetectorIndex = 0;
                     foreach(var dictValue in callPedDict)
                     {
                         bool[] detectors = new bool[16];
                         foreach (int i in dictValue.Value)
                             detectors[i] = true;
-                        str.PedDetectors.CallPeds[i3] = detectors;
-                        str.PedDetectors.DetectorNumber[i3++] = dictValue.Key;
+                        str.PedDetectors.CallPeds[pedDetectorIndex] = detectors;
+                        str.PedDetectors.DetectorNumber[pedDetectorIndex++] = dictValue.Key;
                     }
                     break;
                 case "Amber":
@@ -271,15 +271,15 @@ namespace RenreTor
                         else
                             callPhaseDict.Add((int)values[i], new List<int>() { i });
                     }
-                    int i4 = 0;
+                    int detectorIndex = 0;
                     foreach (var dictValue in callPhaseDict)
                     {
                         bool[] detectors = new bool[16];
                         foreach (int i in dictValue.Value)
                             detectors[i] = true;
-                        str.Detectors.Call[i4] = detectors;
-                        str.Detectors.ExtendPhases[i4] = detectors;
-                        str.Detectors.DetectorNumber[i4++] = dictValue.Key;
+                        str.Detectors.Call[detectorIndex] = detectors;
+                        str.Detectors.ExtendPhases[detectorIndex] = detectors;
+                        str.Detectors.DetectorNumber[detectorIndex++] = dictValue.Key;
                     }
                     break;
                 case "Walk":
