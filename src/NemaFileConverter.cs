@@ -17,7 +17,7 @@ namespace RenreTor
         bool forceOffsSet;
         CultureInfo currentCulture;
 
-        String currentValue = "";
+        String currentName = "";
         String currentFile = "";
         string outputFileName = "";
         public string OutputFile
@@ -171,7 +171,7 @@ namespace RenreTor
             }
             double dubValue = 0.0;
             double.TryParse(constValue, out dubValue);
-            currentValue = constName;
+            currentName = constName;
             switch (constName)
             {
                 case "EditType":
@@ -221,7 +221,7 @@ namespace RenreTor
                 arrayName = bracketedValues.Remove(bracketedValues.IndexOf('['));
                 arrayValues = newValue[1];
             }
-            currentValue = arrayName;
+            currentName = arrayName;
             switch (arrayName)
             {
                 case "SignalGroups":
@@ -1130,7 +1130,7 @@ namespace RenreTor
             }
             catch
             {
-                msg.WriteMessage(ErrorLevel.Error, "Could not convert " + currentValue + " from " + currentFile, "NemaFileConverter::getValuesFromStringArray()");
+                msg.WriteMessage(ErrorLevel.Error, "Could not convert " + currentName + " from " + currentFile, "NemaFileConverter::getValuesFromStringArray()");
             }
             return returnValues.ToArray();
         }
