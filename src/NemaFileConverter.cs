@@ -212,14 +212,14 @@ namespace RenreTor
         {
             double[] values = new double[3];
             if (line == "") return;
-            String[] newValue = line.Split('=');
+            String[] nameAndValues = line.Split('=');
             String arrayName = "";
             String arrayValues = "";
-            if (newValue.Length > 1)
+            if (nameAndValues.Length > 1)
             {
-                String bracketedValues = newValue[0];
-                arrayName = bracketedValues.Remove(bracketedValues.IndexOf('['));
-                arrayValues = newValue[1];
+                String bracketedName = nameAndValues[0];
+                arrayName = bracketedName.Remove(bracketedName.IndexOf('['));
+                arrayValues = nameAndValues[1];
             }
             currentName = arrayName;
             switch (arrayName)
