@@ -577,8 +577,7 @@ namespace RenreTor
                     String[] redRevArrays = breakArrays(arrayValues);
                     for (int i = 0; i < redRevArrays.Length; i++)
                     {
-                        String redRevValues = redRevArrays[i];
-                        double[] vals = getValuesFromStringArray(redRevValues);
+                        double[] vals = getValuesFromStringArray(redRevArrays[i]);
                         for (int j = 0; j < vals.Length; j++)
                         {
                             str.Advanced.RedRevert[j] = Math.Round(vals[j], MidpointRounding.ToEven);
@@ -873,8 +872,7 @@ namespace RenreTor
                                         refRing1Group = j;
                                         break;
                                     }
-                                    int SGIndex = group[k] - 1;
-                                    leadTime += (int)GetPattern(i + 1).Splits[SGIndex];
+                                    leadTime += (int)GetPattern(i + 1).Splits[group[k] - 1];
                                 }
                                 if (refRing1Group > -1) break;
                             }
@@ -1009,8 +1007,7 @@ namespace RenreTor
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
                     {
-                        double tempVal = values[i];
-                        if (tempVal > 0) msg.WriteMessage(ErrorLevel.Warning, arrayName + " Contains values greater than 0", "NemaFileConverter::ConvertArray()");
+                        if (values[i] > 0) msg.WriteMessage(ErrorLevel.Warning, arrayName + " Contains values greater than 0", "NemaFileConverter::ConvertArray()");
                     }
                     return;
             }
