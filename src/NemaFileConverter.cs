@@ -704,9 +704,8 @@ namespace RenreTor
                                 break;
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        string s = ex.StackTrace;
                     }
                     break;
                 case "ParentNegativeGreenTime":
