@@ -11,7 +11,7 @@ namespace RenreTor
     {
         Messenger msg;
         List<String> nseFiles;
-        RBCStructure str;
+        RBCStructure rbcs;
         bool simpleNema;
         bool rrcParsed;
         bool forceOffsSet;
@@ -86,7 +86,7 @@ namespace RenreTor
         {
             currentCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
-            str = new RBCStructure();
+            rbcs = new RBCStructure();
             rrcParsed = simpleNema = forceOffsSet = false;
             maxDwell = new Double[0];
             currentFile = fileName;
@@ -128,7 +128,7 @@ namespace RenreTor
                             else if (isConst) convertConst(line);
                             else if (isArray) convertArray(line);
                         }
-                        str.Write(w);
+                        rbcs.Write(w);
                     }
                     else throw new IOException("Cannot write " + newFileName);
                 }
@@ -178,8 +178,8 @@ namespace RenreTor
                     if (dubValue == 1) simpleNema = true;
                     return;
                 case "RRClearTime":
-                    str.TrackClearance.TrackClearance1[0] = (int)dubValue;
-                    str.TrackClearance.TrackClearance1[1] = (int)dubValue;
+                    rbcs.TrackClearance.TrackClearance1[0] = (int)dubValue;
+                    rbcs.TrackClearance.TrackClearance1[1] = (int)dubValue;
                     //Static Value, Dynamic one is TrackClearance (Array)
                     return;
                 case "RRPPGreenTime":
@@ -227,12 +227,12 @@ namespace RenreTor
                 case "SignalGroups":
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
-                        str.Basic.SigGrNum[i] = (int)values[i];
+                        rbcs.Basic.SigGrNum[i] = (int)values[i];
                     break;
                 case "PedSignalGroups":
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
-                        str.Basic.PedPhase[i] = (int)values[i];
+                        rbcs.Basic.PedPhase[i] = (int)values[i];
                     break;
                 case "PedDetectors":
                     values = getValuesFromStringArray(arrayValues);
@@ -251,14 +251,14 @@ namespace RenreTor
                         bool[] detectors = new bool[16];
                         foreach (int i in dictValue.Value)
                             detectors[i] = true;
-                        str.PedDetectors.CallPeds[pedDetectorIndex] = detectors;
-                        str.PedDetectors.DetectorNumber[pedDetectorIndex++] = dictValue.Key;
+                        rbcs.PedDetectors.CallPeds[pedDetectorIndex] = detectors;
+                        rbcs.PedDetectors.DetectorNumber[pedDetectorIndex++] = dictValue.Key;
                     }
                     break;
                 case "Amber":
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
-                        str.Basic.Yellow[i] = values[i];
+                        rbcs.Basic.Yellow[i] = values[i];
                     break;
                 case "Detectors":
                     values = getValuesFromStringArray(arrayValues);
@@ -277,17 +277,17 @@ namespace RenreTor
                         bool[] detectors = new bool[16];
                         foreach (int i in dictValue.Value)
                             detectors[i] = true;
-                        str.Detectors.Call[detectorIndex] = detectors;
-                        str.Detectors.ExtendPhases[detectorIndex] = detectors;
-                        str.Detectors.DetectorNumber[detectorIndex++] = dictValue.Key;
+                        rbcs.Detectors.Call[detectorIndex] = detectors;
+                        rbcs.Detectors.ExtendPhases[detectorIndex] = detectors;
+                        rbcs.Detectors.DetectorNumber[detectorIndex++] = dictValue.Key;
                     }
                     break;
                 case "Walk":
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
                     {
-                        str.Basic.Walk[i] = Math.Round(values[i], MidpointRounding.ToEven);
-                        if (str.Basic.Walk[i] != values[i]) msg.WriteMessage(ErrorLevel.Warning, "Walk of SG:" + str.Basic.SigGrNum[i] + " was rounded from " + values[i] + " to " + str.Basic.Walk[i] + ".", "NemaFileConverter(" + currentFile + ")");
+                        rbcs.Basic.Walk[i] = Math.Round(values[i], MidpointRounding.ToEven);
+                        if (rbcs.Basic.Walk[i] != values[i]) msg.WriteMessage(ErrorLevel.Warning, "Walk of SG:" + rbcs.Basic.SigGrNum[i] + " was rounded from " + values[i] + " to " + rbcs.Basic.Walk[i] + ".", "NemaFileConverter(" + currentFile + ")");
                     }
 
 
@@ -296,19 +296,19 @@ namespace RenreTor
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
                     {
-                        str.Basic.PedClr[i] = Math.Round(values[i], MidpointRounding.ToEven);
-                        if (str.Basic.PedClr[i] != values[i]) msg.WriteMessage(ErrorLevel.Warning, "PedClearance of SG:" + str.Basic.SigGrNum[i] + " was rounded from " + values[i] + " to " + str.Basic.PedClr[i] + ".", "NemaFileConverter(" + currentFile + ")");
+                        rbcs.Basic.PedClr[i] = Math.Round(values[i], MidpointRounding.ToEven);
+                        if (rbcs.Basic.PedClr[i] != values[i]) msg.WriteMessage(ErrorLevel.Warning, "PedClearance of SG:" + rbcs.Basic.SigGrNum[i] + " was rounded from " + values[i] + " to " + rbcs.Basic.PedClr[i] + ".", "NemaFileConverter(" + currentFile + ")");
                     }
                     break;
                 case "RedClear":
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
-                        str.Basic.RedClr[i] = values[i];
+                        rbcs.Basic.RedClr[i] = values[i];
                     break;
                 case "ProtPerm":
                     break;
                 case "Sequence":
-                    double MAX_RING = str.Basic.GetNumberofSGs() + 2;
+                    double MAX_RING = rbcs.Basic.GetNumberofSGs() + 2;
 
                     String[] valueArrays = breakArrays(arrayValues);
                     if (valueArrays.Length == 2)
@@ -336,7 +336,7 @@ namespace RenreTor
                         {
                             if (ring1[i] == MAX_RING && ring2[i] == MAX_RING)
                             {
-                                str.Sequence.Barriers[i - shift1 - 1] = true;
+                                rbcs.Sequence.Barriers[i - shift1 - 1] = true;
                                 shift1 += 1;
                                 shift2 += 1;
                                 continue;
@@ -351,31 +351,31 @@ namespace RenreTor
                                 //StartUp Sequence Value, this is a special case in RBC
                                 if (ring1[i] == 999 && ring2[i] == 999)
                                 {
-                                    str.Basic.StartUp[(int)ring1[i - 1] - 1] = true;
+                                    rbcs.Basic.StartUp[(int)ring1[i - 1] - 1] = true;
                                     shift1 += 1;
-                                    str.Basic.StartUp[(int)ring2[i - 1] - 1] = true;
+                                    rbcs.Basic.StartUp[(int)ring2[i - 1] - 1] = true;
                                     shift2 += 1;
                                 }
                                 else if (ring1[i] == 999)
                                 {
-                                    str.Basic.StartUp[(int)ring1[i - 1] - 1] = true;
+                                    rbcs.Basic.StartUp[(int)ring1[i - 1] - 1] = true;
                                     shift1 += 1;
                                     if (ring2[i] > 0)
-                                        str.Sequence.Cell[1, i - shift2] = (int)ring2[i];
+                                        rbcs.Sequence.Cell[1, i - shift2] = (int)ring2[i];
                                 }
                                 else if (ring2[i] == 999)
                                 {
-                                    str.Basic.StartUp[(int)ring2[i - 1] - 1] = true;
+                                    rbcs.Basic.StartUp[(int)ring2[i - 1] - 1] = true;
                                     shift2 += 1;
                                     if (ring1[i] > 0)
-                                        str.Sequence.Cell[0, i - shift1] = (int)ring1[i];
+                                        rbcs.Sequence.Cell[0, i - shift1] = (int)ring1[i];
                                 }
                                 continue;
                             }
                             if (ring1[i] > 0)
-                                str.Sequence.Cell[0, i - shift1] = (int)ring1[i];
+                                rbcs.Sequence.Cell[0, i - shift1] = (int)ring1[i];
                             if (ring2[i] > 0)
-                                str.Sequence.Cell[1, i - shift2] = (int)ring2[i];
+                                rbcs.Sequence.Cell[1, i - shift2] = (int)ring2[i];
                         }
                     }
                     else if (valueArrays.Length == 1)
@@ -385,16 +385,16 @@ namespace RenreTor
                         for (int i = 1; i < ring.Count; i++)
                         {
                             if (ring[i] == MAX_RING)
-                                str.Sequence.Barriers[i - 1] = true;
+                                rbcs.Sequence.Barriers[i - 1] = true;
                             else if (ring[i] == 0)
                             {
                                 //There are no more values
                                 break;
                             }
                             else if (ring[i] == 999)
-                                str.Basic.StartUp[(int)ring[i - 1] - 1] = true;
+                                rbcs.Basic.StartUp[(int)ring[i - 1] - 1] = true;
                             else if (ring[i] > 0)
-                                str.Sequence.Cell[0, i] = (int)ring[i];
+                                rbcs.Sequence.Cell[0, i] = (int)ring[i];
                         }
                     }
                     else
@@ -402,7 +402,7 @@ namespace RenreTor
                         msg.WriteMessage(ErrorLevel.Error, "Sequence not written, syntax error in sequence array", "NemaFileConverter(" + currentFile + ")");
                         return;
                     }
-                    str.Sequence.Barriers[15] = true;
+                    rbcs.Sequence.Barriers[15] = true;
                     break;
                 case "Split":
                     String[] splitArrays = breakArrays(arrayValues);
@@ -414,9 +414,9 @@ namespace RenreTor
                             if (GetPattern(i + 1) != null)
                             {
                                 GetPattern(i + 1).Splits[j] = Math.Round(splitValues[j], MidpointRounding.ToEven);
-                                if (GetPattern(i + 1).Splits[j] != splitValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Splits of Pattern:" + (i + 1) + " in SG:" + str.Basic.SigGrNum[j] + " was rounded from " + splitValues[j] + " to " + GetPattern(i + 1).Splits[j] + ".", "NemaFileConverter(" + currentFile + ")");
+                                if (GetPattern(i + 1).Splits[j] != splitValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Splits of Pattern:" + (i + 1) + " in SG:" + rbcs.Basic.SigGrNum[j] + " was rounded from " + splitValues[j] + " to " + GetPattern(i + 1).Splits[j] + ".", "NemaFileConverter(" + currentFile + ")");
                                 //20% max is a short mode transitional parameter only
-                                if (str.Globals.TransitionMode != TransitionMode.LongMode)
+                                if (rbcs.Globals.TransitionMode != TransitionMode.LongMode)
                                     GetPattern(i + 1).TransitionMax[j] = GetPattern(i + 1).Splits[j] + (int)((0.2) * (GetPattern(i + 1).Splits[j]));
                                 GetPattern(i + 1).TransitionMin[j] = GetPattern(i + 1).Splits[j] - (int)((0.2) * (GetPattern(i + 1).Splits[j]));
                             }
@@ -463,8 +463,8 @@ namespace RenreTor
                         {
                             if (i == 0)
                             {
-                                str.Basic.MinGreen[j] = Math.Round(minGreenValues[j], MidpointRounding.ToEven);
-                                if (str.Basic.MinGreen[j] != minGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "MinGreen of Basic in SG:" + str.Basic.SigGrNum[j] + " was rounded from " + minGreenValues[j] + " to " + str.Basic.MinGreen[j] + ".", "NemaFileConverter(" + currentFile + ")");
+                                rbcs.Basic.MinGreen[j] = Math.Round(minGreenValues[j], MidpointRounding.ToEven);
+                                if (rbcs.Basic.MinGreen[j] != minGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "MinGreen of Basic in SG:" + rbcs.Basic.SigGrNum[j] + " was rounded from " + minGreenValues[j] + " to " + rbcs.Basic.MinGreen[j] + ".", "NemaFileConverter(" + currentFile + ")");
                             }
                         }
                     }
@@ -480,17 +480,17 @@ namespace RenreTor
                             switch (i + 1)
                             {
                                 case 1:
-                                    str.Basic.Max1[j] = Math.Round(maxGreenValues[j], MidpointRounding.ToEven);
-                                    if (str.Basic.Max1[j] != maxGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Max1 of Basic in SG:" + str.Basic.SigGrNum[j] + " was rounded from " + maxGreenValues[j] + " to " + str.Basic.Max1[j] + ".", "NemaFileConverter(" + currentFile + ")");
+                                    rbcs.Basic.Max1[j] = Math.Round(maxGreenValues[j], MidpointRounding.ToEven);
+                                    if (rbcs.Basic.Max1[j] != maxGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Max1 of Basic in SG:" + rbcs.Basic.SigGrNum[j] + " was rounded from " + maxGreenValues[j] + " to " + rbcs.Basic.Max1[j] + ".", "NemaFileConverter(" + currentFile + ")");
                                     break;
                                 case 2:
-                                    str.Advanced.Max2[j] = Math.Round(maxGreenValues[j], MidpointRounding.ToEven);
-                                    if (str.Advanced.Max2[j] != maxGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Max2 of Advanced in SG:" + str.Basic.SigGrNum[j] + " was rounded from " + maxGreenValues[j] + " to " + str.Advanced.Max2[j] + ".", "NemaFileConverter(" + currentFile + ")");
+                                    rbcs.Advanced.Max2[j] = Math.Round(maxGreenValues[j], MidpointRounding.ToEven);
+                                    if (rbcs.Advanced.Max2[j] != maxGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Max2 of Advanced in SG:" + rbcs.Basic.SigGrNum[j] + " was rounded from " + maxGreenValues[j] + " to " + rbcs.Advanced.Max2[j] + ".", "NemaFileConverter(" + currentFile + ")");
                                     GetPattern(i + 1).Max2[j] = true;
                                     break;
                                 case 3:
-                                    str.Advanced.Max3[j] = Math.Round(maxGreenValues[j], MidpointRounding.ToEven);
-                                    if (str.Advanced.Max3[j] != maxGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Max3 of Advanced in SG:" + str.Basic.SigGrNum[j] + " was rounded from " + maxGreenValues[j] + " to " + str.Advanced.Max3[j] + ".", "NemaFileConverter(" + currentFile + ")");
+                                    rbcs.Advanced.Max3[j] = Math.Round(maxGreenValues[j], MidpointRounding.ToEven);
+                                    if (rbcs.Advanced.Max3[j] != maxGreenValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Max3 of Advanced in SG:" + rbcs.Basic.SigGrNum[j] + " was rounded from " + maxGreenValues[j] + " to " + rbcs.Advanced.Max3[j] + ".", "NemaFileConverter(" + currentFile + ")");
                                     GetPattern(i + 1).Max3[j] = true;
                                     break;
                             }
@@ -509,7 +509,7 @@ namespace RenreTor
                         {
                             if (i == 0)
                             {
-                                str.Basic.VehExt[j] = passValues[j];
+                                rbcs.Basic.VehExt[j] = passValues[j];
                             }
 
                         }
@@ -529,7 +529,7 @@ namespace RenreTor
                     if (redLockArrays.Length == 0) return;
                     double[] redLockValues = getValuesFromStringArray(redLockArrays[0]);
                     for (int i = 0; i < redLockValues.Length; i++)
-                        str.Advanced.RedLock[i] = (redLockValues[i] > 0);
+                        rbcs.Advanced.RedLock[i] = (redLockValues[i] > 0);
                     break;
                 case "YellowLock":
 
@@ -537,7 +537,7 @@ namespace RenreTor
                     if (yelLockArrays.Length == 0) return;
                     double[] yelLockValues = getValuesFromStringArray(yelLockArrays[0]);
                     for (int i = 0; i < yelLockValues.Length; i++)
-                        str.Advanced.YelLock[i] = (yelLockValues[i] > 0);
+                        rbcs.Advanced.YelLock[i] = (yelLockValues[i] > 0);
                     break;
                 case "CoordPhase":
                     String[] coordPhaseArrays = breakArrays(arrayValues);
@@ -554,7 +554,7 @@ namespace RenreTor
                     {
                         double[] pedPhaseValues = getValuesFromStringArray(pedPhaseArrays[i]);
                         for (int j = 0; j < pedPhaseValues.Length; j++)
-                            GetPattern(i + 1).PedOmit[j] = (pedPhaseValues[j] == 0) && (str.Basic.PedPhase[j] > 0);
+                            GetPattern(i + 1).PedOmit[j] = (pedPhaseValues[j] == 0) && (rbcs.Basic.PedPhase[j] > 0);
                     }
                     break;
                 case "PedRecall":
@@ -571,7 +571,7 @@ namespace RenreTor
                     if (dEntArrays.Length == 0) return;
                     double[] dEntValues = getValuesFromStringArray(dEntArrays[0]);
                     for (int i = 0; i < dEntValues.Length; i++)
-                        str.Basic.DualEntry[i] = dEntValues[i] > 0;
+                        rbcs.Basic.DualEntry[i] = dEntValues[i] > 0;
                     break;
                 case "RedRevert":
                     String[] redRevArrays = breakArrays(arrayValues);
@@ -580,8 +580,8 @@ namespace RenreTor
                         double[] vals = getValuesFromStringArray(redRevArrays[i]);
                         for (int j = 0; j < vals.Length; j++)
                         {
-                            str.Advanced.RedRevert[j] = Math.Round(vals[j], MidpointRounding.ToEven);
-                            if (str.Advanced.RedRevert[j] != vals[j]) msg.WriteMessage(ErrorLevel.Warning, "RedRevert of Advanced in SG:" + str.Basic.SigGrNum[j] + " was rounded from " + vals[j] + " to " + str.Advanced.RedRevert[j] + ".", "NemaFileConverter(" + currentFile + ")");
+                            rbcs.Advanced.RedRevert[j] = Math.Round(vals[j], MidpointRounding.ToEven);
+                            if (rbcs.Advanced.RedRevert[j] != vals[j]) msg.WriteMessage(ErrorLevel.Warning, "RedRevert of Advanced in SG:" + rbcs.Basic.SigGrNum[j] + " was rounded from " + vals[j] + " to " + rbcs.Advanced.RedRevert[j] + ".", "NemaFileConverter(" + currentFile + ")");
                         }
                     }
                     break;
@@ -638,7 +638,7 @@ namespace RenreTor
                         if (simpleNema)
                         {
                             //Set our Yellow Clearance SG numbers to default
-                            for (int i = 0; i < 8; i++) str.Overlap.OverlapNumbers[i] = i + 9;
+                            for (int i = 0; i < 8; i++) rbcs.Overlap.OverlapNumbers[i] = i + 9;
                             //Compile a list of overlap phase inclusions to be written
                             for (int i = 0; i < overlapArrays.Length; i++)
                             {
@@ -689,7 +689,7 @@ namespace RenreTor
                             if (overlapSGNumber.Count > overlapIsset.Length)
                                 msg.WriteMessage(ErrorLevel.Error, "Error Converting Overlaps", "NemaFileConverter::convertArray(" + currentFile + ")");
                             for (int i = 0; i < overlapSGNumber.Count; i++)
-                                str.Overlap.OverlapNumbers[i] = overlapSGNumber[i];
+                                rbcs.Overlap.OverlapNumbers[i] = overlapSGNumber[i];
                         }
                         while (tempOverlaps.Count < 16)
                             tempOverlaps.Add(new bool[16]);
@@ -697,10 +697,10 @@ namespace RenreTor
                         switch (arrayName)
                         {
                             case "NegativeOverlaps":
-                                str.Overlap.NegativeVehicle = tempOverlaps;
+                                rbcs.Overlap.NegativeVehicle = tempOverlaps;
                                 break;
                             case "Overlaps":
-                                str.Overlap.ParentPhase = tempOverlaps;
+                                rbcs.Overlap.ParentPhase = tempOverlaps;
                                 break;
                         }
                     }
@@ -719,25 +719,25 @@ namespace RenreTor
                         for (int j = 0; j < delayValues.Length - 1; j++)
                         {
                             if (delayValues[j + 1] > 0)
-                                delayPhases[getIndex((int)delayValues[j + 1], str.Basic.SigGrNum)] = true;
+                                delayPhases[getIndex((int)delayValues[j + 1], rbcs.Basic.SigGrNum)] = true;
                         }
                         tempDelayEnable.Add(delayPhases);
                     }
                     while (tempDelayEnable.Count < 16)
                         tempDelayEnable.Add(new bool[16]);
-                    str.Overlap.DelayEnable = tempDelayEnable;
+                    rbcs.Overlap.DelayEnable = tempDelayEnable;
                     break;
                 case "OverlapAmber":
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
-                        str.Overlap.YellowClr[i] = values[i];
+                        rbcs.Overlap.YellowClr[i] = values[i];
                     break;
                 case "OverlapAmberDelay":
                     values = getValuesFromStringArray(arrayValues);
                     for (int i = 0; i < values.Length; i++)
                     {
-                        str.Overlap.TrailGreen[i] = values[i];
-                        if (values[i] > 0) str.Overlap.TrailEnable[i] = str.Overlap.ParentPhase[i];
+                        rbcs.Overlap.TrailGreen[i] = values[i];
+                        if (values[i] > 0) rbcs.Overlap.TrailEnable[i] = rbcs.Overlap.ParentPhase[i];
                     }
                     break;
                 case "OverlapInhibit":
@@ -768,8 +768,8 @@ namespace RenreTor
                 case "OffsetSeekMode":
                     values = getValuesFromStringArray(arrayValues);
                     if (values.Length == 0) return;
-                    if (values[0] == 0) str.Globals.TransitionMode = TransitionMode.Best;
-                    if (values[0] == 1) str.Globals.TransitionMode = TransitionMode.LongMode;
+                    if (values[0] == 0) rbcs.Globals.TransitionMode = TransitionMode.Best;
+                    if (values[0] == 1) rbcs.Globals.TransitionMode = TransitionMode.LongMode;
 
                     break;
                 case "PlanTimeEnd":
@@ -780,23 +780,23 @@ namespace RenreTor
                     {
                         if (values[i] > planTimeEnd)
                         {
-                            str.PatternSchedule.Schedule[0, i] = i + 1;
-                            str.PatternSchedule.Schedule[1, i] = (int)planTimeEnd;
+                            rbcs.PatternSchedule.Schedule[0, i] = i + 1;
+                            rbcs.PatternSchedule.Schedule[1, i] = (int)planTimeEnd;
                             planTimeEnd = Math.Round(values[i] + 1, MidpointRounding.ToEven);
                             if (planTimeEnd != values[i] + 1) msg.WriteMessage(ErrorLevel.Warning, "PlanTimeEnd for Schedule:" + (i + 1) + " was rounded from " + values[i] + " to " + (planTimeEnd - 1) + ".", "NemaFileConverter(" + currentFile + ")");
                         }
                         else if (i == values.Length - 1)
                         {
                             //last value entered.
-                            str.PatternSchedule.Schedule[0, i] = i + 1;
-                            str.PatternSchedule.Schedule[1, i] = (int)planTimeEnd;
+                            rbcs.PatternSchedule.Schedule[0, i] = i + 1;
+                            rbcs.PatternSchedule.Schedule[1, i] = (int)planTimeEnd;
                         }
                     }
                     break;
                 case "MaxDwell":
                     values = getValuesFromStringArray(arrayValues);
                     //Only defining transitional values for long mode, max dwell otherwise.
-                    if (str.Globals.TransitionMode != TransitionMode.LongMode) return;
+                    if (rbcs.Globals.TransitionMode != TransitionMode.LongMode) return;
                     maxDwell = values;
                     for (int i = 0; i < values.Length; i++)
                     {
@@ -827,7 +827,7 @@ namespace RenreTor
                         else
                         {
                             GetPattern(i + 1).TransitionMax = GetPattern(i + 1).Splits;
-                            str.PatternSchedule.Schedule[0, i] = 0;
+                            rbcs.PatternSchedule.Schedule[0, i] = 0;
                         }
                     }
                     break;
@@ -844,16 +844,16 @@ namespace RenreTor
                     values = getValuesFromStringArray(arrayValues);
                     //Most AutoCalc look to be 1/0, 1 for doing the lead/lag navigation, 0 for not. Zero Also defines the pattern for the Offset
 
-                    bool[] barriers = str.Sequence.Barriers;
-                    str.Globals.OffsetReference = Reference.LeadGreen;
+                    bool[] barriers = rbcs.Sequence.Barriers;
+                    rbcs.Globals.OffsetReference = Reference.LeadGreen;
                     for (int i = 0; i < values.Length; i++)
                     {
                         if (values[i] > 0)
                         {
                             //return a ring1[lead[],lag[]], ring2[lead[],lag[]]. From here the ring width will determine the offset.
                             bool[] lead = GetPattern(i + 1).Lead;
-                            List<List<int>> ring1 = GetPattern(i + 1).parseSeq(0, barriers, lead, str.Sequence);
-                            List<List<int>> ring2 = GetPattern(i + 1).parseSeq(1, barriers, lead, str.Sequence);
+                            List<List<int>> ring1 = GetPattern(i + 1).parseSeq(0, barriers, lead, rbcs.Sequence);
+                            List<List<int>> ring2 = GetPattern(i + 1).parseSeq(1, barriers, lead, rbcs.Sequence);
                             int leadTime = 0;
                             int lagTime = 0;
                             int refRing1Group = -1;
@@ -910,11 +910,11 @@ namespace RenreTor
                                 GetPattern(i + 1).Globals.ExplicitForceOffs = forceOffMode.On;
                                 GetPattern(i + 1).Globals.ExplicitPermissives = forceOffMode.On;
                                 List<List<List<int>>> parsed = new List<List<List<int>>>();
-                                parsed.Add(GetPattern(i + 1).parseSeq(0, str.Sequence.Barriers, GetPattern(i + 1).Lead, str.Sequence));
-                                parsed.Add(GetPattern(i + 1).parseSeq(1, str.Sequence.Barriers, GetPattern(i + 1).Lead, str.Sequence));
+                                parsed.Add(GetPattern(i + 1).parseSeq(0, rbcs.Sequence.Barriers, GetPattern(i + 1).Lead, rbcs.Sequence));
+                                parsed.Add(GetPattern(i + 1).parseSeq(1, rbcs.Sequence.Barriers, GetPattern(i + 1).Lead, rbcs.Sequence));
                                 try
                                 {
-                                    GetPattern(i + 1).setForceOffSplits(parsed, str);
+                                    GetPattern(i + 1).setForceOffSplits(parsed, rbcs);
 
 
                                     //Now that the splits have been fixed. We'll go through and figure out what the offset would have been if we'd used it.
@@ -927,15 +927,15 @@ namespace RenreTor
                                     bool passedSync = false;
                                     for (int j = 0; j < 16; j++)
                                     {
-                                        if (coordinated.Contains(str.Sequence.Cell[0, j] - 1))
+                                        if (coordinated.Contains(rbcs.Sequence.Cell[0, j] - 1))
                                             break;
-                                        else if (coordinated.Contains(str.Sequence.Cell[1, j] - 1))
+                                        else if (coordinated.Contains(rbcs.Sequence.Cell[1, j] - 1))
                                         {
-                                            if (str.Sequence.Cell[0, j] > 0) offset -= GetPattern(i + 1).Splits[str.Sequence.Cell[0, j] - 1];
+                                            if (rbcs.Sequence.Cell[0, j] > 0) offset -= GetPattern(i + 1).Splits[rbcs.Sequence.Cell[0, j] - 1];
                                         }
                                         else if (passedSync)
                                         {
-                                            if (str.Sequence.Cell[0, j] > 0) offset -= GetPattern(i + 1).Splits[str.Sequence.Cell[0, j] - 1];
+                                            if (rbcs.Sequence.Cell[0, j] > 0) offset -= GetPattern(i + 1).Splits[rbcs.Sequence.Cell[0, j] - 1];
                                         }
                                     }
                                     GetPattern(i + 1).Globals.Offset = "" + (int)Math.Round(offset, MidpointRounding.AwayFromZero);
@@ -1016,40 +1016,40 @@ namespace RenreTor
         {
             if (rrcParsed) return;
             //Set up the RRC input
-            str.Preempt.Enabled[0] = 0;
-            str.Preempt.Enabled[1] = 0;
-            str.Preempt.PreemptInputs[0][0] = true;
-            str.Preempt.PreemptInputs[1][1] = true;
-            str.Preempt.ChangePhaseNext[0] = 0;
-            str.Preempt.ChangePhaseNext[1] = 0;
-            str.PreemptInput.DetectorType[0] = 1;
-            str.PreemptInput.DetectorType[1] = 1;
-            str.PreemptInput.LockedCall[0] = 0;
-            str.PreemptInput.LockedCall[1] = 0;
+            rbcs.Preempt.Enabled[0] = 0;
+            rbcs.Preempt.Enabled[1] = 0;
+            rbcs.Preempt.PreemptInputs[0][0] = true;
+            rbcs.Preempt.PreemptInputs[1][1] = true;
+            rbcs.Preempt.ChangePhaseNext[0] = 0;
+            rbcs.Preempt.ChangePhaseNext[1] = 0;
+            rbcs.PreemptInput.DetectorType[0] = 1;
+            rbcs.PreemptInput.DetectorType[1] = 1;
+            rbcs.PreemptInput.LockedCall[0] = 0;
+            rbcs.PreemptInput.LockedCall[1] = 0;
             //Add all the signal groups and overlaps as minimum walk/clear zero phases
-            for (int i = 0; i < str.Basic.PedPhase.Length; i++)
+            for (int i = 0; i < rbcs.Basic.PedPhase.Length; i++)
             {
-                if (str.Basic.PedPhase[i] != 0)
+                if (rbcs.Basic.PedPhase[i] != 0)
                 {
-                    str.Preempt.ZeroPhaseWalk[0][i] = true;
-                    str.Preempt.ZeroPhaseWalk[1][i] = true;
+                    rbcs.Preempt.ZeroPhaseWalk[0][i] = true;
+                    rbcs.Preempt.ZeroPhaseWalk[1][i] = true;
                 }
             }
-            for (int i = 0; i < str.Basic.SigGrNum.Length; i++)
+            for (int i = 0; i < rbcs.Basic.SigGrNum.Length; i++)
             {
-                if (str.Basic.SigGrNum[i] != 0)
+                if (rbcs.Basic.SigGrNum[i] != 0)
                 {
-                    str.Preempt.ZeroPhaseGreen[0][i] = true;
-                    str.Preempt.ZeroPhaseGreen[1][i] = true;
+                    rbcs.Preempt.ZeroPhaseGreen[0][i] = true;
+                    rbcs.Preempt.ZeroPhaseGreen[1][i] = true;
                 }
             }
-            for (int i = 0; i < str.Overlap.OverlapNumbers.Length; i++)
+            for (int i = 0; i < rbcs.Overlap.OverlapNumbers.Length; i++)
             {
-                if (str.Overlap.OverlapNumbers[i] != 0)
+                if (rbcs.Overlap.OverlapNumbers[i] != 0)
                 {
                     //Overlaps are Flash dont rest, so preempt will result in immediate change
-                    str.Preempt.ZeroPhaseWalk[0][i] = true;
-                    str.Preempt.ZeroPhaseWalk[1][i] = true;
+                    rbcs.Preempt.ZeroPhaseWalk[0][i] = true;
+                    rbcs.Preempt.ZeroPhaseWalk[1][i] = true;
                 }
             }
             rrcParsed = true;
@@ -1058,38 +1058,38 @@ namespace RenreTor
         private void BusPhaseSet(int index, int sgIdx)
         {
             List<int> activeSGs = new List<int>();
-            for (int sg = 0; sg < str.Basic.SigGrNum.Length; sg++)
-                if (str.Basic.SigGrNum[sg] > 0) activeSGs.Add(sg);
+            for (int sg = 0; sg < rbcs.Basic.SigGrNum.Length; sg++)
+                if (rbcs.Basic.SigGrNum[sg] > 0) activeSGs.Add(sg);
 
-            str.TransitPriority.CallMode[index] = 1;
-            str.TransitPriority.ReserviceAll[index] = str.Pattern1.Globals.cyLen;
+            rbcs.TransitPriority.CallMode[index] = 1;
+            rbcs.TransitPriority.ReserviceAll[index] = rbcs.Pattern1.Globals.cyLen;
 
             //Omit vehicles in phases that we don't need to serve
             foreach (int omitSG in activeSGs)
             {
                 if (omitSG != sgIdx)
                 {
-                    str.CoordinationPriority.VehiclePhaseOmits[index][omitSG] = true;
-                    str.FreeRunPriority.VehiclePhaseOmits[index][omitSG] = true;
-                    if (str.Basic.PedPhase[sgIdx] > 0)
+                    rbcs.CoordinationPriority.VehiclePhaseOmits[index][omitSG] = true;
+                    rbcs.FreeRunPriority.VehiclePhaseOmits[index][omitSG] = true;
+                    if (rbcs.Basic.PedPhase[sgIdx] > 0)
                     {
-                        str.CoordinationPriority.PedPhaseOmits[index][omitSG] = true;
-                        str.FreeRunPriority.PedPhaseOmits[index][omitSG] = true;
+                        rbcs.CoordinationPriority.PedPhaseOmits[index][omitSG] = true;
+                        rbcs.FreeRunPriority.PedPhaseOmits[index][omitSG] = true;
                     }
                 }
             }
-            str.CoordinationPriority.PriorityMode[index] = 1; //Bus
-            str.FreeRunPriority.PriorityMode[index] = 1; //Bus
+            rbcs.CoordinationPriority.PriorityMode[index] = 1; //Bus
+            rbcs.FreeRunPriority.PriorityMode[index] = 1; //Bus
             //Extend Limit will equal Cycle Length - Min Green + Yellow + Red
             List<double> crossTimes = new List<double>();
-            for (int i = 0; i < str.Sequence.MaxNumRings; i++)
+            for (int i = 0; i < rbcs.Sequence.MaxNumRings; i++)
             {
                 double crossTime = 0;
-                for (int j = 0; j < str.Sequence.MaxSequenceWidth; j++)
+                for (int j = 0; j < rbcs.Sequence.MaxSequenceWidth; j++)
                 {
-                    int sgIndex = str.Sequence.Cell[i, j] - 1;
-                    if (sgIndex >= 0) crossTime += str.Basic.MinGreen[sgIndex] + str.Basic.Yellow[sgIndex] + str.Basic.RedClr[sgIndex];
-                    if (str.Sequence.Barriers[j] == true)
+                    int sgIndex = rbcs.Sequence.Cell[i, j] - 1;
+                    if (sgIndex >= 0) crossTime += rbcs.Basic.MinGreen[sgIndex] + rbcs.Basic.Yellow[sgIndex] + rbcs.Basic.RedClr[sgIndex];
+                    if (rbcs.Sequence.Barriers[j] == true)
                     {
                         //Barrier was hit, convert crosstime to...
                         if (crossTimes.Count < (i + 1)) crossTimes.Add(crossTime);
@@ -1100,11 +1100,11 @@ namespace RenreTor
             double maxCrossTime = 0;
             foreach (double crossTime in crossTimes)
                 maxCrossTime += crossTime;
-            str.CoordinationPriority.ExtendLimit[index] = str.Pattern1.Globals.cyLen - (int)(Math.Round(maxCrossTime, MidpointRounding.ToEven));
-            str.FreeRunPriority.ExtendLimit[index] = str.Pattern1.Globals.cyLen - (int)(Math.Round(maxCrossTime, MidpointRounding.ToEven));
+            rbcs.CoordinationPriority.ExtendLimit[index] = rbcs.Pattern1.Globals.cyLen - (int)(Math.Round(maxCrossTime, MidpointRounding.ToEven));
+            rbcs.FreeRunPriority.ExtendLimit[index] = rbcs.Pattern1.Globals.cyLen - (int)(Math.Round(maxCrossTime, MidpointRounding.ToEven));
 
-            str.TransitDetectors.CheckoutMode[index] = 0; //Any Mode, not DRR
-            str.TransitDetectors.DetectorType[index] = 1; //Reservice Call
+            rbcs.TransitDetectors.CheckoutMode[index] = 0; //Any Mode, not DRR
+            rbcs.TransitDetectors.DetectorType[index] = 1; //Reservice Call
 
         }
         private double[] getValuesFromStringArray(String values)
@@ -1154,13 +1154,13 @@ namespace RenreTor
             switch (patternNum)
             {
                 case 1:
-                    return str.Pattern1;
+                    return rbcs.Pattern1;
                 case 2:
-                    return str.Pattern2;
+                    return rbcs.Pattern2;
                 case 3:
-                    return str.Pattern3;
+                    return rbcs.Pattern3;
                 default:
-                    return str.Pattern1;
+                    return rbcs.Pattern1;
             }
         }
     }
