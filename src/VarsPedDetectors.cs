@@ -12,9 +12,9 @@ namespace RenreTor
 
         public VarsPedDetectors()
         {
-            detectorNum = new int[16];
+            detectorNum = new int[maxDetectors];
             peds = new List<bool[]>();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < maxDetectors; i++)
                 peds.Add(new bool[16]);
             maxCol = 0;
         }
@@ -71,7 +71,7 @@ namespace RenreTor
         public override bool writeToFile(Writer writer)
         {
 
-            fillList(ref peds, 16, 16);
+            fillList(ref peds, maxDetectors, 16);
 
             writer.write(this);
             return true;
