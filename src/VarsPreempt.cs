@@ -44,7 +44,7 @@ namespace RenreTor
             zoGreen = new List<bool[]>();
             for (int i = 0; i < noPres; i++)
             {
-                phaseNext[i] = (1);
+                phaseNext[i] = 1;
                 enPhases.Add(new bool[16]);
                 zpWalk.Add(new bool[16]);
                 zpClear.Add(new bool[16]);
@@ -79,7 +79,7 @@ namespace RenreTor
             ZeroPhaseGreen.Clear();
             ZeroOvlGreen.Clear();
             for (int i = 0; i < src.EnablePhases.Count; i++)
-                enPhases.Add(((bool[])src.EnablePhases[i].Clone()));
+                enPhases.Add((bool[])src.EnablePhases[i].Clone());
             for (int i = 0; i < src.PreemptInputs.Count; i++)
                 inputs.Add((bool[])src.PreemptInputs[i].Clone());
             for (int i = 0; i < src.ZeroPhaseWalk.Count; i++)
@@ -313,7 +313,7 @@ namespace RenreTor
             Array.Clear(ReserviceInAll, 0, ReserviceInAll.Length);
             Array.Clear(ServicePriority, 0, ServicePriority.Length);
             for (int i = 0; i < noPres; i++)
-                phaseNext[i] = (1);
+                phaseNext[i] = 1;
             maxCol = 0;
         }
     }
