@@ -807,10 +807,10 @@ namespace RenreTor
             this.viewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.basicViewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.viewTreeviewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.viewErrorsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.viewMessagesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveSettingsToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.loadSettingsToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripComboBox1 = new System.Windows.Forms.ToolStripComboBox();
@@ -919,7 +919,7 @@ namespace RenreTor
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileToolStripMenuItem,
             this.viewMenuItem,
-            this.aboutToolStripMenuItem,
+            this.helpToolStripMenuItem,
             this.toolStripComboBox1,
             this.toolStripComboBox2,
             this.frequencyToolStripMenuItem,
@@ -1032,7 +1032,7 @@ namespace RenreTor
             this.viewMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.basicViewToolStripMenuItem,
             this.viewTreeviewMenuItem,
-            this.viewErrorsMenuItem,
+            this.viewMessagesMenuItem,
             this.saveSettingsToolStripMenuItem1,
             this.loadSettingsToolStripMenuItem1});
             this.viewMenuItem.Name = "viewMenuItem";
@@ -1059,16 +1059,16 @@ namespace RenreTor
             this.viewTreeviewMenuItem.ToolTipText = "Hides or shows the Tree View";
             this.viewTreeviewMenuItem.Click += new System.EventHandler(this.viewTreeviewMenuItem_Click);
             // 
-            // viewErrorsMenuItem
+            // viewMessagesMenuItem
             // 
-            this.viewErrorsMenuItem.Checked = true;
-            this.viewErrorsMenuItem.CheckOnClick = true;
-            this.viewErrorsMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.viewErrorsMenuItem.Name = "viewErrorsMenuItem";
-            this.viewErrorsMenuItem.Size = new System.Drawing.Size(156, 22);
-            this.viewErrorsMenuItem.Text = "&Message Panel";
-            this.viewErrorsMenuItem.ToolTipText = "Hides or shows the Message Panel";
-            this.viewErrorsMenuItem.Click += new System.EventHandler(this.viewErrorsMenuItem_Click);
+            this.viewMessagesMenuItem.Checked = true;
+            this.viewMessagesMenuItem.CheckOnClick = true;
+            this.viewMessagesMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.viewMessagesMenuItem.Name = "viewMessagesMenuItem";
+            this.viewMessagesMenuItem.Size = new System.Drawing.Size(156, 22);
+            this.viewMessagesMenuItem.Text = "&Message Panel";
+            this.viewMessagesMenuItem.ToolTipText = "Hides or shows the Message Panel";
+            this.viewMessagesMenuItem.Click += new System.EventHandler(this.viewMessagesMenuItem_Click);
             // 
             // saveSettingsToolStripMenuItem1
             // 
@@ -1084,15 +1084,15 @@ namespace RenreTor
             this.loadSettingsToolStripMenuItem1.Text = "&Load Settings";
             this.loadSettingsToolStripMenuItem1.Click += new System.EventHandler(this.loadSettingsToolStripMenuItem_Click);
             // 
-            // aboutToolStripMenuItem
+            // helpToolStripMenuItem
             // 
-            this.aboutToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.helpToolStripMenuItem1,
             this.aboutToolStripMenuItem1});
-            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
-            this.aboutToolStripMenuItem.Size = new System.Drawing.Size(40, 21);
-            this.aboutToolStripMenuItem.Text = "&Help";
-            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
+            this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
+            this.helpToolStripMenuItem.Size = new System.Drawing.Size(40, 21);
+            this.helpToolStripMenuItem.Text = "&Help";
+            this.helpToolStripMenuItem.Click += new System.EventHandler(this.helpToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem1
             // 
@@ -2337,10 +2337,10 @@ namespace RenreTor
         private System.Windows.Forms.ToolStripMenuItem viewMenuItem;
         private System.Windows.Forms.ToolStripMenuItem basicViewToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem viewTreeviewMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem viewErrorsMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem viewMessagesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveSettingsToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem loadSettingsToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem1;
         private System.Windows.Forms.ToolStripComboBox toolStripComboBox1;

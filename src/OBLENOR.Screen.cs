@@ -255,9 +255,9 @@ namespace RenreTor
 			}
 		}
 
-		private void viewErrorsMenuItem_Click(object sender, EventArgs e)
+		private void viewMessagesMenuItem_Click(object sender, EventArgs e)
 		{
-			collapsedMessagesHeight = (viewErrorsMenuItem.CheckState == CheckState.Checked) ? 24 : 0;
+			collapsedMessagesHeight = (viewMessagesMenuItem.CheckState == CheckState.Checked) ? 24 : 0;
 			if (!messagingExpanded)
 			{
 				this.splitContainer1.Height += panel3.Height - collapsedMessagesHeight;
@@ -418,7 +418,7 @@ namespace RenreTor
 			}
 		}
 
-		private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+		private void helpToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			if(this.CurrentTable != null)
 			{

@@ -137,7 +137,7 @@ namespace RenreTor
                 else
                     ini.IniWriteValue(GuiSection, "TreeViewVisible", "F");
 
-                if (viewErrorsMenuItem.CheckState == CheckState.Checked)
+                if (viewMessagesMenuItem.CheckState == CheckState.Checked)
                     ini.IniWriteValue(GuiSection, "MessengerVisible", "T");
                 else
                     ini.IniWriteValue(GuiSection, "MessengerVisible", "F");
@@ -300,13 +300,13 @@ namespace RenreTor
 
             if (ini.IniReadValue(GuiSection, "MessengerVisible") == "T")
             {
-                viewErrorsMenuItem.CheckState = CheckState.Checked;
-                viewErrorsMenuItem_Click(new object(), new EventArgs());
+                viewMessagesMenuItem.CheckState = CheckState.Checked;
+                viewMessagesMenuItem_Click(new object(), new EventArgs());
             }
             else
             {
-                viewErrorsMenuItem.CheckState = CheckState.Unchecked;
-                viewErrorsMenuItem_Click(new object(), new EventArgs());
+                viewMessagesMenuItem.CheckState = CheckState.Unchecked;
+                viewMessagesMenuItem_Click(new object(), new EventArgs());
             }
 
             int cp = 1;
