@@ -207,7 +207,7 @@ namespace RenreTor
         }
 
         //Converts Array Values
-        //This function is strictly for defining Arrays, general functions are getValuesFromStringArray, breakArrays, and getValueFromArrayByIndex
+        //This function is strictly for defining Arrays, general functions are getValuesFromStringArray and breakArrays
         private void convertArray(String line)
         {
             double[] values = new double[3];
