@@ -140,29 +140,29 @@ namespace RenreTor
             for (int i = 0; i < grid.Columns.Count; i++)
             {
                 if (SigGrNum[i] != 0)
-                    grid.Rows[0].Cells[i].Value = SigGrNum[i];
+                    grid.Rows[(int)BasicRowNames.SGNumber].Cells[i].Value = SigGrNum[i];
                 else
-                    grid.Rows[0].Cells[i].Value = "";
-                grid.Rows[1].Cells[i].Value = SignalGroupName[i];
-                grid.Rows[2].Cells[i].Value = MinGreen[i];
-                grid.Rows[3].Cells[i].Value = VehExt[i];
-                grid.Rows[4].Cells[i].Value = Max1[i];
-                grid.Rows[5].Cells[i].Value = Yellow[i];
-                grid.Rows[6].Cells[i].Value = RedClr[i];
+                    grid.Rows[(int)BasicRowNames.SGNumber].Cells[i].Value = "";
+                grid.Rows[(int)BasicRowNames.SGName].Cells[i].Value = SignalGroupName[i];
+                grid.Rows[(int)BasicRowNames.MinGreen].Cells[i].Value = MinGreen[i];
+                grid.Rows[(int)BasicRowNames.VehExt].Cells[i].Value = VehExt[i];
+                grid.Rows[(int)BasicRowNames.Max1].Cells[i].Value = Max1[i];
+                grid.Rows[(int)BasicRowNames.Yellow].Cells[i].Value = Yellow[i];
+                grid.Rows[(int)BasicRowNames.RedClr].Cells[i].Value = RedClr[i];
                 if (PedPhase[i] != 0)
-                    grid.Rows[7].Cells[i].Value = PedPhase[i];
+                    grid.Rows[(int)BasicRowNames.PedPhase].Cells[i].Value = PedPhase[i];
                 else
-                    grid.Rows[7].Cells[i].Value = "";
-                grid.Rows[8].Cells[i].Value = Walk[i];
-                grid.Rows[9].Cells[i].Value = PedClr[i];
-                grid.Rows[17].Cells[i].Value = BalanceMaxSpeed[i];
-                grid.Rows[10].Cells[i].Value = StartUp[i];
-                grid.Rows[11].Cells[i].Value = MinRecalls[i];
-                grid.Rows[12].Cells[i].Value = MaxRecalls[i];
-                grid.Rows[13].Cells[i].Value = PedRecalls[i];
-                grid.Rows[14].Cells[i].Value = SoftRecall[i];
-                grid.Rows[15].Cells[i].Value = NSETypeRecall[i];
-                grid.Rows[16].Cells[i].Value = DualEntry[i];
+                    grid.Rows[(int)BasicRowNames.PedPhase].Cells[i].Value = "";
+                grid.Rows[(int)BasicRowNames.Walk].Cells[i].Value = Walk[i];
+                grid.Rows[(int)BasicRowNames.PedClr].Cells[i].Value = PedClr[i];
+                grid.Rows[(int)BasicRowNames.BalMaxSpeed].Cells[i].Value = BalanceMaxSpeed[i];
+                grid.Rows[(int)BasicRowNames.StartUp].Cells[i].Value = StartUp[i];
+                grid.Rows[(int)BasicRowNames.MinRecall].Cells[i].Value = MinRecalls[i];
+                grid.Rows[(int)BasicRowNames.MaxRecall].Cells[i].Value = MaxRecalls[i];
+                grid.Rows[(int)BasicRowNames.PedRecalls].Cells[i].Value = PedRecalls[i];
+                grid.Rows[(int)BasicRowNames.SoftRecall].Cells[i].Value = SoftRecall[i];
+                grid.Rows[(int)BasicRowNames.NSEMaxRecall].Cells[i].Value = NSETypeRecall[i];
+                grid.Rows[(int)BasicRowNames.DualEntry].Cells[i].Value = DualEntry[i];
                 GUI.updateSGNums(i, SigGrNum[i]);   // the other tables list the file's SGs
                 GUI.updatePedNums(i, PedPhase[i]);
             }
@@ -176,24 +176,24 @@ namespace RenreTor
             grid.EndEdit();
             for (int i = 0; i < 16; i++)
             {
-                getCell(0, i, ref SigGrNum[i]);
-                getCell(1, i, ref SignalGroupName[i]);
-                getCell(2, i, ref MinGreen[i]);
-                getCell(3, i, ref VehExt[i]);
-                getCell(4, i, ref Max1[i]);
-                getCell(5, i, ref Yellow[i]);
-                getCell(6, i, ref RedClr[i]);
-                getCell(7, i, ref PedPhase[i]);
-                getCell(8, i, ref Walk[i]);
-                getCell(9, i, ref PedClr[i]);
-                getCell(17, i, ref BalanceMaxSpeed[i]);
-                getCell(10, i, ref StartUp[i]);
-                getCell(11, i, ref MinRecalls[i]);
-                getCell(12, i, ref MaxRecalls[i]);
-                getCell(13, i, ref PedRecalls[i]);
-                getCell(14, i, ref SoftRecall[i]);
-                getCell(15, i, ref NSETypeRecall[i]);
-                getCell(16, i, ref DualEntry[i]);
+                getCell((int)BasicRowNames.SGNumber, i, ref SigGrNum[i]);
+                getCell((int)BasicRowNames.SGName, i, ref SignalGroupName[i]);
+                getCell((int)BasicRowNames.MinGreen, i, ref MinGreen[i]);
+                getCell((int)BasicRowNames.VehExt, i, ref VehExt[i]);
+                getCell((int)BasicRowNames.Max1, i, ref Max1[i]);
+                getCell((int)BasicRowNames.Yellow, i, ref Yellow[i]);
+                getCell((int)BasicRowNames.RedClr, i, ref RedClr[i]);
+                getCell((int)BasicRowNames.PedPhase, i, ref PedPhase[i]);
+                getCell((int)BasicRowNames.Walk, i, ref Walk[i]);
+                getCell((int)BasicRowNames.PedClr, i, ref PedClr[i]);
+                getCell((int)BasicRowNames.BalMaxSpeed, i, ref BalanceMaxSpeed[i]);
+                getCell((int)BasicRowNames.StartUp, i, ref StartUp[i]);
+                getCell((int)BasicRowNames.MinRecall, i, ref MinRecalls[i]);
+                getCell((int)BasicRowNames.MaxRecall, i, ref MaxRecalls[i]);
+                getCell((int)BasicRowNames.PedRecalls, i, ref PedRecalls[i]);
+                getCell((int)BasicRowNames.SoftRecall, i, ref SoftRecall[i]);
+                getCell((int)BasicRowNames.NSEMaxRecall, i, ref NSETypeRecall[i]);
+                getCell((int)BasicRowNames.DualEntry, i, ref DualEntry[i]);
             }
 
             vars.writeToFile(writer);
@@ -267,7 +267,7 @@ namespace RenreTor
             int sg = 0;
             for (int i = 0; i < 16; i++)
             {
-                getCell(0, i, ref sg);
+                getCell((int)BasicRowNames.SGNumber, i, ref sg);
                 if (sg == gNum && sg != 0)
                     return i + 1;
             }
@@ -281,7 +281,7 @@ namespace RenreTor
                 string valid;
                 switch (row)
                 {
-                    case 0:  //SG Numbers
+                    case (int)BasicRowNames.SGNumber:
                         string sValid = "";
                         int check = 0;
                         getCell(row, col, ref check);
@@ -311,7 +311,7 @@ namespace RenreTor
                             gr.Rows[row].Cells[col].Value = sValid;
                         }
                         break;
-                    case 1:  //Signal Group name
+                    case (int)BasicRowNames.SGName:
                         valid = "";
                         getCell(row, col, ref valid);
 
@@ -323,11 +323,11 @@ namespace RenreTor
                         setMultipleCells(row, col, valid, gr);
                         GUI.SequenceTable.UpdateRingBarrierDiagram(false);
                         break;
-                    case 2:  //Min Green
-                    case 4:  //Max 1
-                    case 8:  //Walk
-                    case 9:  //Ped Clear
-                    case 17:  //Max Speed
+                    case (int)BasicRowNames.MinGreen:
+                    case (int)BasicRowNames.Max1:
+                    case (int)BasicRowNames.Walk:
+                    case (int)BasicRowNames.PedClr:
+                    case (int)BasicRowNames.BalMaxSpeed:
                         string toSet = "";
                         double result = 0;
                         getCell(row, col, ref result);
@@ -362,9 +362,9 @@ namespace RenreTor
                         }
                         setMultipleCells(row, col, toSet, gr);
                         break;
-                    case 3:  //Veh Extension
-                    case 5:  //Yellow
-                    case 6:  //RedClr
+                    case (int)BasicRowNames.VehExt:
+                    case (int)BasicRowNames.Yellow:
+                    case (int)BasicRowNames.RedClr:
                         string valueSet = "";
                         double result2 = 0;
                         getCell(row, col, ref result2);
@@ -373,16 +373,16 @@ namespace RenreTor
                             valueSet = result2.ToString();
                         switch (row)
                         {
-                            case 3:
+                            case (int)BasicRowNames.VehExt:
                                 VehExt[col] = result2;
                                 break;
-                            case 5:
+                            case (int)BasicRowNames.Yellow:
                                 Yellow[col] = result2;
                                 if (GUI.SequenceTable.RingBarrier != null)
                                     GUI.SequenceTable.RingBarrier.Refresh(true);
                                 GUI.recalcForceOffs();
                                 break;
-                            case 6:
+                            case (int)BasicRowNames.RedClr:
                                 RedClr[col] = result2;
                                 if (GUI.SequenceTable.RingBarrier != null)
                                     GUI.SequenceTable.RingBarrier.Refresh(true);
@@ -391,7 +391,7 @@ namespace RenreTor
                         }
                         setMultipleCells(row, col, valueSet, gr);
                         break;
-                    case 7:  //phase ped SG number
+                    case (int)BasicRowNames.PedPhase:  //phase ped SG number
                         string valid2 = "";
                         int check2 = 0;
                         getCell(row, col, ref check2);
@@ -410,39 +410,39 @@ namespace RenreTor
                             gr.Rows[row].Cells[col].Value = valid2;
                         GUI.SequenceTable.UpdateRingBarrierDiagram(false);
                         break;
-                    case 10:  //Start Up
+                    case (int)BasicRowNames.StartUp:
                         StartUp[col] = (bool)gr.Rows[row].Cells[col].Value;
                         
                         setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                         break;
-                    case 11:  //Min Recall
+                    case (int)BasicRowNames.MinRecall:
                         MinRecalls[col] = (bool)gr.Rows[row].Cells[col].Value;
 
                         setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                         break;
 
-                    case 12:  //Max Recall
+                    case (int)BasicRowNames.MaxRecall:
                         MaxRecalls[col] = (bool)gr.Rows[row].Cells[col].Value;
 
                         setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                         break;
 
-                    case 13:  //Ped Recall
+                    case (int)BasicRowNames.PedRecalls:
                         PedRecalls[col] = (bool)gr.Rows[row].Cells[col].Value;
                         setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                         break;
 
-                    case 14:  //Soft Recall
+                    case (int)BasicRowNames.SoftRecall:
                         SoftRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
                         setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                         break;
-                    case 15:  //NSE Max Recall
+                    case (int)BasicRowNames.NSEMaxRecall:
                         NSETypeRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
 
                         setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                         break;
 
-                    case 16:  //Dual Entry
+                    case (int)BasicRowNames.DualEntry:
                         DualEntry[col] = (bool)gr.Rows[row].Cells[col].Value;
 
                         setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
@@ -477,7 +477,7 @@ namespace RenreTor
         {
             if (e.State != (DataGridViewElementStates.Selected | DataGridViewElementStates.Visible | DataGridViewElementStates.Displayed))
             {
-                if (e.RowIndex == 0 && e.ColumnIndex > -1)
+                if (e.RowIndex == (int)BasicRowNames.SGNumber && e.ColumnIndex > -1)
                 {
                     Brush b = new LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, LinearGradientMode.Vertical);
                     e.Graphics.FillRectangle(b, e.CellBounds);
@@ -486,7 +486,7 @@ namespace RenreTor
                     e.Handled = true;
 
                 }
-                else if (e.RowIndex == 0 && e.ColumnIndex == -1)
+                else if (e.RowIndex == (int)BasicRowNames.SGNumber && e.ColumnIndex == -1)
                 {
                     Brush b = new LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, LinearGradientMode.ForwardDiagonal);
                     e.Graphics.FillRectangle(b, e.CellBounds);
@@ -552,66 +552,66 @@ namespace RenreTor
             VarsBasic v = (ver) ? vars : bVars;
             switch (row)
             {
-                case 0:  //SG Numbers
+                case (int)BasicRowNames.SGNumber:
                     p = ConvertValToString(v.SigGrNum[col]);
                     break;
 
-                case 1:  //Signal Group name
+                case (int)BasicRowNames.SGName:
                     p = ConvertValToString(v.SignalGroupName[col]);
                     break;
 
-                case 2:  //Min Green
+                case (int)BasicRowNames.MinGreen:
                     p = ConvertValToString(v.MinGreen[col]);
                     break;
-                case 3:  //Veh Extension
+                case (int)BasicRowNames.VehExt:
                     p = ConvertValToString(v.VehExt[col]);
                     break;
-                case 4:  //Max 1
+                case (int)BasicRowNames.Max1:
                     p = ConvertValToString(v.Max1[col]);
                     break;
-                case 5:  //Yellow
+                case (int)BasicRowNames.Yellow:
                     p = ConvertValToString(v.Yellow[col]);
                     break;
-                case 6:  //RedClr
+                case (int)BasicRowNames.RedClr:
                     p = ConvertValToString(v.RedClr[col]);
                     break;
-                case 7:  //phase ped SG number
+                case (int)BasicRowNames.PedPhase:  //phase ped SG number
                     p = ConvertValToString(v.PedPhase[col]);
                     break;
-                case 8:  //Walk
+                case (int)BasicRowNames.Walk:
                     p = ConvertValToString(v.Walk[col]);
                     break;
-                case 9:  //Ped Clear
+                case (int)BasicRowNames.PedClr:
                     p = ConvertValToString(v.PedClr[col]);
                     break;
 
-                case 10:  //Start Up
+                case (int)BasicRowNames.StartUp:
                     p = ConvertValToString(v.StartUp[col]);
                     break;
 
-                case 11:  //Min Recall
+                case (int)BasicRowNames.MinRecall:
                     p = ConvertValToString(v.MinRecalls[col]);
                     break;
 
-                case 12:  //Max Recall
+                case (int)BasicRowNames.MaxRecall:
                     p = ConvertValToString(v.MaxRecalls[col]);
                     break;
 
-                case 13:  //Ped Recall
+                case (int)BasicRowNames.PedRecalls:
                     p = ConvertValToString(v.PedRecalls[col]);
                     break;
-                case 14:  //Soft Recall
+                case (int)BasicRowNames.SoftRecall:
                     p = ConvertValToString(v.SoftRecall[col]);
                     break;
 
-                case 15:  //NSE Max Recall
+                case (int)BasicRowNames.NSEMaxRecall:
                     p = ConvertValToString(v.NSETypeRecall[col]);
                     break;
 
-                case 16:  //Dual Entry
+                case (int)BasicRowNames.DualEntry:
                     p = ConvertValToString(v.DualEntry[col]);
                     break;
-                case 17:  //Balance max speed
+                case (int)BasicRowNames.BalMaxSpeed:
                     p = ConvertValToString(v.BalanceMaxSpeed[col]);
                     break;
             }
