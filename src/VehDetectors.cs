@@ -283,27 +283,27 @@ namespace RenreTor
                 string str = "";
                 switch (rowIndex)
                 {
-                    case 5:
+                    case (int)VehDetectorRows.DetectorModeRow:
                         getCell(rowIndex, colIndex, ref str);
                         DetectorMode[colIndex] = ParseDetectorMode(str);
                         break;
-                    case 6:
+                    case (int)VehDetectorRows.AddedInitialModeRow:
                         getCell(rowIndex, colIndex, ref str);
                         AddedInitialMode[colIndex] = ParseInitial(str);
                         break;
-                    case 7:
+                    case (int)VehDetectorRows.CallRow:
                         Call[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                         break;
-                    case 8:
+                    case (int)VehDetectorRows.YellowLockRow:
                         YellowLock[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                         break;
-                    case 9:
+                    case (int)VehDetectorRows.RedLockRow:
                         RedLock[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                         break;
-                    case 10:
+                    case (int)VehDetectorRows.ExtendPhasesRow:
                         ExtendPhases[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                         break;
-                    case 11:
+                    case (int)VehDetectorRows.XSwitchPhasesRow:
                         XSwitchPhases[colIndex] = GetCellValue(rowIndex, colIndex, grid); //sets our bool array
                         break;
                 }
@@ -330,7 +330,7 @@ namespace RenreTor
             //Skip painting of selected cells
             if (e.State == (DataGridViewElementStates.Displayed | DataGridViewElementStates.Selected | DataGridViewElementStates.Visible))
             { return; }
-            if (e.RowIndex == 0 && e.ColumnIndex > -1)
+            if (e.RowIndex == (int)VehDetectorRows.DetectorRow && e.ColumnIndex > -1)
             {
                 //Creates gradient that covers the cell, going vertically
                 Brush b = new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
@@ -341,7 +341,7 @@ namespace RenreTor
                 //stops this event from being handled with the rest of them
                 e.Handled = true;
             }
-            else if (e.RowIndex == 0 && e.ColumnIndex == -1)
+            else if (e.RowIndex == (int)VehDetectorRows.DetectorRow && e.ColumnIndex == -1)
             {
                 //Creates gradient that covers the cell, going diagonally
                 Brush b = new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal);
@@ -452,8 +452,8 @@ namespace RenreTor
 
             for (int c = 0; c < grid.Columns.Count; c++)
             {
-                grid.Rows[5].Cells[c].Value = "No Disconnect";
-                grid.Rows[6].Cells[c].Value = "Disabled";
+                grid.Rows[(int)VehDetectorRows.DetectorModeRow].Cells[c].Value = "No Disconnect";
+                grid.Rows[(int)VehDetectorRows.AddedInitialModeRow].Cells[c].Value = "Disabled";
             }//end for enabled
 
             addTextRow("CallID", true);
@@ -467,11 +467,11 @@ namespace RenreTor
             sgNums[index] = SG;
             for (int c = 0; c < grid.Columns.Count; c++)
             {
-                ((ExtendedDGVCell)grid.Rows[7].Cells[c]).validate(previousSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[8].Cells[c]).validate(previousSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[9].Cells[c]).validate(previousSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[10].Cells[c]).validate(previousSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[11].Cells[c]).validate(previousSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)VehDetectorRows.CallRow].Cells[c]).validate(previousSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)VehDetectorRows.YellowLockRow].Cells[c]).validate(previousSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)VehDetectorRows.RedLockRow].Cells[c]).validate(previousSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)VehDetectorRows.ExtendPhasesRow].Cells[c]).validate(previousSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)VehDetectorRows.XSwitchPhasesRow].Cells[c]).validate(previousSG, SG, index);
             }
         }
         /// <summary>
@@ -537,8 +537,8 @@ namespace RenreTor
                 clear(grid);
                 for (int c = 0; c < grid.Columns.Count; c++)
                 {
-                    grid.Rows[5].Cells[c].Value = "No Disconnect";
-                    grid.Rows[6].Cells[c].Value = "Disabled";
+                    grid.Rows[(int)VehDetectorRows.DetectorModeRow].Cells[c].Value = "No Disconnect";
+                    grid.Rows[(int)VehDetectorRows.AddedInitialModeRow].Cells[c].Value = "Disabled";
                 }
                 UnLock();
             }//end if
@@ -589,38 +589,38 @@ namespace RenreTor
                 if (DetectorNumber[c] > 0)
                 {
                     detNum.Add(DetectorNumber[c]);
-                    grid.Rows[0].Cells[c].Value = DetectorNumber[c];
+                    grid.Rows[(int)VehDetectorRows.DetectorRow].Cells[c].Value = DetectorNumber[c];
                 }
-                else grid.Rows[0].Cells[c].Value = "";
+                else grid.Rows[(int)VehDetectorRows.DetectorRow].Cells[c].Value = "";
                
-                grid.Rows[1].Cells[c].Value = Delay[c];
-                grid.Rows[2].Cells[c].Value = Extend[c];
-                grid.Rows[3].Cells[c].Value = CarryOver[c];
-                grid.Rows[4].Cells[c].Value = QueueLimit[c];
-                grid.Rows[12].Cells[c].Value = BalanceCallID[c];
-                grid.Rows[13].Cells[c].Value = BalanceSubCallID[c];
-                if (grid.Rows[5].HeaderCell.Value != null)
+                grid.Rows[(int)VehDetectorRows.DelayRow].Cells[c].Value = Delay[c];
+                grid.Rows[(int)VehDetectorRows.ExtendRow].Cells[c].Value = Extend[c];
+                grid.Rows[(int)VehDetectorRows.CarryOverRow].Cells[c].Value = CarryOver[c];
+                grid.Rows[(int)VehDetectorRows.QueueLimitRow].Cells[c].Value = QueueLimit[c];
+                grid.Rows[(int)VehDetectorRows.BalCallID].Cells[c].Value = BalanceCallID[c];
+                grid.Rows[(int)VehDetectorRows.BalSubCallID].Cells[c].Value = BalanceSubCallID[c];
+                if (grid.Rows[(int)VehDetectorRows.DetectorModeRow].HeaderCell.Value != null)
                 {
-                    setListBox(grid.Rows[5].HeaderCell.Value.ToString(), c);
-                    grid.Rows[5].Cells[c].Value = ParseDetectorMode(DetectorMode[c]);
+                    setListBox(grid.Rows[(int)VehDetectorRows.DetectorModeRow].HeaderCell.Value.ToString(), c);
+                    grid.Rows[(int)VehDetectorRows.DetectorModeRow].Cells[c].Value = ParseDetectorMode(DetectorMode[c]);
                 }//end if
-                if (grid.Rows[6].HeaderCell.Value != null)
+                if (grid.Rows[(int)VehDetectorRows.AddedInitialModeRow].HeaderCell.Value != null)
                 {
-                    setListBox(grid.Rows[6].HeaderCell.Value.ToString(), c);
-                    grid.Rows[6].Cells[c].Value = ParseInitial(AddedInitialMode[c]);
+                    setListBox(grid.Rows[(int)VehDetectorRows.AddedInitialModeRow].HeaderCell.Value.ToString(), c);
+                    grid.Rows[(int)VehDetectorRows.AddedInitialModeRow].Cells[c].Value = ParseInitial(AddedInitialMode[c]);
                 }//end if
 
             }//end for
-            if (grid.Rows[7].HeaderCell.Value != null)
-            { setListBox(grid.Rows[7].HeaderCell.Value.ToString(), 0); setValue(7, Call, VarsDetectors.maxDetectors); }
-            if (grid.Rows[8].HeaderCell.Value != null) 
-            { setListBox(grid.Rows[8].HeaderCell.Value.ToString(), 0); setValue(8, YellowLock, VarsDetectors.maxDetectors); }
-            if (grid.Rows[9].HeaderCell.Value != null)
-            { setListBox(grid.Rows[9].HeaderCell.Value.ToString(), 0); setValue(9, RedLock, VarsDetectors.maxDetectors); }
-            if (grid.Rows[10].HeaderCell.Value != null) 
-            { setListBox(grid.Rows[10].HeaderCell.Value.ToString(), 0); setValue(10, ExtendPhases, VarsDetectors.maxDetectors); }
-            if (grid.Rows[11].HeaderCell.Value != null) 
-            { setListBox(grid.Rows[11].HeaderCell.Value.ToString(), 0); setValue(11, XSwitchPhases, VarsDetectors.maxDetectors); }
+            if (grid.Rows[(int)VehDetectorRows.CallRow].HeaderCell.Value != null)
+            { setListBox(grid.Rows[(int)VehDetectorRows.CallRow].HeaderCell.Value.ToString(), 0); setValue((int)VehDetectorRows.CallRow, Call, VarsDetectors.maxDetectors); }
+            if (grid.Rows[(int)VehDetectorRows.YellowLockRow].HeaderCell.Value != null) 
+            { setListBox(grid.Rows[(int)VehDetectorRows.YellowLockRow].HeaderCell.Value.ToString(), 0); setValue((int)VehDetectorRows.YellowLockRow, YellowLock, VarsDetectors.maxDetectors); }
+            if (grid.Rows[(int)VehDetectorRows.RedLockRow].HeaderCell.Value != null)
+            { setListBox(grid.Rows[(int)VehDetectorRows.RedLockRow].HeaderCell.Value.ToString(), 0); setValue((int)VehDetectorRows.RedLockRow, RedLock, VarsDetectors.maxDetectors); }
+            if (grid.Rows[(int)VehDetectorRows.ExtendPhasesRow].HeaderCell.Value != null) 
+            { setListBox(grid.Rows[(int)VehDetectorRows.ExtendPhasesRow].HeaderCell.Value.ToString(), 0); setValue((int)VehDetectorRows.ExtendPhasesRow, ExtendPhases, VarsDetectors.maxDetectors); }
+            if (grid.Rows[(int)VehDetectorRows.XSwitchPhasesRow].HeaderCell.Value != null) 
+            { setListBox(grid.Rows[(int)VehDetectorRows.XSwitchPhasesRow].HeaderCell.Value.ToString(), 0); setValue((int)VehDetectorRows.XSwitchPhasesRow, XSwitchPhases, VarsDetectors.maxDetectors); }
 
             //Handles the extending of the column headers
             if (vars.MaxColumn / 4 > 2) //more than the 2 base
@@ -644,23 +644,23 @@ namespace RenreTor
             {
                 string st = "";
                 string st2 = "";
-                getCell(0, c, ref DetectorNumber[c]);
-                getCell(1, c, ref Delay[c]);
-                getCell(2, c, ref Extend[c]);
-                getCell(3, c, ref CarryOver[c]);
-                getCell(4, c, ref QueueLimit[c]);
-                getCell(12, c, ref BalanceCallID[c]);
-                getCell(13, c, ref BalanceSubCallID[c]);
-                getCell(5, c, ref st);
-                getCell(6, c, ref st2);
+                getCell((int)VehDetectorRows.DetectorRow, c, ref DetectorNumber[c]);
+                getCell((int)VehDetectorRows.DelayRow, c, ref Delay[c]);
+                getCell((int)VehDetectorRows.ExtendRow, c, ref Extend[c]);
+                getCell((int)VehDetectorRows.CarryOverRow, c, ref CarryOver[c]);
+                getCell((int)VehDetectorRows.QueueLimitRow, c, ref QueueLimit[c]);
+                getCell((int)VehDetectorRows.BalCallID, c, ref BalanceCallID[c]);
+                getCell((int)VehDetectorRows.BalSubCallID, c, ref BalanceSubCallID[c]);
+                getCell((int)VehDetectorRows.DetectorModeRow, c, ref st);
+                getCell((int)VehDetectorRows.AddedInitialModeRow, c, ref st2);
                 this.DetectorMode[c] = this.ParseDetectorMode(st);
                 this.AddedInitialMode[c] = this.ParseInitial(st2);
             }//end for
-            Call = GetValue(7, VarsDetectors.maxDetectors);
-            YellowLock = GetValue(8, VarsDetectors.maxDetectors);
-            RedLock = GetValue(9, VarsDetectors.maxDetectors);
-            ExtendPhases = GetValue(10, VarsDetectors.maxDetectors);
-            XSwitchPhases = GetValue(11, VarsDetectors.maxDetectors);
+            Call = GetValue((int)VehDetectorRows.CallRow, VarsDetectors.maxDetectors);
+            YellowLock = GetValue((int)VehDetectorRows.YellowLockRow, VarsDetectors.maxDetectors);
+            RedLock = GetValue((int)VehDetectorRows.RedLockRow, VarsDetectors.maxDetectors);
+            ExtendPhases = GetValue((int)VehDetectorRows.ExtendPhasesRow, VarsDetectors.maxDetectors);
+            XSwitchPhases = GetValue((int)VehDetectorRows.XSwitchPhasesRow, VarsDetectors.maxDetectors);
             vars.writeToFile(writer);
             if (rbc.Enable64Detectors) vars.writeExtToFile(writer);
             this.bVars.Copy(vars);
@@ -689,7 +689,7 @@ namespace RenreTor
                 string st = "";
                 switch (rowIndex)
                 {
-                    case 0: //detector number
+                    case (int)VehDetectorRows.DetectorRow: //detector number
                         double result = 0;
                         getCell(rowIndex, colIndex, ref result);
                         int detector = getIntValue(result, 65535);
@@ -712,9 +712,9 @@ namespace RenreTor
                             
                         }//end else
                         break;
-                    case 1:
-                    case 2: 
-                    case 3:
+                    case (int)VehDetectorRows.DelayRow:
+                    case (int)VehDetectorRows.ExtendRow: 
+                    case (int)VehDetectorRows.CarryOverRow:
                         result = 0;
                         getCell(rowIndex, colIndex, ref result);
                         double constrainedResult = getDoubleValue(result, 25.5);
@@ -724,13 +724,13 @@ namespace RenreTor
                             st = "" + constrainedResult;
                         switch (rowIndex)
                         {
-                            case 1: Delay[colIndex] = constrainedResult; break;
-                            case 2: Extend[colIndex] = constrainedResult; break;
-                            case 3: CarryOver[colIndex] = constrainedResult; break;
+                            case (int)VehDetectorRows.DelayRow: Delay[colIndex] = constrainedResult; break;
+                            case (int)VehDetectorRows.ExtendRow: Extend[colIndex] = constrainedResult; break;
+                            case (int)VehDetectorRows.CarryOverRow: CarryOver[colIndex] = constrainedResult; break;
                         }//end switch
                         setMultipleCells(rowIndex, colIndex, st, gr);
                         break;
-                    case 4:
+                    case (int)VehDetectorRows.QueueLimitRow:
                         string toSet = "";
                         result = 0;
                         getCell(rowIndex, colIndex, ref result);
@@ -739,18 +739,18 @@ namespace RenreTor
                         QueueLimit[colIndex] = queueLimit;
                         setMultipleCells(rowIndex, colIndex, toSet, gr);
                         break;
-                    case 6://added initial mode
+                    case (int)VehDetectorRows.AddedInitialModeRow:
                         setMultipleCells(rowIndex, colIndex, gr.Rows[rowIndex].Cells[colIndex].Value, gr);
                         break;
-                    case 7: //call
+                    case (int)VehDetectorRows.CallRow:
                         string st2 = "";
                         getCell(rowIndex, colIndex, ref st);
-                        getCell(10, colIndex, ref st2);
-                        if (st2 == "") grid.Rows[10].Cells[colIndex].Value = st;
+                        getCell((int)VehDetectorRows.ExtendPhasesRow, colIndex, ref st2);
+                        if (st2 == "") grid.Rows[(int)VehDetectorRows.ExtendPhasesRow].Cells[colIndex].Value = st;
                         setMultipleCells(rowIndex, colIndex, st, gr);
                         break;
-                    case 12: //call
-                    case 13:
+                    case (int)VehDetectorRows.BalCallID: //call
+                    case (int)VehDetectorRows.BalSubCallID:
                         string call = "";
                         result = 0;
                         getCell(rowIndex, colIndex, ref result);
@@ -758,8 +758,8 @@ namespace RenreTor
                         if (callid != 0) call = "" + callid;
                         switch (rowIndex)
                         {
-                            case 12: BalanceCallID[colIndex] = callid; break;
-                            case 13: BalanceSubCallID[colIndex] = callid; break;
+                            case (int)VehDetectorRows.BalCallID: BalanceCallID[colIndex] = callid; break;
+                            case (int)VehDetectorRows.BalSubCallID: BalanceSubCallID[colIndex] = callid; break;
 
                         }//end switch
                         setMultipleCells(rowIndex, colIndex, call, gr);
@@ -786,51 +786,51 @@ namespace RenreTor
             VarsDetectors v = ver ? vars : bVars;
             switch (row)
             {
-                case 0: 
+                case (int)VehDetectorRows.DetectorRow: 
                     tval = ConvertValToString(v.DetectorNumber[col]);
                     break;
-                case 1:
+                case (int)VehDetectorRows.DelayRow:
                     tval = ConvertValToString(v.Delay[col]);
                     break;
-                case 2:
+                case (int)VehDetectorRows.ExtendRow:
                     tval = ConvertValToString(v.Extend[col]);
                     break;
-                case 3:
+                case (int)VehDetectorRows.CarryOverRow:
                     tval = ConvertValToString(v.CarryOver[col]);
                     break;
-                case 4:
+                case (int)VehDetectorRows.QueueLimitRow:
                     tval = ConvertValToString(v.QueueLimit[col]);
                     break;
-                case 5:
+                case (int)VehDetectorRows.DetectorModeRow:
                     tval = ConvertValToString(v.DetectorMode[col]);
                     break;
-                case 6:
+                case (int)VehDetectorRows.AddedInitialModeRow:
                     tval = ConvertValToString(v.AddedInitialMode[col]);
                     break;
-                case 7:
+                case (int)VehDetectorRows.CallRow:
                     if (v.Call.Count > col) 
                         tval = ConvertValToString(v.Call[col]);
                     break;
-                case 8:
+                case (int)VehDetectorRows.YellowLockRow:
                     if (v.YellowLock.Count > col)
                         tval = ConvertValToString(v.YellowLock[col]);
                     break;
-                case 9:
+                case (int)VehDetectorRows.RedLockRow:
                     if (v.RedLock.Count > col)
                         tval = ConvertValToString(v.RedLock[col]);
                     break;
-                case 10:
+                case (int)VehDetectorRows.ExtendPhasesRow:
                     if (v.ExtendPhases.Count > col)
                         tval = ConvertValToString(v.ExtendPhases[col]);
                     break;
-                case 11:
+                case (int)VehDetectorRows.XSwitchPhasesRow:
                     if (v.XSwitchPhases.Count > col)
                         tval = ConvertValToString(v.XSwitchPhases[col]);
                     break;
-                case 12:
+                case (int)VehDetectorRows.BalCallID:
                     tval = ConvertValToString(v.BalanceCallID[col]);
                     break;
-                case 13:
+                case (int)VehDetectorRows.BalSubCallID:
                     tval = ConvertValToString(v.BalanceSubCallID[col]);
                     break;
             }//end switch
