@@ -223,7 +223,7 @@ namespace RenreTor
             if (e.State == (DataGridViewElementStates.Displayed | DataGridViewElementStates.Selected | DataGridViewElementStates.Visible))
                 return;
 
-            if (e.RowIndex == 0 && e.ColumnIndex > -1) //detectors
+            if (e.RowIndex == (int)PedDetectorRows.DetectorRow && e.ColumnIndex > -1) //detectors
             {
                 Brush b = new LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, LinearGradientMode.Vertical);
                 e.Graphics.FillRectangle(b, e.CellBounds);
@@ -231,7 +231,7 @@ namespace RenreTor
                 e.Paint(e.CellBounds, DataGridViewPaintParts.Border | DataGridViewPaintParts.ContentForeground);
                 e.Handled = true;
             }
-            else if (e.RowIndex == 0 && e.ColumnIndex == -1) //detector number header
+            else if (e.RowIndex == (int)PedDetectorRows.DetectorRow && e.ColumnIndex == -1) //detector number header
             {
                 Brush b = new LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, LinearGradientMode.ForwardDiagonal);
                 e.Graphics.FillRectangle(b, e.CellBounds);
@@ -345,7 +345,7 @@ namespace RenreTor
 
             // validate all cells in the row if there are columns
             for (int i = 0; i < grid.Columns.Count; i++)
-                ((ExtendedDGVCell)grid.Rows[1].Cells[i]).validate(sgNum, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)PedDetectorRows.PedsRow].Cells[i]).validate(sgNum, SG, index);
         }
 
         #endregion
@@ -406,13 +406,13 @@ namespace RenreTor
                 if (DetectorNumber[i] > 0)
                     detNum.Add(DetectorNumber[i]);
 
-                grid.Rows[0].Cells[i].Value = DetectorNumber[i];
+                grid.Rows[(int)PedDetectorRows.DetectorRow].Cells[i].Value = DetectorNumber[i];
             }
 
             setListBox("", 0);
 
             // set the rest of the columns
-            setPedValue(1, vars.CallPeds, VarsPedDetectors.maxDetectors);
+            setPedValue((int)PedDetectorRows.PedsRow, vars.CallPeds, VarsPedDetectors.maxDetectors);
             
             // see if we need to block out more columns, can use the button here
             if ((vars.MaxColumn / 4) > 2)
@@ -436,10 +436,10 @@ namespace RenreTor
             grid.EndEdit();
 
             for (int i = 0; i < VarsPedDetectors.maxDetectors; i++)
-                getCell(0, i, ref DetectorNumber[i]);
+                getCell((int)PedDetectorRows.DetectorRow, i, ref DetectorNumber[i]);
 
             // get the ped values
-            CallPeds = GetPedValue(1, VarsPedDetectors.maxDetectors);
+            CallPeds = GetPedValue((int)PedDetectorRows.PedsRow, VarsPedDetectors.maxDetectors);
 
             vars.writeToFile(writer);
 
@@ -476,7 +476,7 @@ namespace RenreTor
         /// <param name="colIndex">the column index field that is cuing the event</param>
         protected override void validateCell(int rowIndex, int colIndex, DataGridViewExt gr)
         {
-            if (rowIndex == 0) // this is the only one we don't handle at the end because we have to validate it here and it is always unique
+            if (rowIndex == (int)PedDetectorRows.DetectorRow) // this is the only one we don't handle at the end because we have to validate it here and it is always unique
             {
                 string output = "";
 
@@ -539,7 +539,7 @@ namespace RenreTor
                     {
                         ((ExtendedDGVCell)grid.Rows[rowIndex].Cells[colIndex]).SetSelected(sgListCopy.SelectedItems, sgListCopy.Items);
 
-                        if (rowIndex == 1)
+                        if (rowIndex == (int)PedDetectorRows.PedsRow)
                             CallPeds[colIndex] = GetPedCellValue(rowIndex, colIndex, grid);
                     }
 
@@ -576,10 +576,10 @@ namespace RenreTor
             VarsPedDetectors v = ver ? vars : bVars;
             switch (row)
             {
-                case 0:
+                case (int)PedDetectorRows.DetectorRow:
                     rt = ConvertValToString(v.DetectorNumber[col]);
                     break;
-                case 1:
+                case (int)PedDetectorRows.PedsRow:
                     if (v.CallPeds.Count > col)
                     {
                         rt = ConvertValToString(v.CallPeds[col]);
