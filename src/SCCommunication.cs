@@ -118,17 +118,17 @@ namespace RenreTor
 
         if (ChannelNumber[i] > 0)
 
-          grid.Rows[0].Cells[i].Value = ChannelNumber[i];
+          grid.Rows[(int)SCCommRowNames.ChannelNumber].Cells[i].Value = ChannelNumber[i];
 
         else
 
-          grid.Rows[0].Cells[i].Value = " ";
+          grid.Rows[(int)SCCommRowNames.ChannelNumber].Cells[i].Value = " ";
 
 
 
-        grid.Rows[2].Cells[i].Value = parseInOut(InOut[i]);
+        grid.Rows[(int)SCCommRowNames.InOut].Cells[i].Value = parseInOut(InOut[i]);
 
-        grid.Rows[1].Cells[i].Value = parseConnectTo(ConnectTo[i]);
+        grid.Rows[(int)SCCommRowNames.ConnectTo].Cells[i].Value = parseConnectTo(ConnectTo[i]);
 
 
 
@@ -142,7 +142,7 @@ namespace RenreTor
 
             isPreemptInput[i] = false;
 
-            grid.Rows[3].Cells[i].Value = parseIndex(Index[i], i);
+            grid.Rows[(int)SCCommRowNames.Index].Cells[i].Value = parseIndex(Index[i], i);
 
           }
 
@@ -152,7 +152,7 @@ namespace RenreTor
 
             isPreemptInput[i] = true;
 
-            grid.Rows[3].Cells[i].Value = parseIndex(Index[i], i);
+            grid.Rows[(int)SCCommRowNames.Index].Cells[i].Value = parseIndex(Index[i], i);
 
           }
 
@@ -160,7 +160,7 @@ namespace RenreTor
 
         else
 
-          grid.Rows[3].Cells[i].Value = "";
+          grid.Rows[(int)SCCommRowNames.Index].Cells[i].Value = "";
 
       }
 
@@ -196,13 +196,13 @@ namespace RenreTor
 
       {
 
-        getCell(0, i, ref ChannelNumber[i]);
+        getCell((int)SCCommRowNames.ChannelNumber, i, ref ChannelNumber[i]);
 
-        getCell(2, i, ref io);
+        getCell((int)SCCommRowNames.InOut, i, ref io);
 
-        getCell(1, i, ref co);
+        getCell((int)SCCommRowNames.ConnectTo, i, ref co);
 
-        getCell(3, i, ref idx);
+        getCell((int)SCCommRowNames.Index, i, ref idx);
 
 
 
@@ -290,9 +290,9 @@ namespace RenreTor
 
       {
 
-        grid.Rows[2].Cells[i].Value = "None";
+        grid.Rows[(int)SCCommRowNames.InOut].Cells[i].Value = "None";
 
-        grid.Rows[1].Cells[i].Value = "None";
+        grid.Rows[(int)SCCommRowNames.ConnectTo].Cells[i].Value = "None";
 
       }
 
@@ -318,9 +318,9 @@ namespace RenreTor
 
         {
 
-          grid.Rows[2].Cells[i].Value = "None";
+          grid.Rows[(int)SCCommRowNames.InOut].Cells[i].Value = "None";
 
-          grid.Rows[1].Cells[i].Value = "None";
+          grid.Rows[(int)SCCommRowNames.ConnectTo].Cells[i].Value = "None";
 
         }
 
@@ -368,7 +368,7 @@ namespace RenreTor
 
       {
 
-        case 0:
+        case (int)SCCommRowNames.ChannelNumber:
 
           int val = 0;
 
@@ -388,7 +388,7 @@ namespace RenreTor
 
           break;
 
-        case 1:
+        case (int)SCCommRowNames.ConnectTo:
 
           //use table function...convert from name to number
 
@@ -408,11 +408,11 @@ namespace RenreTor
 
             if (InOut[col] == parseInOut("Out"))
 
-              gr[col, 2].Value = "None"; 
+              gr[col, (int)SCCommRowNames.InOut].Value = "None"; 
 
             if (!isPreemptInput[col])
 
-              gr[col, 3].Value = "";  //clear the index value
+              gr[col, (int)SCCommRowNames.Index].Value = "";  //clear the index value
 
             isPreemptInput[col] = true;
 
@@ -424,11 +424,11 @@ namespace RenreTor
 
             if (InOut[col] == parseInOut("In"))
 
-              gr[col, 2].Value = "None";
+              gr[col, (int)SCCommRowNames.InOut].Value = "None";
 
             if (isPreemptInput[col])
 
-              gr[col, 3].Value = "";  //clear the index value
+              gr[col, (int)SCCommRowNames.Index].Value = "";  //clear the index value
 
             isPreemptInput[col] = false;
 
@@ -436,7 +436,7 @@ namespace RenreTor
 
           if (ConnectTo[col] == parseConnectTo("None"))
 
-            gr[col, 3].Value = "";  //clear the index value
+            gr[col, (int)SCCommRowNames.Index].Value = "";  //clear the index value
 
 
 
@@ -444,7 +444,7 @@ namespace RenreTor
 
           break;
 
-        case 2:
+        case (int)SCCommRowNames.InOut:
 
           //convert to number
 
@@ -456,7 +456,7 @@ namespace RenreTor
 
           break;
 
-        case 3:
+        case (int)SCCommRowNames.Index:
 
           //taken care of in multiple cells
 
@@ -498,9 +498,9 @@ namespace RenreTor
 
       {
 
-        case 2:
+        case (int)SCCommRowNames.InOut:
 
-        case 3:
+        case (int)SCCommRowNames.Index:
 
           if (!(rowIdx >= 0 && rowIdx < gr.RowCount) || isCopyingCell)
 
@@ -522,9 +522,9 @@ namespace RenreTor
 
               object destVal = gr.Rows[rowIdx].Cells[j].Value;
 
-              object row1Val = gr.Rows[1].Cells[j].Value;
+              object row1Val = gr.Rows[(int)SCCommRowNames.ConnectTo].Cells[j].Value;
 
-              object row2Val = gr.Rows[1].Cells[colIdx].Value;
+              object row2Val = gr.Rows[(int)SCCommRowNames.ConnectTo].Cells[colIdx].Value;
 
 
 
@@ -614,25 +614,25 @@ namespace RenreTor
 
       {
 
-        case 0:
+        case (int)SCCommRowNames.ChannelNumber:
 
           storedVal = ConvertValToString(v.ChannelNumber[col]);
 
           break;
 
-        case 1:
+        case (int)SCCommRowNames.ConnectTo:
 
           storedVal = ConvertValToString(v.ConnectTo[col]);
 
           break;
 
-        case 2:
+        case (int)SCCommRowNames.InOut:
 
           storedVal = ConvertValToString(v.InOut[col]);
 
           break;
 
-        case 3:
+        case (int)SCCommRowNames.Index:
 
           storedVal = ConvertValToString(v.Index[col]);
 
