@@ -182,17 +182,17 @@ namespace RenreTor
             vars.readFromFile(reader);
             for (int i = 0; i < 8; i++)
             {
-                grid.Rows[4].Cells[i].Value = ExtendLimit[i];
-                setListBox(grid.Rows[2].HeaderCell.Value.ToString(), i);
-                grid.Rows[2].Cells[i].Value = ParsePriorityMode(PriorityMode[i]);
-                setListBox(grid.Rows[3].HeaderCell.Value.ToString(), i);
-                grid.Rows[3].Cells[i].Value = ParseFreeRecoveryMode(FreeRecovery[i]);
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRunExtendLimit].Cells[i].Value = ExtendLimit[i];
+                setListBox(grid.Rows[(int)FreeRunPriorityRowNames.FreeRunPriorityRow].HeaderCell.Value.ToString(), i);
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRunPriorityRow].Cells[i].Value = ParsePriorityMode(PriorityMode[i]);
+                setListBox(grid.Rows[(int)FreeRunPriorityRowNames.FreeRecovery].HeaderCell.Value.ToString(), i);
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRecovery].Cells[i].Value = ParseFreeRecoveryMode(FreeRecovery[i]);
             }
-            setListBox(grid.Rows[1].HeaderCell.Value.ToString(), 0);
-            setPedValue(1, PedPhaseOmits, 8);
+            setListBox(grid.Rows[(int)FreeRunPriorityRowNames.FreeRunPedPhaseRow].HeaderCell.Value.ToString(), 0);
+            setPedValue((int)FreeRunPriorityRowNames.FreeRunPedPhaseRow, PedPhaseOmits, 8);
 
-            setListBox(grid.Rows[0].HeaderCell.Value.ToString(), 0);
-            setValue(0, VehiclePhaseOmits, 8);
+            setListBox(grid.Rows[(int)FreeRunPriorityRowNames.FreeRunVehPhaseRow].HeaderCell.Value.ToString(), 0);
+            setValue((int)FreeRunPriorityRowNames.FreeRunVehPhaseRow, VehiclePhaseOmits, 8);
             bVars.Copy(vars);
         }
 
@@ -203,15 +203,15 @@ namespace RenreTor
             for (int colIdx = 0; colIdx < 8; colIdx++)
             {
                 string val = "";
-                getCell(4, colIdx, ref ExtendLimit[colIdx]);
-                getCell(2, colIdx, ref val);
+                getCell((int)FreeRunPriorityRowNames.FreeRunExtendLimit, colIdx, ref ExtendLimit[colIdx]);
+                getCell((int)FreeRunPriorityRowNames.FreeRunPriorityRow, colIdx, ref val);
 
                 PriorityMode[colIdx] = ParsePriorityMode(val);
-                getCell(3, colIdx, ref val);
+                getCell((int)FreeRunPriorityRowNames.FreeRecovery, colIdx, ref val);
                 FreeRecovery[colIdx] = ParseFreeRecoveryMode(val);
             }
-            PedPhaseOmits = GetPedValue(1, 8);
-            VehiclePhaseOmits = GetValue(0, 8);
+            PedPhaseOmits = GetPedValue((int)FreeRunPriorityRowNames.FreeRunPedPhaseRow, 8);
+            VehiclePhaseOmits = GetValue((int)FreeRunPriorityRowNames.FreeRunVehPhaseRow, 8);
 
             vars.writeToFile(writer);
             bVars.Copy(vars);
@@ -250,9 +250,9 @@ namespace RenreTor
 
             for (int i = 0; i < grid.Columns.Count; ++i)
             {
-                grid.Rows[2].Cells[i].Value = "None";
-                grid.Rows[3].Cells[i].Value = "Normal";
-                grid.Rows[4].Cells[i].Value = ExtendLimit[i];
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRunPriorityRow].Cells[i].Value = "None";
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRecovery].Cells[i].Value = "Normal";
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRunExtendLimit].Cells[i].Value = ExtendLimit[i];
             }
         }
 
@@ -267,9 +267,9 @@ namespace RenreTor
 
             for (int i = 0; i < grid.Columns.Count; ++i)
             {
-                grid.Rows[2].Cells[i].Value = "None";
-                grid.Rows[3].Cells[i].Value = "Normal";
-                grid.Rows[4].Cells[i].Value = ExtendLimit[i];
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRunPriorityRow].Cells[i].Value = "None";
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRecovery].Cells[i].Value = "Normal";
+                grid.Rows[(int)FreeRunPriorityRowNames.FreeRunExtendLimit].Cells[i].Value = ExtendLimit[i];
             }
             UnLock();
         }
@@ -284,7 +284,7 @@ namespace RenreTor
             int origNum = sgNums[index];
             sgNums[index] = SG;
             for (int i = 0; i < grid.Columns.Count; i++)
-                ((ExtendedDGVCell)grid.Rows[0].Cells[i]).validate(origNum, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)FreeRunPriorityRowNames.FreeRunVehPhaseRow].Cells[i]).validate(origNum, SG, index);
         }
 
         protected override void validateCell(int rowIndex, int colIndex, DataGridViewExt gr)
@@ -297,7 +297,7 @@ namespace RenreTor
 
             switch (rowIndex)
             {
-                case 4:
+                case (int)FreeRunPriorityRowNames.FreeRunExtendLimit:
                     {
                         double result = 0;
                         getCell(rowIndex, colIndex, ref result);
@@ -336,18 +336,18 @@ namespace RenreTor
                         string value = "";
                         switch (rowIndex)
                         {
-                            case 0:
+                            case (int)FreeRunPriorityRowNames.FreeRunVehPhaseRow:
                                 VehiclePhaseOmits[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                                 break;
-                            case 1:
+                            case (int)FreeRunPriorityRowNames.FreeRunPedPhaseRow:
                                 PedPhaseOmits[colIndex] = GetPedCellValue(rowIndex, colIndex, grid);
                                 break;
-                            case 2:
+                            case (int)FreeRunPriorityRowNames.FreeRunPriorityRow:
                                 getCell(rowIndex, colIndex, ref value);
 
                                 PriorityMode[colIndex] = ParsePriorityMode(value);
                                 break;
-                            case 3:
+                            case (int)FreeRunPriorityRowNames.FreeRecovery:
                                 getCell(rowIndex, colIndex, ref value);
                                 FreeRecovery[colIndex] = ParseFreeRecoveryMode(value);
                                 break;
@@ -376,7 +376,7 @@ namespace RenreTor
             int origNum = pedsgNums[index];
             pedsgNums[index] = SG;
             for (int i = 0; i < grid.Columns.Count; i++)
-                ((ExtendedDGVCell)grid.Rows[1].Cells[i]).validate(origNum, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)FreeRunPriorityRowNames.FreeRunPedPhaseRow].Cells[i]).validate(origNum, SG, index);
         }
 
         #endregion
@@ -423,29 +423,29 @@ namespace RenreTor
 
             switch (row)
             {
-                case 0: // Vehicle SG Omits
+                case (int)FreeRunPriorityRowNames.FreeRunVehPhaseRow: // Vehicle SG Omits
                     if (currentVars.VehiclePhaseOmits.Count > col)
                     {
                         value = ConvertValToString(currentVars.VehiclePhaseOmits[col]);
                     }
                     break;
 
-                case 1: // Ped SG Omits
+                case (int)FreeRunPriorityRowNames.FreeRunPedPhaseRow: // Ped SG Omits
                     if (currentVars.PedPhaseOmits.Count > col)
                     {
                         value = ConvertValToString(currentVars.PedPhaseOmits[col]);
                     }
                     break;
 
-                case 2: // Priority Mode
+                case (int)FreeRunPriorityRowNames.FreeRunPriorityRow: // Priority Mode
                     value = ConvertValToString(currentVars.PriorityMode[col]);
                     break;
 
-                case 3: // Free Recovery
+                case (int)FreeRunPriorityRowNames.FreeRecovery:
                     value = ConvertValToString(currentVars.FreeRecovery[col]);
                     break;
 
-                case 4: // Extend Limit
+                case (int)FreeRunPriorityRowNames.FreeRunExtendLimit:
                     value = ConvertValToString(currentVars.ExtendLimit[col]);
                     break;
 
