@@ -426,7 +426,7 @@ namespace RenreTor
         public void UpdateLeads()
         {
             for (int k = 0; k < 16; k++)
-                grid.Rows[24].Cells[k].Value = Lead[k];
+                grid.Rows[(int)PatternRowNames.Lead].Cells[k].Value = Lead[k];
         }
 
         /// <summary>
@@ -470,17 +470,17 @@ namespace RenreTor
 
             switch (row)
             {
-                case 0://Splits
-                case 1:
-                case 2:
-                case 3:
-                case 4:
-                case 5:                    
-                case 7:
-                case 8:
-                case 9:
-                case 10:
-                case 11:                                     
+                case (int)PatternRowNames.Splits:
+                case (int)PatternRowNames.SplitsExtension:
+                case (int)PatternRowNames.FloatingGreen:
+                case (int)PatternRowNames.PermMinGreen:
+                case (int)PatternRowNames.MinGreen:
+                case (int)PatternRowNames.AltMax:                    
+                case (int)PatternRowNames.TransitionMin:
+                case (int)PatternRowNames.TransitionMax:
+                case (int)PatternRowNames.ForceOff:
+                case (int)PatternRowNames.PermStart:
+                case (int)PatternRowNames.PermEnd:                                     
                     getCell(row, col, ref temp);
                     int iVal = getIntValue(temp, 255);
                     if (iVal != 0)
@@ -489,59 +489,59 @@ namespace RenreTor
                     }
                         switch (row)
                         {
-                            case 0:
+                            case (int)PatternRowNames.Splits:
                                 Splits[col] = iVal;
                                 TransitionMax[col] = (double)(iVal + (int)(0.2 * iVal));
-                                this.currentGrid.Rows[8].Cells[col].Value = iVal + (int)(0.2 * iVal);
+                                this.currentGrid.Rows[(int)PatternRowNames.TransitionMax].Cells[col].Value = iVal + (int)(0.2 * iVal);
 
                                 setMultipleCells(row, col, str, gr);
                                 if (rb != null)
                                      rb.Refresh(true);
                                 break;
-                            case 1:
+                            case (int)PatternRowNames.SplitsExtension:
                                 SplitsExt[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 break;
-                            case 2:
+                            case (int)PatternRowNames.FloatingGreen:
                                 FloatingGreen[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 break;
-                            case 3:
+                            case (int)PatternRowNames.PermMinGreen:
                                 PermMinGreen[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 break;
-                            case 4:
+                            case (int)PatternRowNames.MinGreen:
                                 MinGreen[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 if (rb != null)
                                     rb.Refresh(true);
                                 break;
-                            case 5:
+                            case (int)PatternRowNames.AltMax:
                                 AlternativeMax[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 if (rb != null)
                                     rb.Refresh(true);
                                 break;
-                            case 7://Transition Min
+                            case (int)PatternRowNames.TransitionMin:
                                 TransitionMin[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 break;
-                            case 8://Transition Max
+                            case (int)PatternRowNames.TransitionMax:
                                 TransitionMax[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 break;
-                            case 9:
+                            case (int)PatternRowNames.ForceOff:
                                 ForceOff[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 UnLock();
                                 setForceOffSplits();
                                 Lock();
                                 break;
-                            case 10:
+                            case (int)PatternRowNames.PermStart:
                                 PermStart[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 break;
-                            case 11:
+                            case (int)PatternRowNames.PermEnd:
                                 PermEnd[col] = iVal;
                                 setMultipleCells(row, col, str, gr);
                                 break;
@@ -549,7 +549,7 @@ namespace RenreTor
                         if (rb != null)
                             rb.Refresh(true);
                     break;
-                case 6:
+                case (int)PatternRowNames.VehExtension:
                     temp = 0;
                     getCell(row, col, ref temp);
                     dub = getDoubleValue(temp, 12.7);
@@ -558,62 +558,62 @@ namespace RenreTor
                     VehExt[col] = dub;
                     setMultipleCells(row, col, str, gr);                 
                     break;
-                case 12://Max2
+                case (int)PatternRowNames.Max2:
                     Max2[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     if (rb != null)
                         rb.Refresh(true);
                     break;
-                case 13://Max3
+                case (int)PatternRowNames.Max3:
                     Max3[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     if (rb != null)
                         rb.Refresh(true);
                     break;
-                case 14://Float Force Off
+                case (int)PatternRowNames.FloatingForceOff:
                     FloatForceOff[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 15:
+                case (int)PatternRowNames.Coordinated:
                     Coordinated[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     setForceOffSplits();
                     if (rb != null)
                         rb.Refresh(true);
                     break;
-                case 16:
+                case (int)PatternRowNames.WalkRest:
                     WalkRest[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 17:
+                case (int)PatternRowNames.PedRecall:
                     PedRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 18:
+                case (int)PatternRowNames.MinRecall:
                     MinRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 19:
+                case (int)PatternRowNames.MaxRecall:
                     MaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 20:
+                case (int)PatternRowNames.NSEMaxRecall:
                     NSEMaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 21:
+                case (int)PatternRowNames.VehOmit:
                     VehOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 22:
+                case (int)PatternRowNames.PedOmit:
                     PedOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 23:
+                case (int)PatternRowNames.MaxInhibit:
                     MaxInhibit[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 24:
+                case (int)PatternRowNames.Lead:
                     Lead[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     if (rb != null)
@@ -621,18 +621,18 @@ namespace RenreTor
                         rb.Sequence.UpdateRingBarrierDiagram(this.rb.PanelHeight > 0);                        
                     }
                     break;
-                case 25:
+                case (int)PatternRowNames.CNA:
                     CNA[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
-                case 26:
+                case (int)PatternRowNames.vehPedPermissive:
                     VehPedPermissive[col] = (bool)gr.Rows[row].Cells[col].Value;
                     setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
                     break;
 
-                case 27:
-                case 28:
-                case 29:
+                case (int)PatternRowNames.BalWFDelay:
+                case (int)PatternRowNames.BalWFNumStops:
+                case (int)PatternRowNames.BalWFQueueLen:
                     temp = 0;
                     getCell(row, col, ref temp);
                     dub = getDoubleValue(temp, 25.5);
