@@ -795,94 +795,94 @@ namespace RenreTor
 
             switch (row)
             {
-                case 0:
+                case (int)PatternRowNames.Splits:
                     str = ConvertValToString(vars1.Splits[col]);
                     break;
-                case 1:
+                case (int)PatternRowNames.SplitsExtension:
                     str = ConvertValToString(vars1.SplitsExt[col]);
                     break;
-                case 2:
+                case (int)PatternRowNames.FloatingGreen:
                     str = ConvertValToString(vars1.FloatingGreen[col]);
                     break;
-                case 3:
+                case (int)PatternRowNames.PermMinGreen:
                     str = ConvertValToString(vars1.PermMinGreen[col]);
                     break;
-                case 4:
+                case (int)PatternRowNames.MinGreen:
                     str = ConvertValToString(vars1.MinGreen[col]);
                     break;
-                case 5:
+                case (int)PatternRowNames.AltMax:
                     str = ConvertValToString(vars1.AlternativeMax[col]);
                     break;
-                case 6:
+                case (int)PatternRowNames.VehExtension:
                     str = ConvertValToString(vars1.VehExt[col]);
                     break;
-                case 7:
+                case (int)PatternRowNames.TransitionMin:
                     str = ConvertValToString(vars1.TransitionMin[col]);
                     break;
-                case 8:
+                case (int)PatternRowNames.TransitionMax:
                     str = ConvertValToString(vars1.TransitionMax[col]);
                     break;
-                case 9:
+                case (int)PatternRowNames.ForceOff:
                     str = ConvertValToString(vars1.ForceOff[col]);
                     break;
-                case 10:
+                case (int)PatternRowNames.PermStart:
                     str = ConvertValToString(vars1.PermStart[col]);
                     break;
-                case 11:
+                case (int)PatternRowNames.PermEnd:
                     str = ConvertValToString(vars1.PermEnd[col]);
                     break;
-                case 12:
+                case (int)PatternRowNames.Max2:
                     str = ConvertValToString(vars1.Max2[col]);
                     break;
-                case 13:
+                case (int)PatternRowNames.Max3:
                     str = ConvertValToString(vars1.Max3[col]);
                     break;
-                case 14:
+                case (int)PatternRowNames.FloatingForceOff:
                     str = ConvertValToString(vars1.FloatForceOff[col]);
                     break;
-                case 15:
+                case (int)PatternRowNames.Coordinated:
                     str = ConvertValToString(vars1.Coordinated[col]);
                     break;
-                case 16:
+                case (int)PatternRowNames.WalkRest:
                     str = ConvertValToString(vars1.WalkRest[col]);
                     break;
-                case 17:
+                case (int)PatternRowNames.PedRecall:
                     str = ConvertValToString(vars1.PedRecall[col]);
                     break;
-                case 18:
+                case (int)PatternRowNames.MinRecall:
                     str = ConvertValToString(vars1.MinRecall[col]);
                     break;
-                case 19:
+                case (int)PatternRowNames.MaxRecall:
                     str = ConvertValToString(vars1.MaxRecall[col]);
                     break;
-                case 20:
+                case (int)PatternRowNames.NSEMaxRecall:
                     str = ConvertValToString(vars1.NSEMaxRecall[col]);
                     break;
-                case 21:
+                case (int)PatternRowNames.VehOmit:
                     str = ConvertValToString(vars1.VehOmit[col]);
                     break;
-                case 22:
+                case (int)PatternRowNames.PedOmit:
                     str = ConvertValToString(vars1.PedOmit[col]);
                     break;
-                case 23:
+                case (int)PatternRowNames.MaxInhibit:
                     str = ConvertValToString(vars1.MaxInhibit[col]);
                     break;
-                case 24:
+                case (int)PatternRowNames.Lead:
                     str = ConvertValToString(vars1.Lead[col]);
                     break;
-                case 25:
+                case (int)PatternRowNames.CNA:
                     str = ConvertValToString(vars1.CNA[col]);
                     break;
-                case 26:
+                case (int)PatternRowNames.vehPedPermissive:
                     str = ConvertValToString(vars1.VehPedPermissive[col]);
                     break;
-                case 27:
+                case (int)PatternRowNames.BalWFDelay:
                     str = ConvertValToString(vars1.BalanceWFDelay[col]);
                     break;
-                case 28:
+                case (int)PatternRowNames.BalWFNumStops:
                     str = ConvertValToString(vars1.BalanceWFNumStops[col]);
                     break;
-                case 29:
+                case (int)PatternRowNames.BalWFQueueLen:
                     str = ConvertValToString(vars1.BalanceWFQueueLen[col]);
                     break;
             }
@@ -897,8 +897,8 @@ namespace RenreTor
                 {
                     for (int i = 0; i < grid.Columns.Count; i++)
                     {
-                        lockCell(0, i); //lock splits
-                        unLockCell(9, i); // unlock force off splits
+                        lockCell((int)PatternRowNames.Splits, i); //lock splits
+                        unLockCell((int)PatternRowNames.ForceOff, i); // unlock force off splits
                     }
 
                     vars.setForceOffSplits(new List<List<List<int>>>() { 
@@ -908,15 +908,15 @@ namespace RenreTor
                         vars.parseSeq(3, rbc.SequenceTable.Vars.Barriers, Lead, rbc.SequenceTable.Vars)}, rbc.BasicTable.Vars);
                     for (int i = 0; i < Splits.Length; i++)
                         if (Splits[i] != 0)
-                            currentGrid.Rows[0].Cells[i].Value = Splits[i];
+                            currentGrid.Rows[(int)PatternRowNames.Splits].Cells[i].Value = Splits[i];
                     this.setStartOfGreen();
                 }
                 else
                 {
                     for (int i = 0; i < grid.Columns.Count; i++)
                     {
-                        lockCell(9, i);
-                        unLockCell(0, i);
+                        lockCell((int)PatternRowNames.ForceOff, i);
+                        unLockCell((int)PatternRowNames.Splits, i);
                     }
                 }
             }
@@ -943,16 +943,16 @@ namespace RenreTor
             {
                 for (int i = 0; i < grid.Columns.Count; i++)
                 {
-                    unLockCell(10, i);
-                    unLockCell(11, i);
+                    unLockCell((int)PatternRowNames.PermStart, i);
+                    unLockCell((int)PatternRowNames.PermEnd, i);
                 }
             }
             else
             {
                 for (int i = 0; i < grid.Columns.Count; i++)
                 {
-                    lockCell(10, i);
-                    lockCell(11, i);
+                    lockCell((int)PatternRowNames.PermStart, i);
+                    lockCell((int)PatternRowNames.PermEnd, i);
                 }
             
             }
