@@ -318,17 +318,17 @@ namespace RenreTor
 			string errFunc;
 			switch(row)
 			{
-				case 0:
-				case 1:
-				case 2:
-				case 3:
-				case 4:
-				case 5:
-				case 7:
-				case 8:
-				case 9:
-				case 10:
-				case 11:
+				case (int)CustomPatternRowNames.Splits:
+				case (int)CustomPatternRowNames.SplitsExtension:
+				case (int)CustomPatternRowNames.FloatingGreen:
+				case (int)CustomPatternRowNames.PermMinGreen:
+				case (int)CustomPatternRowNames.MinGreen:
+				case (int)CustomPatternRowNames.AltMax:
+				case (int)CustomPatternRowNames.TransitionMin:
+				case (int)CustomPatternRowNames.TransitionMax:
+				case (int)CustomPatternRowNames.ForceOff:
+				case (int)CustomPatternRowNames.PermStart:
+				case (int)CustomPatternRowNames.PermEnd:
 				{
 					double d = 0;
 					getCell(row, col, ref d);
@@ -340,64 +340,64 @@ namespace RenreTor
 					
 					switch(row)
 					{
-						case 0:
+						case (int)CustomPatternRowNames.Splits:
 							Splits[col] = i;
-							currentGrid.Rows[8].Cells[col].Value = i + (int)((0.2) * i);
+							currentGrid.Rows[(int)CustomPatternRowNames.TransitionMax].Cells[col].Value = i + (int)((0.2) * i);
 							setMultipleCells(row, col, val, gr);
 							if(rb != null)
 								rb.Refresh(true);
 							break;
-						case 1:
+						case (int)CustomPatternRowNames.SplitsExtension:
 							SplitsExt[col] = i;
 							setMultipleCells(row, col, val, gr);
 							break;
-						case 2:
+						case (int)CustomPatternRowNames.FloatingGreen:
 							FloatingGreen[col] = i;
 							setMultipleCells(row, col, val, gr);
 							break;
-						case 3:
+						case (int)CustomPatternRowNames.PermMinGreen:
 							PermMinGreen[col] = i;
 							setMultipleCells(row, col, val, gr);
 							break;
-						case 4:
+						case (int)CustomPatternRowNames.MinGreen:
 							MinGreen[col] = i;
 							setMultipleCells(row, col, val, gr);
 							if(rb != null)
 								rb.Refresh(true);
 							break;
-						case 5:
+						case (int)CustomPatternRowNames.AltMax:
 							AlternativeMax[col] = i;
 							setMultipleCells(row, col, val, gr);
 							if(rb != null)
 								rb.Refresh(true);
 							break;
-						case 7:
+						case (int)CustomPatternRowNames.TransitionMin:
 							TransitionMin[col] = i;
 							setMultipleCells(row, col, val, gr);
 							break;
-						case 8:
+						case (int)CustomPatternRowNames.TransitionMax:
 							TransitionMax[col] = i;
 							setMultipleCells(row, col, val, gr);
 							break;
-						case 9:
+						case (int)CustomPatternRowNames.ForceOff:
 							ForceOff[col] = i;
 							setMultipleCells(row, col, val, gr);
 							UnLock();
 							setForceOffSplits();
 							Lock();
 							break;
-						case 10:
+						case (int)CustomPatternRowNames.PermStart:
 							PermStart[col] = i;
 							setMultipleCells(row, col, val, gr);
 							break;
-						case 11:
+						case (int)CustomPatternRowNames.PermEnd:
 							PermEnd[col] = i;
 							setMultipleCells(row, col, val, gr);
 							break;
 					}
 					break;
 				}
-				case 6:
+				case (int)CustomPatternRowNames.VehExtension:
 				{
 					double d = 0;
 					getCell(row, col, ref d);
@@ -408,72 +408,72 @@ namespace RenreTor
 					setMultipleCells(row, col, val, gr);
 					break;
 				}
-				case 12:
+				case (int)CustomPatternRowNames.Max2:
 					Max2[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					if(rb != null)
 						rb.Refresh(true);
 					break;
-				case 13:
+				case (int)CustomPatternRowNames.Max3:
 					Max3[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					if(rb != null)
 						rb.Refresh(true);
 					break;
-				case 14:
+				case (int)CustomPatternRowNames.FloatingForceOff:
 					FloatForceOff[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 15:
+				case (int)CustomPatternRowNames.Coordinated:
 					Coordinated[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					setForceOffSplits();
 					if(rb != null)
 						rb.Refresh(true);
 					break;
-				case 16:
+				case (int)CustomPatternRowNames.WalkRest:
 					WalkRest[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 17:
+				case (int)CustomPatternRowNames.PedRecall:
 					PedRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 18:
+				case (int)CustomPatternRowNames.MinRecall:
 					MinRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 19:
+				case (int)CustomPatternRowNames.MaxRecall:
 					MaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 20:
+				case (int)CustomPatternRowNames.NSEMaxRecall:
 					NSEMaxRecall[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;		
-				case 21:
+				case (int)CustomPatternRowNames.VehOmit:
 					VehOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 22:
+				case (int)CustomPatternRowNames.PedOmit:
 					PedOmit[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 23:
+				case (int)CustomPatternRowNames.MaxInhibit:
 					MaxInhibit[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 24:
+				case (int)CustomPatternRowNames.CNA:
 					CNA[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 25:
+				case (int)CustomPatternRowNames.vehPedPermissive:
 					VehPedPermissive[col] = (bool)gr.Rows[row].Cells[col].Value;
 					setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
 					break;
-				case 26:
-				case 27:
-				case 28:
+				case (int)CustomPatternRowNames.BalWFDelay:
+				case (int)CustomPatternRowNames.BalWFNumStops:
+				case (int)CustomPatternRowNames.BalWFQueueLen:
 				{
 					double d = 0;
 					getCell(row, col, ref d);
@@ -510,91 +510,91 @@ namespace RenreTor
 			VarsPatternAlt vars2 = (ver == true) ? vars : bVars;
 			switch(row)
 			{
-				case 0:
+				case (int)CustomPatternRowNames.Splits:
 					val  = ConvertValToString(vars2.Splits[col]);
 					break;
-				case 1:
+				case (int)CustomPatternRowNames.SplitsExtension:
 					val = ConvertValToString(vars2.SplitsExt[col]);
 					break;
-				case 2:
+				case (int)CustomPatternRowNames.FloatingGreen:
 					val = ConvertValToString(vars2.FloatingGreen[col]);
 					break;
-				case 3:
+				case (int)CustomPatternRowNames.PermMinGreen:
 					val = ConvertValToString(vars2.PermMinGreen[col]);
 					break;
-				case 4:
+				case (int)CustomPatternRowNames.MinGreen:
 					val = ConvertValToString(vars2.MinGreen[col]);
 					break;
-				case 5:
+				case (int)CustomPatternRowNames.AltMax:
 					val = ConvertValToString(vars2.AlternativeMax[col]);
 					break;
-				case 6:
+				case (int)CustomPatternRowNames.VehExtension:
 					val = ConvertValToString(vars2.VehExt[col]);
 					break;
-				case 7:
+				case (int)CustomPatternRowNames.TransitionMin:
 					val = ConvertValToString(vars2.TransitionMin[col]);
 					break;
-				case 8:
+				case (int)CustomPatternRowNames.TransitionMax:
 					val = ConvertValToString(vars2.TransitionMax[col]);
 					break;
-				case 9:
+				case (int)CustomPatternRowNames.ForceOff:
 					val = ConvertValToString(vars2.ForceOff[col]);
 					break;
-				case 10:
+				case (int)CustomPatternRowNames.PermStart:
 					val = ConvertValToString(vars2.PermStart[col]);
 					break;
-				case 11:
+				case (int)CustomPatternRowNames.PermEnd:
 					val = ConvertValToString(vars2.PermEnd[col]);
 					break;
-				case 12:
+				case (int)CustomPatternRowNames.Max2:
 					val = ConvertValToString(vars2.Max2[col]);
 					break;
-				case 13:
+				case (int)CustomPatternRowNames.Max3:
 					val = ConvertValToString(vars2.Max3[col]);
 					break;
-				case 14:
+				case (int)CustomPatternRowNames.FloatingForceOff:
 					val = ConvertValToString(vars2.FloatForceOff[col]);
 					break;
-				case 15:
+				case (int)CustomPatternRowNames.Coordinated:
 					val = ConvertValToString(vars2.Coordinated[col]);
 					break;
-				case 16:
+				case (int)CustomPatternRowNames.WalkRest:
 					val = ConvertValToString(vars2.WalkRest[col]);
 					break;
-				case 17:
+				case (int)CustomPatternRowNames.PedRecall:
 					val = ConvertValToString(vars2.PedRecall[col]);
 					break;
-				case 18:
+				case (int)CustomPatternRowNames.MinRecall:
 					val = ConvertValToString(vars2.MinRecall[col]);
 					break;
-				case 19:
+				case (int)CustomPatternRowNames.MaxRecall:
 					val = ConvertValToString(vars2.MaxRecall[col]);
 					break;
-				case 20:
+				case (int)CustomPatternRowNames.NSEMaxRecall:
 					val = ConvertValToString(vars2.NSEMaxRecall[col]);
 					break;
-				case 21:
+				case (int)CustomPatternRowNames.VehOmit:
 					val = ConvertValToString(vars2.VehOmit[col]);
 					break;
-				case 22:
+				case (int)CustomPatternRowNames.PedOmit:
 					val = ConvertValToString(vars2.PedOmit[col]);
 					break;
-				case 23:
+				case (int)CustomPatternRowNames.MaxInhibit:
 					val = ConvertValToString(vars2.MaxInhibit[col]);
 					break;
-				case 24:
+				case (int)CustomPatternRowNames.CNA:
 					val = ConvertValToString(vars2.CNA[col]);
 					break;
-				case 25:
+				case (int)CustomPatternRowNames.vehPedPermissive:
 					val = ConvertValToString(vars2.VehPedPermissive[col]);
 					break;
-				case 26:
+				case (int)CustomPatternRowNames.BalWFDelay:
 					val = ConvertValToString(vars2.BalanceWFDelay[col]);
 					break;
-				case 27:
+				case (int)CustomPatternRowNames.BalWFNumStops:
 					val = ConvertValToString(vars2.BalanceWFNumStops[col]);
 					break;
-				case 28:
+				case (int)CustomPatternRowNames.BalWFQueueLen:
 					val = ConvertValToString(vars2.BalanceWFQueueLen[col]);
 					break;
 			}
