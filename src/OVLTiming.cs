@@ -148,22 +148,22 @@ namespace RenreTor
             for (int x = 0; x < 16; x++)
             {
                 if (OverlapNumbers[x] != 0)
-                    grid.Rows[0].Cells[x].Value = OverlapNumbers[x];
+                    grid.Rows[(int)OVLTimingRowNames.Overlaps].Cells[x].Value = OverlapNumbers[x];
                 else
-                    grid.Rows[0].Cells[x].Value = "";
-                grid.Rows[1].Cells[x].Value = DelayGreen[x];
-                grid.Rows[2].Cells[x].Value = TrailGreen[x];
-                grid.Rows[3].Cells[x].Value = YellowClr[x];
-                grid.Rows[4].Cells[x].Value = RedClr[x];
+                    grid.Rows[(int)OVLTimingRowNames.Overlaps].Cells[x].Value = "";
+                grid.Rows[(int)OVLTimingRowNames.DelayGreen].Cells[x].Value = DelayGreen[x];
+                grid.Rows[(int)OVLTimingRowNames.TrailGreen].Cells[x].Value = TrailGreen[x];
+                grid.Rows[(int)OVLTimingRowNames.YellowClearance].Cells[x].Value = YellowClr[x];
+                grid.Rows[(int)OVLTimingRowNames.RedClearance].Cells[x].Value = RedClr[x];
                 GUI.updateOvlNums(x, OverlapNumbers[x]);
             }
 
-            setValue(5, ParentPhase);
-            setValue(6, NegativeGreen);
-            setValue(7, DelayEnable);
-            setValue(8, TrailEnable);
-            setValue(9, NegativeVehicle);
-            setOVLValue(10, NegativeOverlap);
+            setValue((int)OVLTimingRowNames.Parent, ParentPhase);
+            setValue((int)OVLTimingRowNames.NegativeGreen, NegativeGreen);
+            setValue((int)OVLTimingRowNames.DelayEnable, DelayEnable);
+            setValue((int)OVLTimingRowNames.TrailEnable, TrailEnable);
+            setValue((int)OVLTimingRowNames.NegativeVehicle, NegativeVehicle);
+            setOVLValue((int)OVLTimingRowNames.NegativeOverlap, NegativeOverlap);
 
             bVars.Copy(vars);
 
@@ -184,19 +184,19 @@ namespace RenreTor
 
             for (int x = 0; x < 16; x++)
             {
-                getCell(0, x, ref OverlapNumbers[x]);
-                getCell(1, x, ref DelayGreen[x]);
-                getCell(2, x, ref TrailGreen[x]);
-                getCell(3, x, ref YellowClr[x]);
-                getCell(4, x, ref RedClr[x]);
+                getCell((int)OVLTimingRowNames.Overlaps, x, ref OverlapNumbers[x]);
+                getCell((int)OVLTimingRowNames.DelayGreen, x, ref DelayGreen[x]);
+                getCell((int)OVLTimingRowNames.TrailGreen, x, ref TrailGreen[x]);
+                getCell((int)OVLTimingRowNames.YellowClearance, x, ref YellowClr[x]);
+                getCell((int)OVLTimingRowNames.RedClearance, x, ref RedClr[x]);
             }
 
-            ParentPhase = GetValue(5);
-            NegativeGreen = GetValue(6);
-            DelayEnable = GetValue(7);
-            TrailEnable = GetValue(8);
-            NegativeVehicle = GetValue(9);
-            NegativeOverlap = GetOVLValue(10);
+            ParentPhase = GetValue((int)OVLTimingRowNames.Parent);
+            NegativeGreen = GetValue((int)OVLTimingRowNames.NegativeGreen);
+            DelayEnable = GetValue((int)OVLTimingRowNames.DelayEnable);
+            TrailEnable = GetValue((int)OVLTimingRowNames.TrailEnable);
+            NegativeVehicle = GetValue((int)OVLTimingRowNames.NegativeVehicle);
+            NegativeOverlap = GetOVLValue((int)OVLTimingRowNames.NegativeOverlap);
 
             vars.writeToFile(writer);
 
