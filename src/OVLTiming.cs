@@ -420,11 +420,11 @@ namespace RenreTor
 
             for (int colIdx = 0; colIdx < grid.Columns.Count; colIdx++)
             {
-                ((ExtendedDGVCell)grid.Rows[5].Cells[colIdx]).validate(oldSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[6].Cells[colIdx]).validate(oldSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[7].Cells[colIdx]).validate(oldSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[8].Cells[colIdx]).validate(oldSG, SG, index);
-                ((ExtendedDGVCell)grid.Rows[9].Cells[colIdx]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)OVLTimingRowNames.Parent].Cells[colIdx]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)OVLTimingRowNames.NegativeGreen].Cells[colIdx]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)OVLTimingRowNames.DelayEnable].Cells[colIdx]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)OVLTimingRowNames.TrailEnable].Cells[colIdx]).validate(oldSG, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)OVLTimingRowNames.NegativeVehicle].Cells[colIdx]).validate(oldSG, SG, index);
             }
         }
 
@@ -436,7 +436,7 @@ namespace RenreTor
                     string s = "";
                     switch (row)
                     {
-                        case 0://overlap
+                        case (int)OVLTimingRowNames.Overlaps:
                             int sg = 0;
                             getCell(row, col, ref sg);
                             if (sg > 0 && sg < 32768 && !GUI.sgData.ContainsValue(sg) && (sg > 308 || sg < 301))
@@ -466,32 +466,32 @@ namespace RenreTor
                                 gr.Rows[row].Cells[col].Value = s;
                             }
                             break;
-                        case 1://delay Green
-                        case 2://Trail Green
-                        case 3://yellow
-                        case 4://red    
+                        case (int)OVLTimingRowNames.DelayGreen:
+                        case (int)OVLTimingRowNames.TrailGreen:
+                        case (int)OVLTimingRowNames.YellowClearance:
+                        case (int)OVLTimingRowNames.RedClearance:
                             double d = 0.0;
                             getCell(row, col, ref d);
                             double time = getDoubleValue(d, 25.5);
                             if (time != 0) s = time + "";
                             switch (row)
                             {
-                                case 1:
+                                case (int)OVLTimingRowNames.DelayGreen:
                                     DelayGreen[col] = time;
                                     break;
-                                case 2:
+                                case (int)OVLTimingRowNames.TrailGreen:
                                     TrailGreen[col] = time;
                                     break;
-                                case 3:
+                                case (int)OVLTimingRowNames.YellowClearance:
                                     YellowClr[col] = time;
                                     break;
-                                case 4:
+                                case (int)OVLTimingRowNames.RedClearance:
                                     RedClr[col] = time;
                                     break;
                             }                            
                             setMultipleCells(row, col, s, gr);
                             break;
-                        case 10:
+                        case (int)OVLTimingRowNames.NegativeOverlap:
                             break;
                         default:
                             setMultipleCells(row, col, gr.Rows[row].Cells[col].Value, gr);
@@ -509,7 +509,7 @@ namespace RenreTor
             if (e.State == (DataGridViewElementStates.Displayed | DataGridViewElementStates.Selected | DataGridViewElementStates.Visible))
                 return;
 
-            if (e.RowIndex == 0 && e.ColumnIndex > -1)
+            if (e.RowIndex == (int)OVLTimingRowNames.Overlaps && e.ColumnIndex > -1)
             {
                 Brush gradientBrush = new LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, LinearGradientMode.Vertical);
                 e.Graphics.FillRectangle(gradientBrush, e.CellBounds);
@@ -517,7 +517,7 @@ namespace RenreTor
                 e.Paint(e.CellBounds, DataGridViewPaintParts.Border | DataGridViewPaintParts.ContentForeground);
                 e.Handled = true;
             }
-            else if (e.RowIndex == 0 && e.ColumnIndex == -1)
+            else if (e.RowIndex == (int)OVLTimingRowNames.Overlaps && e.ColumnIndex == -1)
             {
                 Brush gradientBrush = new LinearGradientBrush(e.CellBounds, Color.White, SystemColors.ButtonFace, LinearGradientMode.ForwardDiagonal);
                 e.Graphics.FillRectangle(gradientBrush, e.CellBounds);
@@ -542,52 +542,52 @@ namespace RenreTor
             VarsOverlap v = (ver) ? vars : bVars;
             switch (row)
             {
-                case 0://overlap SG
+                case (int)OVLTimingRowNames.Overlaps:
                     val = ConvertValToString(v.OverlapNumbers[col]);
                     break;
-                case 1://Delay Green
+                case (int)OVLTimingRowNames.DelayGreen:
                     val = ConvertValToString(v.DelayGreen[col]);
                     break;
-                case 2://Trail Green
+                case (int)OVLTimingRowNames.TrailGreen:
                     val = ConvertValToString(v.TrailGreen[col]);
                     break;
-                case 3://Yellow Clearance
+                case (int)OVLTimingRowNames.YellowClearance:
                     val = ConvertValToString(v.YellowClr[col]);
                     break;
-                case 4://Red Clearance
+                case (int)OVLTimingRowNames.RedClearance:
                     val = ConvertValToString(v.RedClr[col]);
                     break;
-                case 5://Parent
+                case (int)OVLTimingRowNames.Parent:
                     if (v.ParentPhase.Count > col)
                     {
                         val = ConvertValToString(v.ParentPhase[col]);
                     }
                     break;
-                case 6://Negative Green
+                case (int)OVLTimingRowNames.NegativeGreen:
                     if (v.NegativeGreen.Count > col)
                     {
                         val = ConvertValToString(v.NegativeGreen[col]);
                     }
                     break;
-                case 7://Delay Enable
+                case (int)OVLTimingRowNames.DelayEnable:
                     if (v.DelayEnable.Count > col)
                     {
                         val = ConvertValToString(v.DelayEnable[col]);
                     }
                     break;
-                case 8://TrailEnable
+                case (int)OVLTimingRowNames.TrailEnable:
                     if (v.TrailEnable.Count > col)
                     {
                         val = ConvertValToString(v.TrailEnable[col]);
                     }
                     break;
-                case 9://NegativeVehicle
+                case (int)OVLTimingRowNames.NegativeVehicle:
                     if (v.NegativeVehicle.Count > col)
                     {
                         val = ConvertValToString(v.NegativeVehicle[col]);
                     }
                     break;
-                case 10://NegativeOverlap
+                case (int)OVLTimingRowNames.NegativeOverlap:
                     if (v.NegativeOverlap.Count > col)
                     {
                         val = ConvertValToString(v.NegativeOverlap[col]);
@@ -613,22 +613,22 @@ namespace RenreTor
 
                             switch (rowIndex)
                             {
-                                case 5://Overlap Parent
+                                case (int)OVLTimingRowNames.Parent:
                                     ParentPhase[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                                     break;
-                                case 6://Negative Green
+                                case (int)OVLTimingRowNames.NegativeGreen:
                                     NegativeGreen[colIndex] = GetCellValue(rowIndex, colIndex, grid);                                    
                                     break;
-                                case 7://Delay Enable
+                                case (int)OVLTimingRowNames.DelayEnable:
                                     DelayEnable[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                                     break;
-                                case 8://Trail Enable
+                                case (int)OVLTimingRowNames.TrailEnable:
                                     TrailEnable[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                                     break;
-                                case 9://Negative Vehicle
+                                case (int)OVLTimingRowNames.NegativeVehicle:
                                     NegativeVehicle[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                                     break;
-                                case 10://Negative Overlap
+                                case (int)OVLTimingRowNames.NegativeOverlap:
                                     NegativeOverlap[colIndex] = GetOVLCellValue(rowIndex, colIndex, grid);
                                     break;
                             }
