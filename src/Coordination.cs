@@ -52,7 +52,7 @@ namespace RenreTor
             grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCellsExceptHeader;
 
             for (int i = 0; i < 8; ++i)
-                grid.Rows[3].Cells[i].Value = ExtendLimit[i];
+                grid.Rows[(int)CoordPriorityRowNames.CoordExtendLimit].Cells[i].Value = ExtendLimit[i];
         }
 
         protected override void setListBox(string rowHeader, int colIdx)
@@ -134,16 +134,16 @@ namespace RenreTor
 
             for (int i = 0; i < 8; ++i) 
             {
-                grid.Rows[3].Cells[i].Value = ExtendLimit[i];
-                setListBox(grid.Rows[2].HeaderCell.Value.ToString(), i);
-                grid.Rows[2].Cells[i].Value = ParsePriorityMode(PriorityMode[i]);
+                grid.Rows[(int)CoordPriorityRowNames.CoordExtendLimit].Cells[i].Value = ExtendLimit[i];
+                setListBox(grid.Rows[(int)CoordPriorityRowNames.CoordPriorityRow].HeaderCell.Value.ToString(), i);
+                grid.Rows[(int)CoordPriorityRowNames.CoordPriorityRow].Cells[i].Value = ParsePriorityMode(PriorityMode[i]);
             }
 
-            setListBox(grid.Rows[1].HeaderCell.Value.ToString(), 0);
-            setPedValue(1, PedPhaseOmits, 8);
+            setListBox(grid.Rows[(int)CoordPriorityRowNames.CoordPedPhaseRow].HeaderCell.Value.ToString(), 0);
+            setPedValue((int)CoordPriorityRowNames.CoordPedPhaseRow, PedPhaseOmits, 8);
 
-            setListBox(grid.Rows[0].HeaderCell.Value.ToString(), 0);
-            setValue(0, VehiclePhaseOmits, 8);
+            setListBox(grid.Rows[(int)CoordPriorityRowNames.CoordVehPhaseRow].HeaderCell.Value.ToString(), 0);
+            setValue((int)CoordPriorityRowNames.CoordVehPhaseRow, VehiclePhaseOmits, 8);
             bVars.Copy(vars);
         }
 
@@ -156,13 +156,13 @@ namespace RenreTor
             {
                 string value = "";
 
-                getCell(3, i, ref ExtendLimit[i]);
-                getCell(2, i, ref value);
+                getCell((int)CoordPriorityRowNames.CoordExtendLimit, i, ref ExtendLimit[i]);
+                getCell((int)CoordPriorityRowNames.CoordPriorityRow, i, ref value);
                 PriorityMode[i] = ParsePriorityMode(value);
             }
 
-            PedPhaseOmits = GetPedValue(1, 8);
-            VehiclePhaseOmits = GetValue(0, 8);
+            PedPhaseOmits = GetPedValue((int)CoordPriorityRowNames.CoordPedPhaseRow, 8);
+            VehiclePhaseOmits = GetValue((int)CoordPriorityRowNames.CoordVehPhaseRow, 8);
 
             vars.writeToFile(writer);
             bVars.Copy(vars);
@@ -200,7 +200,7 @@ namespace RenreTor
             addTextRow("Priority Mode", false);
             addTextRow("Extend Limit", true);
             for (int i = 0; i < grid.Columns.Count; ++i)
-                grid.Rows[2].Cells[i].Value = "None";
+                grid.Rows[(int)CoordPriorityRowNames.CoordPriorityRow].Cells[i].Value = "None";
 
         }
 
@@ -215,8 +215,8 @@ namespace RenreTor
 
             for (int i = 0; i < grid.Columns.Count; ++i)
             {
-                grid.Rows[2].Cells[i].Value = "None";
-                grid.Rows[3].Cells[i].Value = ExtendLimit[i];
+                grid.Rows[(int)CoordPriorityRowNames.CoordPriorityRow].Cells[i].Value = "None";
+                grid.Rows[(int)CoordPriorityRowNames.CoordExtendLimit].Cells[i].Value = ExtendLimit[i];
             }
 
             UnLock();
@@ -234,7 +234,7 @@ namespace RenreTor
 
             //update row 0, since previous and new values are both easily determinable
             for (int i = 0; i < grid.Columns.Count; ++i)
-                ((ExtendedDGVCell)grid.Rows[0].Cells[i]).validate(previous, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)CoordPriorityRowNames.CoordVehPhaseRow].Cells[i]).validate(previous, SG, index);
 
         }
 
@@ -245,7 +245,7 @@ namespace RenreTor
 
             string val = "";
 
-            if (rowIndex == 3) //convert empty to 0
+            if (rowIndex == (int)CoordPriorityRowNames.CoordExtendLimit) //convert empty to 0
             {
                 double cell = 0;
                 getCell(rowIndex, colIndex, ref cell);
@@ -285,13 +285,13 @@ namespace RenreTor
 
                     switch (rowIndex)
                     {
-                        case 0:
+                        case (int)CoordPriorityRowNames.CoordVehPhaseRow:
                             VehiclePhaseOmits[colIndex] = GetCellValue(rowIndex, colIndex, grid);
                             break;
-                        case 1:
+                        case (int)CoordPriorityRowNames.CoordPedPhaseRow:
                             PedPhaseOmits[colIndex] = GetPedCellValue(rowIndex, colIndex, grid);
                             break;
-                        case 2:
+                        case (int)CoordPriorityRowNames.CoordPriorityRow:
                             getCell(rowIndex, colIndex, ref val);
                             PriorityMode[colIndex] = ParsePriorityMode(val);
                             break;
@@ -319,7 +319,7 @@ namespace RenreTor
 
             //update row 1, since previous and new values are both easily determinable
             for (int i = 0; i < grid.Columns.Count; ++i)
-                ((ExtendedDGVCell)grid.Rows[1].Cells[i]).validate(previous, SG, index);
+                ((ExtendedDGVCell)grid.Rows[(int)CoordPriorityRowNames.CoordPedPhaseRow].Cells[i]).validate(previous, SG, index);
 
         }
 
@@ -330,22 +330,22 @@ namespace RenreTor
 
             switch (row)
             {
-                case 0:
+                case (int)CoordPriorityRowNames.CoordVehPhaseRow:
                     if (s.VehiclePhaseOmits.Count > col)
                     {
                         result = ConvertValToString(s.VehiclePhaseOmits[col]);
                     }
                     break;
-                case 1:
+                case (int)CoordPriorityRowNames.CoordPedPhaseRow:
                     if (s.PedPhaseOmits.Count > col)
                     {
                         result = ConvertValToString(s.PedPhaseOmits[col]);
                     }
                     break;
-                case 2:
+                case (int)CoordPriorityRowNames.CoordPriorityRow:
                     result = ConvertValToString(s.PriorityMode[col]);
                     break;
-                case 3:
+                case (int)CoordPriorityRowNames.CoordExtendLimit:
                     result = ConvertValToString(s.ExtendLimit[col]);
                     break;
             }
