@@ -205,11 +205,11 @@ namespace RenreTor
 
       {
 
-        grid.Rows[0].Cells[i].Value = MinGreen[i];
+        grid.Rows[(int)CoordMinGreenRowNames.TransMinGreen].Cells[i].Value = MinGreen[i];
 
-        grid.Rows[1].Cells[i].Value = RecoveryMinGreen[i];
+        grid.Rows[(int)CoordMinGreenRowNames.RecovMinGreen].Cells[i].Value = RecoveryMinGreen[i];
 
-        grid.Rows[2].Cells[i].Value = PriorityProgression[i];
+        grid.Rows[(int)CoordMinGreenRowNames.Progression].Cells[i].Value = PriorityProgression[i];
 
       }
 
@@ -237,11 +237,11 @@ namespace RenreTor
 
       {
 
-        getCell(0, i, ref MinGreen[i]);
+        getCell((int)CoordMinGreenRowNames.TransMinGreen, i, ref MinGreen[i]);
 
-        getCell(1, i, ref RecoveryMinGreen[i]);
+        getCell((int)CoordMinGreenRowNames.RecovMinGreen, i, ref RecoveryMinGreen[i]);
 
-        getCell(2, i, ref PriorityProgression[i]);
+        getCell((int)CoordMinGreenRowNames.Progression, i, ref PriorityProgression[i]);
 
       }
 
@@ -439,7 +439,7 @@ namespace RenreTor
 
         {
 
-          case 0:
+          case (int)CoordMinGreenRowNames.TransMinGreen:
 
             MinGreen[colIndex] = tmpVal;
 
@@ -447,7 +447,7 @@ namespace RenreTor
 
             break;
 
-          case 1:
+          case (int)CoordMinGreenRowNames.RecovMinGreen:
 
             RecoveryMinGreen[colIndex] = tmpVal;
 
@@ -505,13 +505,13 @@ namespace RenreTor
 
       {
 
-        case 0:
+        case (int)CoordMinGreenRowNames.TransMinGreen:
 
           storedVal = ConvertValToString(vars.MinGreen[col]);
 
           break;
 
-        case 1:
+        case (int)CoordMinGreenRowNames.RecovMinGreen:
 
           storedVal = ConvertValToString(vars.RecoveryMinGreen[col]);
 
