@@ -194,7 +194,7 @@ namespace RenreTor
         }
 
         /// <summary>
-        /// Sets the list box with the detectors -- overrides an empty routine in RBCTable
+        /// Sets the list box with the detectors -- overrides the SG list of DropDownNodeTable
         /// </summary>
         /// <param name="RowHeader">The row header of the grid</param>
         /// <param name="colIdx">The index of the column from the grid</param>

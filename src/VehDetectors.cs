@@ -575,7 +575,7 @@ namespace RenreTor
         /// </summary>
         /// <param name="reader">Reader object put in the proper starting location</param>
         /// <remarks>PRE: must be called from a parent, not called directly; Reader is already placed in the correct position</remarks>
-        ///<see cref="OBLENOR.getFiles"/> 
+        ///<see cref="OBLENOR.openFile(string)"/> 
         public override void readFromFile(Reader reader)
         {
             clear();
@@ -635,7 +635,7 @@ namespace RenreTor
         ///that the passed Writer goes to</summary>
         ///<param name="writer">Start of writer file should
         ///be at start of hitech TABLE header</param>
-        ///<see cref="OBLENOR.CreateFile"/> 
+        ///<see cref="OBLENOR.WriteFile"/> 
         public override bool writeToFile(Writer writer)
         {
             bVars.Copy(vars);
