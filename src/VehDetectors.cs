@@ -749,7 +749,7 @@ namespace RenreTor
                         if (st2 == "") grid.Rows[(int)VehDetectorRows.ExtendPhasesRow].Cells[colIndex].Value = st;
                         setMultipleCells(rowIndex, colIndex, st, gr);
                         break;
-                    case (int)VehDetectorRows.BalCallID: //call
+                    case (int)VehDetectorRows.BalCallID:
                     case (int)VehDetectorRows.BalSubCallID:
                         string call = "";
                         result = 0;
