@@ -613,7 +613,7 @@ namespace RenreTor
 
 		#endregion // GUI SCREEN WIDGET INITIALIZER, SCREEN MANIPULATION
 
-		#region Revert and Import TSP
+		#region Revert
 		private void revertToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			string text = "";
@@ -627,7 +627,7 @@ namespace RenreTor
 			else
 				revertTables();
 		}
-		#endregion // Revert and Import TSP
+		#endregion // Revert
 
         #region PREVIEW (dialog event handler)
         private void previewButton_Click(object sender, EventArgs e)
