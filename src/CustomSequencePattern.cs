@@ -342,7 +342,7 @@ namespace RenreTor
 					{
 						case (int)CustomPatternRowNames.Splits:
 							Splits[col] = i;
-							currentGrid.Rows[(int)CustomPatternRowNames.TransitionMax].Cells[col].Value = i + (int)((0.2) * i);
+							currentGrid.Rows[(int)CustomPatternRowNames.TransitionMax].Cells[col].Value = Math.Min(255, i + (int)((0.2) * i));
 							setMultipleCells(row, col, val, gr);
 							if(rb != null)
 								rb.Refresh(true);

@@ -417,7 +417,7 @@ namespace RenreTor
                                 if (GetPattern(i + 1).Splits[j] != splitValues[j]) msg.WriteMessage(ErrorLevel.Warning, "Splits of Pattern:" + (i + 1) + " in SG:" + rbcs.Basic.SigGrNum[j] + " was rounded from " + splitValues[j] + " to " + GetPattern(i + 1).Splits[j] + ".", "NemaFileConverter(" + currentFile + ")");
                                 //20% max is a short mode transitional parameter only
                                 if (rbcs.Globals.TransitionMode != TransitionMode.LongMode)
-                                    GetPattern(i + 1).TransitionMax[j] = GetPattern(i + 1).Splits[j] + (int)((0.2) * (GetPattern(i + 1).Splits[j]));
+                                    GetPattern(i + 1).TransitionMax[j] = Math.Min(255, GetPattern(i + 1).Splits[j] + (int)((0.2) * (GetPattern(i + 1).Splits[j])));
                                 GetPattern(i + 1).TransitionMin[j] = GetPattern(i + 1).Splits[j] - (int)((0.2) * (GetPattern(i + 1).Splits[j]));
                             }
                         }
@@ -802,7 +802,7 @@ namespace RenreTor
                     {
                         //Transition Max is in long mode under NSP, while split + max dwell in long mode under RBC
                         for (int j = 0; j < GetPattern(i + 1).TransitionMax.Length;j++)
-                            GetPattern(i + 1).TransitionMax[j] = GetPattern(i + 1).Splits[j] + values[i];
+                            GetPattern(i + 1).TransitionMax[j] = Math.Min(255, GetPattern(i + 1).Splits[j] + values[i]);
                     }
                     break;
                 case "PedPermissive":
@@ -822,7 +822,7 @@ namespace RenreTor
                         {
                             //Recalculate the max based on the new min (split + max dwell in long mode, see MaxDwell)
                             for (int j = 0; j < GetPattern(i + 1).TransitionMax.Length && i < maxDwell.Length; j++)
-                                GetPattern(i + 1).TransitionMax[j] = GetPattern(i + 1).Splits[j] + maxDwell[i];
+                                GetPattern(i + 1).TransitionMax[j] = Math.Min(255, GetPattern(i + 1).Splits[j] + maxDwell[i]);
                         }
                         else
                         {

@@ -491,8 +491,8 @@ namespace RenreTor
                         {
                             case (int)PatternRowNames.Splits:
                                 Splits[col] = iVal;
-                                TransitionMax[col] = (double)(iVal + (int)(0.2 * iVal));
-                                this.currentGrid.Rows[(int)PatternRowNames.TransitionMax].Cells[col].Value = iVal + (int)(0.2 * iVal);
+                                TransitionMax[col] = Math.Min(255, iVal + (int)(0.2 * iVal));
+                                this.currentGrid.Rows[(int)PatternRowNames.TransitionMax].Cells[col].Value = Math.Min(255, iVal + (int)(0.2 * iVal));
 
                                 setMultipleCells(row, col, str, gr);
                                 if (rb != null)

@@ -61,6 +61,20 @@ namespace RenreTor.Tests
         }
 
         [Fact]
+        public void SplitOver212GivesATransitionMaxOf255ThatTheFileKeeps()
+        {
+            OBLENOR form = EditorHost.Start();
+            FormTests.Enter(form.BasicTable, 2, 0, "3");
+            FormTests.Enter(form.GetPattern(1), 2, (int)PatternRowNames.Splits, "220");
+            Assert.Equal(255, System.Convert.ToDouble(form.GetPattern(1).Grid[2, (int)PatternRowNames.TransitionMax].Value));
+            string dir = FormTests.TempDir();
+            Assert.True(form.WriteFile(dir, "t.rbc", false));
+            EditorHost.Call(form, "openFile", System.IO.Path.Combine(dir, "t.rbc"));
+            Assert.Equal(255, form.GetPattern(1).TransitionMax[2]);   // not 264 less 256
+            form.Dispose();
+        }
+
+        [Fact]
         public void NegativeOverlapPickOfAnUnnumberedColumnSavesNoOtherOverlap()
         {
             OBLENOR form = EditorHost.Start();
