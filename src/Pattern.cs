@@ -492,7 +492,7 @@ namespace RenreTor
                             case (int)PatternRowNames.Splits:
                                 Splits[col] = iVal;
                                 TransitionMax[col] = Math.Min(255, iVal + (int)(0.2 * iVal));
-                                this.currentGrid.Rows[(int)PatternRowNames.TransitionMax].Cells[col].Value = Math.Min(255, iVal + (int)(0.2 * iVal));
+                                this.currentGrid.Rows[(int)PatternRowNames.TransitionMax].Cells[col].Value = TransitionMax[col];
 
                                 setMultipleCells(row, col, str, gr);
                                 if (rb != null)
